@@ -1,0 +1,14 @@
+namespace ZennoNor.Gallalix
+{
+    /// <summary>
+    /// Unknown is 0, so an unset mode never reads as Latching.
+    /// </summary>
+    public enum IOLincModes
+    {
+        Unknown = 0,
+        Latching,
+        MomentaryA,
+        MomentaryB,
+        MomentaryC
+    }
+}

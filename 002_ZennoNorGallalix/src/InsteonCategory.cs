@@ -1,0 +1,159 @@
+using System;
+
+namespace ZennoNor.Gallalix
+{
+    /// <summary>
+    /// Category is obtained from querying a device.  Categories are PLM defined and obtained from the
+    /// documentation for the PLM.
+    /// </summary>
+    public class InsteonCategory
+    {
+        /// <summary>
+        /// Single category byte; copies, equality and hashing use only this value.
+        /// </summary>
+        private byte _category;
+        /// <summary>
+        /// Constructs a Category from a byte.
+        /// </summary>
+        /// <param name="category">Category as a byte.</param>
+        public InsteonCategory(byte category)
+        {
+            _category = category;
+        }
+
+        /// <summary>
+        /// Constructs an Instone Category from another one.
+        /// </summary>
+        /// <param name="category">The Insteon category to copy</param>
+        public InsteonCategory(InsteonCategory category)
+        {
+            _category = category._category;
+        }
+
+        public override string ToString()
+        {
+            return StringCategory();
+        }
+
+        public override int GetHashCode()
+        {
+            return _category.GetHashCode();
+        }
+        
+        public override bool Equals(object obj)
+        {
+            InsteonCategory other;
+            other = (obj as InsteonCategory);
+
+            if ((object)other == null)
+            {
+                return false;
+            }
+            return (base.Equals(obj)) && (this == other);
+        }
+        public bool Equals(InsteonCategory p)
+        {
+            return (this == p);
+        }
+
+        /// <summary>
+        /// Converts a category to a string format.
+        /// </summary>
+        /// <returns>The category formatted as a hex number.</returns>
+        public string StringCategory()
+        {
+            return Converter.StringFromByte(_category);
+        }
+
+        /// <summary>
+        /// The value 255 is reserved as the invalid category. The cast goes through the implicit
+        /// byte conversion, which builds a new instance.
+        /// </summary>
+        static InsteonCategory()
+        {
+            _invalidCategory = (InsteonCategory)((byte)255);
+        }
+
+        /// <summary>
+        /// An category that will represent an error condition or invalid conditions.
+        /// </summary>
+        public static InsteonCategory InvalidCategory
+        {
+            get
+            {
+                return _invalidCategory;
+            }
+        }
+
+        /// <summary>
+        /// Converts a string to an InsteonCategory.  Currently supports just hex strings - 
+        /// either #, #0 or 0X.
+        /// </summary>
+        /// <param name="category">The category to convert.</param>
+        /// <returns>An Xsteon Category</returns>
+        public static InsteonCategory FromString(string category)
+        {
+            InsteonCategory result = null;
+            byte _categoryByte=0;
+            bool _success=false;
+
+            // Only hex is accepted here, with no decimal fallback as in InsteonCommand.FromString.
+            // Bad input throws ArgumentException instead of returning InvalidCategory.
+            _success = Converter.TryByteFromHex(category, out _categoryByte);
+            if (!_success)
+            {
+                string message = string.Format("Provided category is not in the right format.");
+                throw new ArgumentException(message, "Category");
+            }
+            result = new InsteonCategory(_categoryByte);
+            return result;
+        }
+
+        private static InsteonCategory _invalidCategory;
+
+        /// <summary>
+        /// Equal when both are null or both hold the same byte. A null on only one side is unequal.
+        /// </summary>
+        public static bool operator ==(InsteonCategory lhs, InsteonCategory rhs)
+        {
+            if (Object.ReferenceEquals(lhs, rhs))
+            {
+                return true;
+            }
+            if (((object)lhs == null) || ((object)rhs == null))
+            {
+                return false;
+            }
+            return ((lhs._category == rhs._category));
+        }
+        public static bool operator !=(InsteonCategory lhs, InsteonCategory rhs)
+        {
+            return (!(lhs == rhs));
+        }
+
+        /// <summary>
+        /// Dereferences the instance, so converting a null category throws.
+        /// </summary>
+        public static implicit operator byte(InsteonCategory category)
+        {
+            return category._category;
+        }
+        public static implicit operator string(InsteonCategory category)
+        {
+            return category.StringCategory();
+        }
+
+        public static implicit operator InsteonCategory(byte category)
+        {
+            return new InsteonCategory(category);
+        }
+        /// <summary>
+        /// Lets a hex string be assigned directly. Malformed text throws ArgumentException from
+        /// FromString.
+        /// </summary>
+        public static implicit operator InsteonCategory(string category)
+        {
+            return FromString(category);
+        }
+    }
+}

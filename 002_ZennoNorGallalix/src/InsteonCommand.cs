@@ -1,0 +1,233 @@
+using System;
+using ZennoNor.Gallalix;
+
+
+namespace ZennoNor.Gallalix
+{
+    /// <summary>
+    /// An command that can be sent to an INSTEON device.
+    /// </summary>
+    public class InsteonCommand : IComparable<InsteonCommand>, IEquatable<InsteonCommand>
+    {
+        /// <summary>
+        /// One command byte; commands are equal, hash and sort by this value alone.
+        /// </summary>
+        private byte _command;
+
+
+
+        /// <summary>
+        /// Constructs an InsteonCommand from a byte.
+        /// </summary>
+        /// <param name="command">The byte to convert.</param>
+        public InsteonCommand(byte command)
+        {
+            _command = command;
+        }
+        /// <summary>
+        ///  Initializes a new instance of the <see cref="InsteonCommand"/> class.
+        /// </summary>
+        /// <param name="command">The command to copy.</param>
+        public InsteonCommand(InsteonCommand command)
+        {
+            _command = command._command;
+        }
+            
+
+        /// <summary>
+        /// The command as a string.
+        /// </summary>
+        public string Command
+        {
+            get 
+            {
+                return StringCommand();
+            }
+        }
+        /// <summary>
+        /// The command as a byte.
+        /// </summary>
+        public byte CommandByte
+        {
+            get
+            {
+                return _command;
+            }
+        }
+        /// <summary>
+        /// Converts a command to a string format.
+        /// </summary>
+        /// <returns>The command formatted as a hex number.</returns>
+        public string StringCommand()
+        {
+            return Converter.StringFromByte(_command);
+        
+        }
+
+        public bool IsValid
+        {
+            get
+            {
+                return Validate();
+            }
+        }
+        public bool Validate()
+        {
+            // The invalid command is byte 0. Because == compares bytes, any command built from 0
+            // reports invalid, not only the shared instance.
+            if (this == InvalidCommand)
+            {
+                return false;
+            }
+            return true;
+        }
+        public override string ToString()
+        {
+            return StringCommand();
+        }
+        public override bool Equals(object obj)
+        {
+            InsteonCommand other;
+            other = (obj as InsteonCommand);
+
+            if ((object)other == null)
+            {
+                return false;
+            }
+            return (base.Equals(obj)) && (this == other);
+        }
+        public bool Equals(InsteonCommand p)
+        {
+            return (this == p);
+        }
+        public override int GetHashCode()
+        {
+            return _command.GetHashCode();
+        }
+        #region Private members
+        #region Implementation of IComparable<InsteonCommand>
+        /// <summary>
+        /// Orders by command byte. A null argument throws.
+        /// </summary>
+        int IComparable<InsteonCommand>.CompareTo(InsteonCommand other)
+        {
+            return this._command.CompareTo(other._command);
+        }
+
+        #endregion
+
+        #region Implementation of IEquatable<InsteonCommand>
+
+        /// <summary>
+        /// Compares the same byte as ==, but a null argument throws instead of returning false.
+        /// </summary>
+        bool IEquatable<InsteonCommand>.Equals(InsteonCommand other)
+        {
+            return this._command == other._command;
+        }
+
+        #endregion
+
+        #endregion // Private members
+
+
+        static InsteonCommand()
+        {
+            // Byte 0 is reserved as the invalid command.
+            _invalidCommand = new InsteonCommand((byte)0);
+        }
+
+        public static InsteonCommand InvalidCommand
+        {
+            get
+            {
+                return _invalidCommand;
+            }
+        
+        }
+        /// <summary>
+        /// Converts a string to an InsteonCommand.  Currently supports just hex strings - 
+        /// either #, #0 or 0X.
+        /// </summary>
+        /// <param name="command">The command to convert.</param>
+        /// <returns>An Xsteon Command</returns>
+        public static InsteonCommand FromString(string command)
+        {
+            InsteonCommand result = null;
+            byte _commandByte=0;
+            bool _success=false;
+
+            // Hex is tried first, so text the hex parser accepts is never read as decimal.
+            // TryByteFromInt is only a fallback.
+            _success = Converter.TryByteFromHex(command,out _commandByte);
+            if (!_success)
+            {
+                _success = Converter.TryByteFromInt(command, out _commandByte);
+            }
+            // Fails only when neither form parses, and then throws ArgumentException rather than
+            // returning InvalidCommand.
+            if (!_success)
+            {
+                string message = string.Format("Provided command is not in the right format.");
+                throw new ArgumentException(message, "command");
+            }
+            result = new InsteonCommand(_commandByte);
+            return result;
+        }
+        public static InsteonCommand FromByte(byte command)
+        {
+            InsteonCommand result = null;
+            result = new InsteonCommand(command);
+            return result;
+        }
+
+
+        private static InsteonCommand _invalidCommand;
+        /// <summary>
+        /// Equal when both are null or both hold the same byte. A null on only one side is unequal.
+        /// </summary>
+        public static bool operator ==( InsteonCommand lhs, InsteonCommand rhs)
+        {
+            if (Object.ReferenceEquals(lhs, rhs))
+            {
+                return true;
+            }
+            if (((object)lhs == null) || ((object)rhs == null))
+            {
+
+                return false;
+            }
+
+            return ((lhs._command == rhs._command));
+        }
+        public static bool operator !=(InsteonCommand lhs, InsteonCommand rhs)
+        {
+            return (!(lhs == rhs));
+        }
+        /// <summary>
+        /// The outbound conversions dereference the instance, so a null command throws.
+        /// </summary>
+        public static implicit operator string(InsteonCommand command)
+        {
+            return command.StringCommand();
+        }
+        public static implicit operator byte(InsteonCommand command)
+        {
+            return command.CommandByte;
+        }
+        /// <summary>
+        /// A string assignment parses hex, then decimal, and throws ArgumentException if neither
+        /// works.
+        /// </summary>
+        public static implicit operator InsteonCommand(string command)
+        {
+            return InsteonCommand.FromString(command);
+        }
+        public static implicit operator InsteonCommand(byte command)
+        {
+            return new InsteonCommand(command);
+        }
+
+
+    }
+}

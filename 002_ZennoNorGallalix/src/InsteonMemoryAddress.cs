@@ -1,0 +1,355 @@
+using System;
+
+
+namespace ZennoNor.Gallalix
+{
+    /// <summary>
+    /// An InsteonMemory address consists of two parts MSB and LSB.  This maps to a 16 bit address.  In general
+    /// it is displayed as a 4 character hex number.
+    /// </summary>
+    public class InsteonMemoryAddress : IComparable<InsteonMemoryAddress>, IEquatable<InsteonMemoryAddress>
+    {
+        /// <summary>
+        /// Held as an int. The int constructor, FromInt and the + and - operators apply no range
+        /// check, so values outside 0..0xFFFF can occur. The byte and string forms keep only the
+        /// low 16 bits.
+        /// </summary>
+        private int _address;
+
+
+
+        /// <summary>
+        /// Constructs an InsteonMemoryAddress from two bytes representative of MSB and LSB.
+        /// </summary>
+        /// <param name="msb">The most significant byte of the address.</param>
+        /// <param name="lsb">The least significant byte of the address.</param>
+        public InsteonMemoryAddress(byte msb, byte lsb)
+        {
+            // Need to shift higher order bytes so they become the high order bits.
+            _address = msb << 8 | lsb;
+        }
+        /// <summary>
+        /// Initializes a new instance of the <see cref="InsteonMemoryAddress"/> class.
+        /// </summary>
+        /// <param name="address">The input memory address to copy.</param>
+        public InsteonMemoryAddress(InsteonMemoryAddress address)
+        {
+            _address = address._address;
+        }
+        /// <summary>
+        /// Initializes a new instance of the <see cref="InsteonMemoryAddress"/> class.
+        /// </summary>
+        /// <param name="address">The address to copy.</param>
+        public InsteonMemoryAddress(int address)
+        {
+            _address = address;
+        }
+
+        /// <summary>
+        /// The memory address as a 4 digit byte string.
+        /// </summary>
+        public String Address
+        {
+            get 
+            {
+                return StringAddress();
+            }
+        }
+        /// <summary>
+        /// Returns the memory addresses MSB as a byte.
+        /// </summary>
+        public byte AddressMSB
+        {
+            get 
+            {
+                // Worked: 0x0FF8 >> 8 gives 0x0F. The byte cast drops anything above bit 15.
+                int msb = _address >> 8;
+                return (byte)msb; 
+            }
+        }
+        /// <summary>
+        /// Returns the memory addresses LSB as a byte.
+        /// </summary>
+        public byte AddressLSB
+        {
+            get 
+            {
+                // The byte cast keeps only the low eight bits; 0x0FF8 gives 0xF8.
+                int lsb = _address;
+                return (byte)lsb;
+            }
+        }
+        /// <summary>
+        /// Returns a memory address as a byte array.
+        /// </summary>
+        public byte[] AddressBytes
+        {
+            get
+            {
+                return GetAddressBytes();
+            }
+        }
+        /// <summary>
+        /// Returns a memory address as a 4 digit string.
+        /// </summary>
+        /// <returns>Returns the address as string.  Postcondition: to string's format will always be in number of digits.</returns>
+        public string StringAddress()
+        {
+            // X2 pads each byte, so the result is always four hex characters. Worked: 0x0FF8
+            // formats as "0FF8".
+            string addr = string.Format("{0:X2}{1:X2}", AddressMSB, AddressLSB);
+            return addr;
+        }
+        /// <summary>
+        /// Returns this MemoryAddress as an array of bytes.  The byte array will be of size 2 and will consist
+        /// of MSB and LSB.
+        /// </summary>
+        /// <returns>A byte array containing this object as two bytes.</returns>
+        public byte[] GetAddressBytes()
+        {
+            byte[] addr = new byte[2];
+            // The MSB comes first, matching the order that FromBytes reads.
+            addr[0] = AddressMSB;
+            addr[1] = AddressLSB;
+            return addr;
+        }
+        /// <summary>
+        /// Returns an int representation of the address so it can be incremented or decremented.
+        /// </summary>
+        public int IntAddress  
+        {
+            get
+            {
+                return _address;
+            }
+        }
+        /// <summary>
+        /// Validates that this addrss is of the right format.
+        /// </summary>
+        public bool IsValid
+        {
+            get
+            {
+                return Validate();
+            }
+        }
+        public bool Validate()
+        {
+            // Address 0 is reserved as invalid. Because == compares values, any address equal to 0
+            // is invalid.
+            if (this == InvalidAddress)
+            {
+                return false;
+            }
+            return true;
+        }
+        public override string ToString()
+        {
+            return StringAddress();
+        }
+
+        public override bool Equals(object obj)
+        {
+            InsteonMemoryAddress other;
+            other = (obj as InsteonMemoryAddress);
+
+            if ((object)other == null)
+            {
+                return false;
+            }
+            return (base.Equals(obj)) && (this == other);
+        }
+
+        public bool Equals(InsteonMemoryAddress p)
+        {
+            return (this == p);
+        }
+
+        public override int GetHashCode()
+        {
+            return _address.GetHashCode();
+        }
+        #region Private members
+        #region Implementation of IComparable<InsteonMemoryAddress>
+        /// <summary>
+        /// Orders by numeric value. A null argument throws.
+        /// </summary>
+        int IComparable<InsteonMemoryAddress>.CompareTo(InsteonMemoryAddress other)
+        {
+            return this._address.CompareTo(other._address);
+        }
+
+        #endregion
+
+        #region Implementation of IEquatable<InsteonMemoryAddress>
+
+        bool IEquatable<InsteonMemoryAddress>.Equals(InsteonMemoryAddress other)
+        {
+            return this._address == other._address;
+        }
+
+        #endregion
+
+        #endregion // Private members
+
+
+
+
+        /// <summary>
+        /// An invalid memory address
+        /// </summary>
+        static InsteonMemoryAddress()
+        {
+            // Zero marks the invalid address.
+            _invalidAddress = new InsteonMemoryAddress((byte)0, (byte)0);
+        }
+
+        public static InsteonMemoryAddress  InvalidAddress
+        {
+            get
+            {
+                return _invalidAddress;
+            }
+        }
+        /// <summary>
+        /// Constructs an InsteonMemoryAddress from a passed in string.
+        /// </summary>
+        /// <param name="address">The string to convert to an InsteonMemoryAddress</param>
+        /// <returns>An InsteonMemoryAddress</returns>
+        public static InsteonMemoryAddress  FromString(string address)
+        {
+            InsteonMemoryAddress result = null;
+
+            // A six-character input is taken to carry a two-character prefix such as "0X", which
+            // is dropped without being checked. Worked: "0X0FF8" becomes "0FF8". A null string
+            // throws here, outside the try.
+            if (address.Length == 6)
+            {
+                address = address.Substring(2);
+            }
+
+            try
+            {
+                // Only the first four characters are read, and anything after them is ignored.
+                // Input shorter than four characters or with non-hex digits is rethrown as
+                // ArgumentException with the original as inner exception.
+                byte msb = byte.Parse(address.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
+                byte lsb = byte.Parse(address.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
+                result = new InsteonMemoryAddress(msb, lsb);
+            }
+            catch (Exception ex)
+            {
+                string message = string.Format("Provided address '{0}' is not in the right format.  INSTEON memory addresses should"
+                    + "be in #### or 0X#### format.", address);
+                throw new ArgumentException(message, "Address", ex);
+            }
+            return result;
+        }
+        /// <summary>
+        /// Constructs an address from a byte string representing the address.
+        /// </summary>
+        /// <param name="address">The byte representation of an INSTEON address.</param>
+        /// <returns>Constructed address.</returns>
+        public static InsteonMemoryAddress FromBytes(byte[] address)
+        {
+            return FromBytes(address, 0);
+        }
+
+        public static InsteonMemoryAddress FromBytes(byte[] address, int offset)
+        {
+            // Needs two bytes from offset, MSB first. Worked: offset 3 needs a length of at least
+            // 5.
+            if (address.Length < 2 + offset)
+            {
+                throw new ArgumentException("Memory address requires at least 3 bytes.", "address");
+            }
+
+            InsteonMemoryAddress result = new InsteonMemoryAddress(address[0 + offset], address[1 + offset]);
+            return result;
+        }
+
+        public static InsteonMemoryAddress FromInt(int address)
+        {
+            InsteonMemoryAddress result = new InsteonMemoryAddress(address);
+            return result;
+        }
+
+        /// <summary>
+        /// Compares two addresses for equality by their numeric value.
+        /// </summary>
+        /// <param name="lhs">The left argument in compare</param>
+        /// <param name="rhs">The right argument in compare</param>
+        /// <returns>True if they are the same.</returns>
+        public static bool operator ==(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        {
+            if (Object.ReferenceEquals(lhs, rhs))
+            {
+                return true;
+            }
+
+            if (((object)lhs == null) || ((object)rhs == null))
+            {
+                return false;
+            }
+
+            return ((lhs._address == rhs._address));
+        }
+        public static bool operator !=(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        {
+            return (!(lhs == rhs));
+        }
+        /// <summary>
+        /// Adds the numeric values of two addresses.
+        /// </summary>
+        /// <param name="lhs">The left address to add</param>
+        /// <param name="rhs">The right address to add.</param>
+        /// <returns>The sum of the two addresses.</returns>
+        public static InsteonMemoryAddress operator +(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        {
+            // The sum is not wrapped to 16 bits. Worked: 0xFFFF plus 1 gives 0x10000, whose string
+            // form is "0000" although it does not equal InvalidAddress.
+            return new InsteonMemoryAddress(lhs._address + rhs._address);
+        }
+        public static InsteonMemoryAddress operator -(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        {
+            // Differences can go negative. Worked: 0 minus 1 gives -1, which shows as "FFFF".
+            return new InsteonMemoryAddress(lhs._address - rhs._address);
+        }
+
+        /// <summary>
+        /// Converts an InsteonMemoryAddress to its string representation.
+        /// </summary>
+        /// <param name="address">The address to convert.</param>
+        /// <returns>A string representation.</returns>
+        public static implicit operator string(InsteonMemoryAddress address)
+        {
+            return address.StringAddress();
+        }
+        public static implicit operator byte[](InsteonMemoryAddress address)
+        {
+            return address.GetAddressBytes();
+        }
+        /// <summary>
+        /// Exposes the raw int, including any out-of-range result of + or -.
+        /// </summary>
+        public static implicit operator int(InsteonMemoryAddress address)
+        {
+            return address._address;
+        }
+
+        public static implicit operator InsteonMemoryAddress(string address)
+        {
+            return InsteonMemoryAddress.FromString(address);
+        }
+        /// <summary>
+        /// Lets an int, such as the result of arithmetic on IntAddress, be assigned directly with
+        /// no range check.
+        /// </summary>
+        public static implicit operator InsteonMemoryAddress(int address)
+        {
+            return InsteonMemoryAddress.FromInt( address );
+        }
+
+        private static InsteonMemoryAddress _invalidAddress;
+    }
+}

@@ -1,0 +1,54 @@
+using ZennoNor.Logging;
+using ZennoNor.Gallalix;
+using ZennoNor.Gallalix.Database;
+
+namespace ZennoNor.Gallalix.Tasks {
+    /// <summary>
+    /// Looks up a device at an address, creates it, and if activation succeeds queues a full sync
+    /// at high priority.
+    /// </summary>
+    public class AutoCreateDeviceTask : BackgroundTask {
+        protected static readonly ILog log = LogManager.GetLogger("AppLog");
+        private InsteonAddress _address = InsteonAddress.InvalidAddress;
+
+        public AutoCreateDeviceTask(InsteonAddress address) {
+            _reportsProgress = true;
+            _reportsStatus = false;
+            _canCancel = true;
+            _canPause = true;
+            _address = address;
+        }
+
+        public override string Title {
+            get {
+                return string.Format("Looking for device {0}", _address);
+            }
+        }
+        protected override void DoWork() {
+            ReportProgress(10, "Starting Search...");
+            log.Notice(Title);
+            
+            InsteonDeviceIdentity identity = InsteonCore.IInsteonCore.GetDeviceIdentity(_address);
+            if (identity != null) {
+                ReportProgress(60, "Device found");
+                DeviceCreationResult createResult = InsteonCore.IInsteonCore.CreateDevice(identity);
+                if (createResult.Success) {
+                    // Reports completion once created, even if activation then fails.
+                    ReportProgress(100, "Device found");
+                    DeviceActivationResult actResult = InsteonCore.IInsteonCore.ActivateDevice(createResult.Device);
+                    if(actResult.Success) {
+                        createResult.Device.SyncAll(false, true, TaskPriority.High, false, false);
+                    }
+                }
+                else {
+                    ReportProgress(100, "Unable to create device");
+                }
+            }
+            else {
+                ReportProgress(100, "Unable to find the device");
+                log.NoticeFormat("Unable to find a device at {0}", _address.StringAddress());
+            }
+            log.NoticeFormat("Finished {0}", Title);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+using System.Windows.Forms;
+
+namespace ZennoNor.MeltaLia.DeviceUIElements {
+    public partial class ApplicanceLincDirectControl {
+
+        private System.ComponentModel.IContainer components;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing) {
+            if (disposing && (components != null)) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Designer generated code
+
+        private void InitializeComponent() {
+            this._tableMain = new System.Windows.Forms.TableLayoutPanel();
+            this._directControl = new ZennoNor.MeltaLia.DeviceUIElements.DirectControlUI();
+            this._statusDisplay = new ZennoNor.MeltaLia.DeviceUIElements.DeviceStatusDisplay();
+            this._pbxImage = new System.Windows.Forms.PictureBox();
+            this._tableMain.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this._pbxImage)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // _tableMain
+            // 
+            this._tableMain.ColumnCount = 2;
+            this._tableMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
+            this._tableMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+            this._tableMain.Controls.Add(this._directControl, 1, 1);
+            this._tableMain.Controls.Add(this._statusDisplay, 1, 0);
+            this._tableMain.Controls.Add(this._pbxImage, 0, 0);
+            this._tableMain.Dock = System.Windows.Forms.DockStyle.Fill;
+            this._tableMain.Location = new System.Drawing.Point(0, 40);
+            this._tableMain.MinimumSize = new System.Drawing.Size(500, 400);
+            this._tableMain.Name = "_tableMain";
+            this._tableMain.RowCount = 2;
+            this._tableMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this._tableMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+            this._tableMain.Size = new System.Drawing.Size(550, 447);
+            this._tableMain.TabIndex = 1;
+            // 
+            // _directControl
+            // 
+            this._directControl.AutoRespond = true;
+            this._directControl.AutoSize = true;
+            this._directControl.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+            this._directControl.Channel = null;
+            this._directControl.Location = new System.Drawing.Point(73, 81);
+            this._directControl.Name = "_directControl";
+            this._directControl.ScriptingNode = null;
+            this._directControl.Size = new System.Drawing.Size(417, 127);
+            this._directControl.TabIndex = 1;
+            // 
+            // _statusDisplay
+            // 
+            this._statusDisplay.AutoSize = true;
+            this._statusDisplay.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+            this._statusDisplay.Location = new System.Drawing.Point(73, 3);
+            this._statusDisplay.Name = "_statusDisplay";
+            this._statusDisplay.Size = new System.Drawing.Size(294, 72);
+            this._statusDisplay.StatusDescription = "";
+            this._statusDisplay.StatusText = "Unknown";
+            this._statusDisplay.TabIndex = 2;
+            // 
+            // _pbxImage
+            // 
+            this._pbxImage.Image = global::ZennoNor.MeltaLia.Properties.Resources.plug_in_64x64;
+            this._pbxImage.Location = new System.Drawing.Point(3, 3);
+            this._pbxImage.Name = "_pbxImage";
+            this._pbxImage.Size = new System.Drawing.Size(64, 64);
+            this._pbxImage.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+            this._pbxImage.TabIndex = 3;
+            this._pbxImage.TabStop = false;
+            // 
+            // ApplicanceLincDirectControl
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.Controls.Add(this._tableMain);
+            this.MinimumSize = new System.Drawing.Size(360, 230);
+            this.Name = "ApplicanceLincDirectControl";
+            this.Size = new System.Drawing.Size(550, 487);
+            this.Controls.SetChildIndex(this._tableMain, 0);
+            this._tableMain.ResumeLayout(false);
+            this._tableMain.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this._pbxImage)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private TableLayoutPanel _tableMain;
+        private DirectControlUI _directControl;
+        private DeviceStatusDisplay _statusDisplay;
+        private PictureBox _pbxImage;
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows.Forms;
+using ZennoNor.Gallalix;
+
+namespace ZennoNor.MeltaLia.DeviceUIElements
+{
+    public partial class GenericDeviceProperties : DevicePropertiesControl
+    {
+        /// <summary>
+        /// Property page with no controls of its own; all behaviour comes from the base.
+        /// </summary>
+        public GenericDeviceProperties()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,111 @@
+namespace ZennoNor.MeltaLia.DeviceUIElements
+{
+	partial class ToggleLincDirectControl
+	{
+		/// <summary> 
+		/// Required designer variable.
+		/// </summary>
+		private System.ComponentModel.IContainer components = null;
+
+		/// <summary> 
+		/// Clean up any resources being used.
+		/// </summary>
+		/// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		#region Component Designer generated code
+
+		/// <summary> 
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this._tableMain = new System.Windows.Forms.TableLayoutPanel();
+			this._directControl = new ZennoNor.MeltaLia.DeviceUIElements.DirectControlUI();
+			this._statusDisplay = new ZennoNor.MeltaLia.DeviceUIElements.DeviceStatusDisplay();
+			this._pbxImage = new System.Windows.Forms.PictureBox();
+			this._tableMain.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this._pbxImage)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// _tableMain
+			// 
+			this._tableMain.ColumnCount = 2;
+			this._tableMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 100F));
+			this._tableMain.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
+			this._tableMain.Controls.Add(this._directControl, 1, 1);
+			this._tableMain.Controls.Add(this._statusDisplay, 1, 0);
+			this._tableMain.Controls.Add(this._pbxImage, 0, 0);
+			this._tableMain.Dock = System.Windows.Forms.DockStyle.Fill;
+			this._tableMain.Location = new System.Drawing.Point(0, 40);
+			this._tableMain.Name = "_tableMain";
+			this._tableMain.RowCount = 2;
+			this._tableMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+			this._tableMain.RowStyles.Add(new System.Windows.Forms.RowStyle());
+			this._tableMain.Size = new System.Drawing.Size(550, 447);
+			this._tableMain.TabIndex = 1;
+			// 
+			// _directControl
+			// 
+			this._directControl.AutoRespond = true;
+			this._directControl.AutoSize = true;
+			this._directControl.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+			this._directControl.Channel = null;
+			this._directControl.Location = new System.Drawing.Point(103, 81);
+			this._directControl.Name = "_directControl";
+			this._directControl.Size = new System.Drawing.Size(324, 98);
+			this._directControl.TabIndex = 1;
+			// 
+			// _statusDisplay
+			// 
+			this._statusDisplay.Anchor = System.Windows.Forms.AnchorStyles.Left;
+			this._statusDisplay.AutoSize = true;
+			this._statusDisplay.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
+			this._statusDisplay.Location = new System.Drawing.Point(103, 3);
+			this._statusDisplay.Name = "_statusDisplay";
+			this._statusDisplay.Size = new System.Drawing.Size(294, 72);
+			this._statusDisplay.StatusDescription = "";
+			this._statusDisplay.StatusText = "Unknown";
+			this._statusDisplay.TabIndex = 2;
+			// 
+			// _pbxImage
+			// 
+			this._pbxImage.Image = global::ZennoNor.MeltaLia.Properties.Resources.togglelinc_64x64;
+			this._pbxImage.Location = new System.Drawing.Point(3, 3);
+			this._pbxImage.Name = "_pbxImage";
+			this._pbxImage.Size = new System.Drawing.Size(64, 64);
+			this._pbxImage.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+			this._pbxImage.TabIndex = 6;
+			this._pbxImage.TabStop = false;
+			// 
+			// ToggleLincDirectControl
+			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.Controls.Add(this._tableMain);
+			this.Name = "ToggleLincDirectControl";
+			this.Size = new System.Drawing.Size(550, 487);
+			this.Controls.SetChildIndex(this._tableMain, 0);
+			this._tableMain.ResumeLayout(false);
+			this._tableMain.PerformLayout();
+			((System.ComponentModel.ISupportInitialize)(this._pbxImage)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+
+		}
+
+		#endregion
+
+		private System.Windows.Forms.TableLayoutPanel _tableMain;
+		private DirectControlUI _directControl;
+		private DeviceStatusDisplay _statusDisplay;
+		private System.Windows.Forms.PictureBox _pbxImage;
+	}
+}

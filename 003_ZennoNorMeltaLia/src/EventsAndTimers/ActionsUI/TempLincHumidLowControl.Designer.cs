@@ -1,0 +1,42 @@
+namespace ZennoNor.MeltaLia.EventsAndTimers.ActionsUI
+{
+    partial class TempLincHumidLowControl
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.cboPoints = new System.Windows.Forms.ComboBox();
+            this.SuspendLayout();
+            // 
+            // cboPoints
+            // 
+            this.cboPoints.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cboPoints.FormattingEnabled = true;
+            this.cboPoints.Location = new System.Drawing.Point(3, 3);
+            this.cboPoints.Name = "cboPoints";
+            this.cboPoints.Size = new System.Drawing.Size(42, 21);
+            this.cboPoints.TabIndex = 2;
+            // 
+            // TempLincHumidLowControl
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.cboPoints);
+            this.Name = "TempLincHumidLowControl";
+            this.Size = new System.Drawing.Size(50, 29);
+            this.ResumeLayout(false);
+        }
+
+        private System.Windows.Forms.ComboBox cboPoints;
+    }
+}
