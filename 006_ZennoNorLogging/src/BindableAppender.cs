@@ -541,7 +541,7 @@ namespace ZennoNor.Logging
                 {
                     if (value == null)
                     {
-                        log4net.Util.LogLog.Warn("TextWriterAppender: You have tried to set a null error-handler.");
+                        log4net.Util.LogLog.Warn(typeof(BindableAppender), "TextWriterAppender: You have tried to set a null error-handler.");
                     }
                     else
                     {

@@ -590,7 +590,7 @@ namespace ZennoNor.Logging
 				{
 					if (value == null)
 					{
-						log4net.Util.LogLog.Warn("TextWriterAppender: You have tried to set a null error-handler.");
+						log4net.Util.LogLog.Warn(typeof(BindableAppenderEx), "TextWriterAppender: You have tried to set a null error-handler.");
 					}
 					else
 					{
