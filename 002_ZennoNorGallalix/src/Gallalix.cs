@@ -885,6 +885,8 @@ namespace ZennoNor.Gallalix
             AllLinkCleanup_NAK      = 7
         }
 
+        private byte _flags;
+
         #region Constructors
 
         public GallalixMessageFlags( byte flags )

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ZennoNor.Core.Plm;
 using ZennoNor.Logging;
 using ZennoNor.Settings;
 

@@ -57,4 +57,147 @@ namespace ZennoNor.Gallalix
         Normal,
         High
     }
+
+    /// <summary>
+    /// What the gateway made of a command: sent, acknowledged (Completed), refused or not tried.
+    /// </summary>
+    public enum GatewayCommandResult
+    {
+        None,
+        Sent,
+        Completed,
+        Failed,
+        FailedFromId,
+        GatewayBusy,
+        NoGatewayAvailable
+    }
+
+    public enum CoreStatus
+    {
+        Initializing,
+        Ready,
+        ShuttingDown,
+        Closed
+    }
+
+    public enum GatewayStatus
+    {
+        NoGatewayAvailable,
+        GatewayReady
+    }
+
+    public enum DatabaseStatus
+    {
+        None,
+        Synchronized,
+        PendingSynch,
+        Synchronizing,
+        DeviceReset
+    }
+
+    /// <summary>
+    /// UnknownDevice is 0, so a device that was never reached reads as unknown.
+    /// </summary>
+    public enum DeviceStatus
+    {
+        UnknownDevice,
+        Good,
+        StatusPending,
+        Unreachable
+    }
+
+    public enum DeviceEvent
+    {
+        PropertiesChanged,
+        opFlagsChanged,
+        DatabaseChanged,
+        DisplayNameChange,
+        GroupCountChanged,
+        GroupNameChanged,
+        RoomChanged
+    }
+
+    /// <summary>
+    /// The values are the on-level bytes sent to the fan, so they must not be renumbered.
+    /// </summary>
+    public enum FanSpeed : byte
+    {
+        Off = 0x00,
+        Low = 0x55,
+        Medium = 0xAA,
+        High = 0xFF
+    }
+
+    public enum ButtonMode
+    {
+        Four,
+        Six,
+        Eight,
+        MasterMode
+    }
+
+    public enum ButtonBehavior
+    {
+        ToggleMode,
+        ScaleMode
+    }
+
+    public enum ButtonActions
+    {
+        Tap,
+        Hold
+    }
+
+    public enum AllLinkCleanupStatus
+    {
+        Completed,
+        Failed
+    }
+
+    public enum BackgroundTaskStatus
+    {
+        None,
+        Queued,
+        Started,
+        Running,
+        Paused,
+        CancelRequested,
+        Canceled,
+        Completed,
+        Failed
+    }
+
+    /// <summary>
+    /// What a device type supports, read from its catalogue record.
+    /// </summary>
+    [System.Flags]
+    public enum DeviceFeature
+    {
+        None = 0,
+        KeypadBasedFirmware = 0x001,
+        LedDimmable = 0x002,
+        SpeakerSupport = 0x004,
+        AppRetrySupport = 0x008,
+        BlinkOnErrorSupport = 0x010,
+        KeyBeep = 0x020,
+        KeypadBlinkOnTx = 0x040,
+        DetachableLoad = 0x080,
+        ControllerOnly = 0x100,
+        ResponderOnly = 0x200
+    }
+
+    /// <summary>
+    /// The second command byte of the set-operating-flags command; the values go on the wire.
+    /// </summary>
+    public enum DeviceSetFlagCommand : byte
+    {
+        SetPowerlineON = 0x10,
+        SetPowerlineOFF = 0x11,
+        SetRadioON = 0x12,
+        SetRadioOFF = 0x13,
+        SetYakityYakON = 0x14,
+        SetYakityYakOFF = 0x15,
+        SetHopIfModifiedSyncON = 0x16,
+        SetHopIfModifiedSyncOFF = 0x17
+    }
 }

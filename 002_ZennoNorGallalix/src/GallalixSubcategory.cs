@@ -79,6 +79,10 @@ namespace ZennoNor.Gallalix
             get { return _invalidSubcategory; }
         }
 
+        // Subcategories of GallalixCategory.Gateways.
+        public static readonly GallalixSubcategory GatewaysPLM = new GallalixSubcategory((byte)0x01);
+        public static readonly GallalixSubcategory GatewaysAccessPoint = new GallalixSubcategory((byte)0x02);
+
         #region Public Static Methods
         /// <summary>
         /// Text that Converter.TryByteFromHex rejects throws ArgumentException with parameter name

@@ -130,6 +130,10 @@ namespace ZennoNor.Gallalix
             get { return _maximumTemp; }
         }
 
+        // 68 and 76 degrees, in half-degree steps: the default heat and cool set points.
+        public static readonly GallalixTemperature T68 = new GallalixTemperature((byte)136);
+        public static readonly GallalixTemperature T76 = new GallalixTemperature((byte)152);
+
         /// <summary>
         /// Reads degrees, not a hex code. Parsing uses the current culture and NumberStyles.Number.
         /// Unparsable text returns null rather than throwing.

@@ -28,6 +28,22 @@ namespace ZennoNor.Gallalix {
 
 
 
+    public class WriteByteResult {
+        private GatewayCommandResult _result;
+
+
+        internal WriteByteResult(GatewayCommandResult result) {
+            _result = result;
+        }
+
+
+        public GatewayCommandResult Result { get { return _result; } }
+
+        public bool Success { get { return _result == GatewayCommandResult.Completed; } }
+    }
+
+
+
     public class SendMessageResult {
         private GallalixMessage _message;
         private GallalixMessage _reply;

@@ -1,6 +1,6 @@
 using System;
 using ZennoNor.Gallalix;
-using ZennoNor.Gallalix.XML;
+using ZennoNor.Gallalix.Database;
 using ZennoNor.X10;
 
 namespace ZennoNor.Gallalix

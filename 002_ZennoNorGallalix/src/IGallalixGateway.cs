@@ -2,7 +2,6 @@
 
 using ZennoNor.X10;
 using ZennoNor.Logging;
-using ZennoNor.Communications;
 
 #endregion
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ZennoNor.Settings;
-using ZennoNor.Communications;
 
 
 namespace ZennoNor.Gallalix

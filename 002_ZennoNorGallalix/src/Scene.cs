@@ -899,7 +899,7 @@ namespace ZennoNor.Gallalix
             return result;
         }
 
-        private string TranslateCommand(byte c1, byte c2)
+        internal static string TranslateCommand(byte c1, byte c2)
         {
             switch (c1)
             {

@@ -23,7 +23,7 @@ namespace ZennoNor.Gallalix {
 
 
         public SystemMode mode;
-        public FanMode fan;
+        public TempLincFan fan;
 
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace ZennoNor.Gallalix {
             this.backlightSeconds = 10;
             this.modeChangeDelay = 2;      //seconds
             this.mode = SystemMode.Auto;
-            this.fan = FanMode.Auto;
+            this.fan = TempLincFan.Auto;
 
         }
 

@@ -1,4 +1,3 @@
-using GallalixLib;
 using ZennoNor.Logging;
 
 namespace ZennoNor.Gallalix

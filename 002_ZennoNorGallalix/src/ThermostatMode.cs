@@ -174,6 +174,8 @@ namespace ZennoNor.Gallalix
             get { return _invalidMode; }
         }
 
+        public static readonly ThermostatMode Auto = new ThermostatMode((byte)3);
+
         #endregion
 
         #region Public Static Methods

@@ -364,7 +364,7 @@ namespace ZennoNor.Gallalix.Channels
     /// Makes at most two attempts. Each failure sleeps 250 ms, including after the last, so two
     /// failures block the calling thread about 500 ms plus handler time. The result is logged once.
     /// </summary>
-    bool IScriptingNode.PerformAction(Action action)
+    bool IScriptingNode.PerformAction(Scripting.Action action)
     {
       bool rc = false;
 
@@ -404,7 +404,7 @@ namespace ZennoNor.Gallalix.Channels
     /// Runs PerformAction, retries included, on a thread-pool thread. The delegate itself is passed
     /// as the async state so EndPerformAction can recover it.
     /// </summary>
-    IAsyncResult IScriptingNode.BeginPerformAction(Action action, AsyncCallback callBack)
+    IAsyncResult IScriptingNode.BeginPerformAction(Scripting.Action action, AsyncCallback callBack)
     {
       ActionHandler handler = new ActionHandler(((IScriptingNode)this).PerformAction);
       if (handler != null)

@@ -7,12 +7,8 @@ namespace ZennoNor.Gallalix.Database
 
 	using X10;
 	using ZennoNor.Logging;
-	using ZennoNor.Serial;
 	using ZennoNor.Gallalix.Links;
-	using ZennoNor.Gallalix.Scenes;
-	using ZennoNor.Gallalix.Messages;
 
-	using GallalixCore = ZennoNor.Gallalix.Core.Gallalix;
 
 	/// <summary>
 	/// This abstract class manages reading and writing the device link database.

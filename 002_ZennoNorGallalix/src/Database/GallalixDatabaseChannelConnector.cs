@@ -1,7 +1,6 @@
 using System;
 
 using ZennoNor.Gallalix;
-using ZennoNor.Gallalix.XML;
 using ZennoNor.Gallalix.Links;
 using ZennoNor.Logging;
 using ZennoNor.Gallalix.Reports;
@@ -26,7 +25,4 @@ namespace ZennoNor.Gallalix.Database
 
     #endregion DBRecordState Enum
 
-    // Track increment requests to the database so that
-    // we know when all efforts are complete.
-    public delegate void OnFinishedIncrementCB( DBIncrementTracking tracking );
 }

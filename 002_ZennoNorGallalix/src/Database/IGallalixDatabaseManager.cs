@@ -79,5 +79,7 @@ namespace ZennoNor.Gallalix.Database
 
         bool DeleteAllRecordsForAddress(GallalixAddress address);
 
+        void FireDatabaseChangedEvent_Args(EventArgs e);
+
     }
 }

@@ -65,7 +65,7 @@ namespace ZennoNor.Gallalix.Links
                     if (link.Visible)
                     {
                         LinkDiagnostics.LinkProblems problem = LinkDiagnostics.GetLinkProblem(link);
-                        if (problem != LinkDiagnostics.LinkProblems.NoProblem)
+                        if (problem != LinkDiagnostics.LinkProblems.None)
                         {
                             HalfLink halfLink = new HalfLink(link, problem);
                             // Links in special groups (0 or above 0xF0) are never reported.

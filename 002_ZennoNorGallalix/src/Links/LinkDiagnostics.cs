@@ -1,5 +1,3 @@
-using ZennoNor.GallalixCore;
-using GallalixLib;
 using ZennoNor.Gallalix.Tasks;
 using ZennoNor.Logging;
 
@@ -177,7 +175,7 @@ namespace ZennoNor.Gallalix.Links
                     string controllerName = controllerAddressString;
                     // This reads ResponderLink, which GetLinkProblem never leaves null for this
                     // problem, so ResponderLink must be set by the caller.
-                    IGallalixDevice controllerDevice = IGallalixCore.GetActiveDevice(link.ResponderLink.Controller);
+                    IGallalixDevice controllerDevice = GallalixCore.IGallalixCore.GetActiveDevice(link.ResponderLink.Controller);
                     if (controllerDevice != null)
                     {
                         controllerName = controllerDevice.DisplayName;
@@ -190,7 +188,7 @@ namespace ZennoNor.Gallalix.Links
                 case LinkProblems.ResponderNotSynchronized:
                     string responderName = responderAddressString;
                     // Likewise, this needs ControllerLink to be set.
-                    IGallalixDevice responderDevice = IGallalixCore.GetActiveDevice(link.ControllerLink.Responder);
+                    IGallalixDevice responderDevice = GallalixCore.IGallalixCore.GetActiveDevice(link.ControllerLink.Responder);
                     if (responderDevice != null)
                     {
                         responderName = responderDevice.DisplayName;
@@ -221,7 +219,7 @@ namespace ZennoNor.Gallalix.Links
                 IGallalixDevice controller = null;
                 // The controller address comes from the responder side's record, because the
                 // controller side is the missing one.
-                controller = IGallalixCore.GetActiveDevice(link.ResponderLink.Controller);
+                controller = GallalixCore.IGallalixCore.GetActiveDevice(link.ResponderLink.Controller);
                 if (controller == null)
                 {
                     return LinkProblems.ControllerDeviceMissing;
@@ -238,7 +236,7 @@ namespace ZennoNor.Gallalix.Links
             else if (link.ResponderLink == null)
             {
                 // the responder link is missing
-                IGallalixDevice responder = IGallalixCore.GetActiveDevice(link.ControllerLink.Responder);
+                IGallalixDevice responder = GallalixCore.IGallalixCore.GetActiveDevice(link.ControllerLink.Responder);
                 if (responder == null)
                 {
                     return LinkProblems.ResponderDeviceMissing;
@@ -348,7 +346,7 @@ namespace ZennoNor.Gallalix.Links
                 return false;
             }
             _log.Debug("Fixing missing controller link...");
-            IGallalixDevice controller = IGallalixCore.GetActiveDevice(link.ResponderLink.Controller);
+            IGallalixDevice controller = GallalixCore.IGallalixCore.GetActiveDevice(link.ResponderLink.Controller);
             // GetLinkProblem has already found this device, so controller is not null here.
             IGallalixControllerChannel[] controllerChannels = controller.GetControllerChannels();
 
@@ -398,7 +396,7 @@ namespace ZennoNor.Gallalix.Links
             {
                 return false;
             }
-            IGallalixDevice responder = IGallalixCore.GetActiveDevice(link.ControllerLink.Responder);
+            IGallalixDevice responder = GallalixCore.IGallalixCore.GetActiveDevice(link.ControllerLink.Responder);
             // Unlike the controller path, this checks for a null channel array and always uses the
             // first channel, with no group match.
             IGallalixResponderChannel[] responderChannels = responder.GetResponderChannels();
@@ -513,7 +511,7 @@ namespace ZennoNor.Gallalix.Links
         private static void SearchForDevice(GallalixAddress address)
         {
             AutoCreateDeviceTask task = new AutoCreateDeviceTask(address);
-            IGallalixCore.QueueBackgroundTask(task, TaskPriority.High);
+            GallalixCore.IGallalixCore.QueueBackgroundTask(task, TaskPriority.High);
         }
 
         /// <summary>
@@ -521,7 +519,7 @@ namespace ZennoNor.Gallalix.Links
         /// </summary>
         private static void RefreshDevice(GallalixAddress address)
         {
-            IGallalixDevice device = IGallalixCore.GetActiveDevice(address);
+            IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(address);
             if (device != null)
             {
                 device.UpdateDeviceInfo(true, false, TaskPriority.High);
@@ -530,7 +528,7 @@ namespace ZennoNor.Gallalix.Links
 
         private static void SynchDevice(GallalixAddress address)
         {
-            IGallalixDevice device = IGallalixCore.GetActiveDevice(address);
+            IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(address);
             if (device != null)
             {
                 device.SyncDatabase(false, true, TaskPriority.High, false, false);

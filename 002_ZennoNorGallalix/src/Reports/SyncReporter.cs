@@ -5,7 +5,6 @@ using ZennoNor.Settings;
 
 using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Links;
-using ZennoNor.Gallalix.XML;
 
 namespace ZennoNor.Gallalix.Reports
 {

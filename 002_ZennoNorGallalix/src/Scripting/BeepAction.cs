@@ -1,7 +1,6 @@
 using System;
 
 using ZennoNor.Settings;
-using ZennoNor.Devices;
 
 namespace ZennoNor.Gallalix.Scripting
 {

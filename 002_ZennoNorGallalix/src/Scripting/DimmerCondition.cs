@@ -11,7 +11,7 @@ namespace ZennoNor.Gallalix.Scripting
 	{
 		#region Fields
 		protected RelationalOperator 	_operator;
-		protected InsteonOnLevel		_onLevel = InsteonOnLevel.MaximumOnLevel;
+		protected GallalixOnLevel		_onLevel = GallalixOnLevel.MaximumOnLevel;
 		#endregion
 		
 		#region Constructors
@@ -41,10 +41,10 @@ namespace ZennoNor.Gallalix.Scripting
 			// Missing keys fall back to EQ and the maximum on level, matching the field default
 			// for the level.
 			_operator = node.GetValue<RelationalOperator>("operator", RelationalOperator.EQ);
-			// Stored as text and converted by InsteonOnLevel's explicit string cast; StringOnLevel
+			// Stored as text and converted by GallalixOnLevel's explicit string cast; StringOnLevel
 			// on save produces the text read back here.
-			_onLevel = (InsteonOnLevel)node.GetStringValue("onLevel",
-				InsteonOnLevel.MaximumOnLevel.StringOnLevel());
+			_onLevel = (GallalixOnLevel)node.GetStringValue("onLevel",
+				GallalixOnLevel.MaximumOnLevel.StringOnLevel());
 			return base.OnLoad(node);
 		}
 		/// <summary>
@@ -74,7 +74,7 @@ namespace ZennoNor.Gallalix.Scripting
 			get { return _operator; }
 			set { _operator = value; }
 		}
-		public InsteonOnLevel OnLevel {
+		public GallalixOnLevel OnLevel {
 			get { return _onLevel; }
 			set { _onLevel = value; }
 		}
@@ -88,9 +88,9 @@ namespace ZennoNor.Gallalix.Scripting
 	public static class OnLevelEvaluator {
 		/// <summary>
 		/// Evaluates a <see cref="DimmerCondition"/> object instance with the specified
-		/// <see cref="InsteonOnLevel"/>.
+		/// <see cref="GallalixOnLevel"/>.
 		/// </summary>
-		public static bool Evaluate(DimmerCondition condition, InsteonOnLevel currentLevel) {
+		public static bool Evaluate(DimmerCondition condition, GallalixOnLevel currentLevel) {
 			// A missing condition or level evaluates as not met rather than throwing.
 			if (condition == null || currentLevel == null) return false;
 			bool evalValue = false;
@@ -98,7 +98,7 @@ namespace ZennoNor.Gallalix.Scripting
 			// Operators without a case leave the result false.
 			switch (condition.Operator) {
 				case RelationalOperator.EQ:
-					// Relies on InsteonOnLevel's == and relational operators for comparison by
+					// Relies on GallalixOnLevel's == and relational operators for comparison by
 					// level.
 					evalValue = (currentLevel == condition.OnLevel);
 					break;

@@ -1,6 +1,6 @@
 using System;
 using System.Threading;
-using ZennoNor.Devices.Gallalix;
+using ZennoNor.Gallalix.Devices;
 using ZennoNor.Settings;
 
 namespace ZennoNor.Gallalix.Scripting

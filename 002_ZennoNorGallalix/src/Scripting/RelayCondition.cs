@@ -1,4 +1,4 @@
-using ZennoNor.Devices.Gallalix;
+using ZennoNor.Gallalix.Devices;
 using ZennoNor.Settings;
 
 namespace ZennoNor.Gallalix.Scripting

@@ -73,7 +73,7 @@ namespace ZennoNor.Gallalix.Scripting
                 // on.
                 if (string.IsNullOrEmpty(_csvFile))
                 {
-                    _csvFile = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "iMeterData.csv");
+                    _csvFile = global::System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "iMeterData.csv");
                 }
                 return "Save data to: " + _csvFile;
             }

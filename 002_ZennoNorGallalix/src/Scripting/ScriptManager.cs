@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using ZennoNor.Settings;
-using X10;
+using ZennoNor.X10;
 using ZennoNor.Logging;
 
 namespace ZennoNor.Gallalix.Scripting

@@ -92,24 +92,24 @@ namespace ZennoNor.Gallalix.Scripting
             return id;
         }
 
-        public static ScriptingSourceID GetID(IInsteonChannel channel)
+        public static ScriptingSourceID GetID(IGallalixChannel channel)
         {
             Dictionary<string, string> attributes = new Dictionary<string, string>();
             attributes.Add("address", channel.Device.Address.StringAddress());
             attributes.Add("channelID", channel.ChannelID.ToString());
-            ScriptingSourceID id = CreateID(ScriptingSourceType.InsteonDevice, attributes);
+            ScriptingSourceID id = CreateID(ScriptingSourceType.GallalixDevice, attributes);
             
             return id;
         }
 
-        public static ScriptingSourceID GetID(IInsteonDevice device)
+        public static ScriptingSourceID GetID(IGallalixDevice device)
         {
             Dictionary<string, string> attributes = new Dictionary<string, string>();
             attributes.Add("address", device.Address.StringAddress());
             // Channel ID "0" makes a device share one identity with its own channel 0, as produced
             // by GetID(channel).
             attributes.Add("channelID", "0");
-            ScriptingSourceID id = CreateID(ScriptingSourceType.InsteonDevice, attributes);
+            ScriptingSourceID id = CreateID(ScriptingSourceType.GallalixDevice, attributes);
 
             return id;
         }

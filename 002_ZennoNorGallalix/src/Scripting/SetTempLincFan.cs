@@ -4,25 +4,6 @@ using ZennoNor.Settings;
 namespace ZennoNor.Gallalix.Scripting
 {
 	/// <summary>
-	/// The stored byte values are 0x00 for Auto, 0x01 for On and 0xFF for Unknown.
-	/// </summary>
-	public enum TempLincFan : byte
-	{
-		/// <summary>
-		/// Default value.
-		/// </summary>
-		Unknown = 0xFF,
-		/// <summary>
-		/// Auto Mode
-		/// </summary>
-		Auto = 0x00,
-		/// <summary>
-		/// Always mode
-		/// </summary>
-		On = 0x01
-	}
-
-	/// <summary>
 	/// Scripting action object that can change the fan mode of a Temp Linc thermostat
 	/// </summary>
 	public class SetTempLincFan : Action

@@ -1,6 +1,5 @@
 using System;
-using ZennoNor.Devices;
-using ZennoNor.Devices.Gallalix;
+using ZennoNor.Gallalix.Devices;
 using ZennoNor.Settings;
 
 namespace ZennoNor.Gallalix.Scripting

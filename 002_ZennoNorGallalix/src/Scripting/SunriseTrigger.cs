@@ -1,8 +1,5 @@
 using System;
 using ZennoNor.Settings;
-using ZennoNor.Gallalix.Command;
-using ZennoNor.Gallalix.Device;
-using ZennoNor.Gallalix.Connection;
 using ZennoNor.Gallalix.Scripting.Triggers;
 
 namespace ZennoNor.Gallalix.Scripting

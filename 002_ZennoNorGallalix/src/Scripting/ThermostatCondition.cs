@@ -11,7 +11,7 @@ namespace ZennoNor.Gallalix.Scripting
 		/// Defaults match the load fallbacks: mode "Auto" and temperature "78".
 		/// </summary>
 		protected ThermostatMode		_thermostatMode = ThermostatMode.FromString("Auto");
-		protected InsteonTemperature	_temperature = InsteonTemperature.FromTempString("78");
+		protected GallalixTemperature	_temperature = GallalixTemperature.FromTempString("78");
 		#endregion
 		#region Constructors
 		/// <summary>
@@ -43,7 +43,7 @@ namespace ZennoNor.Gallalix.Scripting
 			_operator		= node.GetValue<RelationalOperator>("operator", RelationalOperator.EQ);
 			// Load uses FromString while the field default uses FromTempString; save writes
 			// StringTemperature.
-			_temperature	= InsteonTemperature.FromString(node.GetStringValue("temperature", "78"));
+			_temperature	= GallalixTemperature.FromString(node.GetStringValue("temperature", "78"));
 
 			return base.OnLoad(node);
 		}
@@ -78,7 +78,7 @@ namespace ZennoNor.Gallalix.Scripting
 			get { return _thermostatMode; }
 			set { _thermostatMode = value; }
 		}
-		public InsteonTemperature Temperature {
+		public GallalixTemperature Temperature {
 			get { return _temperature; }
 			set { _temperature = value; }
 		}

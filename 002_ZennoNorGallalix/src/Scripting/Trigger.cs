@@ -1,7 +1,4 @@
 using ZennoNor.Settings;
-using ZennoNor.Gallalix.Command;
-using ZennoNor.Gallalix.Device;
-using ZennoNor.Gallalix.Connection;
 using ZennoNor.Utilities;
 
 namespace ZennoNor.Gallalix.Scripting

@@ -22,7 +22,7 @@ namespace ZennoNor.Gallalix.Scripting
 	{
 		#region Fields
 		private uint				_sceneID;
-		private InsteonAddress	_gatewayIID = InsteonAddress.InvalidAddress;
+		private GallalixAddress	_gatewayIID = GallalixAddress.InvalidAddress;
 		private byte				_gatewayGroup;
 		private bool				groupRequired;
 		#endregion
@@ -70,8 +70,8 @@ namespace ZennoNor.Gallalix.Scripting
 			ISettingNode subnode = node.GetFirstChild("source", false);
 			if (subnode != null) {
 				_sceneID = subnode.GetValue<uint>("sceneID", 0);
-				_gatewayIID = InsteonAddress.FromString(subnode.GetStringValue("gateway",
-					InsteonAddress.InvalidAddress.StringAddress()));
+				_gatewayIID = GallalixAddress.FromString(subnode.GetStringValue("gateway",
+					GallalixAddress.InvalidAddress.StringAddress()));
 				// No default is passed here, unlike the neighbouring reads.
 				_gatewayGroup = subnode.GetValue<byte>("gatewayGroup");
 				groupRequired = subnode.GetValue<bool>("groupRequired", false);
@@ -116,7 +116,7 @@ namespace ZennoNor.Gallalix.Scripting
 		/// Returns the address of the gateway thru which to change the 
 		/// state of the scene.
 		/// </summary>
-		public InsteonAddress	GatewayID {
+		public GallalixAddress	GatewayID {
 			get { return _gatewayIID; }
 			set { _gatewayIID = value; }
 		}

@@ -9,9 +9,9 @@ namespace ZennoNor.Gallalix.Tasks {
     /// </summary>
     public class AutoCreateDeviceTask : BackgroundTask {
         protected static readonly ILog log = LogManager.GetLogger("AppLog");
-        private InsteonAddress _address = InsteonAddress.InvalidAddress;
+        private GallalixAddress _address = GallalixAddress.InvalidAddress;
 
-        public AutoCreateDeviceTask(InsteonAddress address) {
+        public AutoCreateDeviceTask(GallalixAddress address) {
             _reportsProgress = true;
             _reportsStatus = false;
             _canCancel = true;
@@ -28,14 +28,14 @@ namespace ZennoNor.Gallalix.Tasks {
             ReportProgress(10, "Starting Search...");
             log.Notice(Title);
             
-            InsteonDeviceIdentity identity = InsteonCore.IInsteonCore.GetDeviceIdentity(_address);
+            GallalixDeviceIdentity identity = GallalixCore.IGallalixCore.GetDeviceIdentity(_address);
             if (identity != null) {
                 ReportProgress(60, "Device found");
-                DeviceCreationResult createResult = InsteonCore.IInsteonCore.CreateDevice(identity);
+                DeviceCreationResult createResult = GallalixCore.IGallalixCore.CreateDevice(identity);
                 if (createResult.Success) {
                     // Reports completion once created, even if activation then fails.
                     ReportProgress(100, "Device found");
-                    DeviceActivationResult actResult = InsteonCore.IInsteonCore.ActivateDevice(createResult.Device);
+                    DeviceActivationResult actResult = GallalixCore.IGallalixCore.ActivateDevice(createResult.Device);
                     if(actResult.Success) {
                         createResult.Device.SyncAll(false, true, TaskPriority.High, false, false);
                     }

@@ -41,13 +41,13 @@ namespace ZennoNor.Gallalix.Tasks {
                 return;
             }
 
-            InsteonDeviceList sd = InsteonCore.IInsteonCore.ActiveDevices;
+            GallalixDeviceList sd = GallalixCore.IGallalixCore.ActiveDevices;
             if (sd == null) {
                 return;
             }
 
-            if (InsteonCore.IInsteonCore.GatewayStatus == GatewayStatus.GatewayReady) { //only do this if we have a stable, ready gateway
-                IInsteonGateway gw = InsteonCore.IInsteonCore.GetCurrentGateway();
+            if (GallalixCore.IGallalixCore.GatewayStatus == GatewayStatus.GatewayReady) { //only do this if we have a stable, ready gateway
+                IGallalixGateway gw = GallalixCore.IGallalixCore.GetCurrentGateway();
                 if (gw != null) {
                     int count, maint;
                     // The device list is locked for the whole pass so it cannot change while it is
@@ -57,7 +57,7 @@ namespace ZennoNor.Gallalix.Tasks {
                         // the loop.
                         count = sd.Count + 1;
                         maint = 0;
-                        foreach (IInsteonDevice device in sd.Values) {
+                        foreach (IGallalixDevice device in sd.Values) {
                             if (!device.DeviceSleeps()) {
                                 string localizedMessage = string.Format("Performing maintenance on {0}, {1}", device.DisplayName, device.Address.StringAddress());
                                 ReportProgress(count, maint++, localizedMessage);
@@ -73,11 +73,11 @@ namespace ZennoNor.Gallalix.Tasks {
                     // Runs after every device has queued its sync, and only while a gateway is
                     // ready.
                     gw.GatewayPerformDBCleanup();
-                    InsteonCore.IInsteonCore.QueueBackgroundTask(new Insteon.Tasks.SpiderTask(), Insteon.TaskPriority.Normal);
+                    GallalixCore.IGallalixCore.QueueBackgroundTask(new Tasks.SpiderTask(), TaskPriority.Normal);
 
                     if (GlobalSettings.Instance.CreateChangeReport) {
                         CreateChangeReportTask creatTask = new CreateChangeReportTask(GlobalSettings.Instance.ChangeReportEmails);
-                        InsteonCore.IInsteonCore.QueueBackgroundTask(creatTask, Insteon.TaskPriority.Normal);
+                        GallalixCore.IGallalixCore.QueueBackgroundTask(creatTask, TaskPriority.Normal);
                     }
                 }
             }

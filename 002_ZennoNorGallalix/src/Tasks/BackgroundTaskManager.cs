@@ -576,9 +576,9 @@ namespace ZennoNor.Gallalix.Tasks
                                 {
                                     string taskName = taskNode.GetStringValue("name", String.Empty);
                                     // A missing priority reads as 2, which maps to Normal. Only 1
-                                    // maps to Immediate.
+                                    // maps to High.
                                     int priority = taskNode.GetValue<int>("priority", 2);
-                                    TaskPriority tp = priority == 1 ? TaskPriority.Immediate : TaskPriority.Normal;
+                                    TaskPriority tp = priority == 1 ? TaskPriority.High : TaskPriority.Normal;
                                     // These tags must match the ones SaveTask writes.
                                     if (taskName == "DBS")
                                     {

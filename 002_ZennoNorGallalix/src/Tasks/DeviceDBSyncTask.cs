@@ -1,5 +1,6 @@
 using System;
 using ZennoNor.Logging;
+using ZennoNor.Gallalix.Database;
 
 namespace ZennoNor.Gallalix.Tasks
 {

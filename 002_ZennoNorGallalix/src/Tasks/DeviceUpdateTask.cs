@@ -11,13 +11,13 @@ namespace ZennoNor.Gallalix.Tasks {
         UpdateDeviceDelegate _updateDelegate;
         string _displayName = string.Empty;
 
-        public DeviceUpdateTask(IInsteonDevice device, UpdateDeviceDelegate updateDelegate) {
+        public DeviceUpdateTask(IGallalixDevice device, UpdateDeviceDelegate updateDelegate) {
             _updateDelegate = updateDelegate;
             _displayName = device.DisplayName + " " + (string)device.Address;
             _deviceAddress = device.Address;
         }
 
-        public DeviceUpdateTask(IInsteonDevice device, bool force, UpdateDeviceDelegate updateDeleage)
+        public DeviceUpdateTask(IGallalixDevice device, bool force, UpdateDeviceDelegate updateDeleage)
             : this(device, updateDeleage) {
             _force = force;
         }
@@ -28,7 +28,7 @@ namespace ZennoNor.Gallalix.Tasks {
 
         protected override void DoWork() {
             log.Info(Title);
-            IInsteonDevice device = InsteonCore.IInsteonCore.GetActiveDevice(_deviceAddress);
+            IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(_deviceAddress);
             // Throws if the device is no longer active, since the lookup result is not checked for
             // null.
             if(device.DeviceSleeps()) {

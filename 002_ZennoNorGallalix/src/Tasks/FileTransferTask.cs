@@ -12,7 +12,7 @@ namespace ZennoNor.Gallalix.Tasks {
         private string _filename = string.Empty;
         string _displayName = string.Empty;
         string _title = string.Empty;
-        public FileTransferTask(IInsteonDevice device, string filename, FileTransferDelegate myDelegate) {
+        public FileTransferTask(IGallalixDevice device, string filename, FileTransferDelegate myDelegate) {
             _filename = filename;
             _delegate = myDelegate;
             _displayName = device.DisplayName + " " + (string)device.Address;

@@ -38,8 +38,8 @@ namespace ZennoNor.Gallalix.Tasks {
         /// <summary>
         /// Returns whatever the core queue returns for this task.
         /// </summary>
-        public bool Queue(Insteon.TaskPriority priority) {
-            return InsteonCore.IInsteonCore.QueueBackgroundTask(this, priority);
+        public bool Queue(TaskPriority priority) {
+            return GallalixCore.IGallalixCore.QueueBackgroundTask(this, priority);
         }
     }
 }

@@ -8,10 +8,10 @@ namespace ZennoNor.Gallalix.Tasks {
     /// </summary>
     public class GetDeviceIdentityTask : BackgroundTask {
         protected static readonly ILog log = LogManager.GetLogger("AppLog");
-        InsteonDeviceIdentity _identity;
-        InsteonAddress _address = InsteonAddress.InvalidAddress;
+        GallalixDeviceIdentity _identity;
+        GallalixAddress _address = GallalixAddress.InvalidAddress;
 
-        public GetDeviceIdentityTask(InsteonAddress address) {
+        public GetDeviceIdentityTask(GallalixAddress address) {
             _reportsProgress = false;
             _reportsStatus = false;
             _canCancel = true;
@@ -25,11 +25,11 @@ namespace ZennoNor.Gallalix.Tasks {
 
         protected override void DoWork() {
             log.Info(Title);
-            _identity = InsteonCore.IInsteonCore.GetDeviceIdentity(_address);
+            _identity = GallalixCore.IGallalixCore.GetDeviceIdentity(_address);
             log.InfoFormat("Finished {0}", Title);
         }
 
-        public InsteonDeviceIdentity Identity {
+        public GallalixDeviceIdentity Identity {
             get {
                 return _identity;
             }

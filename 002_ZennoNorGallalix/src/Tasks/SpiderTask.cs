@@ -18,8 +18,8 @@ namespace ZennoNor.Gallalix.Tasks {
         /// Only the last queued SpiderTask runs, so several requests become one pass.
         /// </summary>
         private static int _count = 0;
-        private Dictionary<InsteonAddress, bool> _devices = new Dictionary<InsteonAddress, bool>();
-        private List<InsteonAddress> _skippedDevices = new List<InsteonAddress>();
+        private Dictionary<GallalixAddress, bool> _devices = new Dictionary<GallalixAddress, bool>();
+        private List<GallalixAddress> _skippedDevices = new List<GallalixAddress>();
         private bool _skipDeleted = true;
         private int _itemsLeft = 0;
         private int _itemsProcessed = 0;
@@ -43,7 +43,7 @@ namespace ZennoNor.Gallalix.Tasks {
             }
             log.Info(Title);
 
-            if (InsteonCore.IInsteonCore.GatewayStatus != GatewayStatus.GatewayReady) {
+            if (GallalixCore.IGallalixCore.GatewayStatus != GatewayStatus.GatewayReady) {
                 return;
             }
 
@@ -67,22 +67,22 @@ namespace ZennoNor.Gallalix.Tasks {
             // Rebuilt from scratch, so the same address is counted only once per pass.
             _devices.Clear();
             _itemsLeft = 0;
-            InsteonDeviceList DL = InsteonCore.IInsteonCore.ActiveDevices;
+            GallalixDeviceList DL = GallalixCore.IGallalixCore.ActiveDevices;
             lock (DL.SyncRoot) {
-                foreach (IInsteonDevice device in DL.Values) {
+                foreach (IGallalixDevice device in DL.Values) {
                     if (!device.DeviceSleeps()) {
                         _devices[device.Address] = true; // true means it's checked already
                         ReadOnlyCollection<DatabaseRecordInfo> records = device.DatabaseManager.GetAllInUseRecords();
                         foreach (DatabaseRecordInfo info in records) {
                             // Records already waiting for deletion are ignored.
                             if (info.LinkStatus != LinkStatus.PendingDelete) {
-                                InsteonDatabaseRecord record = info.Record;
+                                GallalixDatabaseRecord record = info.Record;
                                 if (record != null) {
                                     if (device.DeviceID == record.DeviceID) {
                                         log.DebugFormat("device ID \"{0}\" should not be in its own database of {1}, {2}", record.DeviceID.StringAddress(), device.DisplayName, device.Address.StringAddress());
                                     }
                                     else if (!_skipDeleted || record.RecordControl.InUse) { // this record has a valid device ID on it.
-                                        if (record.DeviceID != InsteonAddress.InvalidAddress) {
+                                        if (record.DeviceID != GallalixAddress.InvalidAddress) {
                                             // Known devices and addresses that already failed are
                                             // marked checked so they are not tried again.
                                             if (DL.ContainsKey(record.DeviceID) || _skippedDevices.Contains(record.DeviceID)) { // if it's already in the list, it's already known, so we don't have to check it.
@@ -116,10 +116,10 @@ namespace ZennoNor.Gallalix.Tasks {
         /// </summary>
         private bool SpiderNext() {
             bool ret = false;
-            InsteonAddress addr = null;
+            GallalixAddress addr = null;
             // find the first, unchecked item (false) and check it
-            foreach (InsteonAddress device in _devices.Keys) {
-                if (device == InsteonAddress.InvalidAddress) {
+            foreach (GallalixAddress device in _devices.Keys) {
+                if (device == GallalixAddress.InvalidAddress) {
                     continue; // skip the invalid address
                 }
                 if (!_devices[device]) { // device hasn't been checked yet
@@ -142,14 +142,14 @@ namespace ZennoNor.Gallalix.Tasks {
             return ret; // return false to stop spider loop.
         }
 
-        private void CheckDevice(InsteonAddress addr) {
+        private void CheckDevice(GallalixAddress addr) {
             bool success = false;
             DeviceCreationResult created = null;
             // A device only counts as found when it is created; activation failure is not checked.
-            created = InsteonCore.IInsteonCore.CreateDevice(addr);
+            created = GallalixCore.IGallalixCore.CreateDevice(addr);
             if (created != null && created.Success) {
 
-                InsteonCore.IInsteonCore.ActivateDevice(created.Device);
+                GallalixCore.IGallalixCore.ActivateDevice(created.Device);
                 success = true;
             }
 

@@ -16,7 +16,7 @@ namespace ZennoNor.Gallalix.Tasks {
 
         private static readonly ILog Log = LogManager.GetLogger("AppLog");
 
-        public SyncPropertiesTask(IInsteonDevice device, bool readFromDevice, bool writePendingChanges, bool silentMode, bool houseSync, SyncPropertiesDelegate syncDeleage) {
+        public SyncPropertiesTask(IGallalixDevice device, bool readFromDevice, bool writePendingChanges, bool silentMode, bool houseSync, SyncPropertiesDelegate syncDeleage) {
             _readFromDevice = readFromDevice;
             _writePendingChanges = writePendingChanges;
             _silentMode = silentMode;
@@ -48,7 +48,7 @@ namespace ZennoNor.Gallalix.Tasks {
                 msg = "Task has been canceled";
             }
             else if (_syncDelegate != null) {
-                IInsteonDevice device = InsteonCore.IInsteonCore.GetActiveDevice(_deviceAddress);
+                IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(_deviceAddress);
                 if (device != null) {
                     CheckPause();
                     try {

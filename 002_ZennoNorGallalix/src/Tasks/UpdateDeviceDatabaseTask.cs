@@ -12,7 +12,7 @@ namespace ZennoNor.Gallalix.Tasks {
 
         protected static readonly ILog log = LogManager.GetLogger("AppLog");
         
-        InsteonAddress _device;
+        GallalixAddress _device;
         bool _force = false;
         bool _running = false;
         bool _write = true;
@@ -24,12 +24,12 @@ namespace ZennoNor.Gallalix.Tasks {
         /// </summary>
         int _maxRetryCount = 20;
 
-        IInsteonDatabaseManager _deviceDatabaseManager = null;
+        IGallalixDatabaseManager _deviceDatabaseManager = null;
         string _displayName = string.Empty;
 
         #region CTORs
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device) {
+        public UpdateDeviceDatabaseTask(IGallalixDevice device) {
             _device = device.Address;
             _canCancel = true;
             _canPause = true;
@@ -38,37 +38,37 @@ namespace ZennoNor.Gallalix.Tasks {
             _displayName = device.DisplayName;
         }
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device, IInsteonDatabaseManager dbm)
+        public UpdateDeviceDatabaseTask(IGallalixDevice device, IGallalixDatabaseManager dbm)
             : this(device) {
             _deviceDatabaseManager = dbm;
         }
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device, bool force)
+        public UpdateDeviceDatabaseTask(IGallalixDevice device, bool force)
             : this(device) {
             _force = force;
         }
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device, bool force, IInsteonDatabaseManager dbm)
+        public UpdateDeviceDatabaseTask(IGallalixDevice device, bool force, IGallalixDatabaseManager dbm)
             : this(device, force) {
             _deviceDatabaseManager = dbm;
         }
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device, bool force, bool write)
+        public UpdateDeviceDatabaseTask(IGallalixDevice device, bool force, bool write)
             : this(device, force) {
             _write = write;
         }
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device, bool force, bool write, IInsteonDatabaseManager dbm)
+        public UpdateDeviceDatabaseTask(IGallalixDevice device, bool force, bool write, IGallalixDatabaseManager dbm)
             : this(device, force, write) {
             _deviceDatabaseManager = dbm;
         }
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device, bool force, bool write, bool retryIfFailed)
+        public UpdateDeviceDatabaseTask(IGallalixDevice device, bool force, bool write, bool retryIfFailed)
             : this(device, force, write) {
             _retryIfFailed = retryIfFailed;
         }
 
-        public UpdateDeviceDatabaseTask(IInsteonDevice device, bool force, bool write, bool retryIfFailed, IInsteonDatabaseManager dbm)
+        public UpdateDeviceDatabaseTask(IGallalixDevice device, bool force, bool write, bool retryIfFailed, IGallalixDatabaseManager dbm)
             : this(device, force, write, retryIfFailed) {
             _deviceDatabaseManager = dbm;
         }
@@ -101,7 +101,7 @@ namespace ZennoNor.Gallalix.Tasks {
                 return;
             }
 
-            IInsteonDevice device = InsteonCore.IInsteonCore.GetActiveDevice(_device);
+            IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(_device);
             if (device == null) {
                 log.InfoFormat("Device {0} is no longer active", _displayName);
                 return;
@@ -118,7 +118,7 @@ namespace ZennoNor.Gallalix.Tasks {
 
             CheckPause();
 
-            IInsteonDatabaseManager DeviceDBM = device.DatabaseManager;
+            IGallalixDatabaseManager DeviceDBM = device.DatabaseManager;
             // An explicit manager from the constructor replaces the device's own one.
             if (_deviceDatabaseManager != null) {
                 DeviceDBM = _deviceDatabaseManager;

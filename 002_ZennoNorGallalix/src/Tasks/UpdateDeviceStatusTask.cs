@@ -12,9 +12,9 @@ namespace ZennoNor.Gallalix.Tasks {
         UpdateDeviceStatusDelegate _updateDelegate;
         protected static readonly ILog log = LogManager.GetLogger("AppLog");
         string _displayName = string.Empty;
-        InsteonAddress _device;
+        GallalixAddress _device;
 
-        public UpdateDeviceStatusTask(IInsteonDevice device, UpdateDeviceStatusDelegate updateDelegate) {
+        public UpdateDeviceStatusTask(IGallalixDevice device, UpdateDeviceStatusDelegate updateDelegate) {
             _updateDelegate = updateDelegate;
             _device = device.Address;
             // The cast gives the string form of the address, which is added to the name shown in

@@ -7,7 +7,7 @@ namespace ZennoNor.Gallalix
     /// <summary>
     /// An command that can be sent to an INSTEON device.
     /// </summary>
-    public class InsteonCommand : IComparable<InsteonCommand>, IEquatable<InsteonCommand>
+    public class GallalixCommand : IComparable<GallalixCommand>, IEquatable<GallalixCommand>
     {
         /// <summary>
         /// One command byte; commands are equal, hash and sort by this value alone.
@@ -17,18 +17,18 @@ namespace ZennoNor.Gallalix
 
 
         /// <summary>
-        /// Constructs an InsteonCommand from a byte.
+        /// Constructs an GallalixCommand from a byte.
         /// </summary>
         /// <param name="command">The byte to convert.</param>
-        public InsteonCommand(byte command)
+        public GallalixCommand(byte command)
         {
             _command = command;
         }
         /// <summary>
-        ///  Initializes a new instance of the <see cref="InsteonCommand"/> class.
+        ///  Initializes a new instance of the <see cref="GallalixCommand"/> class.
         /// </summary>
         /// <param name="command">The command to copy.</param>
-        public InsteonCommand(InsteonCommand command)
+        public GallalixCommand(GallalixCommand command)
         {
             _command = command._command;
         }
@@ -87,8 +87,8 @@ namespace ZennoNor.Gallalix
         }
         public override bool Equals(object obj)
         {
-            InsteonCommand other;
-            other = (obj as InsteonCommand);
+            GallalixCommand other;
+            other = (obj as GallalixCommand);
 
             if ((object)other == null)
             {
@@ -96,7 +96,7 @@ namespace ZennoNor.Gallalix
             }
             return (base.Equals(obj)) && (this == other);
         }
-        public bool Equals(InsteonCommand p)
+        public bool Equals(GallalixCommand p)
         {
             return (this == p);
         }
@@ -105,23 +105,23 @@ namespace ZennoNor.Gallalix
             return _command.GetHashCode();
         }
         #region Private members
-        #region Implementation of IComparable<InsteonCommand>
+        #region Implementation of IComparable<GallalixCommand>
         /// <summary>
         /// Orders by command byte. A null argument throws.
         /// </summary>
-        int IComparable<InsteonCommand>.CompareTo(InsteonCommand other)
+        int IComparable<GallalixCommand>.CompareTo(GallalixCommand other)
         {
             return this._command.CompareTo(other._command);
         }
 
         #endregion
 
-        #region Implementation of IEquatable<InsteonCommand>
+        #region Implementation of IEquatable<GallalixCommand>
 
         /// <summary>
         /// Compares the same byte as ==, but a null argument throws instead of returning false.
         /// </summary>
-        bool IEquatable<InsteonCommand>.Equals(InsteonCommand other)
+        bool IEquatable<GallalixCommand>.Equals(GallalixCommand other)
         {
             return this._command == other._command;
         }
@@ -131,13 +131,13 @@ namespace ZennoNor.Gallalix
         #endregion // Private members
 
 
-        static InsteonCommand()
+        static GallalixCommand()
         {
             // Byte 0 is reserved as the invalid command.
-            _invalidCommand = new InsteonCommand((byte)0);
+            _invalidCommand = new GallalixCommand((byte)0);
         }
 
-        public static InsteonCommand InvalidCommand
+        public static GallalixCommand InvalidCommand
         {
             get
             {
@@ -146,14 +146,14 @@ namespace ZennoNor.Gallalix
         
         }
         /// <summary>
-        /// Converts a string to an InsteonCommand.  Currently supports just hex strings - 
+        /// Converts a string to an GallalixCommand.  Currently supports just hex strings - 
         /// either #, #0 or 0X.
         /// </summary>
         /// <param name="command">The command to convert.</param>
         /// <returns>An Xsteon Command</returns>
-        public static InsteonCommand FromString(string command)
+        public static GallalixCommand FromString(string command)
         {
-            InsteonCommand result = null;
+            GallalixCommand result = null;
             byte _commandByte=0;
             bool _success=false;
 
@@ -171,22 +171,35 @@ namespace ZennoNor.Gallalix
                 string message = string.Format("Provided command is not in the right format.");
                 throw new ArgumentException(message, "command");
             }
-            result = new InsteonCommand(_commandByte);
+            result = new GallalixCommand(_commandByte);
             return result;
         }
-        public static InsteonCommand FromByte(byte command)
+        public static GallalixCommand FromByte(byte command)
         {
-            InsteonCommand result = null;
-            result = new InsteonCommand(command);
+            GallalixCommand result = null;
+            result = new GallalixCommand(command);
             return result;
         }
 
 
-        private static InsteonCommand _invalidCommand;
+        private static GallalixCommand _invalidCommand;
+
+        // Standard commands; the values are the command bytes on the wire.
+        public static readonly GallalixCommand GetProductDataRequest1 = new GallalixCommand((byte)0x03);
+        public static readonly GallalixCommand GetGallalixEngineVersion = new GallalixCommand((byte)0x0D);
+        public static readonly GallalixCommand PingRequest = new GallalixCommand((byte)0x0F);
+        public static readonly GallalixCommand GetProductDataRequest2 = new GallalixCommand((byte)0x10);
+        public static readonly GallalixCommand LightOn = new GallalixCommand((byte)0x11);
+        public static readonly GallalixCommand LightOff = new GallalixCommand((byte)0x13);
+        public static readonly GallalixCommand LightStatusRequest = new GallalixCommand((byte)0x19);
+        public static readonly GallalixCommand GetOnLevel = LightStatusRequest;
+        // Second command bytes: 0x00 where a request carries no data, and for a group broadcast.
+        public static readonly GallalixCommand Timeout = new GallalixCommand((byte)0x00);
+        public static readonly GallalixCommand BroadcastSuccefull = Timeout;
         /// <summary>
         /// Equal when both are null or both hold the same byte. A null on only one side is unequal.
         /// </summary>
-        public static bool operator ==( InsteonCommand lhs, InsteonCommand rhs)
+        public static bool operator ==( GallalixCommand lhs, GallalixCommand rhs)
         {
             if (Object.ReferenceEquals(lhs, rhs))
             {
@@ -200,18 +213,18 @@ namespace ZennoNor.Gallalix
 
             return ((lhs._command == rhs._command));
         }
-        public static bool operator !=(InsteonCommand lhs, InsteonCommand rhs)
+        public static bool operator !=(GallalixCommand lhs, GallalixCommand rhs)
         {
             return (!(lhs == rhs));
         }
         /// <summary>
         /// The outbound conversions dereference the instance, so a null command throws.
         /// </summary>
-        public static implicit operator string(InsteonCommand command)
+        public static implicit operator string(GallalixCommand command)
         {
             return command.StringCommand();
         }
-        public static implicit operator byte(InsteonCommand command)
+        public static implicit operator byte(GallalixCommand command)
         {
             return command.CommandByte;
         }
@@ -219,13 +232,13 @@ namespace ZennoNor.Gallalix
         /// A string assignment parses hex, then decimal, and throws ArgumentException if neither
         /// works.
         /// </summary>
-        public static implicit operator InsteonCommand(string command)
+        public static implicit operator GallalixCommand(string command)
         {
-            return InsteonCommand.FromString(command);
+            return GallalixCommand.FromString(command);
         }
-        public static implicit operator InsteonCommand(byte command)
+        public static implicit operator GallalixCommand(byte command)
         {
-            return new InsteonCommand(command);
+            return new GallalixCommand(command);
         }
 
 

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
 namespace ZennoNor.Gallalix {
-    public struct InsteonDataByteItem {
+    public struct GallalixDataByteItem {
         public int Index;
         public byte Value;
 
-        public InsteonDataByteItem(int index, byte value) {
+        public GallalixDataByteItem(int index, byte value) {
             this.Index = index;
             this.Value = value;
         }
@@ -14,7 +14,7 @@ namespace ZennoNor.Gallalix {
     /// <summary>
     /// Byte pattern keyed by position, used to compare against or copy out of a raw data array.
     /// </summary>
-    public class InsteonDataByteCollection : List<InsteonDataByteItem> {
+    public class GallalixDataByteCollection : List<GallalixDataByteItem> {
         public bool Equals(byte[] data) {
             // An empty pattern matches anything, including null data.
             if (this.Count == 0) {
@@ -28,7 +28,7 @@ namespace ZennoNor.Gallalix {
             // Any index past the end of data is a mismatch, so a short array never throws.
             // Example: length 3 allows indexes 0 to 2.
             int dataLength = data.Length - 1;
-            foreach (InsteonDataByteItem item in this) {
+            foreach (GallalixDataByteItem item in this) {
                 if (item.Index > dataLength || item.Value != data[item.Index]) {
                     return false;
                 }
@@ -40,21 +40,21 @@ namespace ZennoNor.Gallalix {
         /// <summary>
         /// Copies data's bytes at this collection's indexes; null data gives an empty result.
         /// </summary>
-        public InsteonDataByteCollection ReplaceValues(byte[] data) {
-            InsteonDataByteCollection newdata = new InsteonDataByteCollection();
+        public GallalixDataByteCollection ReplaceValues(byte[] data) {
+            GallalixDataByteCollection newdata = new GallalixDataByteCollection();
             if (data != null) {
                 int dl = data.Length;
                 if (dl > 0) {
                     if (this.Count > 0) {
-                        foreach (InsteonDataByteItem item in this) {
+                        foreach (GallalixDataByteItem item in this) {
                             if (item.Index < dl) {
-                                newdata.Add(new InsteonDataByteItem(item.Index, data[item.Index]));
+                                newdata.Add(new GallalixDataByteItem(item.Index, data[item.Index]));
                             }
                         }
                     } else {
                         // With no pattern, every byte of data is taken, index by index.
                         for (int i = 0; i < dl; i++) {
-                            newdata.Add(new InsteonDataByteItem(i, data[i]));
+                            newdata.Add(new GallalixDataByteItem(i, data[i]));
                         }
                     }
                 } else {

@@ -9,26 +9,26 @@ namespace ZennoNor.Gallalix
     /// Category, subcategory and firmware as reported by a device. All three can be replaced
     /// through the setters after construction.
     /// </summary>
-    public class InsteonDeviceInfo
+    public class GallalixDeviceInfo
     {
-        private InsteonCategory _category = InsteonCategory.InvalidCategory;
-        private InsteonSubcategory _subCategory = InsteonSubcategory.InvalidSubcategory;
-        private InsteonFirmware _firmwareVersion;
+        private GallalixCategory _category = GallalixCategory.InvalidCategory;
+        private GallalixSubcategory _subCategory = GallalixSubcategory.InvalidSubcategory;
+        private GallalixFirmware _firmwareVersion;
 
-        public InsteonDeviceInfo(InsteonCategory category, InsteonSubcategory subcategory, InsteonFirmware firmwareVersion)
+        public GallalixDeviceInfo(GallalixCategory category, GallalixSubcategory subcategory, GallalixFirmware firmwareVersion)
         {
             _category = category;
             _subCategory = subcategory;
             _firmwareVersion = firmwareVersion;
         }
-        public InsteonDeviceInfo(InsteonDeviceInfo info)
+        public GallalixDeviceInfo(GallalixDeviceInfo info)
         {
             _category = info._category;
             _subCategory = info._subCategory;
             _firmwareVersion = info._firmwareVersion;
         }
 
-        public InsteonCategory Category
+        public GallalixCategory Category
         {
             get
             {
@@ -40,7 +40,7 @@ namespace ZennoNor.Gallalix
             }
         }
 
-        public InsteonSubcategory SubCategory
+        public GallalixSubcategory SubCategory
         {
             get
             {
@@ -51,7 +51,7 @@ namespace ZennoNor.Gallalix
                 _subCategory = value;
             }
         }
-        public InsteonFirmware FirmwareVersion
+        public GallalixFirmware FirmwareVersion
         {
             get
             {
@@ -107,26 +107,26 @@ namespace ZennoNor.Gallalix
             return result.ToString();
         }
 
-        private static InsteonDeviceInfo _invalidDevceInfo;
-        static InsteonDeviceInfo()
+        private static GallalixDeviceInfo _invalidDevceInfo;
+        static GallalixDeviceInfo()
         {
             // Category, subcategory and firmware all set to 255 mark the invalid device info. The
             // byte arguments go through the implicit conversions.
-            _invalidDevceInfo = new InsteonDeviceInfo((byte)255, (byte)255, new InsteonFirmware(255, string.Empty));            
+            _invalidDevceInfo = new GallalixDeviceInfo((byte)255, (byte)255, new GallalixFirmware(255, string.Empty));            
         }
-        public static InsteonDeviceInfo InvalidDeviceInfo
+        public static GallalixDeviceInfo InvalidDeviceInfo
         {
             get
             {
                 return _invalidDevceInfo;
             }
         }
-        public static InsteonDeviceInfo FromBytes(byte[] infoBytes)
+        public static GallalixDeviceInfo FromBytes(byte[] infoBytes)
         {
             return FromBytes(infoBytes, 0);
         }
 
-        public static InsteonDeviceInfo FromBytes(byte[] infoBytes, int startIndex)
+        public static GallalixDeviceInfo FromBytes(byte[] infoBytes, int startIndex)
         {
             // Reads three consecutive bytes from startIndex: category, subcategory, then firmware.
             // Worked: startIndex 2 needs a length of at least 5.
@@ -136,7 +136,7 @@ namespace ZennoNor.Gallalix
             }
             // The firmware display string is left empty, since the bytes carry only the firmware
             // number.
-            InsteonDeviceInfo result = new InsteonDeviceInfo(infoBytes[0 + startIndex], infoBytes[1 + startIndex], new InsteonFirmware(infoBytes[2 + startIndex], string.Empty));
+            GallalixDeviceInfo result = new GallalixDeviceInfo(infoBytes[0 + startIndex], infoBytes[1 + startIndex], new GallalixFirmware(infoBytes[2 + startIndex], string.Empty));
 
             return result;
         }

@@ -5,21 +5,21 @@ namespace ZennoNor.Gallalix {
     /// One link between two devices, seen from the responder record, the controller record, or
     /// both.
     /// </summary>
-    public class InsteonLink : System.IComparable {
+    public class GallalixLink : System.IComparable {
 
         ResponderLink _responderLink;
         ControllerLink _controllerLink;
 
-        public InsteonLink(ResponderLink responder, ControllerLink controller) {
+        public GallalixLink(ResponderLink responder, ControllerLink controller) {
             _responderLink = responder;
             _controllerLink = controller;
         }
 
-        public InsteonLink(ResponderLink responder) {
+        public GallalixLink(ResponderLink responder) {
             _responderLink = responder;
         }
 
-        public InsteonLink(ControllerLink controller) {
+        public GallalixLink(ControllerLink controller) {
             _controllerLink = controller;
         }
 
@@ -49,12 +49,12 @@ namespace ZennoNor.Gallalix {
             get {
                 bool b = true;
                 if (_responderLink != null) {
-                    if (_responderLink.Responder.Private || _responderLink.Group < InsteonGroup.InsteonGroup1 || _responderLink.Group > InsteonGroup.InsteonMaxGroup) {
+                    if (_responderLink.Responder.Private || _responderLink.Group < GallalixGroup.GallalixGroup1 || _responderLink.Group > GallalixGroup.GallalixMaxGroup) {
                         b = false;
                     }
                 }
                 if (_controllerLink != null) {
-                    if (_controllerLink.Controller.Private || _controllerLink.Controller.Group < InsteonGroup.InsteonGroup0 || _controllerLink.Controller.Group > InsteonGroup.InsteonMaxGroup) {
+                    if (_controllerLink.Controller.Private || _controllerLink.Controller.Group < GallalixGroup.GallalixGroup0 || _controllerLink.Controller.Group > GallalixGroup.GallalixMaxGroup) {
                         b = false;
                     }
                 }
@@ -70,11 +70,11 @@ namespace ZennoNor.Gallalix {
                 // A controller-only link with a group strictly between group 0 and the maximum is
                 // shown even if private.
                 if(_responderLink == null || _controllerLink == null) {
-                    if (_controllerLink != null && _controllerLink.Controller.Group > InsteonGroup.InsteonGroup0 && _controllerLink.Controller.Group < InsteonGroup.InsteonMaxGroup) {
+                    if (_controllerLink != null && _controllerLink.Controller.Group > GallalixGroup.GallalixGroup0 && _controllerLink.Controller.Group < GallalixGroup.GallalixMaxGroup) {
                         b = true;
                     }
                 }
-                if (_controllerLink != null && _controllerLink.Controller.Group == InsteonGroup.InsteonGroupBroadcast) {
+                if (_controllerLink != null && _controllerLink.Controller.Group == GallalixGroup.GallalixGroupBroadcast) {
                     b = true;
                 }
                 return b;
@@ -109,7 +109,7 @@ namespace ZennoNor.Gallalix {
         /// Loose match: fields compare only when both links have them, so a field missing from
         /// either side never makes a mismatch, and two links with no fields match.
         /// </summary>
-        public static bool IsMatch(InsteonLink link1, InsteonLink link2) {
+        public static bool IsMatch(GallalixLink link1, GallalixLink link2) {
             try {
                 if (link1 == null || link2 == null) {
                     return false;
@@ -154,7 +154,7 @@ namespace ZennoNor.Gallalix {
         public int CompareTo(Object obj) {
             if (obj == null) return 1;
 
-            InsteonLink rhs = obj as InsteonLink;
+            GallalixLink rhs = obj as GallalixLink;
             if (rhs == null) {
                 return 1;
             }

@@ -6,15 +6,15 @@ namespace ZennoNor.Gallalix
     /// Dimmer on-level held as one byte, where 0 is off and 255 is full on. It converts to and from
     /// hex strings and percentages.
     /// </summary>
-    public class InsteonOnLevel  
+    public class GallalixOnLevel  
     {
         private byte _onLevel;
 
-        public InsteonOnLevel(byte onLevel)
+        public GallalixOnLevel(byte onLevel)
         {
             _onLevel = onLevel;
         }
-        public InsteonOnLevel(InsteonOnLevel onLevel)
+        public GallalixOnLevel(GallalixOnLevel onLevel)
         {
             _onLevel = onLevel._onLevel;
         }
@@ -29,8 +29,8 @@ namespace ZennoNor.Gallalix
         }
         public override bool Equals(object obj)
         {
-            InsteonOnLevel other;
-            other = (obj as InsteonOnLevel);
+            GallalixOnLevel other;
+            other = (obj as GallalixOnLevel);
 
             if ((object)other == null)
             {
@@ -38,7 +38,7 @@ namespace ZennoNor.Gallalix
             }
             return (base.Equals(obj)) && (this == other);
         }
-        public bool Equals(InsteonOnLevel ol)
+        public bool Equals(GallalixOnLevel ol)
         {
             return (this == ol);
         }
@@ -77,20 +77,20 @@ namespace ZennoNor.Gallalix
         /// set before they can be read. The byte casts build new instances through the implicit
         /// byte conversion.
         /// </summary>
-        static InsteonOnLevel()
+        static GallalixOnLevel()
         {
             _percent = new char[] { '%' };
             _maximumOnLevel = (byte)255;
             _minimumOnLevel = (byte)0;
         }
-        public static InsteonOnLevel MinimumOnLevel
+        public static GallalixOnLevel MinimumOnLevel
         {
             get
             {
                 return _minimumOnLevel;
             }
         }
-        public static InsteonOnLevel MaximumOnLevel
+        public static GallalixOnLevel MaximumOnLevel
         {
             get
             {
@@ -101,16 +101,16 @@ namespace ZennoNor.Gallalix
         /// <summary>
         /// Parses a hex byte. On failure it throws ArgumentException and never returns null.
         /// </summary>
-        public static InsteonOnLevel FromString(string ol)
+        public static GallalixOnLevel FromString(string ol)
         {
-            InsteonOnLevel result = null;
+            GallalixOnLevel result = null;
             byte _onLevelByte=0;
             bool _success=false;
 
             _success = Converter.TryByteFromHex(ol, out _onLevelByte);
             if (_success)
             {
-                result = new InsteonOnLevel(_onLevelByte);
+                result = new GallalixOnLevel(_onLevelByte);
             }
             if( result == null)
             {
@@ -124,17 +124,17 @@ namespace ZennoNor.Gallalix
         /// </summary>
         /// <param name="percent">The percent to convert</param>
         /// <returns>The insteon on level for this percentage level.</returns>
-        public static InsteonOnLevel FromPercent(int percent)
+        public static GallalixOnLevel FromPercent(int percent)
         {
             // Out-of-range percentages are clamped: above 100 gives 255 and below 0 gives 0, so
             // the byte cast below cannot overflow.
             if (percent > 100)
             {
-                return new InsteonOnLevel((byte)255);
+                return new GallalixOnLevel((byte)255);
             }
             else if (percent < 0)
             {
-                return new InsteonOnLevel((byte)0);
+                return new GallalixOnLevel((byte)0);
             }
 
             // Worked: 50% gives 50*255/100.0 = 127.5, floored to 127, and 100% gives exactly 255.
@@ -143,14 +143,14 @@ namespace ZennoNor.Gallalix
             // OnLevel is the floor of the percent.
             byte level = (byte)Math.Floor(levelD);
 
-            return new InsteonOnLevel(level);
+            return new GallalixOnLevel(level);
         }
         /// <summary>
         /// Converts from a string percentage - ie 55% or 99 or 100
         /// </summary>
         /// <param name="percentS">The string to convert</param>
         /// <returns>An Instone on level that represents this percentage.</returns>
-        public static InsteonOnLevel FromPercentString(string percentS)
+        public static GallalixOnLevel FromPercentString(string percentS)
         {
             int percent=0;
             // Upper-casing makes "on", "On" and "ON" all match. A null string throws here.
@@ -181,14 +181,14 @@ namespace ZennoNor.Gallalix
             return FromPercent(percent);
         }
 
-        private static InsteonOnLevel _minimumOnLevel;
-        private static InsteonOnLevel _maximumOnLevel;
+        private static GallalixOnLevel _minimumOnLevel;
+        private static GallalixOnLevel _maximumOnLevel;
         static char[] _percent;
         
         /// <summary>
         /// Compares byte values. Two nulls are equal, and null never equals an instance.
         /// </summary>
-        public static bool operator ==(InsteonOnLevel lhs, InsteonOnLevel rhs)
+        public static bool operator ==(GallalixOnLevel lhs, GallalixOnLevel rhs)
         {
             if (Object.ReferenceEquals(lhs, rhs))
             {
@@ -200,11 +200,11 @@ namespace ZennoNor.Gallalix
             }
             return ((lhs._onLevel == rhs._onLevel));
         }
-        public static bool operator !=(InsteonOnLevel lhs, InsteonOnLevel rhs)
+        public static bool operator !=(GallalixOnLevel lhs, GallalixOnLevel rhs)
         {
             return (!(lhs == rhs));
         }
-        public static bool operator >(InsteonOnLevel lhs, InsteonOnLevel rhs)
+        public static bool operator >(GallalixOnLevel lhs, GallalixOnLevel rhs)
         {
             if (Object.ReferenceEquals(lhs, rhs))
             {
@@ -217,7 +217,7 @@ namespace ZennoNor.Gallalix
             return ((lhs._onLevel > rhs._onLevel));
            
         }
-        public static bool operator <(InsteonOnLevel lhs, InsteonOnLevel rhs)
+        public static bool operator <(GallalixOnLevel lhs, GallalixOnLevel rhs)
         {
             if (Object.ReferenceEquals(lhs, rhs))
             {
@@ -230,11 +230,11 @@ namespace ZennoNor.Gallalix
             return (lhs._onLevel < rhs._onLevel);
             
         }
-        public static bool operator >=(InsteonOnLevel lhs, InsteonOnLevel rhs)
+        public static bool operator >=(GallalixOnLevel lhs, GallalixOnLevel rhs)
         {
             return (lhs._onLevel >= rhs._onLevel);
         }
-        public static bool operator <=(InsteonOnLevel lhs, InsteonOnLevel rhs)
+        public static bool operator <=(GallalixOnLevel lhs, GallalixOnLevel rhs)
         {
             return (lhs._onLevel <= rhs._onLevel);
         }
@@ -242,24 +242,24 @@ namespace ZennoNor.Gallalix
         /// These outbound conversions dereference the instance, so converting a null on-level
         /// throws.
         /// </summary>
-        public static implicit operator byte(InsteonOnLevel ol)
+        public static implicit operator byte(GallalixOnLevel ol)
         {
             return ol._onLevel;
         }
-        public static implicit operator string(InsteonOnLevel ol)
+        public static implicit operator string(GallalixOnLevel ol)
         {
             return ol.StringOnLevel();
         }
 
-        public static implicit operator InsteonOnLevel(byte ol)
+        public static implicit operator GallalixOnLevel(byte ol)
         {
-            return new InsteonOnLevel(ol);
+            return new GallalixOnLevel(ol);
         }
         /// <summary>
         /// Assigning a string parses it as hex, and malformed text throws ArgumentException from
         /// FromString.
         /// </summary>
-        public static implicit operator InsteonOnLevel(string ol)
+        public static implicit operator GallalixOnLevel(string ol)
         {
             return FromString(ol);
         }

@@ -4,10 +4,10 @@ using System;
 namespace ZennoNor.Gallalix
 {
     /// <summary>
-    /// An InsteonMemory address consists of two parts MSB and LSB.  This maps to a 16 bit address.  In general
+    /// An GallalixMemory address consists of two parts MSB and LSB.  This maps to a 16 bit address.  In general
     /// it is displayed as a 4 character hex number.
     /// </summary>
-    public class InsteonMemoryAddress : IComparable<InsteonMemoryAddress>, IEquatable<InsteonMemoryAddress>
+    public class GallalixMemoryAddress : IComparable<GallalixMemoryAddress>, IEquatable<GallalixMemoryAddress>
     {
         /// <summary>
         /// Held as an int. The int constructor, FromInt and the + and - operators apply no range
@@ -19,28 +19,28 @@ namespace ZennoNor.Gallalix
 
 
         /// <summary>
-        /// Constructs an InsteonMemoryAddress from two bytes representative of MSB and LSB.
+        /// Constructs an GallalixMemoryAddress from two bytes representative of MSB and LSB.
         /// </summary>
         /// <param name="msb">The most significant byte of the address.</param>
         /// <param name="lsb">The least significant byte of the address.</param>
-        public InsteonMemoryAddress(byte msb, byte lsb)
+        public GallalixMemoryAddress(byte msb, byte lsb)
         {
             // Need to shift higher order bytes so they become the high order bits.
             _address = msb << 8 | lsb;
         }
         /// <summary>
-        /// Initializes a new instance of the <see cref="InsteonMemoryAddress"/> class.
+        /// Initializes a new instance of the <see cref="GallalixMemoryAddress"/> class.
         /// </summary>
         /// <param name="address">The input memory address to copy.</param>
-        public InsteonMemoryAddress(InsteonMemoryAddress address)
+        public GallalixMemoryAddress(GallalixMemoryAddress address)
         {
             _address = address._address;
         }
         /// <summary>
-        /// Initializes a new instance of the <see cref="InsteonMemoryAddress"/> class.
+        /// Initializes a new instance of the <see cref="GallalixMemoryAddress"/> class.
         /// </summary>
         /// <param name="address">The address to copy.</param>
-        public InsteonMemoryAddress(int address)
+        public GallalixMemoryAddress(int address)
         {
             _address = address;
         }
@@ -150,8 +150,8 @@ namespace ZennoNor.Gallalix
 
         public override bool Equals(object obj)
         {
-            InsteonMemoryAddress other;
-            other = (obj as InsteonMemoryAddress);
+            GallalixMemoryAddress other;
+            other = (obj as GallalixMemoryAddress);
 
             if ((object)other == null)
             {
@@ -160,7 +160,7 @@ namespace ZennoNor.Gallalix
             return (base.Equals(obj)) && (this == other);
         }
 
-        public bool Equals(InsteonMemoryAddress p)
+        public bool Equals(GallalixMemoryAddress p)
         {
             return (this == p);
         }
@@ -170,20 +170,20 @@ namespace ZennoNor.Gallalix
             return _address.GetHashCode();
         }
         #region Private members
-        #region Implementation of IComparable<InsteonMemoryAddress>
+        #region Implementation of IComparable<GallalixMemoryAddress>
         /// <summary>
         /// Orders by numeric value. A null argument throws.
         /// </summary>
-        int IComparable<InsteonMemoryAddress>.CompareTo(InsteonMemoryAddress other)
+        int IComparable<GallalixMemoryAddress>.CompareTo(GallalixMemoryAddress other)
         {
             return this._address.CompareTo(other._address);
         }
 
         #endregion
 
-        #region Implementation of IEquatable<InsteonMemoryAddress>
+        #region Implementation of IEquatable<GallalixMemoryAddress>
 
-        bool IEquatable<InsteonMemoryAddress>.Equals(InsteonMemoryAddress other)
+        bool IEquatable<GallalixMemoryAddress>.Equals(GallalixMemoryAddress other)
         {
             return this._address == other._address;
         }
@@ -198,13 +198,13 @@ namespace ZennoNor.Gallalix
         /// <summary>
         /// An invalid memory address
         /// </summary>
-        static InsteonMemoryAddress()
+        static GallalixMemoryAddress()
         {
             // Zero marks the invalid address.
-            _invalidAddress = new InsteonMemoryAddress((byte)0, (byte)0);
+            _invalidAddress = new GallalixMemoryAddress((byte)0, (byte)0);
         }
 
-        public static InsteonMemoryAddress  InvalidAddress
+        public static GallalixMemoryAddress  InvalidAddress
         {
             get
             {
@@ -212,13 +212,13 @@ namespace ZennoNor.Gallalix
             }
         }
         /// <summary>
-        /// Constructs an InsteonMemoryAddress from a passed in string.
+        /// Constructs an GallalixMemoryAddress from a passed in string.
         /// </summary>
-        /// <param name="address">The string to convert to an InsteonMemoryAddress</param>
-        /// <returns>An InsteonMemoryAddress</returns>
-        public static InsteonMemoryAddress  FromString(string address)
+        /// <param name="address">The string to convert to an GallalixMemoryAddress</param>
+        /// <returns>An GallalixMemoryAddress</returns>
+        public static GallalixMemoryAddress  FromString(string address)
         {
-            InsteonMemoryAddress result = null;
+            GallalixMemoryAddress result = null;
 
             // A six-character input is taken to carry a two-character prefix such as "0X", which
             // is dropped without being checked. Worked: "0X0FF8" becomes "0FF8". A null string
@@ -235,7 +235,7 @@ namespace ZennoNor.Gallalix
                 // ArgumentException with the original as inner exception.
                 byte msb = byte.Parse(address.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
                 byte lsb = byte.Parse(address.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-                result = new InsteonMemoryAddress(msb, lsb);
+                result = new GallalixMemoryAddress(msb, lsb);
             }
             catch (Exception ex)
             {
@@ -250,12 +250,12 @@ namespace ZennoNor.Gallalix
         /// </summary>
         /// <param name="address">The byte representation of an INSTEON address.</param>
         /// <returns>Constructed address.</returns>
-        public static InsteonMemoryAddress FromBytes(byte[] address)
+        public static GallalixMemoryAddress FromBytes(byte[] address)
         {
             return FromBytes(address, 0);
         }
 
-        public static InsteonMemoryAddress FromBytes(byte[] address, int offset)
+        public static GallalixMemoryAddress FromBytes(byte[] address, int offset)
         {
             // Needs two bytes from offset, MSB first. Worked: offset 3 needs a length of at least
             // 5.
@@ -264,13 +264,13 @@ namespace ZennoNor.Gallalix
                 throw new ArgumentException("Memory address requires at least 3 bytes.", "address");
             }
 
-            InsteonMemoryAddress result = new InsteonMemoryAddress(address[0 + offset], address[1 + offset]);
+            GallalixMemoryAddress result = new GallalixMemoryAddress(address[0 + offset], address[1 + offset]);
             return result;
         }
 
-        public static InsteonMemoryAddress FromInt(int address)
+        public static GallalixMemoryAddress FromInt(int address)
         {
-            InsteonMemoryAddress result = new InsteonMemoryAddress(address);
+            GallalixMemoryAddress result = new GallalixMemoryAddress(address);
             return result;
         }
 
@@ -280,7 +280,7 @@ namespace ZennoNor.Gallalix
         /// <param name="lhs">The left argument in compare</param>
         /// <param name="rhs">The right argument in compare</param>
         /// <returns>True if they are the same.</returns>
-        public static bool operator ==(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        public static bool operator ==(GallalixMemoryAddress lhs, GallalixMemoryAddress rhs)
         {
             if (Object.ReferenceEquals(lhs, rhs))
             {
@@ -294,7 +294,7 @@ namespace ZennoNor.Gallalix
 
             return ((lhs._address == rhs._address));
         }
-        public static bool operator !=(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        public static bool operator !=(GallalixMemoryAddress lhs, GallalixMemoryAddress rhs)
         {
             return (!(lhs == rhs));
         }
@@ -304,52 +304,52 @@ namespace ZennoNor.Gallalix
         /// <param name="lhs">The left address to add</param>
         /// <param name="rhs">The right address to add.</param>
         /// <returns>The sum of the two addresses.</returns>
-        public static InsteonMemoryAddress operator +(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        public static GallalixMemoryAddress operator +(GallalixMemoryAddress lhs, GallalixMemoryAddress rhs)
         {
             // The sum is not wrapped to 16 bits. Worked: 0xFFFF plus 1 gives 0x10000, whose string
             // form is "0000" although it does not equal InvalidAddress.
-            return new InsteonMemoryAddress(lhs._address + rhs._address);
+            return new GallalixMemoryAddress(lhs._address + rhs._address);
         }
-        public static InsteonMemoryAddress operator -(InsteonMemoryAddress lhs, InsteonMemoryAddress rhs)
+        public static GallalixMemoryAddress operator -(GallalixMemoryAddress lhs, GallalixMemoryAddress rhs)
         {
             // Differences can go negative. Worked: 0 minus 1 gives -1, which shows as "FFFF".
-            return new InsteonMemoryAddress(lhs._address - rhs._address);
+            return new GallalixMemoryAddress(lhs._address - rhs._address);
         }
 
         /// <summary>
-        /// Converts an InsteonMemoryAddress to its string representation.
+        /// Converts an GallalixMemoryAddress to its string representation.
         /// </summary>
         /// <param name="address">The address to convert.</param>
         /// <returns>A string representation.</returns>
-        public static implicit operator string(InsteonMemoryAddress address)
+        public static implicit operator string(GallalixMemoryAddress address)
         {
             return address.StringAddress();
         }
-        public static implicit operator byte[](InsteonMemoryAddress address)
+        public static implicit operator byte[](GallalixMemoryAddress address)
         {
             return address.GetAddressBytes();
         }
         /// <summary>
         /// Exposes the raw int, including any out-of-range result of + or -.
         /// </summary>
-        public static implicit operator int(InsteonMemoryAddress address)
+        public static implicit operator int(GallalixMemoryAddress address)
         {
             return address._address;
         }
 
-        public static implicit operator InsteonMemoryAddress(string address)
+        public static implicit operator GallalixMemoryAddress(string address)
         {
-            return InsteonMemoryAddress.FromString(address);
+            return GallalixMemoryAddress.FromString(address);
         }
         /// <summary>
         /// Lets an int, such as the result of arithmetic on IntAddress, be assigned directly with
         /// no range check.
         /// </summary>
-        public static implicit operator InsteonMemoryAddress(int address)
+        public static implicit operator GallalixMemoryAddress(int address)
         {
-            return InsteonMemoryAddress.FromInt( address );
+            return GallalixMemoryAddress.FromInt( address );
         }
 
-        private static InsteonMemoryAddress _invalidAddress;
+        private static GallalixMemoryAddress _invalidAddress;
     }
 }

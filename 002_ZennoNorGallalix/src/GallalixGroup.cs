@@ -5,7 +5,7 @@ namespace ZennoNor.Gallalix
     /// <summary>
     /// A group is a linking tool.  
     /// </summary>
-    public sealed class InsteonGroup : IComparable<InsteonGroup>, IEquatable<InsteonGroup>, ICloneable
+    public sealed class GallalixGroup : IComparable<GallalixGroup>, IEquatable<GallalixGroup>, ICloneable
     {
         /// <summary>
         /// One link group byte. Byte 0 is reserved as invalid and 255 as the all-devices group.
@@ -16,15 +16,15 @@ namespace ZennoNor.Gallalix
         /// Constructs a Group from a byte.
         /// </summary>
         /// <param name="group">The group as a byte.</param>
-        public InsteonGroup(byte group)
+        public GallalixGroup(byte group)
         {
             _group = group;
         }
         /// <summary>
-        ///  Initializes a new instance of the <see cref="InsteonGroup"/> class.
+        ///  Initializes a new instance of the <see cref="GallalixGroup"/> class.
         /// </summary>
         /// <param name="group">The group to copy.</param>
-        public InsteonGroup(InsteonGroup group)
+        public GallalixGroup(GallalixGroup group)
         {
             _group = group._group;
         }
@@ -84,8 +84,8 @@ namespace ZennoNor.Gallalix
         }
         public override bool Equals(object obj)
         {
-            InsteonGroup other;
-            other = (obj as InsteonGroup);
+            GallalixGroup other;
+            other = (obj as GallalixGroup);
 
             if ((object)other == null)
             {
@@ -93,7 +93,7 @@ namespace ZennoNor.Gallalix
             }
             return (base.Equals(obj)) && (this == other);
         }
-        public bool Equals(InsteonGroup p)
+        public bool Equals(GallalixGroup p)
         {
             return (this == p);
         }
@@ -105,29 +105,29 @@ namespace ZennoNor.Gallalix
         /// Returns a new instance with the same byte. The class is sealed and holds only this byte,
         /// so the copy is complete.
         /// </summary>
-        public InsteonGroup Clone()
+        public GallalixGroup Clone()
         {
-            return new InsteonGroup(this);
+            return new GallalixGroup(this);
         }
 
         #region Private members
-        #region Implementation of IComparable<InsteonGroup>
+        #region Implementation of IComparable<GallalixGroup>
         /// <summary>
         /// Orders by group byte. A null argument throws.
         /// </summary>
-        int IComparable<InsteonGroup>.CompareTo(InsteonGroup other)
+        int IComparable<GallalixGroup>.CompareTo(GallalixGroup other)
         {
             return this._group.CompareTo(other._group);
         }
 
         #endregion
 
-        #region Implementation of IEquatable<InsteonGroup>
+        #region Implementation of IEquatable<GallalixGroup>
 
         /// <summary>
         /// Compares the same byte as ==, but a null argument throws instead of returning false.
         /// </summary>
-        bool IEquatable<InsteonGroup>.Equals(InsteonGroup other)
+        bool IEquatable<GallalixGroup>.Equals(GallalixGroup other)
         {
             return this._group == other._group;
         }
@@ -142,15 +142,15 @@ namespace ZennoNor.Gallalix
         }
         #endregion
 
-        static InsteonGroup()
+        static GallalixGroup()
         {
             // Both special groups are created before first use, so InvalidGroup and
             // AllDevicesGroup are set before they can be read.
-            _invalidGroup = new InsteonGroup((byte)0);
-            _allDevicesGroup = new InsteonGroup((byte)255);
+            _invalidGroup = new GallalixGroup((byte)0);
+            _allDevicesGroup = new GallalixGroup((byte)255);
         }
 
-        public static InsteonGroup InvalidGroup
+        public static GallalixGroup InvalidGroup
         {
             get
             {
@@ -158,7 +158,7 @@ namespace ZennoNor.Gallalix
             }
 
         }
-        public static InsteonGroup AllDevicesGroup
+        public static GallalixGroup AllDevicesGroup
         {
             get
             {
@@ -166,14 +166,14 @@ namespace ZennoNor.Gallalix
             }
         }
         /// <summary>
-        /// Converts a string to an InsteonGroup.  Currently supports just hex strings - 
+        /// Converts a string to an GallalixGroup.  Currently supports just hex strings - 
         /// either #, #0 or 0X.
         /// </summary>
         /// <param name="group">The group to convert.</param>
         /// <returns>An Xsteon Group</returns>
-        public static InsteonGroup FromString(string group)
+        public static GallalixGroup FromString(string group)
         {
-            InsteonGroup result = null;
+            GallalixGroup result = null;
             byte _groupByte=0;
             bool _success=false;
             // Hex only; bad input throws ArgumentException rather than returning InvalidGroup.
@@ -184,23 +184,34 @@ namespace ZennoNor.Gallalix
                 message = string.Format("Provided group is not in the right format.");
                 throw new ArgumentException(message , "Group");
             }
-            result = new InsteonGroup(_groupByte);
+            result = new GallalixGroup(_groupByte);
             return result;
         }
-        public static InsteonGroup FromByte(byte group)
+        public static GallalixGroup FromByte(byte group)
         {
-            InsteonGroup result = null;
-            result = new InsteonGroup(group);
+            GallalixGroup result = null;
+            result = new GallalixGroup(group);
             return result;
         }
 
 
-        private static InsteonGroup _invalidGroup;
-        private static InsteonGroup _allDevicesGroup;
+        public static GallalixGroup Undefined
+        {
+            get { return _invalidGroup; }
+        }
+        // The link groups shown to the user run from 1 to GallalixMaxGroup; 0 is the gateway's
+        // own group and 255 the broadcast to all devices.
+        public static readonly GallalixGroup GallalixGroup0 = new GallalixGroup((byte)0);
+        public static readonly GallalixGroup GallalixGroup1 = new GallalixGroup((byte)1);
+        public static readonly GallalixGroup GallalixMaxGroup = new GallalixGroup((byte)240);
+        public static readonly GallalixGroup GallalixGroupBroadcast = new GallalixGroup((byte)255);
+
+        private static GallalixGroup _invalidGroup;
+        private static GallalixGroup _allDevicesGroup;
         /// <summary>
         /// Equal when both are null or both hold the same byte. A null on only one side is unequal.
         /// </summary>
-        public static bool operator ==( InsteonGroup lhs, InsteonGroup rhs)
+        public static bool operator ==( GallalixGroup lhs, GallalixGroup rhs)
         {
             if (Object.ReferenceEquals(lhs, rhs))
             {
@@ -215,33 +226,33 @@ namespace ZennoNor.Gallalix
 
             return ((lhs._group == rhs._group));
         }
-        public static bool operator !=(InsteonGroup lhs, InsteonGroup rhs)
+        public static bool operator !=(GallalixGroup lhs, GallalixGroup rhs)
         {
             return (!(lhs == rhs));
         }
         /// <summary>
         /// The outbound conversions dereference the instance, so a null group throws.
         /// </summary>
-        public static implicit operator string(InsteonGroup group)
+        public static implicit operator string(GallalixGroup group)
         {
             return group.StringGroup();
         }
-        public static implicit operator byte(InsteonGroup group)
+        public static implicit operator byte(GallalixGroup group)
         {
             return group.GroupByte;
         }
-        public static implicit operator InsteonGroup(string group)
+        public static implicit operator GallalixGroup(string group)
         {
-            return InsteonGroup.FromString(group);
+            return GallalixGroup.FromString(group);
         }
         /// <summary>
         /// The inbound numeric conversion takes an int, and in an unchecked context the cast keeps
         /// the low eight bits. Worked: 256 becomes group 0, the invalid group, and 511 (0x1FF)
         /// becomes 255, the all-devices group.
         /// </summary>
-        public static implicit operator InsteonGroup(int group)
+        public static implicit operator GallalixGroup(int group)
         {
-            return new InsteonGroup((byte)group);
+            return new GallalixGroup((byte)group);
         }
     }
 }

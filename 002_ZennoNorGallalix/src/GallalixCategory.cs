@@ -6,7 +6,7 @@ namespace ZennoNor.Gallalix
     /// Category is obtained from querying a device.  Categories are PLM defined and obtained from the
     /// documentation for the PLM.
     /// </summary>
-    public class InsteonCategory
+    public class GallalixCategory
     {
         /// <summary>
         /// Single category byte; copies, equality and hashing use only this value.
@@ -16,7 +16,7 @@ namespace ZennoNor.Gallalix
         /// Constructs a Category from a byte.
         /// </summary>
         /// <param name="category">Category as a byte.</param>
-        public InsteonCategory(byte category)
+        public GallalixCategory(byte category)
         {
             _category = category;
         }
@@ -25,7 +25,7 @@ namespace ZennoNor.Gallalix
         /// Constructs an Instone Category from another one.
         /// </summary>
         /// <param name="category">The Insteon category to copy</param>
-        public InsteonCategory(InsteonCategory category)
+        public GallalixCategory(GallalixCategory category)
         {
             _category = category._category;
         }
@@ -42,8 +42,8 @@ namespace ZennoNor.Gallalix
         
         public override bool Equals(object obj)
         {
-            InsteonCategory other;
-            other = (obj as InsteonCategory);
+            GallalixCategory other;
+            other = (obj as GallalixCategory);
 
             if ((object)other == null)
             {
@@ -51,7 +51,7 @@ namespace ZennoNor.Gallalix
             }
             return (base.Equals(obj)) && (this == other);
         }
-        public bool Equals(InsteonCategory p)
+        public bool Equals(GallalixCategory p)
         {
             return (this == p);
         }
@@ -69,15 +69,15 @@ namespace ZennoNor.Gallalix
         /// The value 255 is reserved as the invalid category. The cast goes through the implicit
         /// byte conversion, which builds a new instance.
         /// </summary>
-        static InsteonCategory()
+        static GallalixCategory()
         {
-            _invalidCategory = (InsteonCategory)((byte)255);
+            _invalidCategory = (GallalixCategory)((byte)255);
         }
 
         /// <summary>
         /// An category that will represent an error condition or invalid conditions.
         /// </summary>
-        public static InsteonCategory InvalidCategory
+        public static GallalixCategory InvalidCategory
         {
             get
             {
@@ -86,18 +86,23 @@ namespace ZennoNor.Gallalix
         }
 
         /// <summary>
-        /// Converts a string to an InsteonCategory.  Currently supports just hex strings - 
+        /// The category of the gateways (modems and access points) that join a computer to the network.
+        /// </summary>
+        public static readonly GallalixCategory Gateways = new GallalixCategory((byte)0x03);
+
+        /// <summary>
+        /// Converts a string to an GallalixCategory.  Currently supports just hex strings - 
         /// either #, #0 or 0X.
         /// </summary>
         /// <param name="category">The category to convert.</param>
         /// <returns>An Xsteon Category</returns>
-        public static InsteonCategory FromString(string category)
+        public static GallalixCategory FromString(string category)
         {
-            InsteonCategory result = null;
+            GallalixCategory result = null;
             byte _categoryByte=0;
             bool _success=false;
 
-            // Only hex is accepted here, with no decimal fallback as in InsteonCommand.FromString.
+            // Only hex is accepted here, with no decimal fallback as in GallalixCommand.FromString.
             // Bad input throws ArgumentException instead of returning InvalidCategory.
             _success = Converter.TryByteFromHex(category, out _categoryByte);
             if (!_success)
@@ -105,16 +110,16 @@ namespace ZennoNor.Gallalix
                 string message = string.Format("Provided category is not in the right format.");
                 throw new ArgumentException(message, "Category");
             }
-            result = new InsteonCategory(_categoryByte);
+            result = new GallalixCategory(_categoryByte);
             return result;
         }
 
-        private static InsteonCategory _invalidCategory;
+        private static GallalixCategory _invalidCategory;
 
         /// <summary>
         /// Equal when both are null or both hold the same byte. A null on only one side is unequal.
         /// </summary>
-        public static bool operator ==(InsteonCategory lhs, InsteonCategory rhs)
+        public static bool operator ==(GallalixCategory lhs, GallalixCategory rhs)
         {
             if (Object.ReferenceEquals(lhs, rhs))
             {
@@ -126,7 +131,7 @@ namespace ZennoNor.Gallalix
             }
             return ((lhs._category == rhs._category));
         }
-        public static bool operator !=(InsteonCategory lhs, InsteonCategory rhs)
+        public static bool operator !=(GallalixCategory lhs, GallalixCategory rhs)
         {
             return (!(lhs == rhs));
         }
@@ -134,24 +139,24 @@ namespace ZennoNor.Gallalix
         /// <summary>
         /// Dereferences the instance, so converting a null category throws.
         /// </summary>
-        public static implicit operator byte(InsteonCategory category)
+        public static implicit operator byte(GallalixCategory category)
         {
             return category._category;
         }
-        public static implicit operator string(InsteonCategory category)
+        public static implicit operator string(GallalixCategory category)
         {
             return category.StringCategory();
         }
 
-        public static implicit operator InsteonCategory(byte category)
+        public static implicit operator GallalixCategory(byte category)
         {
-            return new InsteonCategory(category);
+            return new GallalixCategory(category);
         }
         /// <summary>
         /// Lets a hex string be assigned directly. Malformed text throws ArgumentException from
         /// FromString.
         /// </summary>
-        public static implicit operator InsteonCategory(string category)
+        public static implicit operator GallalixCategory(string category)
         {
             return FromString(category);
         }

@@ -6,19 +6,19 @@ namespace ZennoNor.Gallalix
     /// Groups a device's address, device info and product key. Each part starts as its invalid
     /// placeholder.
     /// </summary>
-    public class InsteonDeviceIdentity
+    public class GallalixDeviceIdentity
     {
-        InsteonAddress _address = InsteonAddress.InvalidAddress;
-        InsteonDeviceInfo _deviceInfo = InsteonDeviceInfo.InvalidDeviceInfo;
-        InsteonProductKey _productKey = InsteonProductKey.InvalidProductKey;
+        GallalixAddress _address = GallalixAddress.InvalidAddress;
+        GallalixDeviceInfo _deviceInfo = GallalixDeviceInfo.InvalidDeviceInfo;
+        GallalixProductKey _productKey = GallalixProductKey.InvalidProductKey;
 
-        public InsteonDeviceIdentity()
+        public GallalixDeviceIdentity()
         {
         }
         /// <summary>
         /// A null argument leaves that part at its invalid placeholder rather than storing null.
         /// </summary>
-        public InsteonDeviceIdentity(InsteonAddress address, InsteonDeviceInfo deviceInfo, InsteonProductKey productKey)
+        public GallalixDeviceIdentity(GallalixAddress address, GallalixDeviceInfo deviceInfo, GallalixProductKey productKey)
         {
             if (address != null)
             {
@@ -34,21 +34,21 @@ namespace ZennoNor.Gallalix
             }
         }
 
-        public InsteonAddress Address
+        public GallalixAddress Address
         {
             get
             {
                 return _address;
             }
         }
-        public InsteonDeviceInfo DeviceInfo
+        public GallalixDeviceInfo DeviceInfo
         {
             get
             {
                 return _deviceInfo;
             }
         }
-        public InsteonProductKey ProductKey
+        public GallalixProductKey ProductKey
         {
             get
             {

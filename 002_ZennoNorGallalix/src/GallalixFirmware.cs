@@ -7,7 +7,7 @@ namespace ZennoNor.Gallalix
     /// != operators and the hash look only at the firmware byte, so values with different display
     /// strings compare equal under them.
     /// </summary>
-    public struct InsteonFirmware
+    public struct GallalixFirmware
     {
         /// <summary>
         /// The internal firmware version
@@ -19,21 +19,21 @@ namespace ZennoNor.Gallalix
         public string TopLevel;
         
         /// <summary>
-        /// Initializes a new instance of the <see cref="InsteonFirmware"/> struct.
+        /// Initializes a new instance of the <see cref="GallalixFirmware"/> struct.
         /// </summary>
         /// <param name="fw">Internal firmware version.</param>
         /// <param name="top">Top firmware version that will be displayed to a user.</param>
-        public InsteonFirmware(byte fw, string top)
+        public GallalixFirmware(byte fw, string top)
         {
             Firmware = fw;
             TopLevel = top;
         }
 
-        public static bool operator ==(InsteonFirmware lhs, InsteonFirmware rhs)
+        public static bool operator ==(GallalixFirmware lhs, GallalixFirmware rhs)
         {
             return (lhs.Firmware == rhs.Firmware);
         }
-        public static bool operator !=(InsteonFirmware lhs, InsteonFirmware rhs)
+        public static bool operator !=(GallalixFirmware lhs, GallalixFirmware rhs)
         {
             return !(lhs.Firmware == rhs.Firmware);
         }
