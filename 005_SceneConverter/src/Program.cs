@@ -393,11 +393,11 @@ namespace SceneConverter
                                 if (result && smcGroup > 0)
                                 {
                                     // A SmartLinc group is split into a room and a button sixteen
-                                    // per room, so group 35 gives room 35/16+1 = 3 and button
-                                    // 35%16 = 3, shown as "Room 3, Button 3". Group 0 or a
+                                    // per room, so group 35 gives room 34/16+1 = 3 and button
+                                    // 34%16+1 = 3, shown as "Room 3, Button 3". Group 0 or a
                                     // non-numeric group keeps the channel name found above.
-                                    int room = smcGroup / 16 + 1;
-                                    int bttn = smcGroup % 16;
+                                    int room = (smcGroup - 1) / 16 + 1;
+                                    int bttn = (smcGroup - 1) % 16 + 1;
                                     channelName = "Room " + room + ", Button " + bttn;
                                 }
                             }
@@ -645,9 +645,9 @@ namespace SceneConverter
                 for(int i=scene._members.Count-1;i>=0;i--)
                 {
                     bool remove = false;
-                    // A member is removed only when it answers on button 1 and its iid matches an
-                    // active gateway.
-                    if (scene._members[i].button().Equals("1")) 
+                    // A member other than the scene controller is removed only when it answers on
+                    // button 1 and its iid matches an active gateway.
+                    if (!scene._members[i]._isSceneController && scene._members[i].button().Equals("1")) 
                     {
                         foreach (XmlNode gateway in gateways)
                         {

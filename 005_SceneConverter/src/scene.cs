@@ -85,15 +85,14 @@ namespace SceneConverter
 				if (controllerMember._group.Equals ("1"))
 					return controllerMember;
 				else {
-					// Starts from a sentinel whose data3 is "242"; any member other than the
-					// controller's own device that has a lower data3No replaces it. If none does,
-					// the sentinel itself is returned.
-					SceneMember first = new SceneMember ("AA.BB.CC", "DEBUG:added to find lowest group member", "242", "0", "0", "242", "Debug", "Debug",false);
+					// The member other than the controller's own device with the lowest data3No;
+					// the controller itself if there is none.
+					SceneMember first = null;
 					for (int i = 0; i < _members.Count; i++) {
-						if (!_members [i]._iid.Equals (_iid) && _members [i].data3No () < first.data3No ())
+						if (!_members [i]._iid.Equals (_iid) && (first == null || _members [i].data3No () < first.data3No ()))
 							first = _members [i];
 					}
-					return first;
+					return first ?? controllerMember;
 				}
 			} else
 				return null;

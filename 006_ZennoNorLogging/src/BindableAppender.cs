@@ -478,13 +478,14 @@ namespace ZennoNor.Logging
         }
 
         /// <summary>
-        /// Only the counters are reset. The old references stay in the array until new entries
-        /// overwrite them.
+        /// Resets the counters and empties the slots, so the indexer and enumerator show no old
+        /// entries.
         /// </summary>
         private void ClearInternal(object o)
         {
             _count = 0;
             _currentHead = 0;
+            Array.Clear(_list, 0, _list.Length);
 
             if (ListChanged != null)
             {

@@ -344,7 +344,7 @@ namespace ZennoNor.Logging
 		{
 			get
 			{
-				LoggingEventEx o = _list[index];
+				LoggingEventEx o = _list[GetRelativeReadIndex(index)];
 				return o;
 			}
 			set
@@ -531,12 +531,13 @@ namespace ZennoNor.Logging
 		}
 
 		/// <summary>
-		/// Only the counters are reset; old wrappers stay in the array until they are overwritten.
+		/// Resets the counters and empties the slots, so no old wrapper stays readable.
 		/// </summary>
 		private void ClearInternal(object o)
 		{
 			_count = 0;
 			_currentHead = 0;
+			Array.Clear(_list, 0, _list.Length);
 
 			if (ListChanged != null)
 			{

@@ -103,6 +103,20 @@ namespace ZennoNor.X10
 			return _houseCode == other._houseCode && _unitCode == other._unitCode;
 		}
 
+		public override bool Equals(object obj)
+		{
+			X10Address addr = obj as X10Address;
+			return addr != null && ((IEquatable<X10Address>)this).Equals(addr);
+		}
+
+		/// <summary>
+		/// Equal addresses give the same sum, so a dictionary finds a new but equal address.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			return (int)this;
+		}
+
 	 	#endregion
 
 		#region ICloneable Members

@@ -116,12 +116,12 @@ namespace ZennoNor.X10
             get
             {
                 // After upper-casing, subtracting 'A' (0x41) gives 0 to 15 for 'A' to 'P'. Any
-                // other character falls outside and returns null. The index is applied to the
-                // code-ordered LookUpTable.
+                // other character falls outside and returns null. The letters follow Invalid in
+                // AllHouseCodes.
                 c = Char.ToUpper(c);
                 int code = (int)(c - 0x41);
                 if (code >= 0 && code < X10HouseCodes.LookUpTable.Length)
-                    return LookUpTable[code];
+                    return AllHouseCodes[code + 1];
 
                 return null;
             }
@@ -136,7 +136,7 @@ namespace ZennoNor.X10
                 s = s.ToUpper();
                 int b = s[0] - 0x41;
                 if (b >= 0 && b < X10HouseCodes.LookUpTable.Length)
-                    return LookUpTable[b];
+                    return AllHouseCodes[b + 1];
 
                 return null;
             }

@@ -21,9 +21,7 @@ namespace ZennoNor.X10
 				_command = X10Commands.On;
 			}
 
-			// Reads the parameter, not _command, so a null command throws here even though it was
-			// just replaced with On.
-			if (!command.RequiresUnitCode)
+			if (!_command.RequiresUnitCode)
 			{
 				_unitCode = X10UnitCodes.AllUnits;
 			}

@@ -55,7 +55,7 @@ namespace ZennoNor.X10
 
                 if ((index >= LOWER_BOUNDARY_UNIT_CODE) && (index <= UPPER_BOUNDARY_UNIT_CODE))
                 {
-                    return AllUnitCodes[index - 1];
+                    return AllUnitCodes[index];
                 }
                 return null;
             }
