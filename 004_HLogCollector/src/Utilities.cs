@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Mail;
 using Microsoft.Win32;
 using ICSharpCode.SharpZipLib.Zip;
+using ZennoNor.Gallalix.Scripting;
 
 namespace HLogCollector
 {

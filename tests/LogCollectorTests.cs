@@ -1,0 +1,133 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using HLogCollector;
+using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.Win32;
+using Xunit;
+using ZennoNor.Gallalix.Scripting;
+
+namespace ZennoNor.Tests
+{
+    /// <summary>
+    /// A HouseLinc data folder with two log files, registered in HKLM (Mono's registry store), an
+    /// aiosmtpd server on a free loopback port writing what arrives to a maildir, and the mail
+    /// account pointing at it, saved as the main program saves it (hled.bin in the data folder).
+    /// </summary>
+    public class LogCollectorFixture : IDisposable
+    {
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "HLogCollectorTests-" + Guid.NewGuid().ToString("N"));
+        public readonly string MailDir;
+        private readonly Process _smtp;
+
+        public LogCollectorFixture()
+        {
+            string dataDir = Path.Combine(Root, "data");
+            MailDir = Path.Combine(Root, "mail");
+            Directory.CreateDirectory(Path.Combine(dataDir, "Logs"));
+            File.WriteAllText(Path.Combine(dataDir, "Logs", "reports.xml"), "<reports />");
+            File.WriteAllText(Path.Combine(dataDir, "Logs", "Change.2024.05.06.07.08.09.csv"), "device,change");
+
+            if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
+            { Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry")); }
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\ZennoNor\HouseLinc"))
+            {
+                key.SetValue("DataDir", dataDir);
+                key.SetValue("Version", "2.10");
+            }
+
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            _smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                "-m aiosmtpd -n -l 127.0.0.1:" + port + " -c aiosmtpd.handlers.Mailbox " + MailDir) { UseShellExecute = false });
+            for (int i = 0; i < 100; i++)
+            {
+                try { using (new TcpClient("127.0.0.1", port)) { break; } }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+
+            EmailAccountManager account = EmailAccountManager.Instance;
+            account.DisplayName = "House";
+            account.Email = "house@home.test";
+            account.SmtpServer = "127.0.0.1";
+            account.ServerPort = port;
+            account.Login = string.Empty;
+            account.SaveToFile();
+        }
+
+        public void Dispose()
+        {
+            _smtp.Kill();
+            _smtp.WaitForExit();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    public class LogCollectorTests : IClassFixture<LogCollectorFixture>
+    {
+        private readonly LogCollectorFixture _fixture;
+
+        public LogCollectorTests(LogCollectorFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        private static TheLogCollector Send(string to, string cc, string subject)
+        {
+            TheLogCollector form = new TheLogCollector();
+            form.txtTo.Text = to;
+            form.txtCc.Text = cc;
+            form.txtSubject.Text = subject;
+            form.btnSend_Click(null, EventArgs.Empty);
+            return form;
+        }
+
+        [Fact]
+        public void SendsTheMainProgramsLogsAsZip()
+        {
+            string subject = "Logs " + Guid.NewGuid().ToString("N");
+            using (TheLogCollector form = Send("support.desk@vendor.test", "owner@home.test", subject))
+            { Assert.Equal("The logs were sent.", form.lblStatus.Text); }
+
+            string mail = Directory.GetFiles(Path.Combine(_fixture.MailDir, "new"))
+                .Select(File.ReadAllText).Single(m => m.Contains(subject));
+            Assert.Matches(@"(?m)^To: .*support\.desk@vendor\.test", mail);
+            Assert.Matches(@"(?m)^Cc: .*owner@home\.test", mail);
+            Match zip = Regex.Match(mail, @"HouseLincLogs\.zip.*?\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)", RegexOptions.Singleline);
+            using (ZipFile file = new ZipFile(new MemoryStream(Convert.FromBase64String(zip.Groups[1].Value))))
+            {
+                Assert.Equal(new[] { "Change.2024.05.06.07.08.09.csv", "reports.xml" },
+                    file.Cast<ZipEntry>().Select(entry => entry.Name).OrderBy(name => name));
+            }
+        }
+
+        [Fact]
+        public void RecipientsComeBackOnNextStart()
+        {
+            string to = Guid.NewGuid().ToString("N") + "@vendor.test";
+            Send(to, "owner@home.test", "Logs").Dispose();
+
+            using (TheLogCollector next = new TheLogCollector())
+            {
+                Assert.Equal(to, next.txtTo.Text);
+                Assert.Equal("owner@home.test", next.txtCc.Text);
+            }
+        }
+
+        [Theory]
+        [InlineData("")]
+        [InlineData("support.desk@vendor.test;not-an-address")]
+        public void EmptyOrUnusableToIsReported(string to)
+        {
+            using (TheLogCollector form = Send(to, string.Empty, "Logs"))
+            { Assert.StartsWith("The logs could not be sent", form.lblStatus.Text); }
+        }
+    }
+}
