@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using Microsoft.Win32;
 
+// The core, the scene and script managers and the mail account are singletons: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ZennoNor.Tests
 {
     /// <summary>
