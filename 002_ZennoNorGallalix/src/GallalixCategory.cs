@@ -91,6 +91,16 @@ namespace ZennoNor.Gallalix
         public static readonly GallalixCategory Gateways = new GallalixCategory((byte)0x03);
 
         /// <summary>
+        /// The other categories the user interface tells apart: controllers (remotes and the
+        /// like), dimmable lighting, sensors and actuators, and the catalogue's unspecified kinds
+        /// (the generic record and the X10 device).
+        /// </summary>
+        public static readonly GallalixCategory GenericController = new GallalixCategory((byte)0x00);
+        public static readonly GallalixCategory DIMMABLE_CONTROLLER = new GallalixCategory((byte)0x01);
+        public static readonly GallalixCategory SENSORS_AND_ACTUATORS = new GallalixCategory((byte)0x07);
+        public static readonly GallalixCategory UNSPECIFIED = new GallalixCategory((byte)0xFF);
+
+        /// <summary>
         /// Converts a string to an GallalixCategory.  Currently supports just hex strings - 
         /// either #, #0 or 0X.
         /// </summary>

@@ -128,12 +128,18 @@ namespace ZennoNor.Gallalix
         High = 0xFF
     }
 
+    /// <summary>
+    /// SixButton is another name of Six; Toggle is the eight-button layout, where every button
+    /// toggles on its own instead of sharing an on/off pair.
+    /// </summary>
     public enum ButtonMode
     {
         Four,
         Six,
         Eight,
-        MasterMode
+        MasterMode,
+        SixButton = Six,
+        Toggle = Eight
     }
 
     public enum ButtonBehavior

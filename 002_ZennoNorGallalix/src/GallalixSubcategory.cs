@@ -82,6 +82,15 @@ namespace ZennoNor.Gallalix
         // Subcategories of GallalixCategory.Gateways.
         public static readonly GallalixSubcategory GatewaysPLM = new GallalixSubcategory((byte)0x01);
         public static readonly GallalixSubcategory GatewaysAccessPoint = new GallalixSubcategory((byte)0x02);
+        // Of GallalixCategory.GenericController: the two-button remotes.
+        public static readonly GallalixSubcategory RemoteLincV2Zigbee = new GallalixSubcategory((byte)0x10);
+        public static readonly GallalixSubcategory SL_RL212US = new GallalixSubcategory((byte)0x11);
+        public static readonly GallalixSubcategory SL_RL212UK = new GallalixSubcategory((byte)0x12);
+        // Of GallalixCategory.DIMMABLE_CONTROLLER.
+        public static readonly GallalixSubcategory SIX_BUTTON_KEYPAD_DIMMER = new GallalixSubcategory((byte)0x06);
+        // Of GallalixCategory.SENSORS_AND_ACTUATORS: the two I/O module models.
+        public static readonly GallalixSubcategory IOLINC = new GallalixSubcategory((byte)0x00);
+        public static readonly GallalixSubcategory IOLINC_2 = new GallalixSubcategory((byte)0x0D);
 
         #region Public Static Methods
         /// <summary>

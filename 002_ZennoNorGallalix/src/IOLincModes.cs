@@ -1,7 +1,7 @@
 namespace ZennoNor.Gallalix
 {
     /// <summary>
-    /// Unknown is 0, so an unset mode never reads as Latching.
+    /// Unknown is 0, so an unset mode never reads as Latching. Relay is another name of Latching.
     /// </summary>
     public enum IOLincModes
     {
@@ -9,6 +9,7 @@ namespace ZennoNor.Gallalix
         Latching,
         MomentaryA,
         MomentaryB,
-        MomentaryC
+        MomentaryC,
+        Relay = Latching
     }
 }
