@@ -114,7 +114,9 @@ namespace ZennoNor.Gallalix
         DisplayNameChange,
         GroupCountChanged,
         GroupNameChanged,
-        RoomChanged
+        RoomChanged,
+        Modified,
+        InUseListChanged
     }
 
     /// <summary>

@@ -122,7 +122,7 @@ namespace ZennoNor.Gallalix
 
         void UpdateDeviceInfo(bool forceUpdate, bool houseSync, TaskPriority priority);
         void UpdateDeviceDatabase(bool forceUpdate, TaskPriority priority);
-        void UpdateDeviceStatus(TaskPriority priority);
+        void UpdateDeviceStatus(TaskPriority priority = TaskPriority.Normal);
 
         /// <summary>
         /// readFromDevice and writePendingChanges are independent, so a sync can refresh only, push
@@ -130,7 +130,7 @@ namespace ZennoNor.Gallalix
         /// </summary>
         void SyncAll(bool readFromDevice, bool writePendingChanges, TaskPriority priority, bool silentMode, bool houseSync);
         void SyncDatabase(bool readFromDevice, bool writePendingChanges, TaskPriority priority, bool silentMode, bool houseSync);
-        void SyncProperties(bool readFromDevice, bool writePendingChanges, TaskPriority priority, bool silentMode, bool houseSync);
+        void SyncProperties(bool readFromDevice, bool writePendingChanges, TaskPriority priority, bool silentMode = false, bool houseSync = false);
 
         void SetGallalixPowerline(bool powerlineOn);
         void SetGallalixRadio(bool radioOn);

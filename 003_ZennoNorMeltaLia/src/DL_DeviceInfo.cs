@@ -53,7 +53,7 @@ namespace ZennoNor.MeltaLia
             }
         }
 
-        public DL_DeviceInfo(Image deviceIcon, IInsteonDevice device)
+        public DL_DeviceInfo(Image deviceIcon, IGallalixDevice device)
         {
             //run a sanity check on the input
             if (device != null)

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using ZennoNor.Gallalix;
-using ZennoNor.Gallalix.InsteonCore;
 using Telerik.WinControls;
 using Telerik.WinControls.Data;
 using Telerik.WinControls.UI;
@@ -92,7 +91,7 @@ namespace ZennoNor.MeltaLia
                             dev = o.Cells["Tag"].Value as IDevice;
                         if(dev == null)
                         {
-                            IInsteonChannel channel = o.Cells["Tag"].Value as IInsteonChannel;
+                            IGallalixChannel channel = o.Cells["Tag"].Value as IGallalixChannel;
                             if(channel!=null)
                             {
                                 dev = channel.Device;
@@ -107,26 +106,26 @@ namespace ZennoNor.MeltaLia
         /// <summary>
         /// Return the currently selected IInsteonChannel or null
         /// </summary>
-        public IInsteonChannel SelectedChannel
+        public IGallalixChannel SelectedChannel
         {
             // A device row yields its first channel, or null if it has none. A channel row yields
             // that channel.
             get
             {
-                IInsteonChannel ch = null;
-                IInsteonDevice dev = null;
+                IGallalixChannel ch = null;
+                IGallalixDevice dev = null;
                 if (this.rgvDeviceList2.SelectedRows.Count > 0)
                 {
                     GridViewRowInfo o = this.rgvDeviceList2.SelectedRows[0];
                     if (o != null)
                     {
-                        dev = o.Cells["Tag"].Value as IInsteonDevice;
+                        dev = o.Cells["Tag"].Value as IGallalixDevice;
                         if (dev != null && dev.ChannelCount > 0)
                             ch = dev.GetChannels()[0];
                     }
                     if(dev==null)
                     {
-                        IInsteonChannel channel = o.Cells["Tag"].Value as IInsteonChannel;
+                        IGallalixChannel channel = o.Cells["Tag"].Value as IGallalixChannel;
                         if (channel != null)
                             ch = channel;
                     }
@@ -148,7 +147,7 @@ namespace ZennoNor.MeltaLia
                     IDevice dev = o.Cells["Tag"].Value as IDevice;
                     if(dev==null)
                     {
-                        IInsteonChannel channel = o.Cells["Tag"].Value as IInsteonChannel;
+                        IGallalixChannel channel = o.Cells["Tag"].Value as IGallalixChannel;
                         if (channel != null)
                             dev = channel.Device;
                     }
@@ -163,7 +162,7 @@ namespace ZennoNor.MeltaLia
         /// Set the specified IDevice as the selected device in the grid view
         /// </summary>
         /// <param name="device"></param>
-        public void SetSelectedDevice(IInsteonDevice device)
+        public void SetSelectedDevice(IGallalixDevice device)
         {
             if (device == null)
                 return;
@@ -187,7 +186,7 @@ namespace ZennoNor.MeltaLia
         /// Set the specified IInsteonChannel as the selected channel in the grid view
         /// </summary>
         /// <param name="channel"></param>
-        public void SetSelectedChannel(IInsteonChannel channel)
+        public void SetSelectedChannel(IGallalixChannel channel)
         {
             if (channel != null && channel.Device != null)
                 this.SetSelectedDevice(channel.Device);
@@ -280,10 +279,10 @@ namespace ZennoNor.MeltaLia
                     DL_DeviceInfo dl = this.rgvDeviceList2.Rows[e.NewIndex].DataBoundItem as DL_DeviceInfo;
                     if (dl != null)
                     {
-                        IInsteonDevice ids = dl.Tag as IInsteonDevice;
+                        IGallalixDevice ids = dl.Tag as IGallalixDevice;
                         // Devices with category 0xFF are added without moving the current row.
                         if (ids != null
-                            && ids.DeviceInfo.Category != (InsteonCategory)0xFF
+                            && ids.DeviceInfo.Category != (GallalixCategory)0xFF
                             && this.rgvDeviceList2.Rows[e.NewIndex] != null)
                         {
                             this.rgvDeviceList2.CurrentRow = this.rgvDeviceList2.Rows[e.NewIndex];
@@ -328,7 +327,7 @@ namespace ZennoNor.MeltaLia
         /// </summary>
         /// <param name="device"></param>
         /// <returns>The row or null if not found</returns>
-        private GridViewRowInfo FindDeviceItem(IInsteonDevice device)
+        private GridViewRowInfo FindDeviceItem(IGallalixDevice device)
         {
             foreach (GridViewRowInfo o in this.rgvDeviceList2.Rows)
             {
@@ -342,7 +341,7 @@ namespace ZennoNor.MeltaLia
             return null;
         }
 
-        private int FindDeviceItemIndex(IInsteonDevice device)
+        private int FindDeviceItemIndex(IGallalixDevice device)
         {
             for (int i = 0; i < this.rgvDeviceList2.Rows.Count; ++i)
             {
@@ -481,7 +480,7 @@ namespace ZennoNor.MeltaLia
                 // Device rows show the full menu except restore. Items are reset on every
                 // right-click because the same strip is shared.
                 IDevice devicebase = cell.RowInfo.Cells["Tag"].Value as IDevice;
-                IInsteonDevice device2 = devicebase as IInsteonDevice;
+                IGallalixDevice device2 = devicebase as IGallalixDevice;
                 if (device2 != null)
                 {
                     foreach (ToolStripItem tsi in _deviceStrip.Items)
@@ -514,12 +513,12 @@ namespace ZennoNor.MeltaLia
                         // three listed subcategories.
                         o3[0].Visible = false;
 
-                        IInsteonDevice gateway = ZennoNor.Gallalix.InsteonCore.IInsteonCore.GetCurrentGateway() as IInsteonDevice;
+                        IGallalixDevice gateway = ZennoNor.Gallalix.GallalixCore.IGallalixCore.GetCurrentGateway() as IGallalixDevice;
                         if (gateway != null && gateway.Address == device2.Address)
                         {
-                            InsteonDeviceInfo did = device2.DeviceInfo;
+                            GallalixDeviceInfo did = device2.DeviceInfo;
                             byte subCategory = (byte)did.SubCategory;
-                            if (did.Category == InsteonCategory.GenericController)
+                            if (did.Category == GallalixCategory.GenericController)
                             {
                                 if (subCategory == 0x1F ||
                                     subCategory == 0x21 ||
@@ -566,31 +565,31 @@ namespace ZennoNor.MeltaLia
             if (e.Button == MouseButtons.Left
                 && _rowToDrag != null && IsRowDragging(e.Location, _mouseDownPoint))
             {
-                List<IInsteonChannel> channelList = new List<IInsteonChannel>();
+                List<IGallalixChannel> channelList = new List<IGallalixChannel>();
                 List<IDevice> devList = new List<IDevice>();
                 List<IScriptingNode> nodeList = new List<IScriptingNode>();
                 foreach (GridViewRowInfo o in this.rgvDeviceList2.SelectedRows)
                 {
                     IDevice dev = o.Cells["Tag"].Value as IDevice;
-                    IInsteonDevice idev = o.Cells["Tag"].Value as IInsteonDevice;
+                    IGallalixDevice idev = o.Cells["Tag"].Value as IGallalixDevice;
                     if (dev != null)
                         devList.Add(dev);
                     // Device rows with 1 to 9 channels contribute their first channel. Any other
                     // row adds a channel only if its Tag is itself a channel.
                     if (idev != null && idev.ChannelCount > 0 && idev.ChannelCount < 10)
                     {
-                        IInsteonChannel[] chans = idev.GetChannels();
+                        IGallalixChannel[] chans = idev.GetChannels();
                         if (chans != null && chans.Length > 0)
                             channelList.Add(chans[0]);
                     }
                     else
                     {
-                        IInsteonChannel ch = o.Cells["Tag"].Value as IInsteonChannel;
+                        IGallalixChannel ch = o.Cells["Tag"].Value as IGallalixChannel;
                         if (ch != null)
                             channelList.Add(ch);
                     }
                 }
-                foreach (IInsteonChannel ch in channelList)
+                foreach (IGallalixChannel ch in channelList)
                 {
                     IScriptingNode node = ch as IScriptingNode;
                     if (node != null)

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using ZennoNor.Gallalix;
 using ZennoNor.Logging;
-using ZennoNor.Gallalix.Commands;
 
 namespace ZennoNor.MeltaLia {
     public partial class DeviceSelectionList : UserControl {
@@ -46,13 +45,13 @@ namespace ZennoNor.MeltaLia {
         /// Layout resumes and columns are resized in finally, even if a device throws partway
         /// through.
         /// </summary>
-        public void AddDevices(IInsteonDevice[] devices) {
+        public void AddDevices(IGallalixDevice[] devices) {
             _list.Items.Clear();
             this.SuspendLayout();
             _list.SuspendLayout();
             try {
 
-                foreach (IInsteonDevice device in devices) {
+                foreach (IGallalixDevice device in devices) {
                     ListViewItem itm = new ListViewItem(device.DisplayName);
                     itm.Tag = device;
                     itm.SubItems.Add((string)device.Address);
@@ -71,10 +70,10 @@ namespace ZennoNor.MeltaLia {
 		/// <summary>
 		/// Returns the first checked row's device, or null when nothing is checked.
 		/// </summary>
-		public IInsteonDevice SelectedDevice() {
-			IInsteonDevice ret = null;
+		public IGallalixDevice SelectedDevice() {
+			IGallalixDevice ret = null;
 			if (_list.CheckedItems.Count > 0) {
-				ret  = _list.CheckedItems[0].Tag as IInsteonDevice;
+				ret  = _list.CheckedItems[0].Tag as IGallalixDevice;
 			}
 			return ret;
 		}
@@ -83,12 +82,12 @@ namespace ZennoNor.MeltaLia {
 		/// Rows whose Tag is not a device are skipped. If no row qualifies, the result is an empty
 		/// array.
 		/// </summary>
-		public IInsteonDevice[] SelectedDevices() {
-			List<IInsteonDevice> ret = new List<IInsteonDevice>();
-			IInsteonDevice item;
+		public IGallalixDevice[] SelectedDevices() {
+			List<IGallalixDevice> ret = new List<IGallalixDevice>();
+			IGallalixDevice item;
 
 			foreach (ListViewItem listItem in _list.SelectedItems) {
-				item = listItem.Tag as IInsteonDevice;
+				item = listItem.Tag as IGallalixDevice;
 
 				if (item != null) {
 					ret.Add(item);

@@ -58,21 +58,21 @@ namespace ZennoNor.MeltaLia
         #endregion
 
         #region Query Methods
-        public ZennoNor.Gallalix.InsteonAddress GetAddress()
+        public ZennoNor.Gallalix.GallalixAddress GetAddress()
         {
-            ZennoNor.Gallalix.InsteonAddress ret = ZennoNor.Gallalix.InsteonAddress.InvalidAddress;
+            ZennoNor.Gallalix.GallalixAddress ret = ZennoNor.Gallalix.GallalixAddress.InvalidAddress;
             // A partly filled mask yields InvalidAddress instead of being parsed.
             if (MaskCompleted)
             {
-                ret = ZennoNor.Gallalix.InsteonAddress.SafeFromString(Text);
+                ret = ZennoNor.Gallalix.GallalixAddress.SafeFromString(Text);
             }
             return ret;
         }
 
-        public void SetAddress(ZennoNor.Gallalix.InsteonAddress address)
+        public void SetAddress(ZennoNor.Gallalix.GallalixAddress address)
         {
             // InvalidAddress clears the box instead of showing a string.
-            if (address == ZennoNor.Gallalix.InsteonAddress.InvalidAddress)
+            if (address == ZennoNor.Gallalix.GallalixAddress.InvalidAddress)
             {
                 Text = string.Empty;
                 return;
@@ -104,7 +104,7 @@ namespace ZennoNor.MeltaLia
         #endregion
 
         #region More Properties
-        public ZennoNor.Gallalix.InsteonAddress Address
+        public ZennoNor.Gallalix.GallalixAddress Address
         {
             get
             {

@@ -119,7 +119,7 @@ namespace ZennoNor.MeltaLia {
         /// </summary>
         private DeviceUIFactory CreateDeviceUIFactory(IDevice device) {
 
-            var iDevice = device as IInsteonDevice;
+            var iDevice = device as IGallalixDevice;
             var deviceType = device.GetType();
 
             // Order matters: the first matching branch wins, so a type that derives from several
@@ -174,7 +174,7 @@ namespace ZennoNor.MeltaLia {
             if (deviceType.IsSubclassOf(typeof(RemoteLinc2))) {
                 if (iDevice != null) {                    
                     // the device is an RL212US/RL212UK
-                    if (iDevice.DeviceInfo.SubCategory == InsteonSubcategory.RemoteLincV2Zigbee || (iDevice.DeviceInfo.Category == InsteonCategory.SmartLinc && (iDevice.DeviceInfo.SubCategory == InsteonSubcategory.SL_RL212US || iDevice.DeviceInfo.SubCategory == InsteonSubcategory.SL_RL212UK))) {                        
+                    if (iDevice.DeviceInfo.SubCategory == GallalixSubcategory.RemoteLincV2Zigbee || (iDevice.DeviceInfo.Category == GallalixCategory.SmartLinc && (iDevice.DeviceInfo.SubCategory == GallalixSubcategory.SL_RL212US || iDevice.DeviceInfo.SubCategory == GallalixSubcategory.SL_RL212UK))) {                        
                         return _rl212UIFactory;
                     }
                 }
@@ -353,20 +353,20 @@ namespace ZennoNor.MeltaLia {
 
             switch (responseType) {
                 // These response types all take a dimmable level and share one editor.
-                case ResponseType.DimmableLed:
-                case ResponseType.LampLinc:
-                case ResponseType.PinkLed:
+                case ResponseType.Dimmable:
+                case ResponseType.DimmableRO:
+                case ResponseType.DimmableBulb:
                     result = new SceneResponseDimmableEditor();
                     break;
 
                 // Scene on/off and relay options have no level, so they share the relay editor.
-                case ResponseType.SceneOff:
-                case ResponseType.SceneOn:
-                case ResponseType.RelaysOpt:                    
+                case ResponseType.Relay:
+                case ResponseType.RelayRO:
+                case ResponseType.TouchLinc:                    
                     result = new SceneResponseRelayEditor();
                     break;
 
-                case ResponseType.IOLinc:
+                case ResponseType.RelayIOLinc:
                     result = new SceneResponseIOLincEditor();
                     break;
 
@@ -374,7 +374,7 @@ namespace ZennoNor.MeltaLia {
                     result = new SceneResponseMorningLincEditor();
                     break;
 
-                case ResponseType.Thermostat:
+                case ResponseType.ThermostatRO:
                     result = new SceneResponseThermoEditor();
                     break;
 
@@ -382,7 +382,7 @@ namespace ZennoNor.MeltaLia {
                     result = new SceneResponseFanEditor();
                     break;
 
-                case ResponseType.TempLinc:
+                case ResponseType.TempLincRO:
                     result = new SceneResponseTempLincEditor();
                     break;
             }

@@ -8,9 +8,22 @@ namespace ZennoNor.MeltaLia
     static class NativeMethods
     {
         /// <summary>
-        /// Passing IntPtr.Zero to LockWindowUpdate releases the lock.
+        /// Passing IntPtr.Zero to LockWindowUpdate releases the lock. Where user32 has no such entry
+        /// (Mono), nothing is locked and false comes back.
         /// </summary>
-        [DllImport("user32.dll")]
-        public static extern bool LockWindowUpdate(System.IntPtr hWndLock);
+        public static bool LockWindowUpdate(System.IntPtr hWndLock)
+        {
+            try
+            {
+                return LockWindowUpdateNative(hWndLock);
+            }
+            catch (System.EntryPointNotFoundException)
+            {
+                return false;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "LockWindowUpdate")]
+        private static extern bool LockWindowUpdateNative(System.IntPtr hWndLock);
     }
 }

@@ -17,14 +17,14 @@ namespace ZennoNor.MeltaLia
         public string Response { get; set; }
         public string Edit { get; set; }
         public string Status { get; set; }
-        public IInsteonChannel Tag { get; set; }
+        public IGallalixChannel Tag { get; set; }
         public bool IsVisible { get; set; }
 
         /// <summary>
         /// Unlike the device rows, this constructor does no null check, so a null channel is stored
         /// as Tag and every field is still set.
         /// </summary>
-        public SL_DeviceGroupInfo(string nameInScene, IInsteonChannel channel, bool visible)
+        public SL_DeviceGroupInfo(string nameInScene, IGallalixChannel channel, bool visible)
         {
             this.Included = false;
             this.NameInSceneList = nameInScene;

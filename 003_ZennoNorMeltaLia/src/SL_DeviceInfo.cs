@@ -39,13 +39,13 @@ namespace ZennoNor.MeltaLia
         public string Edit { get; set; }
         public string Status { get; set; }
         public bool IsVisible { get; set; }
-        public IInsteonDevice Tag { get; set; }
+        public IGallalixDevice Tag { get; set; }
 
         /// <summary>
         /// Every device starts out of the scene with no controller or responder role; only
         /// visibility comes from the caller.
         /// </summary>
-        public SL_DeviceInfo(IInsteonDevice device, bool visible)
+        public SL_DeviceInfo(IGallalixDevice device, bool visible)
         {
             //run a sanity check on the input
             if (device != null)

@@ -43,21 +43,21 @@ namespace ZennoNor.MeltaLia
 
                 // Data1 is shown as the on level and written back from the same selector in
                 // SaveResponse, so the byte round-trips unchanged if the user does not edit it.
-                InsteonOnLevel OnLv = new InsteonOnLevel(_member.Data1);
+                GallalixOnLevel OnLv = new GallalixOnLevel(_member.Data1);
                 cbxOnLevel.SelectedLevel = OnLv;
 
-                // SetDimmerDefaultReq members use the BulbLinc ramp-rate table, so both the list
+                // DimmableBulb members use the BulbLinc ramp-rate table, so both the list
                 // items and the decoding of Data2 must switch together; otherwise the stored byte
                 // would map to the wrong rate.
-                if (_member.GroupType == ResponseType.SetDimmerDefaultReq)
+                if (_member.GroupType == ResponseType.DimmableBulb)
                 {
-                    cbxRampRate.SetItemData(InsteonRampRate.BulbLincRampRates);
-                    InsteonRampRate RR = new InsteonRampRate(_member.Data2, InsteonRampRate.BulbLincRampRates);
+                    cbxRampRate.SetItemData(GallalixRampRate.BulbLincRampRates);
+                    GallalixRampRate RR = new GallalixRampRate(_member.Data2, GallalixRampRate.BulbLincRampRates);
                     cbxRampRate.SelectedRate = RR;
                 }
                 else
                 {
-                    InsteonRampRate RR = new InsteonRampRate(_member.Data2);
+                    GallalixRampRate RR = new GallalixRampRate(_member.Data2);
                     cbxRampRate.SelectedRate = RR;
                 }
 
@@ -74,16 +74,16 @@ namespace ZennoNor.MeltaLia
 
             bool Failed = true;
 
-            if (_member != null && _member.MemberAddress != InsteonAddress.InvalidAddress)
+            if (_member != null && _member.MemberAddress != GallalixAddress.InvalidAddress)
             {
                 // Command 0x19 is sent to the member itself, and the level is taken from Command2
                 // of the reply, so a reply is required, not just a successful send.
-                InsteonMessage Msg = new InsteonMessage(_member.MemberAddress, _member.MemberAddress, new InsteonMessageFlags(5), 0x19, 0x00);
-                SendMessageResult Res = InsteonCore.IInsteon.SendInsteonMessage(Msg, 2);
+                GallalixMessage Msg = new GallalixMessage(_member.MemberAddress, _member.MemberAddress, new GallalixMessageFlags(5), 0x19, 0x00);
+                SendMessageResult Res = GallalixCore.IGallalix.SendGallalixMessage(Msg, 2);
 
                 if (Res.Success && Res.Reply != null)
                 {
-                    InsteonOnLevel OnLv = new InsteonOnLevel(Res.Reply.Command2);
+                    GallalixOnLevel OnLv = new GallalixOnLevel(Res.Reply.Command2);
                     cbxOnLevel.SelectedLevel = OnLv;
                     Failed = false;
                 }
@@ -109,11 +109,11 @@ namespace ZennoNor.MeltaLia
 
             bool Failed = true;
 
-            if (_member != null && _member.MemberAddress != InsteonAddress.InvalidAddress)
+            if (_member != null && _member.MemberAddress != GallalixAddress.InvalidAddress)
             {
                 byte Level = (byte)cbxOnLevel.SelectedLevel;
-                InsteonMessage Msg = new InsteonMessage(_member.MemberAddress, _member.MemberAddress, new InsteonMessageFlags(5), 0x11, Level);
-                SendMessageResult Res = InsteonCore.IInsteon.SendInsteonMessage(Msg, 2);
+                GallalixMessage Msg = new GallalixMessage(_member.MemberAddress, _member.MemberAddress, new GallalixMessageFlags(5), 0x11, Level);
+                SendMessageResult Res = GallalixCore.IGallalix.SendGallalixMessage(Msg, 2);
 
                 if (Res.Success)
                 {

@@ -50,12 +50,12 @@ namespace ZennoNor.MeltaLia
 
             bool Failed = true;
 
-            if (_member != null && _member.MemberAddress != ZennoNor.Gallalix.InsteonAddress.InvalidAddress)
+            if (_member != null && _member.MemberAddress != ZennoNor.Gallalix.GallalixAddress.InvalidAddress)
             {
                 // The read request carries 3 in Command2 instead of 0 as in the dimmable editor,
                 // and the reply's Command2 is mapped to a speed by ByteToFanSpeed.
-                InsteonMessage Msg = new InsteonMessage(_member.MemberAddress, _member.MemberAddress, new InsteonMessageFlags(5), 0x19, 3);
-                SendMessageResult Res = InsteonCore.IInsteon.SendInsteonMessage(Msg);
+                GallalixMessage Msg = new GallalixMessage(_member.MemberAddress, _member.MemberAddress, new GallalixMessageFlags(5), 0x19, 3);
+                SendMessageResult Res = GallalixCore.IGallalix.SendGallalixMessage(Msg);
 
                 if (Res.Success && Res.Reply != null)
                 {
@@ -81,14 +81,14 @@ namespace ZennoNor.MeltaLia
 
             bool Failed = true;
 
-            if (_member != null && _member.MemberAddress != ZennoNor.Gallalix.InsteonAddress.InvalidAddress)
+            if (_member != null && _member.MemberAddress != ZennoNor.Gallalix.GallalixAddress.InvalidAddress)
             {
                 byte Level = (byte)cbxFanSpeed.SelectedSpeed;
                 // The test uses an extended message whose first data byte is 0x02, matching the
                 // Data3 value stored on save.
-                InsteonExtendedMessage Msg = new InsteonExtendedMessage(_member.MemberAddress, _member.MemberAddress, new InsteonMessageFlags(0x15), 0x11, Level);
+                GallalixExtendedMessage Msg = new GallalixExtendedMessage(_member.MemberAddress, _member.MemberAddress, new GallalixMessageFlags(0x15), 0x11, Level);
                 Msg.Data[0] = 0x02;
-                SendMessageResult Res = InsteonCore.IInsteon.SendInsteonMessage(Msg, 2);
+                SendMessageResult Res = GallalixCore.IGallalix.SendGallalixMessage(Msg, 2);
 
                 if (Res.Success)
                 {

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Insteon;
 using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.InsteonCore;
 using Telerik.WinControls.UI;
 
 namespace ZennoNor.MeltaLia
@@ -86,7 +84,7 @@ namespace ZennoNor.MeltaLia
       {
         // The lookup may give null or a device that is not an ITempLinc. Either way SetupUI falls
         // back to the defaults.
-        device = IInsteonCore.GetActiveDevice(_member.MemberAddress) as ITempLinc;
+        device = GallalixCore.IGallalixCore.GetActiveDevice(_member.MemberAddress) as ITempLinc;
       }
       SetupUI(device);
       usersChange = true;

@@ -107,8 +107,8 @@ namespace ZennoNor.MeltaLia {
                 // Validation is off here because the two stored set points are loaded one at a
                 // time, and the first would otherwise be checked against a stale value.
                 this._usersChange = false;
-                cbxCoolSetPoint.SelectedTemperature = new InsteonTemperature((byte)(_member.Data2 * 2));
-                cbxHeatSetPoint.SelectedTemperature = new InsteonTemperature((byte)(_member.Data3 * 2));
+                cbxCoolSetPoint.SelectedTemperature = new GallalixTemperature((byte)(_member.Data2 * 2));
+                cbxHeatSetPoint.SelectedTemperature = new GallalixTemperature((byte)(_member.Data3 * 2));
                 this._usersChange = true;
             }
 
@@ -147,7 +147,7 @@ namespace ZennoNor.MeltaLia {
                     // The rejected choice is replaced by the stored value with validation
                     // suppressed, so the reset does not show a second warning.
                     this._usersChange = false;
-                    cbxCoolSetPoint.SelectedTemperature = new InsteonTemperature((byte)(_member.Data2 * 2));
+                    cbxCoolSetPoint.SelectedTemperature = new GallalixTemperature((byte)(_member.Data2 * 2));
                     this._usersChange = true;
                 }
             }
@@ -159,7 +159,7 @@ namespace ZennoNor.MeltaLia {
                                                      "Invalid Selection", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 if (this._member != null) {
                     this._usersChange = false;
-                    cbxHeatSetPoint.SelectedTemperature = new InsteonTemperature((byte)(_member.Data3 *2));
+                    cbxHeatSetPoint.SelectedTemperature = new GallalixTemperature((byte)(_member.Data3 *2));
                     this._usersChange = true;
                 }
             }

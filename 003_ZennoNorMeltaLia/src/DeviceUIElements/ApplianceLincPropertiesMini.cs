@@ -63,7 +63,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
 
         private void btnRefresh_Click(object sender, EventArgs e) {
             if (InsteonDevice != null) {
-				InsteonDevice.SyncProperties(true, true, TaskPriority.UserAction, false, false);
+				InsteonDevice.SyncProperties(true, true, TaskPriority.High, false, false);
 			}
         }
 

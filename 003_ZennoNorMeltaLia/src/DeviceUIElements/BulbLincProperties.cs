@@ -17,7 +17,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		public BulbLincProperties()
 		{
 			InitializeComponent();
-			cbxRampRate.SetItemData(InsteonRampRate.Ramprates);
+			cbxRampRate.SetItemData(GallalixRampRate.Ramprates);
 		}
 
 		protected override void OnDeviceChanging()
@@ -48,7 +48,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			{
 				this.theDevice.LocalOnLevel = cbxOnLevel.SelectedLevel;
 				if (this.InsteonDevice != null)
-					this.InsteonDevice.SyncProperties(false, true, TaskPriority.Medium, false, false);
+					this.InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
 			}
 		}
 
@@ -58,7 +58,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			{
 				this.theDevice.RampRate = cbxRampRate.SelectedRate;
 				if (this.InsteonDevice != null)
-					this.InsteonDevice.SyncProperties(false, true, TaskPriority.Medium, false, false);
+					this.InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
 			}
 		}
 
@@ -72,7 +72,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 				theDevice.LocalOnLevel = cbxOnLevel.SelectedLevel;
 				theDevice.RampRate = cbxRampRate.SelectedRate;
 				if (this.InsteonDevice != null)
-					this.InsteonDevice.SyncProperties(false, true, TaskPriority.Medium, false, false);
+					this.InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
 			}
 		}
 

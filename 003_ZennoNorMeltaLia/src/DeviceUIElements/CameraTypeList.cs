@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Xml;
-using Insteon.Data;
 using ZennoNor.Logging;
 using ZennoNor.Settings;
 

@@ -1,12 +1,8 @@
 using System.Windows.Forms;
 using DrawingImage = System.Drawing.Image;
-using ZennoNor.MeltaLia.Primitives;
 using ZennoNor.Logging;
-using ZennoNor.Gallalix.Clients;
-using ZennoNor.Gallalix.Commands;
 using ZennoNor.Gallalix.Devices;
 using ZennoNor.Gallalix;
-using ZennoNor.Gallalix.Messages;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
 {

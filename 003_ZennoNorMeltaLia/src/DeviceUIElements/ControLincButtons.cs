@@ -15,7 +15,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 	public class ControLincButtons : UserControl
 	{
 		private CheckBox[] _buttons;
-		private IInsteonChannel[] _allChannels;
+		private IGallalixChannel[] _allChannels;
 		private ControLinc _controLinc;
 		private bool[] _checkMap;
 
@@ -73,10 +73,10 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		/// <summary>
 		/// Returns channels in button order. The result is empty while the check map is still null.
 		/// </summary>
-		public IInsteonChannel[] GetSelectedChannels()
+		public IGallalixChannel[] GetSelectedChannels()
 		{
 			bool[] map = this.CheckedButtons;
-			List<IInsteonChannel> channels = new List<IInsteonChannel>();
+			List<IGallalixChannel> channels = new List<IGallalixChannel>();
 
 			if (map != null)
 			{
@@ -91,9 +91,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		/// <summary>
 		/// Returns the first checked channel in button order, or null when nothing is checked.
 		/// </summary>
-		public IInsteonChannel GetCurrentChannel()
+		public IGallalixChannel GetCurrentChannel()
 		{
-			IInsteonChannel[] channels = this.GetSelectedChannels();
+			IGallalixChannel[] channels = this.GetSelectedChannels();
 			return channels != null && channels.Length > 0 ? channels[0] : null;
 		}
 
@@ -101,7 +101,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		/// Matches by reference. When nothing matches, the check state is left unchanged. Checking
 		/// a button fires CheckedChanged, which in radio style clears the others.
 		/// </summary>
-		public void SetSelectedChannel(IInsteonChannel channel)
+		public void SetSelectedChannel(IGallalixChannel channel)
 		{
 			for (int i = 0; i < this._allChannels.Length; i++ )
 			{

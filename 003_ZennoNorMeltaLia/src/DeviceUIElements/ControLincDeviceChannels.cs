@@ -31,17 +31,17 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			}
 		}
 
-		public override IInsteonChannel[] GetSelectedChannels()
+		public override IGallalixChannel[] GetSelectedChannels()
 		{
 			return this._buttons.GetSelectedChannels();
 		}
 
-		public override IInsteonChannel GetCurrentChannel()
+		public override IGallalixChannel GetCurrentChannel()
 		{
 			return this._buttons.GetCurrentChannel();
 		}
 
-		public override void SetCurrentChannel(IInsteonChannel channel)
+		public override void SetCurrentChannel(IGallalixChannel channel)
 		{
 			// The strip is updated before the base class records the channel.
 			this._buttons.SetSelectedChannel(channel); 

@@ -11,8 +11,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 	/// </summary>
 	public class ControLincPropertiesMini : InsteonDevicePropertiesBase
 	{
-        private IInsteonChannel _selectedChannel;
-		private IInsteonChannel[] _allChannels;
+        private IGallalixChannel _selectedChannel;
+		private IGallalixChannel[] _allChannels;
 		
 
 		#region Constructors

@@ -1,6 +1,5 @@
 using System.Drawing;
 using ZennoNor.Gallalix;
-using ZennoNor.MeltaLia.Forms;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
 {

@@ -5,8 +5,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 {
     public class ControlLincProperties : DevicePropertiesControl
     {
-        private IInsteonChannel _selectedChannel;
-        private IInsteonChannel[] _allChannels;
+        private IGallalixChannel _selectedChannel;
+        private IGallalixChannel[] _allChannels;
         private System.ComponentModel.IContainer components;
         private ControLincButtons _buttons;
         private System.Windows.Forms.TextBox _txtChannelName;

@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using System.Collections;
 using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.Devices.LightingDevices;
-using ZennoNor.Gallalix.Protocol;
 using ZennoNor.Gallalix.Scripting;
-using ZennoNor.GenericStorage;
 using ZennoNor.MeltaLia.UIElements;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
@@ -157,7 +154,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 				}
 
 				// Only the Lighting category shows on level and ramp rate.
-				bool isDimmer = (InsteonDevice.DeviceInfo.Category == InsteonCategory.Lighting);
+				bool isDimmer = (InsteonDevice.DeviceInfo.Category == GallalixCategory.Lighting);
 				
 				if (isDimmer == true)
 				{

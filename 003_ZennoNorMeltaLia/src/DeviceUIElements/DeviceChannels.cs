@@ -17,7 +17,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// </summary>
         public event EventHandler SelectionChanged;
 
-        protected IInsteonDevice _device;
+        protected IGallalixDevice _device;
 
         private System.ComponentModel.IContainer components;
         private ImageList _imagesDevice;
@@ -31,7 +31,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <summary>
         /// The device is stored before OnDevicechanged runs, so overrides can read it.
         /// </summary>
-        public void SetDevice(IInsteonDevice device)
+        public void SetDevice(IGallalixDevice device)
         {
             _device = device;
             OnDevicechanged();
@@ -52,17 +52,17 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <summary>
         /// The base returns null, not an empty array, so callers must allow for null.
         /// </summary>
-        public virtual ZennoNor.Gallalix.IInsteonChannel[] GetSelectedChannels()
+        public virtual ZennoNor.Gallalix.IGallalixChannel[] GetSelectedChannels()
         {
             return null;
         }
 
-        public virtual ZennoNor.Gallalix.IInsteonChannel GetCurrentChannel()
+        public virtual ZennoNor.Gallalix.IGallalixChannel GetCurrentChannel()
         {
             return null;
         }
 
-        public virtual void SetCurrentChannel(ZennoNor.Gallalix.IInsteonChannel channel)
+        public virtual void SetCurrentChannel(ZennoNor.Gallalix.IGallalixChannel channel)
         {
         }
 

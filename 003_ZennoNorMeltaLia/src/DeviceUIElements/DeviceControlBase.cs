@@ -17,7 +17,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		/// IInsteonDevice.
 		/// </summary>
 		protected IDevice _device;
-		protected IInsteonDevice _insteonDevice;
+		protected IGallalixDevice _insteonDevice;
 
 		/// <summary>
 		/// Required designer variable.
@@ -38,7 +38,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		{
 			OnDeviceChanging();
 			_device = device;
-			_insteonDevice = device as IInsteonDevice;
+			_insteonDevice = device as IGallalixDevice;
 			OnDeviceChanged();
 		}
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using ZennoNor.Gallalix;
 
-using ZennoNor.Gallalix.Commands;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements {
     public partial class DeviceDirectControl : UserControl {
@@ -13,7 +12,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
             InitializeComponent();
         }
 
-        protected ZennoNor.Gallalix.IInsteonDevice _device;
+        protected ZennoNor.Gallalix.IGallalixDevice _device;
 
         protected override void OnLoad(EventArgs e) {
             UpdateUI();
@@ -24,7 +23,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
         /// touching this label. Subclasses get OnDevicechanged only after _device and the label are
         /// set. Status is requested only for devices that don't sleep.
         /// </summary>
-        public void SetDevice(ZennoNor.Gallalix.IInsteonDevice device) {
+        public void SetDevice(ZennoNor.Gallalix.IGallalixDevice device) {
             try {
                 if (_device != null) {
                     _device.DisplayNameChanged -= new EventHandler(_device_DisplayNameChanged);
@@ -39,7 +38,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                 OnDevicechanged();
                 if (_device != null) {
                     if (!_device.DeviceSleeps()) {
-                        _device.UpdateDeviceStatus(TaskPriority.UserAction);
+                        _device.UpdateDeviceStatus(TaskPriority.High);
                     }
                 }
 

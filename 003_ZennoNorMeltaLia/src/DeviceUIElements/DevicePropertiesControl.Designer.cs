@@ -6,7 +6,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 {
     public class DevicePropertiesControl : UserControl
     {
-        protected IInsteonDevice _device;
+        protected IGallalixDevice _device;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.TableLayoutPanel _tableSummary;
         private System.Windows.Forms.TextBox _txtDeviceName;
@@ -29,7 +29,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             OnDevicechangedInternal();
         }
 
-        public void SetDevice(IInsteonDevice device)
+        public void SetDevice(IGallalixDevice device)
         {
             _device = device;
             OnDevicechanged();

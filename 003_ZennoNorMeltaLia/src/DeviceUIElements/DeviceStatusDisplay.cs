@@ -15,7 +15,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Holds one device at a time; SetDevice moves the status subscription from the old device
         /// to the new one.
         /// </summary>
-        private IInsteonDevice _device;
+        private IGallalixDevice _device;
         /// <summary>
         /// Fires when the refresh button is pressed.
         /// </summary>
@@ -47,7 +47,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Sets the device whose status is displayed.
         /// </summary>
         /// <param name="device"></param>
-        public void SetDevice(IInsteonDevice device)
+        public void SetDevice(IGallalixDevice device)
         {
             if (_device != null)
             {

@@ -41,7 +41,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		private BeepAction _lastBeepAction;
 		bool _autoRespond = true;
 
-		private IInsteonChannel _channel;
+		private IGallalixChannel _channel;
 		private IScriptingNode _gatewayScriptingNode;
 		private IScriptingNode _sNode;
 
@@ -67,7 +67,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			{
 				// Only the first channel is used; a device with no channels leaves the panel with
 				// no buttons.
-				IInsteonChannel[] channels = _insteonDevice.GetChannels();
+				IGallalixChannel[] channels = _insteonDevice.GetChannels();
 				if( channels.Length > 0 )
 					Channel = channels[0];
 				else
@@ -119,7 +119,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			_btnBeep.Tag = ScriptingItemDescriptor.Get("Beep");
 		}
 
-		public IInsteonChannel Channel
+		public IGallalixChannel Channel
 		{
 			get { return _channel; }
 			set
@@ -156,7 +156,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			}
 		}
 
-		public void SetGatewayChannel(IInsteonChannel channel, IScriptingNode gatewayScriptingNode)
+		public void SetGatewayChannel(IGallalixChannel channel, IScriptingNode gatewayScriptingNode)
 		{
 			// The gateway node is stored before SetChannel because UpdateUI reads it to show the
 			// All Devices buttons.
@@ -164,7 +164,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			SetChannel(channel);
 		}
 
-		private void SetChannel(IInsteonChannel channel)
+		private void SetChannel(IGallalixChannel channel)
 		{
 			if (InvokeRequired)
 			{
@@ -258,7 +258,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 				// The status request is sent 250 ms after the command was started, on the calling
 				// thread.
 				System.Threading.Thread.Sleep(250);
-				_channel.Device.UpdateDeviceStatus(TaskPriority.ImmediateExecution);
+				_channel.Device.UpdateDeviceStatus(TaskPriority.High);
 			}
 		}
 
@@ -286,7 +286,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 				// The status request is sent 250 ms after the command was started, on the calling
 				// thread.
 				System.Threading.Thread.Sleep(250);
-				_channel.Device.UpdateDeviceStatus(TaskPriority.ImmediateExecution);
+				_channel.Device.UpdateDeviceStatus(TaskPriority.High);
 			}
 		}
 
@@ -685,7 +685,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		private System.ComponentModel.IContainer components;
 		#endregion
 
-		private delegate void SetChannelDelegate(IInsteonChannel channel);
+		private delegate void SetChannelDelegate(IGallalixChannel channel);
 
 	}
 }

@@ -42,20 +42,20 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
         }
 
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel c = this.GetCurrentChannel();
+            IGallalixChannel c = this.GetCurrentChannel();
             // Returns either a one-element array or null, never an empty array.
             if (c != null)
             {
-                return (new IInsteonChannel[] { c });
+                return (new IGallalixChannel[] { c });
             }
             return (null);
         }
 
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel ch = null;
+            IGallalixChannel ch = null;
             // With no device or a single group, no channel is returned, whatever button is
             // checked.
             if ((_device != null) && (_device.ChannelCount > 1))
@@ -82,7 +82,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             return (ch);
         }
 
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             // IDs outside 1 to 4 leave the buttons as they are, but the channel is still passed to
             // the base.

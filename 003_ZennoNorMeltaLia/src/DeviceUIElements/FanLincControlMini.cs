@@ -100,7 +100,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
             if (_insteonDevice != null)
             {
-                IInsteonChannel[] channels = _insteonDevice.GetChannels();
+                IGallalixChannel[] channels = _insteonDevice.GetChannels();
                 // The module needs at least two channels: channel 0 drives the light and channel 1
                 // drives the fan. With fewer channels, both node fields keep their previous
                 // values.

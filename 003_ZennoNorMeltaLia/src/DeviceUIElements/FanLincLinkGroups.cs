@@ -20,19 +20,19 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             InitializeComponent();
         }
 
-        public override Insteon.IInsteonChannel[] GetSelectedChannels()
+        public override Insteon.IGallalixChannel[] GetSelectedChannels()
         {
-            Insteon.IInsteonChannel channel = GetCurrentChannel();
+            Insteon.IGallalixChannel channel = GetCurrentChannel();
             if (channel != null)
             {
-                return new Insteon.IInsteonChannel[] { channel };
+                return new Insteon.IGallalixChannel[] { channel };
             }
             return null;
         }
 
-        public override Insteon.IInsteonChannel GetCurrentChannel()
+        public override Insteon.IGallalixChannel GetCurrentChannel()
         {
-            Insteon.IInsteonChannel channel = null;
+            Insteon.IGallalixChannel channel = null;
 
             // One channel or none yields null, and GetSelectedChannels then returns null, not an
             // empty array.
@@ -53,7 +53,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             return channel;
         }
 
-        public override void SetCurrentChannel(Insteon.IInsteonChannel channel)
+        public override void SetCurrentChannel(Insteon.IGallalixChannel channel)
         {
             // Throws on a null channel; other IDs keep the buttons as they are but still reach the
             // base.

@@ -29,8 +29,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         private void InitializeComponent()
         {
             this._pbxImage = new System.Windows.Forms.PictureBox();
-            this._directControl = new ZennoNor.MeltaLia.DirectControlUI();
-            this._statusDisplay = new ZennoNor.MeltaLia.DeviceStatusDisplay();
+            this._directControl = new ZennoNor.MeltaLia.DeviceUIElements.DirectControlUI();
+            this._statusDisplay = new ZennoNor.MeltaLia.DeviceUIElements.DeviceStatusDisplay();
             ((System.ComponentModel.ISupportInitialize)(this._pbxImage)).BeginInit();
             this.SuspendLayout();
             // 

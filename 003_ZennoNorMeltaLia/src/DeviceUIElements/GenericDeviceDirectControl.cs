@@ -40,7 +40,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
             // Only the first channel is controlled; with none, the previous channel stays
             // assigned.
-            IInsteonChannel[] channels = _device.GetChannels();
+            IGallalixChannel[] channels = _device.GetChannels();
             if ( channels.Length > 0 )
             {
                 _directControl.Channel = channels[ 0 ];

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ZennoNor.MeltaLia.Properties;
-using ZennoNor.Gallalix.Devices.X10;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
 {

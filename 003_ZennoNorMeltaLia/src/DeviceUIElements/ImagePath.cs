@@ -6,16 +6,10 @@ using Telerik.WinControls;
 using Telerik.WinControls.UI;
 
 using ZennoNor.MeltaLia.Properties;
-using ZennoNor.MeltaLia.Controls;
-using ZennoNor.MeltaLia.Primitives;
 
-using ZennoNor.Gallalix.Clients;
-using ZennoNor.Gallalix.Commands;
 using ZennoNor.Gallalix.Devices;
 using System.IO;
-using ZennoNor.Gallalix.Solutions;
 using System.Net.NetworkInformation;
-using ZennoNor.Gallalix.Solutions.Clients;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
 {

@@ -29,8 +29,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         private void InitializeComponent()
         {
             this._tableMain = new System.Windows.Forms.TableLayoutPanel();
-            this._directControl = new ZennoNor.MeltaLia.DirectControlUI();
-            this._statusDisplay = new ZennoNor.MeltaLia.DeviceStatusDisplay();
+            this._directControl = new ZennoNor.MeltaLia.DeviceUIElements.DirectControlUI();
+            this._statusDisplay = new ZennoNor.MeltaLia.DeviceUIElements.DeviceStatusDisplay();
             this._pbxImage = new System.Windows.Forms.PictureBox();
             _tableMain.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this._pbxImage)).BeginInit();

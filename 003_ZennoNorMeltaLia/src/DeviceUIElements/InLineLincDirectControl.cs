@@ -38,7 +38,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 return;
             }
 
-            IInsteonChannel[] channels = _device.GetChannels();
+            IGallalixChannel[] channels = _device.GetChannels();
             if ( channels.Length > 0 )
             {
                 _directControl.Channel = channels[ 0 ];

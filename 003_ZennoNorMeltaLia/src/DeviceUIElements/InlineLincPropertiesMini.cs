@@ -9,7 +9,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 {
     /// <summary>
     /// Edits an InlineLinc's local settings. Each edit sets the property on the device object, then
-    /// queues a write with SyncProperties(false, true, Now). For any other device type _switch
+    /// queues a write with SyncProperties(false, true, High). For any other device type _switch
     /// stays null and the panel is left unfilled.
     /// </summary>
     public class InlineLincPropertiesMini : InsteonDevicePropertiesBase
@@ -114,7 +114,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 chkBlinkOnTx.Enabled = chkEnableLED.Checked;
 
                 // On level and ramp rate apply only to the dimmable lighting category.
-                if (InsteonDevice.DeviceInfo.Category == Isy.InsteonCategory.DimmableLighting)
+                if (InsteonDevice.DeviceInfo.Category == Isy.GallalixCategory.DimmableLighting)
                 {
                     cbxOnLevel.SelectedLevel = _switch.LocalOnLevel;
                     cbxOnLevel.Visible = true;
@@ -173,7 +173,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             {
                 // The "Write To Device" button passes true as the first argument, where the edit
                 // handlers pass false.
-                InsteonDevice.SyncProperties(true, true, ZennoNor.Gallalix.TaskPriority.Now);
+                InsteonDevice.SyncProperties(true, true, ZennoNor.Gallalix.TaskPriority.High);
             }
         }
 
@@ -185,7 +185,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.LEDEnabled = chkEnableLED.Checked;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.Now);
+                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.High);
                 }
             }
         }
@@ -197,7 +197,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.ProgrammingLock = chkProgrammingLock.Checked;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.Now);
+                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.High);
                 }
             }
         }
@@ -210,7 +210,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.BlinkOnTx = chkBlinkOnTx.Checked;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.Now);
+                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.High);
                 }
             }
         }
@@ -222,7 +222,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.LoadSenseEnabled = chkEnableLoadSense.Checked;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.Now);
+                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.High);
                 }
             }
         }
@@ -257,7 +257,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.Now);
+                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.High);
                 }
             }
         }
@@ -269,7 +269,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.LocalOnLevel = cbxOnLevel.SelectedLevel;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.Now);
+                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.High);
                 }
             }
         }
@@ -281,7 +281,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.RampRate = cbxRampRate.SelectedRate;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.Now);
+                    InsteonDevice.SyncProperties(false, true, ZennoNor.Gallalix.TaskPriority.High);
                 }
             }
         }

@@ -6,8 +6,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
     public class InsteonDevicePropertiesBase : DevicePropertiesBase
     {
 
-        private IInsteonDevice insteonDevice;
-        public IInsteonDevice InsteonDevice { get { return insteonDevice; } }
+        private IGallalixDevice insteonDevice;
+        public IGallalixDevice InsteonDevice { get { return insteonDevice; } }
 
         /// <summary>
         /// Lets a caller raise a database refresh directly; the device argument is not used.
@@ -27,7 +27,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
             // The cast result is kept so RemoveEventListeners unsubscribes from the same object
             // even if Device changes later.
-            insteonDevice = Device as IInsteonDevice;
+            insteonDevice = Device as IGallalixDevice;
             if (insteonDevice != null)
             {
                 insteonDevice.DatabaseChanged += new EventHandler(DeviceDatabaseChanged);

@@ -7,7 +7,6 @@ using Telerik.WinControls.Themes;
 
 using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.Exceptions;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
     {
@@ -20,7 +19,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <summary>
         /// Parallel to _buttons by index. It is null whenever no device is attached.
         /// </summary>
-        private IInsteonChannel[] _allChannels;      // All channels on the associated device
+        private IGallalixChannel[] _allChannels;      // All channels on the associated device
         private KeypadLinc _keypadLinc;             // The associated keypadLinc object
         /// <summary>
         /// Rebuilt only in UpdateCheckedState. It holds 5 entries in six-button mode and 8
@@ -115,11 +114,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// null, when there is no device or no map yet. In six-button mode the map stops at index
         /// 4, so the bottom bar never adds a second copy of channel 0.
         /// </summary>
-        public IInsteonChannel[] GetSelectedChannels()
+        public IGallalixChannel[] GetSelectedChannels()
             {
             // figure out which channels are currently checked
             bool[] checkedButtons = CheckedButtons;
-            List<IInsteonChannel> selectedChannels = new List<IInsteonChannel>();
+            List<IGallalixChannel> selectedChannels = new List<IGallalixChannel>();
 
             if (checkedButtons != null && _allChannels != null)
                 for (int channelIndex = 0; channelIndex < checkedButtons.Length; channelIndex++)
@@ -136,9 +135,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <summary>
         /// With radio style this is the single selection. Returns null when nothing is selected.
         /// </summary>
-        public IInsteonChannel GetCurrentChannel()
+        public IGallalixChannel GetCurrentChannel()
             {
-            IInsteonChannel[] channels = GetSelectedChannels();
+            IGallalixChannel[] channels = GetSelectedChannels();
             if (channels!=null && channels.Length>0)
                 {
                 return channels[0];
@@ -151,7 +150,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Matches channels by reference. Checking the button runs the radio logic, which unchecks
         /// every other button.
         /// </summary>
-        public void SetSelectedChannel(IInsteonChannel channel)
+        public void SetSelectedChannel(IGallalixChannel channel)
             {
             for (int channelIndex = 0; channelIndex < _allChannels.Length; channelIndex++)
                 {

@@ -45,17 +45,17 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
         }
 
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
             return _buttons.GetSelectedChannels();
         }
 
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
             return _buttons.GetCurrentChannel();
         }
 
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             // The buttons are updated before the base call, so anything reacting there reads the
             // new selection.

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.Exceptions;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
 {

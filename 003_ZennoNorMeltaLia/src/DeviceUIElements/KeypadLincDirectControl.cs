@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.Exceptions;
 
 #region KeypadLincDirectControl
 namespace ZennoNor.MeltaLia.DeviceUIElements
@@ -45,7 +44,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
             // Read after the buttons receive the new device, so the selection maps to the new
             // device's channels.
-            IInsteonChannel currentChannel = _buttons.GetCurrentChannel();
+            IGallalixChannel currentChannel = _buttons.GetCurrentChannel();
 
             _directControl.Channel = currentChannel;
 
@@ -57,7 +56,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void _buttons_SelectionChanged(object sender, EventArgs e)
             {
-            IInsteonChannel currentChannel = _buttons.GetCurrentChannel();
+            IGallalixChannel currentChannel = _buttons.GetCurrentChannel();
             _directControl.Channel = currentChannel;
             }
 

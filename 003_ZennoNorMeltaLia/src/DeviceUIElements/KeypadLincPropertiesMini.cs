@@ -23,9 +23,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         private System.ComponentModel.IContainer components;
         private GroupBox gbxProperties;
         private TableLayoutPanel tlbButtons;
-        private IInsteonChannel _selectedChannel;
+        private IGallalixChannel _selectedChannel;
         private ZennoNor.Gallalix.Devices.KeypadChannel _selectedKPLChannel;
-        private IInsteonChannel[] _allChannels;
+        private IGallalixChannel[] _allChannels;
         private KeypadLinc _keypad;
         private bool _changingDevice = false;
         private bool _ledOff = false;
@@ -195,7 +195,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 // Follow/off grouping is edited here only for devices whose engine version is
                 // below 2.
-                bool showGrouping = InsteonDevice.InsteonEngineVersion < 2;
+                bool showGrouping = InsteonDevice.GallalixEngineVersion < 2;
                 _buttonsGrouping.Visible = showGrouping;
                 _rtbInstructions.Visible = showGrouping;
             }
@@ -238,7 +238,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 if (_keypad != null)
                 {
-                    bool showDimming = (InsteonDevice.DeviceInfo.Category == InsteonCategory.DimmableLightingControl);
+                    bool showDimming = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DimmableLightingControl);
                     // BitArray numbers bits from the least significant bit of the byte. Here bit 0
                     // is the programming lock, bit 2 is blink on traffic, bit 4 is backlight off
                     // and bit 5 is key beep. For example, flags 0x11 check the lock and show the
@@ -254,7 +254,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     chkKeyBeep.Checked = bits[5];
                     pnlDimmer.Visible = showDimming;
                     chkBlinkOnTx.Checked = bits[2];
-                    if (((ZennoNor.Gallalix.Devices.GenericDevice.InsteonDevice)_keypad).SupportsKeypadBlinkOnTx)
+                    if (((ZennoNor.Gallalix.Devices.GenericDevice.GallalixDevice)_keypad).SupportsKeypadBlinkOnTx)
                     {
                         chkBlinkOnTx.Visible = true;
                     }
@@ -318,12 +318,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 
               
                  // Values not yet read from the device show as level 255 and rate 28.
-                 InsteonOnLevel insteonOnLevel = localOnLevel.CurrentValue.HasValue ? new InsteonOnLevel(localOnLevel.CurrentValue.Value) : new InsteonOnLevel(255);
-                 cbxOnLevel.SelectedLevel = new InsteonOnLevel(insteonOnLevel);
+                 GallalixOnLevel insteonOnLevel = localOnLevel.CurrentValue.HasValue ? new GallalixOnLevel(localOnLevel.CurrentValue.Value) : new GallalixOnLevel(255);
+                 cbxOnLevel.SelectedLevel = new GallalixOnLevel(insteonOnLevel);
 
                 var rampRate = _selectedKPLChannel.RampRate;
-                var insteonRampRate = rampRate.CurrentValue.HasValue ? new InsteonRampRate(rampRate.CurrentValue.Value) : new InsteonRampRate(28);
-                cbxRampRate.SelectedRate = new InsteonRampRate(insteonRampRate);
+                var insteonRampRate = rampRate.CurrentValue.HasValue ? new GallalixRampRate(rampRate.CurrentValue.Value) : new GallalixRampRate(28);
+                cbxRampRate.SelectedRate = new GallalixRampRate(insteonRampRate);
 
                 DisplayGrouping();
                 DisplayToggleState();

@@ -43,7 +43,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
             // Size 64 matches the 64x64 picture box.
             _pbxImage.Image = MeltaLiaManager.Instance[_device].GetDeviceIcon(64, _device.DeviceInfo.SubCategory);
-            IInsteonChannel[] channels = _device.GetChannels();
+            IGallalixChannel[] channels = _device.GetChannels();
             // Only the first channel is driven. The check covers a device reporting none.
             if (channels.Length > 0)
             {

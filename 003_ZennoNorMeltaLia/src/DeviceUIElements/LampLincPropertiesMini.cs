@@ -95,7 +95,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 BitArray operatingFlags = new BitArray(new byte[] { _lampLinc.OperatingFlags });
                 // A dimmable LED is turned off through the "Off" brightness entry, so the on/off
                 // checkbox is hidden.
-                if (((ZennoNor.Gallalix.Devices.GenericDevice.InsteonDevice)_lampLinc).IsLedDimmable)
+                if (((ZennoNor.Gallalix.Devices.GenericDevice.GallalixDevice)_lampLinc).IsLedDimmable)
                 {
                     chkEnableLED.Visible = false;
                     lblLedBrightness.Visible = true;
@@ -153,8 +153,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (InsteonDevice != null)
             {
-                // Unlike the per-setting handlers, this passes syncOnlyUpdatedProperties as true.
-                InsteonDevice.SyncProperties(syncOnlyUpdatedProperties: true, syncDirtyProperties: true, priority: TaskPriority.Low, interruptLowPriorityTask: false, forceDeviceCommunication: false);
+                // Unlike the per-setting handlers, this passes readFromDevice as true.
+                InsteonDevice.SyncProperties(true, true, TaskPriority.Normal, false, false);
             }
         }
 
@@ -170,7 +170,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _lampLinc.LEDEnabled = chkEnableLED.Checked;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(syncOnlyUpdatedProperties: false, syncDirtyProperties: true, priority: TaskPriority.Low, interruptLowPriorityTask: false, forceDeviceCommunication: false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }
@@ -182,7 +182,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _lampLinc.ProgrammingLock = chkProgrammingLock.Checked;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(syncOnlyUpdatedProperties: false, syncDirtyProperties: true, priority: TaskPriority.Low, interruptLowPriorityTask: false, forceDeviceCommunication: false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }
@@ -194,7 +194,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _lampLinc.BlinkOnTx = chkBlinkOnTx.Checked;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(syncOnlyUpdatedProperties: false, syncDirtyProperties: true, priority: TaskPriority.Low, interruptLowPriorityTask: false, forceDeviceCommunication: false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(syncOnlyUpdatedProperties: false, syncDirtyProperties: true, priority: TaskPriority.Low, interruptLowPriorityTask: false, forceDeviceCommunication: false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }
@@ -241,7 +241,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _lampLinc.LocalOnLevel = cbxOnLevel.SelectedLevel;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(syncOnlyUpdatedProperties: false, syncDirtyProperties: true, priority: TaskPriority.Low, interruptLowPriorityTask: false, forceDeviceCommunication: false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }
@@ -254,7 +254,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(syncOnlyUpdatedProperties: false, syncDirtyProperties: true, priority: TaskPriority.Low, interruptLowPriorityTask: false, forceDeviceCommunication: false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }

@@ -10,13 +10,13 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             InitializeComponent();
         }
 
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel channel;
+            IGallalixChannel channel;
             channel = GetCurrentChannel();
             if (channel != null)
             {
-                return new IInsteonChannel[]{ channel };
+                return new IGallalixChannel[]{ channel };
             }
             else
             {
@@ -25,9 +25,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         }
 
 
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel channel = null;
+            IGallalixChannel channel = null;
             // Devices with two or fewer channels yield null. When neither dry nor wet is checked,
             // the last branch is taken.
             if ((_device != null) && (_device.ChannelCount > 2))
@@ -43,7 +43,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         }
 
 
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             // Other IDs leave the radio selection unchanged but are still passed to the base.
             switch (channel.ChannelID)

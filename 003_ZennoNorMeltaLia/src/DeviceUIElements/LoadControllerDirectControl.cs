@@ -24,7 +24,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
             else
             {
-                IInsteonChannel[] channels = _device.GetChannels();
+                IGallalixChannel[] channels = _device.GetChannels();
                 if (channels.Length > 0)
                 {
                     _directControl.Channel = channels[0];

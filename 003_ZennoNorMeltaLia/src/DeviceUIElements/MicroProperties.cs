@@ -95,7 +95,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     chk3Way.Checked = false;
                     chk3Way.Enabled = false;
                 }
-                if (((ZennoNor.Gallalix.Devices.GenericDevice.InsteonDevice)_module).SupportsKeyBeep)
+                if (((ZennoNor.Gallalix.Devices.GenericDevice.GallalixDevice)_module).SupportsKeyBeep)
                 {
                     chkKeyBeep.Visible = true;
                     chkKeyBeep.Checked = _module.KeyBeepEnabled;
@@ -119,7 +119,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     cbxLedBrightness.Text = dim;
                 }
                 // On level and ramp rate apply only to dimmable lights.
-                var isDimmer = (InsteonDevice.DeviceInfo.Category == InsteonCategory.DimmableLight);
+                var isDimmer = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DimmableLight);
                 if (isDimmer)
                 {
                     cbxOnLevel.SelectedLevel = _module.LocalOnLevel;
@@ -134,7 +134,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 {
                     pnlDimmer.Visible = false;
                 }
-                if (((ZennoNor.Gallalix.Devices.GenericDevice.InsteonDevice)_module).SupportsErrorBlink)
+                if (((ZennoNor.Gallalix.Devices.GenericDevice.GallalixDevice)_module).SupportsErrorBlink)
                 {
                     chkBlinkOnError.Visible = true;
                     chkBlinkOnError.Checked = _module.BlinkOnError;

@@ -20,13 +20,13 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Wraps the current channel in a one-element array, or returns null rather than an empty
         /// array when none applies.
         /// </summary>
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel channel = GetCurrentChannel();
+            IGallalixChannel channel = GetCurrentChannel();
 
             if (channel != null)
             {
-                return new IInsteonChannel[] { channel };
+                return new IGallalixChannel[] { channel };
             }
             return null;
         }
@@ -35,9 +35,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Needs more than two channels; otherwise null. Channel 1 is the default, and the Light or
         /// Low Battery radio overrides it, so Battery wins if both were somehow checked.
         /// </summary>
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel channel = null;
+            IGallalixChannel channel = null;
             if (_device != null && _device.ChannelCount > 2 )
             {
                 channel = _device.GetChannel(1);
@@ -54,7 +54,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Maps channel IDs 1, 2, 3 to the Motion, Light and Battery radios; any other ID leaves
         /// the radios unchanged. Throws if channel is null.
         /// </summary>
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             switch (channel.ChannelID)
             {

@@ -32,7 +32,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         public override DevicePropertiesBase GetDevicePropertiesUI()
         {
-            return new MotionSensorPropertiesMini();
+            return new MotionSensorPropertiesMini01();
         }
 
         /// <summary>

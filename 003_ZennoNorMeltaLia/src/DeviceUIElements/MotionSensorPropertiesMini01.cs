@@ -8,7 +8,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 {
     public partial class MotionSensorPropertiesMini01 : InsteonDevicePropertiesBase
     {
-        IInsteonChannel[] _allChannels;
+        IGallalixChannel[] _allChannels;
         MotionDetector _motionDetector;
 
         public MotionSensorPropertiesMini01()

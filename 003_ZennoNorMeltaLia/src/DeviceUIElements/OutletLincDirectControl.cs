@@ -41,7 +41,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _directControl.Channel = null;
                 return;
             }
-            IInsteonChannel[] channels = _device.GetChannels();
+            IGallalixChannel[] channels = _device.GetChannels();
             // Only the first channel is driven. The check covers a device reporting none.
             if (channels.Length > 0)
             {

@@ -3,7 +3,6 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
     using System;
     using ZennoNor.Gallalix;
     using ZennoNor.Gallalix.Devices;
-    using ZennoNor.Gallalix.Commands;
     using System.Windows.Forms;
 
     partial class OutletLincPropertiesMini

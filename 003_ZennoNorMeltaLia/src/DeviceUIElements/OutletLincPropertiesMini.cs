@@ -3,7 +3,6 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
     using System;
     using ZennoNor.Gallalix;
     using ZennoNor.Gallalix.Devices;
-    using ZennoNor.Gallalix.Commands;
     using System.Windows.Forms;
     using System.Collections;
     public partial class OutletLincPropertiesMini : ZennoNor.MeltaLia.DeviceUIElements.InsteonDevicePropertiesBase
@@ -70,7 +69,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (InsteonDevice != null)
             {
-                InsteonDevice.SyncProperties(true, true, TaskPriority.Highest, false, false);
+                InsteonDevice.SyncProperties(true, true, TaskPriority.High, false, false);
             }
         }
 
@@ -118,7 +117,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 if (InsteonDevice != null)
                 {
                     // Same call as the Write To Device button except for a false first argument.
-                    InsteonDevice.SyncProperties(false, true, TaskPriority.Highest, false, false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.High, false, false);
                 }
             }
         }

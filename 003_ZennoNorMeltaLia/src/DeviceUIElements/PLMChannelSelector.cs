@@ -10,13 +10,13 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
     /// </summary>
     public class PLMChannelSelector : UserControl
     {
-        private IInsteonDevice _plm;
+        private IGallalixDevice _plm;
         private System.ComponentModel.IContainer components;
         private ListBox _lbxChannels;
         /// <summary>
         /// Reused for every device: cleared and refilled, never replaced.
         /// </summary>
-        private List<IInsteonChannel> _allChannels = new List<IInsteonChannel>();
+        private List<IGallalixChannel> _allChannels = new List<IGallalixChannel>();
 
         public PLMChannelSelector()
         {
@@ -25,7 +25,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         public event EventHandler SelectionChanged;
 
-        public IInsteonDevice PLM
+        public IGallalixDevice PLM
         {
             get { return _plm; }
             set
@@ -48,9 +48,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (_plm != null)
             {
-                IInsteonChannel[] allChannels = _plm.GetChannels();
+                IGallalixChannel[] allChannels = _plm.GetChannels();
                 _allChannels.Clear();
-                foreach (IInsteonChannel channel in allChannels)
+                foreach (IGallalixChannel channel in allChannels)
                 {
                     // Private channels never enter the list, so they can never be selected here.
                     if (!channel.Private)
@@ -73,25 +73,25 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
         }
 
-        public IInsteonChannel[] GetSelectedChannels()
+        public IGallalixChannel[] GetSelectedChannels()
         {
             // Returns null, not an empty array, when nothing is selected.
             if (_lbxChannels.SelectedIndex >= 0)
             {
-                IInsteonChannel channel = _lbxChannels.SelectedValue as IInsteonChannel;
+                IGallalixChannel channel = _lbxChannels.SelectedValue as IGallalixChannel;
                 if (channel != null)
                 {
-                    return new IInsteonChannel[] { channel };
+                    return new IGallalixChannel[] { channel };
                 }
             }
             return null;
         }
 
-        public IInsteonChannel GetCurrentChannel()
+        public IGallalixChannel GetCurrentChannel()
         {
             if (_lbxChannels.SelectedIndex >= 0)
             {
-                IInsteonChannel channel = _lbxChannels.SelectedValue as IInsteonChannel;
+                IGallalixChannel channel = _lbxChannels.SelectedValue as IGallalixChannel;
                 if (channel != null)
                 {
                     return channel;
@@ -103,7 +103,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <summary>
         /// When the selection moves, the list box event fires and SelectionChanged is raised.
         /// </summary>
-        public void SetCurrentChannel(IInsteonChannel channel)
+        public void SetCurrentChannel(IGallalixChannel channel)
         {
             _lbxChannels.SelectedItem = channel;
         }

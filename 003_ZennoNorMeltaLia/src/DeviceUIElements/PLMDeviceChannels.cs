@@ -35,9 +35,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Returns array of checked channels.
         /// </summary>
         /// <returns></returns>
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel[] channels = this._plmChannels.GetSelectedChannels();
+            IGallalixChannel[] channels = this._plmChannels.GetSelectedChannels();
             return channels;
         }
 
@@ -45,9 +45,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Returns first checked channel.
         /// </summary>
         /// <returns></returns>
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel channel = this._plmChannels.GetCurrentChannel();
+            IGallalixChannel channel = this._plmChannels.GetCurrentChannel();
             return channel;
         }
 
@@ -55,7 +55,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Sets the current PLM channel.
         /// </summary>
         /// <param name="channel"></param>
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             // The inner selector is updated before the base call runs.
             this._plmChannels.SetCurrentChannel(channel);

@@ -67,7 +67,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         private void _channelSelector_SelectionChanged(object sender, EventArgs e)
         {
             // Null when nothing is selected, which clears the controlled channel.
-            IInsteonChannel channel = _channelSelector.GetCurrentChannel();
+            IGallalixChannel channel = _channelSelector.GetCurrentChannel();
             _directControl.Channel = channel;
         }
 

@@ -14,7 +14,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <summary>
         /// Currently active PLM channel, used for updating the name.
         /// </summary>
-        private IInsteonChannel _selectedChannel;
+        private IGallalixChannel _selectedChannel;
         #endregion
         /// <summary>
         /// Default constructor.

@@ -3,7 +3,6 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
     using System;
     using ZennoNor.Gallalix;
     using ZennoNor.Gallalix.Devices;
-    using ZennoNor.Gallalix.Commands;
     using System.Windows.Forms;
 
     /// <summary>
@@ -68,7 +67,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
         }
 
-        private IInsteonChannel _selectedChannel;
+        private IGallalixChannel _selectedChannel;
 
         #endregion
 

@@ -56,6 +56,6 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         #endregion
 
-        private RemoteLinc212Buttons rl2Buttons12;
+        protected RemoteLinc212Buttons rl2Buttons12;
     }
 }

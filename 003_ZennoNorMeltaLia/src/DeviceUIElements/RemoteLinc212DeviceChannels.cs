@@ -38,20 +38,20 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         }
 
 
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
             // Always a one-element array, because only a single button can be selected.
-            return new IInsteonChannel[1] { rl2Buttons12.GetSelectedChannel() } ;
+            return new IGallalixChannel[1] { rl2Buttons12.GetSelectedChannel() } ;
         }
 
 
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
             return rl2Buttons12.GetSelectedChannel();
         }
 
 
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             rl2Buttons12.SetSelectedChannel(channel);
             // The buttons show the selection first, and then the base class records it.

@@ -10,8 +10,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 	/// </summary>
 	public class RemoteLinc248PropertiesMini : InsteonDevicePropertiesBase 
 	{
-		private IInsteonChannel _selectedChannel = null; // a channel variable to reference the currently selected channel 
-		private IInsteonChannel[] _allChannels = null; // stores all the device's channels
+		private IGallalixChannel _selectedChannel = null; // a channel variable to reference the currently selected channel 
+		private IGallalixChannel[] _allChannels = null; // stores all the device's channels
 		private IStickaRemote _rl2Device;
 
 		#region Constructors
@@ -149,7 +149,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		private void UpdateCurrentChannel()
 		{
 			// A null result keeps the previous selection and text.
-			IInsteonChannel selectedChn = rl2Buttons48.GetSelectedChannel();
+			IGallalixChannel selectedChn = rl2Buttons48.GetSelectedChannel();
 
 			if (selectedChn != null)
 			{
@@ -184,7 +184,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 					_rl2Device.ChangeButtonMode(ButtonMode.Four, false);
 					// The channels are read again so later name updates index the channels of the
 					// new mode.
-					_allChannels = ((IInsteonDevice)_rl2Device).GetChannels();
+					_allChannels = ((IGallalixDevice)_rl2Device).GetChannels();
 				}
 				// Update the UI of the RL2 buttons
 				rl2Buttons48.SetButtonMode(ButtonMode.Four);
@@ -196,7 +196,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 				if (_rl2Device != null)
 				{
 					_rl2Device.ChangeButtonMode(ButtonMode.Eight, false);
-					_allChannels = ((IInsteonDevice)_rl2Device).GetChannels();
+					_allChannels = ((IGallalixDevice)_rl2Device).GetChannels();
 					// Restores the behaviour radio that was cleared when 4-scene mode was chosen.
 					if (_rl2Device.ButtonBehavior == ButtonBehavior.ToggleMode)
 					{
@@ -217,7 +217,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
 			// Update the properties form
 			if (InsteonDevice != null)
-				InsteonDevice.RaiseEvent(DeviceEvent.PropertiesUpdated);
+				InsteonDevice.RaiseEvent(DeviceEvent.PropertiesChanged);
 		}
 
 		/// <summary>
@@ -285,7 +285,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		private void btnRefresh_Click(object sender, EventArgs e)
 		{
 			// Devices that are not battery powered are left unchanged.
-			IInsteonBatteryPoweredDevice batteryDevice = InsteonDevice as IInsteonBatteryPoweredDevice;
+			IGallalixBatteryPoweredDevice batteryDevice = InsteonDevice as IGallalixBatteryPoweredDevice;
 			if( batteryDevice != null )
 			{
 				string msg = "HouseLinc will synchronize this battery-operated device the next time it is activated.";

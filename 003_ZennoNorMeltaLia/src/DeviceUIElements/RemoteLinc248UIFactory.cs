@@ -3,7 +3,6 @@ using System.Drawing;
 
 using ZennoNor.Utilities;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.Devices.X10;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
 {

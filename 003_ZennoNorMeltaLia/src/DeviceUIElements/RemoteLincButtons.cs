@@ -22,7 +22,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <summary>
         /// Array of all RemoteLinc buttons (channels).
         /// </summary>
-        private IInsteonChannel[] _allChannels = null;
+        private IGallalixChannel[] _allChannels = null;
         /// <summary>
         /// Button margin, 1 by default.
         /// </summary>
@@ -110,12 +110,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Gets array of checked channels.
         /// </summary>
         /// <returns></returns>
-        public IInsteonChannel[] GetSelectedChannels()
+        public IGallalixChannel[] GetSelectedChannels()
         {
             // Null until the first CheckedChanged. Entries line up with _allChannels, so the
             // device's channel array has to cover every checked button.
             bool[] checkstates = this.CheckedButtons;
-            List<IInsteonChannel> selected = new List<IInsteonChannel>();
+            List<IGallalixChannel> selected = new List<IGallalixChannel>();
             if (checkstates != null)
             {
                 for (int ix = 0; ix < checkstates.Length; ix++)
@@ -133,11 +133,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Gets first checked channel.
         /// </summary>
         /// <returns></returns>
-        public IInsteonChannel GetCurrentChannel()
+        public IGallalixChannel GetCurrentChannel()
         {
             // Returns the lowest-index checked channel, or null when none is checked. In radio
             // style at most one is checked.
-            IInsteonChannel[] selected = this.GetSelectedChannels();
+            IGallalixChannel[] selected = this.GetSelectedChannels();
             if (selected != null && selected.Length > 0)
             {
                 return selected[0];
@@ -149,7 +149,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Sets the specified channel to be checked.
         /// </summary>
         /// <param name="channel"></param>
-        public void SetSelectedChannel(IInsteonChannel channel)
+        public void SetSelectedChannel(IGallalixChannel channel)
         {
             // Channels are matched by reference, and a channel that is not found changes nothing.
             // Checking raises CheckedChanged, so radio style unchecks the others.
@@ -470,7 +470,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (this._remoteLinc != null)
             {
-                _allChannels = ((IInsteonDevice)_remoteLinc).GetChannels();
+                _allChannels = ((IGallalixDevice)_remoteLinc).GetChannels();
             }
         }
 

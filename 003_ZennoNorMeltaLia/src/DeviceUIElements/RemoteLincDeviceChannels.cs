@@ -32,15 +32,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
         }
 
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel[] channels = this._buttons.GetSelectedChannels();
+            IGallalixChannel[] channels = this._buttons.GetSelectedChannels();
             return channels;
         }
 
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel channel = this._buttons.GetCurrentChannel();
+            IGallalixChannel channel = this._buttons.GetCurrentChannel();
             return channel;
         }
 
@@ -48,7 +48,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// SetSelectedChannel only checks buttons. Radio style clears the rest, and a channel not
         /// on this remote changes nothing.
         /// </summary>
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             this._buttons.SetSelectedChannel(channel);
             base.SetCurrentChannel(channel);

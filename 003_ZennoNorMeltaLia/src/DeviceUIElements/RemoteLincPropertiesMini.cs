@@ -8,8 +8,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 	/// </summary>
 	public class RemoteLincPropertiesMini : InsteonDevicePropertiesBase 
 	{
-		private IInsteonChannel _selectedChannel = null; // a channel variable to reference the currently selected channel 
-		private IInsteonChannel[] _allChannels = null; // stores all the device's channels
+		private IGallalixChannel _selectedChannel = null; // a channel variable to reference the currently selected channel 
+		private IGallalixChannel[] _allChannels = null; // stores all the device's channels
 
 		#region Constructors
 

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using ZennoNor.MeltaLia.Support;
-using ZennoNor.Gallalix.Catalog;
 using ZennoNor.TouchLinc;
 using Telerik.WinControls.UI;
 using System.IO;

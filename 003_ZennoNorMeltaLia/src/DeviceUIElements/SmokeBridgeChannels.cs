@@ -17,18 +17,18 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         }
 
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel channel = GetCurrentChannel();
+            IGallalixChannel channel = GetCurrentChannel();
             if (null != channel)
-                return new IInsteonChannel[] { channel };
+                return new IGallalixChannel[] { channel };
             // Null, not an empty array, when no device is attached or no button is checked.
             return null;
         }
 
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel channel = null;
+            IGallalixChannel channel = null;
             // The seven buttons address channels 1 through 7, so a device with six or fewer
             // channels yields no selection rather than a partial one.
             if (null != _device && _device.ChannelCount > 6)
@@ -45,7 +45,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             return channel;
         }
 
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             if (null != channel)
             {

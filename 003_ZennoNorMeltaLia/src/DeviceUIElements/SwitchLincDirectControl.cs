@@ -43,7 +43,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
             else
             {
-                IInsteonChannel[] channels = _device.GetChannels();
+                IGallalixChannel[] channels = _device.GetChannels();
                 // Only the first channel is driven; with no channels, Channel keeps its previous
                 // value.
                 if (channels.Length > 0)

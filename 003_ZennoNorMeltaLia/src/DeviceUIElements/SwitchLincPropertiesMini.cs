@@ -149,7 +149,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 // On level and ramp rate apply only to the dimmable lighting category; other
                 // switches hide them but still load their values.
-                bool isAVSwitchDevice = (InsteonDevice.DeviceInfo.Category == InsteonCategory.DIMMABLE_LIGHTING_CONTROL);
+                bool isAVSwitchDevice = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DIMMABLE_LIGHTING_CONTROL);
 
                 SetcbxOnLevelSelectedLevel(_switch.LocalOnLevel);
                 SetcbxOnLevelVisible(isAVSwitchDevice);
@@ -162,7 +162,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 // Features the device lacks are hidden and also unchecked, so a stale tick never
                 // shows.
-                if (((ZennoNor.Gallalix.Devices.GenericDevice.InsteonDevice)_switch).SupportsErrorBlink)
+                if (((ZennoNor.Gallalix.Devices.GenericDevice.GallalixDevice)_switch).SupportsErrorBlink)
                 {
                     SetChkBlinkOnErrorVisible(true);
                     SetChkBlinkOnError(_switch.BlinkOnError);
@@ -173,7 +173,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     SetChkBlinkOnError(false);
                 }
 
-                if (((ZennoNor.Gallalix.Devices.GenericDevice.InsteonDevice)_switch).SupportsKeyBeep)
+                if (((ZennoNor.Gallalix.Devices.GenericDevice.GallalixDevice)_switch).SupportsKeyBeep)
                 {
                     SetChkKeyBeepVisible(true);
                     SetChkKeyBeep(_switch.KeyBeepEnabled);
@@ -212,21 +212,21 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         #region Cross Thread Getters and Setters
 
-        public void SetcbxOnLevelSelectedLevel(InsteonOnLevel onLevel)
+        public void SetcbxOnLevelSelectedLevel(GallalixOnLevel onLevel)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new Action<InsteonOnLevel>(SetcbxOnLevelSelectedLevel), new object[] { onLevel });
+                this.Invoke(new Action<GallalixOnLevel>(SetcbxOnLevelSelectedLevel), new object[] { onLevel });
                 return;
             }
             cbxOnLevel.SelectedLevel = onLevel;
         }
 
-        public void SetcbxRampRateSelectedRate(InsteonRampRate rampRate)
+        public void SetcbxRampRateSelectedRate(GallalixRampRate rampRate)
         {
             if (this.InvokeRequired)
             {
-                this.Invoke(new Action<InsteonRampRate>(SetcbxRampRateSelectedRate), new object[] { rampRate });
+                this.Invoke(new Action<GallalixRampRate>(SetcbxRampRateSelectedRate), new object[] { rampRate });
                 return;
             }
             cbxRampRate.SelectedRate = rampRate;
@@ -394,7 +394,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (InsteonDevice != null)
             {
-                InsteonDevice.SyncProperties(true, true, TaskPriority.Low, false, false);
+                InsteonDevice.SyncProperties(true, true, TaskPriority.Normal, false, false);
             }
         }
 
@@ -403,7 +403,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             if (_switch != null && InsteonDevice != null)
             {
                 _switch.ProgrammingLock = chkProgrammingLock.Checked;
-                InsteonDevice.SyncProperties(false, true, TaskPriority.Low, false, false);
+                InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
             }
         }
 
@@ -413,7 +413,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             {
                 
                 _switch.BlinkOnTx = chkBlinkOnTx.Checked;
-                InsteonDevice.SyncProperties(false, true, TaskPriority.Low, false, false);
+                InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
             }
         }
 
@@ -425,7 +425,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 // Error blink also needs the second flags block marked dirty, so the sync includes
                 // it.
                 _switch.OpFlags2Dirty = true;
-                InsteonDevice.SyncProperties(false, true, TaskPriority.Low, false, false);
+                InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
             }
         }
 
@@ -446,12 +446,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (_firstSyncProperties)
             {
-                InsteonDevice.SyncProperties(true, false, TaskPriority.Low, false, false);
+                InsteonDevice.SyncProperties(true, false, TaskPriority.Normal, false, false);
                 _firstSyncProperties = false;
             }
             else
             {
-                InsteonDevice.SyncProperties(false, true, TaskPriority.Low, false, false);
+                InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
             }
         }
 
@@ -491,7 +491,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 }
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, TaskPriority.Low, false, false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }
@@ -503,7 +503,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.LocalOnLevel = cbxOnLevel.SelectedLevel;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, TaskPriority.Low, false, false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }
@@ -515,7 +515,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _switch.RampRate = cbxRampRate.SelectedRate;
                 if (InsteonDevice != null)
                 {
-                    InsteonDevice.SyncProperties(false, true, TaskPriority.Low, false, false);
+                    InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
                 }
             }
         }

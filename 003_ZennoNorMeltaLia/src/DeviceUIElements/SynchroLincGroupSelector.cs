@@ -45,11 +45,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         #endregion
 
         #region IDeviceChannelSelector members
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel chan = GetCurrentChannel();
+            IGallalixChannel chan = GetCurrentChannel();
             if (chan != null)
-                return new IInsteonChannel[] { chan };
+                return new IGallalixChannel[] { chan };
             else
                 return null;
         }
@@ -58,9 +58,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Returns null unless the device has more than one channel. Scene 2 maps to channel 2 and
         /// anything else to channel 1.
         /// </summary>
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel chChannel = null;
+            IGallalixChannel chChannel = null;
             if ((_device != null) && (_device.ChannelCount > 1))
             {
                 if (rdoGroup2.Checked)
@@ -76,7 +76,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// The channel must not be null. A request for channel 2 falls back to Scene 1 unless the
         /// module is in two-scene mode.
         /// </summary>
-        public override void SetCurrentChannel(IInsteonChannel channel)
+        public override void SetCurrentChannel(IGallalixChannel channel)
         {
             int chanId = channel.ChannelID;
             if (chanId == 2)

@@ -158,13 +158,13 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             if (_device == null)
 				return;
 
-            if (_gallalixDevice == null)
+            if (_insteonDevice == null)
                 return;
 
             // A handler is added each time a device is set here. Nothing shown removes it.
-            _gallalixDevice.DeviceStatusChanged += new EventHandler(OnDeviceStatusChanged);
+            _insteonDevice.DeviceStatusChanged += new EventHandler(OnDeviceStatusChanged);
 
-            templinc = _gallalixDevice as ITempLinc;
+            templinc = _insteonDevice as ITempLinc;
 
 			UpdateUI();
 		}
@@ -200,7 +200,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 if (byte.TryParse(button.Tag.ToString(), out tempByte))
                 {
                     templinc.SetMode(tempByte);
-                    _gallalixDevice.UpdateDeviceStatus(TaskPriority.Foreground);
+                    _insteonDevice.UpdateDeviceStatus(TaskPriority.High);
                 }
             }
         }
@@ -568,7 +568,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// </summary>
         public void ResetUI()
         {
-            lblStatus.Text = _gallalixDevice != null ? _gallalixDevice.CurrentStatusDescription : string.Empty;
+            lblStatus.Text = _insteonDevice != null ? _insteonDevice.CurrentStatusDescription : string.Empty;
             lblTemperature.Text = "--";
             lblHumidity.Text = "--";
             lblThermoOp.Visible = false;
@@ -590,14 +590,14 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
 			if (templinc != null)
 			{
-                if (_gallalixDevice.DeviceStatus == DeviceStatus.OK)
+                if (_insteonDevice.DeviceStatus == DeviceStatus.Good)
                 {
                     string current = "Actual temperature as of " + DateTime.Now.ToString("hh:mm tt");
                     lblStatus.Text = current;
                 
                     lblTemperature.Text = rdoFahrenheit.Checked ? Converter.ToFahrenheit(templinc.Temperature) + "°" : templinc.Temperature + "°";
                     lblHumidity.Text = templinc.Humidity + "%";
-                    lblCurrentThermoMode.Text = _gallalixDevice.CurrentStatusDescription;
+                    lblCurrentThermoMode.Text = _insteonDevice.CurrentStatusDescription;
                     lblCurrentFanMode.Text = templinc.FanMode == TempLincFan.Auto ? "Auto" : "Always";
                 }
                 

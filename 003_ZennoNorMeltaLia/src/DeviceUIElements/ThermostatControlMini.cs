@@ -12,9 +12,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
         private readonly int _minTemperature = 35;
         private readonly int _maxTemperature = 99;
 
-        private IInsteonDevice _currentDevice;
+        private IGallalixDevice _currentDevice;
         private IScriptingNode _scriptingNode;
-        private IInsteonChannel _channel;
+        private IGallalixChannel _channel;
 
         public event EventHandler RefreshButtonPressed;
 
@@ -139,7 +139,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                 if (_device is ThermostatController thermostat)
                 {
                     // Refresh stays disabled while a status request is still pending.
-                    btnRefresh.Enabled = (_insteonDevice.DeviceStatus != DeviceStatus.Pending);
+                    btnRefresh.Enabled = (_insteonDevice.DeviceStatus != DeviceStatus.StatusPending);
                     
                     chkHumiditySensor.Checked = thermostat.HasHumiditySensor;
                     chkRemoteTempSensor.Checked = thermostat.HasRemoteTemperatureSensor;
@@ -194,7 +194,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
 
                         lblStatus.Text = "Actual temperature as of " + DateTime.Now.ToString("hh:mm tt");
                     }
-                    else if (_insteonDevice.DeviceStatus != DeviceStatus.Pending)
+                    else if (_insteonDevice.DeviceStatus != DeviceStatus.StatusPending)
                     {
                         lblStatus.Text = "Failed to retrieve Thermostat information as of " + DateTime.Now.ToString("hh:mm tt");
                     }
@@ -208,7 +208,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
 
             if (_insteonDevice != null)
             {
-                _insteonDevice.UpdateDeviceStatus(TaskPriority.User);
+                _insteonDevice.UpdateDeviceStatus(TaskPriority.High);
                 // Clears the display after the request so old values are not shown until the next
                 // status event redraws it.
                 ResetDisplay();
@@ -228,7 +228,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                     {
                         thermostat.SetThermoMode(bMode);
                         // Ask for fresh status so the display reflects the change.
-                        _currentDevice.UpdateDeviceStatus(TaskPriority.User);
+                        _currentDevice.UpdateDeviceStatus(TaskPriority.High);
                     }
                 }
             }
@@ -241,7 +241,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                 if (_currentDevice is ThermostatController thermostat)
                 {
                     thermostat.RaiseSetPoint();
-                    _currentDevice.UpdateDeviceStatus(TaskPriority.User);
+                    _currentDevice.UpdateDeviceStatus(TaskPriority.High);
                 }
             }
         }
@@ -253,7 +253,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                 if (_currentDevice is ThermostatController thermostat)
                 {
                     thermostat.LowerSetPoint();
-                    _currentDevice.UpdateDeviceStatus(TaskPriority.User);
+                    _currentDevice.UpdateDeviceStatus(TaskPriority.High);
                 }
             }
         }
@@ -286,7 +286,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                         if (_currentDevice is ThermostatController thermostat)
                         {
                             thermostat.SetCoolPoint(temperature);
-                            _currentDevice.UpdateDeviceStatus(TaskPriority.User);
+                            _currentDevice.UpdateDeviceStatus(TaskPriority.High);
                         }
                     }
                 }
@@ -317,7 +317,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                         if (_currentDevice is ThermostatController thermostat)
                         {
                             thermostat.SetHeatPoint(temperature);
-                            _currentDevice.UpdateDeviceStatus(TaskPriority.User);
+                            _currentDevice.UpdateDeviceStatus(TaskPriority.High);
                         }
                     }
                 }

@@ -58,11 +58,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Gives a single-element array for the mapped channel, or null (not an empty array) when
         /// no channel applies.
         /// </summary>
-        public override IInsteonChannel[] GetSelectedChannels()
+        public override IGallalixChannel[] GetSelectedChannels()
         {
-            IInsteonChannel group = GetCurrentChannel();
+            IGallalixChannel group = GetCurrentChannel();
             if (group != null)
-                return new IInsteonChannel[]{group};
+                return new IGallalixChannel[]{group};
 
             return null;
         }
@@ -71,9 +71,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// Options map by position to channels 1 to 5. Gives null when no device is set or it
         /// reports 2 channels or fewer.
         /// </summary>
-        public override IInsteonChannel GetCurrentChannel()
+        public override IGallalixChannel GetCurrentChannel()
         {
-            IInsteonChannel group = null;
+            IGallalixChannel group = null;
             if (_device != null && _device.ChannelCount > 2)
             {
                 if (rdoResponderGroup.Checked == true)
@@ -95,7 +95,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// A ChannelID matching none of the link-group values leaves the options unchanged, and the
         /// base call still runs. A null group throws here.
         /// </summary>
-        public override void SetCurrentChannel(IInsteonChannel group)
+        public override void SetCurrentChannel(IGallalixChannel group)
         {
             switch (group.ChannelID)
             {

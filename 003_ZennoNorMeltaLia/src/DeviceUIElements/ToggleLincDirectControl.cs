@@ -24,7 +24,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 				return;
 			}
 
-			IInsteonChannel[] channels = _device.GetChannels();
+			IGallalixChannel[] channels = _device.GetChannels();
 			if (channels.Length > 0)
 			{
 				// Only the first channel gets on/off control; any others are left unused here.

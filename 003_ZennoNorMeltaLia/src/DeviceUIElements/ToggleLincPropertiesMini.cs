@@ -99,7 +99,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         private void UpdateUI()
         {
             // Only enable UI features that the device supports.
-            if (InsteonDevice != null && InsteonDevice.InsteonEngineVersion > 1)
+            if (InsteonDevice != null && InsteonDevice.GallalixEngineVersion > 1)
             {
                 if (_switch != null)
                 {
@@ -129,7 +129,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                     // On level and ramp time are shown only for device category 0x01, but their
                     // values are still loaded for other categories.
-                    bool enableOnControls = InsteonDevice.DeviceInfo.Category == (ZennoNor.Gallalix.InsteonCategory)0x01;
+                    bool enableOnControls = InsteonDevice.DeviceInfo.Category == (ZennoNor.Gallalix.GallalixCategory)0x01;
                     cbxOnLevel.SelectedLevel = _switch.LocalOnLevel;
                     cbxOnLevel.Visible = enableOnControls;
 

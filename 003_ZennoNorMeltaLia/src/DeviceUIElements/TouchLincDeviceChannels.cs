@@ -48,15 +48,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		/// <summary>
 		/// Selection comes only from the embedded selector.
 		/// </summary>
-		public override IInsteonChannel[] GetSelectedChannels()
+		public override IGallalixChannel[] GetSelectedChannels()
 		{
-			IInsteonChannel[] ret = _plmChannels.GetSelectedChannels();
+			IGallalixChannel[] ret = _plmChannels.GetSelectedChannels();
 			return ret;
 		}
 
-		public override IInsteonChannel GetCurrentChannel()
+		public override IGallalixChannel GetCurrentChannel()
 		{
-			IInsteonChannel ret = _plmChannels.GetCurrentChannel();
+			IGallalixChannel ret = _plmChannels.GetCurrentChannel();
 			return ret;
 		}
 
@@ -64,7 +64,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		/// Call to programmatically set the current channel.
 		/// </summary>
 		/// <param name="channel"></param>
-		public override void SetCurrentChannel(IInsteonChannel channel)
+		public override void SetCurrentChannel(IGallalixChannel channel)
 		{
 			// The selector is updated before the base call sees the channel.
 			_plmChannels.SetCurrentChannel(channel);

@@ -302,7 +302,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                             if (!devicesAdded.Contains(id)) // This is to avoid adding a device twice to the grid.
                             {
                                 devicesAdded.Add(id);
-                                IInsteonDevice device = InsteonCore.IInsteonCore.GetActiveDevice((InsteonAddress) id);
+                                IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress) id);
                                 string scName = device.DisplayName;
                                 byte[] deviceImageBytes = TouchLincIcons.GetIconBytes(iconFile);
                                 // The values fill DeviceId, Name, Name2, Icon and Address in
@@ -722,8 +722,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void AddNewDeviceRow(string deviceAddress)
         {
-            IInsteonDevice device =
-               InsteonCore.IInsteonCore.GetActiveDevice(InsteonAddress.FromString(deviceAddress));
+            IGallalixDevice device =
+               GallalixCore.IGallalixCore.GetActiveDevice(GallalixAddress.FromString(deviceAddress));
             if (device != null)
             {
 
@@ -928,7 +928,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 _config.Clear();
                 if (InsteonDevice != null)
                 {
-                    foreach (IInsteonChannel channel in InsteonDevice.GetChannels())
+                    foreach (IGallalixChannel channel in InsteonDevice.GetChannels())
                     {
                         channel.UserName = string.Empty;
                     }
@@ -1182,23 +1182,23 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (InsteonDevice != null)
             {
-                IInsteonGateway gateway = InsteonCore.IInsteonCore.GetCurrentGateway();
-                gateway.OnInsteonExtendedMessageReceived += gateway_OnInsteonExtendedMessageReceived;
-                InsteonExtendedMessage message = new InsteonExtendedMessage(gateway.GetGatewayDevice().Address, InsteonDevice.Address, new InsteonMessageFlags(0x15), 0x2E, 0x01)
+                IGallalixGateway gateway = GallalixCore.IGallalixCore.GetCurrentGateway();
+                gateway.OnGallalixExtendedMessageReceived += gateway_OnInsteonExtendedMessageReceived;
+                GallalixExtendedMessage message = new GallalixExtendedMessage(gateway.GetGatewayDevice().Address, InsteonDevice.Address, new GallalixMessageFlags(0x15), 0x2E, 0x01)
                                                      {Data = new byte[14]};
                 message.Data[1] = 0x01;
-                InsteonCore.IInsteon.SendInsteonMessage(message, 1);
+                GallalixCore.IGallalix.SendGallalixMessage(message, 1);
             }
         }
 
-        void gateway_OnInsteonExtendedMessageReceived(object sender, InsteonExtendedMessageEventArgs e)
+        void gateway_OnInsteonExtendedMessageReceived(object sender, GallalixExtendedMessageEventArgs e)
         {
             if (e.Message.Command1 == 0x2e && e.Message.Command2 == 0x1)
             {
                 MessageBox.Show(string.Format("{0}.{1}.{2}.{3}", e.Message.Data[2], e.Message.Data[3], e.Message.Data[4],
                                               e.Message.Data[5]));                
-                IInsteonGateway gateway = InsteonCore.IInsteonCore.GetCurrentGateway();
-                gateway.OnInsteonExtendedMessageReceived -= gateway_OnInsteonExtendedMessageReceived;
+                IGallalixGateway gateway = GallalixCore.IGallalixCore.GetCurrentGateway();
+                gateway.OnGallalixExtendedMessageReceived -= gateway_OnInsteonExtendedMessageReceived;
             }
         }
 
@@ -1225,15 +1225,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 foreach (XmlNode alert in _config.GetUniqueAlerts())
                 {
                     string id = alert.Attributes["id"].Value;
-                    IInsteonDevice device =
-                        InsteonCore.IInsteonCore.GetActiveDevice((InsteonAddress) id);
+                    IGallalixDevice device =
+                        GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress) id);
                     if (device != null)
                     {
                         radGridView_Alerts.Rows.Add(new object[] {include, device.Room, device.DisplayName, device.Address.Address});
                     }
                 }
 
-                foreach (IInsteonDevice insteonDevice in InsteonCore.IInsteonCore.ActiveDevices.Values)
+                foreach (IGallalixDevice insteonDevice in GallalixCore.IGallalixCore.ActiveDevices.Values)
                 {
                     if (Common.ShouldIncludeDevice(insteonDevice))
                     {

@@ -45,13 +45,13 @@ namespace ZennoNor.MeltaLia.LinksUI
         }
 
         // Gets the selected on level.
-        public InsteonOnLevel OnLevel
+        public GallalixOnLevel OnLevel
         {
             get { return _olSelector.SelectedLevel; }
         }
 
         // Gets the selected ramp rate.
-        public InsteonRampRate RampRate
+        public GallalixRampRate RampRate
         {
             get { return _rrSelector.SelectedRate; }
         }

@@ -160,7 +160,7 @@ namespace ZennoNor.MeltaLia.LinksUI
             }
         }
 
-        public static string FormatLinkInfo(InsteonLink link)
+        public static string FormatLinkInfo(GallalixLink link)
         {
             return "No information available for this link";
         }

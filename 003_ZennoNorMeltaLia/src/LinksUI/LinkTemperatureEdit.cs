@@ -52,12 +52,12 @@ namespace ZennoNor.MeltaLia.LinksUI
             }
         }
 
-        public InsteonTemperature CoolTemp
+        public GallalixTemperature CoolTemp
         {
             get { return _coolSelector.SelectedTemperature; }
         }
 
-        public InsteonTemperature HeatTemp
+        public GallalixTemperature HeatTemp
         {
             get { return _heatSelector.SelectedTemperature; }
         }

@@ -12,9 +12,9 @@ namespace ZennoNor.MeltaLia.UIElements
     /// </summary>
     public class OnLevelSelector : ComboBox
     {
-        private static readonly InsteonOnLevel[] values = new InsteonOnLevel[]{InsteonOnLevel.FromPercent(100), InsteonOnLevel.FromPercent(0),
-            InsteonOnLevel.FromPercent(90), InsteonOnLevel.FromPercent(80), InsteonOnLevel.FromPercent(70), InsteonOnLevel.FromPercent(60),InsteonOnLevel.FromPercent(50),
-            InsteonOnLevel.FromPercent(40), InsteonOnLevel.FromPercent(30),InsteonOnLevel.FromPercent(20),InsteonOnLevel.FromPercent(10)};
+        private static readonly GallalixOnLevel[] values = new GallalixOnLevel[]{GallalixOnLevel.FromPercent(100), GallalixOnLevel.FromPercent(0),
+            GallalixOnLevel.FromPercent(90), GallalixOnLevel.FromPercent(80), GallalixOnLevel.FromPercent(70), GallalixOnLevel.FromPercent(60),GallalixOnLevel.FromPercent(50),
+            GallalixOnLevel.FromPercent(40), GallalixOnLevel.FromPercent(30),GallalixOnLevel.FromPercent(20),GallalixOnLevel.FromPercent(10)};
         
         public OnLevelSelector() : base()
         {
@@ -60,19 +60,19 @@ namespace ZennoNor.MeltaLia.UIElements
         public void Populate()
         {
             Items.Clear();
-            foreach (InsteonOnLevel level in values)
+            foreach (GallalixOnLevel level in values)
             {
                 Items.Add(level);
             }
         }
 
-        public InsteonOnLevel SelectedLevel
+        public GallalixOnLevel SelectedLevel
         {
             get
             {
                 // Parses the visible text, so typed percentages are honoured as well as picked
                 // items.
-                return InsteonOnLevel.FromPercentString(Text);
+                return GallalixOnLevel.FromPercentString(Text);
             }
             set
             {
@@ -88,7 +88,7 @@ namespace ZennoNor.MeltaLia.UIElements
         /// <summary>
         /// A null or empty array is ignored and the current items stay.
         /// </summary>
-        public void SetAvailableLevels(InsteonOnLevel[] levels)
+        public void SetAvailableLevels(GallalixOnLevel[] levels)
         {
             if (levels != null && levels.Length > 0)
             {

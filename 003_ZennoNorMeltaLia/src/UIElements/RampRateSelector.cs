@@ -23,8 +23,8 @@ namespace ZennoNor.MeltaLia.UIElements
             // if there are no items in there, we should add some.
             if (Items.Count == 0)
             {
-                InsteonRampRate[] rates = InsteonRampRate.GetUserFriendlyValues();
-                foreach (InsteonRampRate r in rates)
+                GallalixRampRate[] rates = GallalixRampRate.GetUserFriendlyValues();
+                foreach (GallalixRampRate r in rates)
                 {
                     this.Items.Add(r);
                 }
@@ -33,9 +33,9 @@ namespace ZennoNor.MeltaLia.UIElements
         #endregion
 
         #region Public Properties
-        public InsteonRampRate SelectedRate
+        public GallalixRampRate SelectedRate
         {
-            get { return this.SelectedItem as InsteonRampRate; }
+            get { return this.SelectedItem as GallalixRampRate; }
             set
             {
                 for (int x = 0; x < Items.Count; x++)
@@ -43,9 +43,9 @@ namespace ZennoNor.MeltaLia.UIElements
                     // A zero value is swapped for 0x1B before matching against the items.
                     if (value == 0)
                     {
-                        value = (InsteonRampRate)0x1B;
+                        value = (GallalixRampRate)0x1B;
                     }
-                    InsteonRampRate r = Items[x] as InsteonRampRate;
+                    GallalixRampRate r = Items[x] as GallalixRampRate;
                     // If no item matches, the selection is left unchanged.
                     if (r == value)
                     {
@@ -61,11 +61,11 @@ namespace ZennoNor.MeltaLia.UIElements
         /// <summary>
         /// Replaces all items with the friendly values built from the given rate info.
         /// </summary>
-        public void SetItemData(InsteonRampRate.RampRateInfo[] ramprates)
+        public void SetItemData(GallalixRampRate.RampRateInfo[] ramprates)
         {
             Items.Clear();
-            InsteonRampRate[] rates = InsteonRampRate.GetUserFriendlyValues(ramprates);
-            foreach (InsteonRampRate r in rates)
+            GallalixRampRate[] rates = GallalixRampRate.GetUserFriendlyValues(ramprates);
+            foreach (GallalixRampRate r in rates)
             {
                 Items.Add(r);
             }

@@ -11,7 +11,7 @@ namespace ZennoNor.MeltaLia.UIElements
     /// </summary>
     public class TemeratureSelector : ComboBox
     {
-        private static readonly InsteonTemperature[] values;
+        private static readonly GallalixTemperature[] values;
 
         #region Constructor
         public TemeratureSelector() : base()
@@ -26,10 +26,10 @@ namespace ZennoNor.MeltaLia.UIElements
         /// </summary>
         static TemeratureSelector()
         {
-            List<InsteonTemperature> temps = new List<InsteonTemperature>();
+            List<GallalixTemperature> temps = new List<GallalixTemperature>();
             for (byte b = 0xC6; b >=0x45; b -= 2)
             {
-                temps.Add(new InsteonTemperature(b));
+                temps.Add(new GallalixTemperature(b));
             }
 
             values = temps.ToArray();
@@ -75,7 +75,7 @@ namespace ZennoNor.MeltaLia.UIElements
         #region Private Methods
         private void Populate()
         {
-            foreach (InsteonTemperature temp in values)
+            foreach (GallalixTemperature temp in values)
             {
                 Items.Add(temp);
             }
@@ -83,12 +83,12 @@ namespace ZennoNor.MeltaLia.UIElements
         #endregion
 
         #region Public Propwerties
-        public InsteonTemperature SelectedTemperature
+        public GallalixTemperature SelectedTemperature
         {
             get
             {
                 // Reads the typed text rather than SelectedItem, so hand-entered values count too.
-                return InsteonTemperature.FromTempString(Text);
+                return GallalixTemperature.FromTempString(Text);
             }
             set
             {

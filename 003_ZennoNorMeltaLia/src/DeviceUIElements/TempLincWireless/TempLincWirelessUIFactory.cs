@@ -1,7 +1,4 @@
-using Insteon;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.Devices.Catalog;
-using ZennoNor.MeltaLia.Interfaces;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements.TempLincWireless
 {

@@ -9,7 +9,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.Thermostat
 {
     public class ThermostatStatusDisplay : UserControl
     {
-        private IInsteonDevice _device;
+        private IGallalixDevice _device;
         private EventHandler RefreshButtonPressedHandler;
         private IContainer components;
         private TableLayoutPanel _tblMain;
@@ -65,7 +65,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.Thermostat
         /// device leaves every value at "--". SensorPropertyChanged exists only on
         /// ThermostatController.
         /// </summary>
-        public void SetDevice(IInsteonDevice device)
+        public void SetDevice(IGallalixDevice device)
         {
             ThermostatController thermostatController = null;
             if (_device != null)
@@ -180,7 +180,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.Thermostat
                 if (thermostatController != null)
                 {
                     // Refresh stays disabled while the status is Unknown.
-                    _btnRefresh.Enabled = _device.DeviceStatus != DeviceStatus.Unknown;
+                    _btnRefresh.Enabled = _device.DeviceStatus != DeviceStatus.UnknownDevice;
                     // Readings are filled only on Good; any other status keeps the "--" written by
                     // Reset.
                     if (_device.DeviceStatus == DeviceStatus.Good)
@@ -203,7 +203,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.Thermostat
                         // The time stamped is when this redraw runs.
                         _lblStatusText.Text = DateTime.Now + ", succeeded.";
                     }
-                    else if (_device.DeviceStatus != DeviceStatus.Unknown)
+                    else if (_device.DeviceStatus != DeviceStatus.UnknownDevice)
                     {
                         // Failure means any status other than Good or Unknown. With Unknown, the
                         // description written by Reset stays.

@@ -8,7 +8,6 @@ using System.Xml;
 
 using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
-using ZennoNor.Gallalix.GallalixCore;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.TouchLinc;
 using ZennoNor.Settings;
@@ -131,7 +130,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             {
                 if (_roomsWithDevices == null)
                 {
-                    GallalixDeviceList active = IGallalixCore.ActiveDevices;
+                    GallalixDeviceList active = GallalixCore.IGallalixCore.ActiveDevices;
                     // Keys ignore case, so "Kitchen" and "kitchen" share one list, and rooms come
                     // out in alphabetical order.
                     _roomsWithDevices = new SortedDictionary<string, List<IGallalixDevice>>(StringComparer.OrdinalIgnoreCase);
@@ -176,7 +175,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         public static List<string> GetHouseLincLocations()
         {
             List<string> locations = new List<string>();
-            foreach (IGallalixDevice device in IGallalixCore.ActiveDevices.Values)
+            foreach (IGallalixDevice device in GallalixCore.IGallalixCore.ActiveDevices.Values)
             {
                 // Only locations that are room keys are returned, each once, in active-device
                 // order. Devices grouped under "Other" add nothing unless their location really is
@@ -210,7 +209,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         public static bool SupportsRampRate(string deviceAddress)
         {
             GallalixAddress address = GallalixAddress.FromString(deviceAddress);
-            IGallalixDevice device = IGallalixCore.GetActiveDevice(address);
+            IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(address);
             if (device != null && SupportsRampRate(device))
                 return true;
 
@@ -307,7 +306,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         public static bool DeviceIsInHouseLincList(string address)
         {
             // compares to active devices
-            Dictionary<GallalixAddress, IGallalixDevice>.KeyCollection devices = IGallalixCore.ActiveDevices.Keys;
+            Dictionary<GallalixAddress, IGallalixDevice>.KeyCollection devices = GallalixCore.IGallalixCore.ActiveDevices.Keys;
             foreach (GallalixAddress a in devices)
             {
                 // Exact, case-sensitive string comparison against each active address.
@@ -559,7 +558,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             GallalixAddress address = GallalixAddress.SafeFromString(id);
             if (address != null)
             {
-                IGallalixDevice activeDevice = IGallalixCore.GetActiveDevice(address);
+                IGallalixDevice activeDevice = GallalixCore.IGallalixCore.GetActiveDevice(address);
                 if (activeDevice != null)
                     return activeDevice.Room;
             }

@@ -8,8 +8,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 {
     public partial class DeviceInfoSettings : Form
     {
-        private IInsteonDevice _device;
-        public DeviceInfoSettings(IInsteonDevice device)
+        private IGallalixDevice _device;
+        public DeviceInfoSettings(IGallalixDevice device)
         {
             InitializeComponent();
             _device = device;
@@ -84,7 +84,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             {
                 cbxRampRate.DisplayMember = "FriendlyName";
                 cbxRampRate.ValueMember = "Value";
-                cbxRampRate.DataSource = InsteonRampRate.RampRatesVi2;
+                cbxRampRate.DataSource = GallalixRampRate.RampRatesVi2;
             }
 
 			cbxRampRate.Visible = (DeviceSubType != global::ZennoNor.MeltaLia.DeviceUIElements.TouchLinc.DeviceSubType.FanLincMotor);

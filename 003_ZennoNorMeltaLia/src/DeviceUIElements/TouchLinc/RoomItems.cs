@@ -13,10 +13,8 @@ using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.TouchLinc;
-using ZennoNor.Utilities.Image;
 using ZennoNor.Logging;
 using Telerik.WinControls.UI;
-using ZennoNor.TouchLinc.RoomBrowse;
 using Telerik.WinControls;
 using Telerik.WinControls.Data;
 
@@ -34,7 +32,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         private const int MAX_ITEMS_CAMERA_ROOM = 6;
 
         private TouchLincConfig _config;
-        private IInsteonDevice _device;
+        private IGallalixDevice _device;
         private string _roomId = null;
         private bool _orderDesc;
         public bool _saving = false;
@@ -55,7 +53,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         private Telerik.WinControls.UI.GridViewTemplate gridViewTemplate1;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
 
-        public RoomItems(TouchLincConfig config, string roomId, IInsteonDevice device)
+        public RoomItems(TouchLincConfig config, string roomId, IGallalixDevice device)
         {
             InitializeComponent();
 
@@ -187,7 +185,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 
                     TouchLincDevice device = _config.GetRoomDevice2(_roomId, item.Id, responderGroupId);
                     
-                    var insteonDevice = InsteonCore.IInsteonCore.GetActiveDevice((InsteonAddress)item.Id);
+                    var insteonDevice = GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress)item.Id);
                     string deviceName = insteonDevice == null ? null : insteonDevice.DisplayName;
                     string locationRoom = Common.GetLocationRoom(item.Id);
                     // Positional values follow the master column order: Id, Include, Name, Name2,
@@ -272,7 +270,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         }
         private void LoadUncheckDevices()
         {
-            foreach (IInsteonDevice insteonDevice in InsteonCore.IInsteonCore.ActiveDevices.Values)
+            foreach (IGallalixDevice insteonDevice in GallalixCore.IGallalixCore.ActiveDevices.Values)
             {
                 if (!Common.ShouldIncludeDevice(insteonDevice)) continue;
 
@@ -302,7 +300,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                 }
             }
         }
-        private void AddUncheckedDeviceToGrid(IInsteonDevice insteonDevice, DeviceSubType deviceSubType, string defaultIconName)
+        private void AddUncheckedDeviceToGrid(IGallalixDevice insteonDevice, DeviceSubType deviceSubType, string defaultIconName)
         {
             // Without an explicit icon name, the default icon is picked from the device's display
             // name.
@@ -697,7 +695,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         {
             GridViewRowInfo editingRow = e.Row;
             string id = Convert.ToString(e.Row.Cells["Id"].Value);
-            var device = InsteonCore.IInsteonCore.GetActiveDevice((InsteonAddress)id);
+            var device = GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress)id);
             
             DeviceInfoSettings form = new DeviceInfoSettings(device);
             if (e.Row.Cells["DeviceSubType"].Value != null)
@@ -773,7 +771,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 
                     string rampRate;
                     if (string.IsNullOrEmpty(row.Cells["RampRate"].Value as string)) { rampRate = "Instant"; }
-                    else { rampRate = InsteonRampRate.GetFriendlyName(byte.Parse(row.Cells["RampRate"].Value.ToString().Replace("0x", ""), NumberStyles.HexNumber)); }
+                    else { rampRate = GallalixRampRate.GetFriendlyName(byte.Parse(row.Cells["RampRate"].Value.ToString().Replace("0x", ""), NumberStyles.HexNumber)); }
 
                     DeviceSubType deviceSubType = DeviceSubType.None;
                     if (row.Cells["DeviceSubType"].Value != null)
@@ -1042,7 +1040,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                 e.Row.Cells["Include"].Value.Equals(true))
             {
                 string id = Convert.ToString(e.Row.Cells["Id"].Value);
-                var device = InsteonCore.IInsteonCore.GetActiveDevice((InsteonAddress)id);
+                var device = GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress)id);
 
                 DeviceInfoSettings form = new DeviceInfoSettings(device);
                 form.Location = this._grid.CurrentCell.PointToScreen(_grid.CurrentCell.Location);

@@ -7,7 +7,6 @@ using ZennoNor.Gallalix.Scripting;
 
 using ZennoNor.TouchLinc;
 using System.Xml;
-using IInsteonCore = ZennoNor.Gallalix.InsteonCore.IInsteonCore;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 {
@@ -36,12 +35,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// <summary>
         /// TouchLinc gateway associated with this config
         /// </summary>
-        private IInsteonDevice _touchLincGateway;
+        private IGallalixDevice _touchLincGateway;
 
         /// <summary>
         /// HouseLinc gateway associated with this config
         /// </summary>
-        private IInsteonDevice _houseLincGateway;
+        private IGallalixDevice _houseLincGateway;
 
         /// <summary>
         /// Used to track XmlNodes, where key is the room id.
@@ -60,7 +59,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// The document is loaded only when the file is already on disk. Otherwise it stays empty,
         /// and the list accessors return empty lists rather than null.
         /// </summary>
-        public TouchLincConfig(string filePath, IInsteonDevice touchLincGateway, IInsteonDevice houseLincGateway)
+        public TouchLincConfig(string filePath, IGallalixDevice touchLincGateway, IGallalixDevice houseLincGateway)
         {
             _filePath = filePath;
             _touchLincGateway = touchLincGateway;
@@ -112,15 +111,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// <param name="touchLinc"></param>
         /// <param name="includeRooms"></param>
         /// <returns></returns>
-        public static Dictionary<int, TouchLincItem> GetAllItemsWithGroupId(IInsteonDevice touchLinc, bool includeRooms)
+        public static Dictionary<int, TouchLincItem> GetAllItemsWithGroupId(IGallalixDevice touchLinc, bool includeRooms)
         {
             // This builds its own config from the settings file on disk. Unsaved edits in another
             // instance are not seen here.
             string filePath = Common.GetSettingsFilePath(touchLinc.Address);
 
             // Get the house linc, only used for naming.
-            IInsteonGateway gateway = IInsteonCore.GetCurrentGateway();
-            IInsteonDevice houseLinc = null;
+            IGallalixGateway gateway = GallalixCore.IGallalixCore.GetCurrentGateway();
+            IGallalixDevice houseLinc = null;
             // The HouseLinc device is optional. If it cannot be found, the config is built without
             // a second gateway.
             try { houseLinc = gateway.GetGatewayDevice(); }
@@ -425,7 +424,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             // listed. Any room already under one of these ids is added again with the same id.
             int i = 0;
 
-            foreach (KeyValuePair<string, List<IInsteonDevice>> kp in Common.RoomWithDevices)
+            foreach (KeyValuePair<string, List<IGallalixDevice>> kp in Common.RoomWithDevices)
             {
                 i++;
                 string roomId = i + "";
@@ -441,7 +440,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 			
                 // for each device, add it as an element of the parent Room node in the Rooms element of the file
                 int j = 0;
-                foreach (IInsteonDevice d in kp.Value)
+                foreach (IGallalixDevice d in kp.Value)
                 {
                     // Device order within each room starts at 1. Each device gets the next free
                     // group id, and the TouchLinc channel for that id is named after the device.
@@ -492,7 +491,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                 // adds a device.
                 TouchLincConfig.ElementType type = GetElementType(address);
 
-                IInsteonDevice device = IInsteonCore.GetActiveDevice(address);
+                IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(address);
                 if (device != null)
                 {
                     // Only devices that the core still reports as active get a top-level entry.
@@ -510,11 +509,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public TouchLincConfig.ElementType GetElementType(InsteonAddress id)
+        public TouchLincConfig.ElementType GetElementType(GallalixAddress id)
         {
             // The InsteonAddress parameter also receives string ids from SaveDevice, through a
             // conversion defined on that type.
-            IInsteonDevice device = IInsteonCore.GetActiveDevice(id);
+            IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(id);
             if (Common.IsIOLincDevice(device))
                 return TouchLincConfig.ElementType.IOLinc;
             return TouchLincConfig.ElementType.None;
@@ -529,13 +528,13 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             foreach (XmlNode n in Devices)
             {
                 string id = n.Attributes["id"].Value;
-                if (IInsteonCore.GetActiveDevice(id) == null)
+                if (GallalixCore.IGallalixCore.GetActiveDevice(id) == null)
                 {
                     n.ParentNode.RemoveChild(n);
                     continue;
                 }
                 // Just check to see if device 
-                IInsteonDevice device = IInsteonCore.GetActiveDevice(id);
+                IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(id);
                 // IOLinc devices always end up with type 2, whether or not the attribute was
                 // present before.
                 if (device != null && Common.IsIOLincDevice(device))
@@ -1466,7 +1465,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                 // are written.
                 if (_touchLincGateway != null)
                 {
-                    IInsteonChannel channel = _touchLincGateway.GetChannel(gid);
+                    IGallalixChannel channel = _touchLincGateway.GetChannel(gid);
                     if (channel != null)
                         channel.UserName = name.Replace("\n", " ") + " (device)";
                 }
@@ -1507,7 +1506,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                             {
                                 if (byte.TryParse(deviceNode.Attributes["groupId"].Value, out groupId))
                                 {
-                                    IInsteonChannel channel = _touchLincGateway.GetChannel(groupId);
+                                    IGallalixChannel channel = _touchLincGateway.GetChannel(groupId);
                                     if (channel != null)
                                         channel.UserName = string.Empty;
                                 }
@@ -1518,7 +1517,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                         {
                             if (byte.TryParse(node.Attributes["groupId"].Value, out groupId))
                             {
-                                IInsteonChannel channel = _touchLincGateway.GetChannel(groupId);
+                                IGallalixChannel channel = _touchLincGateway.GetChannel(groupId);
                                 if (channel != null)
                                     channel.UserName = string.Empty;
                             }
@@ -1622,7 +1621,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         public void SaveDevice(string id, string icon, string name, int responderGroupId)
         {
             // Filter by active device...
-            IInsteonDevice device = IInsteonCore.GetActiveDevice(id);
+            IGallalixDevice device = GallalixCore.IGallalixCore.GetActiveDevice(id);
             if (device == null)
                 return;
 
@@ -1855,7 +1854,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             {
                 if (_touchLincGateway != null)
                 {
-                    IInsteonChannel channel = _touchLincGateway.GetChannel(groupId);
+                    IGallalixChannel channel = _touchLincGateway.GetChannel(groupId);
                     if (channel != null)
                         channel.UserName = name.Replace("&#x0a;", " ") + " (scene)";
                 }
@@ -2357,7 +2356,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         {
             if (_touchLincGateway != null)
             {
-                IInsteonChannel channel = _touchLincGateway.GetChannel(channelID);
+                IGallalixChannel channel = _touchLincGateway.GetChannel(channelID);
                 if (channel != null)
                     channel.UserName = string.Empty;
             }

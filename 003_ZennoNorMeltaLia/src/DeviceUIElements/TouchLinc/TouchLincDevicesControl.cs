@@ -4,7 +4,6 @@ using Telerik.WinControls.Data;
 using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using ZennoNor.TouchLinc;
-using ZennoNor.Data.TouchLinc;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 {

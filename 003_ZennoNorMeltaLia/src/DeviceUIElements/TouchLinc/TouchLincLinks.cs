@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using ZennoNor.Gallalix.Database;
 using System.Xml;
 using ZennoNor.Settings;
-using ZennoNor.SecurityPanelLib;
-using ZennoNor.LinkDB;
 using System.IO;
 using ZennoNor.Utilities;
 using ZennoNor.Logging;
 using ZennoNor.Gallalix;
 using System.Diagnostics;
-using ZennoNor.Gallalix.Core.XmlRequests;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 {
@@ -23,7 +20,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
     {
         #region Private Fields
 
-        protected IInsteonDevice _device;
+        protected IGallalixDevice _device;
        
 
         private TouchLincConfig _newConfig;
@@ -41,7 +38,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// All three arguments are required; a null in any of them throws, so later members never
         /// check these fields for null.
         /// </summary>
-        public TouchLincLinks(IInsteonDevice device, TouchLincConfig uploadedConfig, TouchLincConfig newConfig)
+        public TouchLincLinks(IGallalixDevice device, TouchLincConfig uploadedConfig, TouchLincConfig newConfig)
         {
             Debug.Assert(device != null && newConfig != null && uploadedConfig != null, "(device != null && newConfig != null && oldConfig != null  ) is FALSE!");
 
@@ -70,7 +67,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         {
             int activeLinkCount = 0;
             int totalLinkCount = 0;
-            InsteonAddress lastRemoteDeviceAddress = null;
+            GallalixAddress lastRemoteDeviceAddress = null;
 
             // The remote device's reverse records are counted once per run of consecutive records
             // with the same address, so the result depends on the order the database manager
@@ -78,7 +75,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             foreach (DatabaseRecordInfo record in _device.DatabaseManager.GetAllInUseRecords()) 
             {
               
-                if (record.LinkStatus == LinkStatus.Linked)
+                if (record.LinkStatus == LinkStatus.Synchronized)
                 {
                     activeLinkCount++;
                 } 
@@ -90,7 +87,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                     lastRemoteDeviceAddress = record.Record.DeviceID;
                     if (record.Record != null)
                     {
-                        IInsteonDevice remoteDevice = InsteonCore.IInsteonCore.GetActiveDevice(record.Record.DeviceID);
+                        IGallalixDevice remoteDevice = GallalixCore.IGallalixCore.GetActiveDevice(record.Record.DeviceID);
                         if (remoteDevice != null)
                         {
                             foreach (DatabaseRecordInfo localRecord in remoteDevice.DatabaseManager.GetAllInUseRecords())
@@ -98,7 +95,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                                 if (localRecord.Record.DeviceID == _device.Address)
                                 {
                                     totalLinkCount++;
-                                    if (localRecord.LinkStatus == LinkStatus.Linked)
+                                    if (localRecord.LinkStatus == LinkStatus.Synchronized)
                                     {
                                         activeLinkCount++;
                                     }
@@ -117,7 +114,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// Only a dirty database is synced, so calling this for a device with no pending changes
         /// sends nothing over the network.
         /// </summary>
-        private void SynchronizeDeviceDB(IInsteonDevice device)
+        private void SynchronizeDeviceDB(IGallalixDevice device)
         {
             if (device != null && device.DatabaseManager.IsDatabaseDirty())
             {
@@ -140,7 +137,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                 {
                     if (record.Record != null)
                     {
-                        IInsteonDevice remoteDevice = InsteonCore.IInsteonCore.GetActiveDevice(record.Record.DeviceID);
+                        IGallalixDevice remoteDevice = GallalixCore.IGallalixCore.GetActiveDevice(record.Record.DeviceID);
                         if (remoteDevice != null)
                         {
                             SynchronizeDeviceDB(remoteDevice);
@@ -208,7 +205,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                     foreach (XmlElement device in _newConfig.GetRoomDevices(roomId))
                     {
                         string deviceAddress = device.Attributes["id"].Value;
-                        IInsteonDevice remoteDevice = InsteonCore.IInsteonCore.GetActiveDevice(InsteonAddress.FromString(deviceAddress));
+                        IGallalixDevice remoteDevice = GallalixCore.IGallalixCore.GetActiveDevice(GallalixAddress.FromString(deviceAddress));
 
                         if (remoteDevice != null)
                         {
@@ -264,7 +261,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                     string roomId = device.ParentNode.Attributes["id"].Value;
                     string deviceAddress = device.Attributes["id"].Value;
                     byte? deviceGroupId = Convert.ToByte(device.Attributes["groupId"].Value);
-                    IInsteonDevice remoteDevice = InsteonCore.IInsteonCore.GetActiveDevice(InsteonAddress.FromString(deviceAddress));
+                    IGallalixDevice remoteDevice = GallalixCore.IGallalixCore.GetActiveDevice(GallalixAddress.FromString(deviceAddress));
 
                     if (remoteDevice != null)
                     {
@@ -293,12 +290,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// </summary>
         public void CreateCrossLinks()
         {
-            IInsteonDevice masterRespDevice = InsteonCore.IInsteonCore.GetActiveDevice(_device.Address);
+            IGallalixDevice masterRespDevice = GallalixCore.IGallalixCore.GetActiveDevice(_device.Address);
 
             foreach (XmlNode device in _newConfig.RoomDevices)
             {
                 string deviceAddress = device.Attributes["id"].Value;
-                IInsteonDevice remoteDevice = InsteonCore.IInsteonCore.GetActiveDevice(InsteonAddress.FromString(deviceAddress));
+                IGallalixDevice remoteDevice = GallalixCore.IGallalixCore.GetActiveDevice(GallalixAddress.FromString(deviceAddress));
                 
                 if (remoteDevice != null)
                 {
@@ -310,7 +307,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             foreach (XmlNode alert in _newConfig.Alerts)
             {
                 string deviceAddress = alert.Attributes["id"].Value;
-                IInsteonDevice remoteDevice = InsteonCore.IInsteonCore.GetActiveDevice(InsteonAddress.FromString(deviceAddress));
+                IGallalixDevice remoteDevice = GallalixCore.IGallalixCore.GetActiveDevice(GallalixAddress.FromString(deviceAddress));
 
                 if (remoteDevice != null)
                 {
@@ -325,15 +322,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         /// Writes the two halves of a link: a controller record (0xE2) in the controller's database
         /// and a responder record (0xA2) in the responder's, both on controlGroup.
         /// </summary>
-        private  void CreateLink(IInsteonDevice controlDevice, byte controlGroup, IInsteonDevice respondDevice, byte respondGroup, byte onLevel, byte rampRate)
+        private  void CreateLink(IGallalixDevice controlDevice, byte controlGroup, IGallalixDevice respondDevice, byte respondGroup, byte onLevel, byte rampRate)
         {
             if (respondDevice != null && controlDevice != null)
             {
                 // For the controller record the data fields carry the retry number, a zero mask
                 // and the group, not the level and ramp rate.
-                controlDevice.DatabaseManager.AddRecord(new InsteonDatabaseRecord(
-                    new InsteonDatabaseRecordControl(CONTROL_DB_RECORDCONTROL),
-                    new InsteonGroup(controlGroup),
+                controlDevice.DatabaseManager.AddRecord(new GallalixDatabaseRecord(
+                    new GallalixDatabaseRecordControl(CONTROL_DB_RECORDCONTROL),
+                    new GallalixGroup(controlGroup),
                     respondDevice.Address,
                     GlobalSettings.Instance.FirmwareRetryNumber,
                     (byte)0, //mask
@@ -341,9 +338,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                     ));
                 // The responder record stores onLevel, rampRate and the responder's own group as
                 // its three data bytes.
-                respondDevice.DatabaseManager.AddRecord(new InsteonDatabaseRecord(
-                    new InsteonDatabaseRecordControl(RESPOND_DB_RECORDCONTROL),
-                    new InsteonGroup(controlGroup),
+                respondDevice.DatabaseManager.AddRecord(new GallalixDatabaseRecord(
+                    new GallalixDatabaseRecordControl(RESPOND_DB_RECORDCONTROL),
+                    new GallalixGroup(controlGroup),
                     controlDevice.Address,
                     onLevel,
                     rampRate,
@@ -361,17 +358,17 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         {
 
             // The address strings must parse as device addresses, or the conversion fails.
-            IInsteonDevice controllerDevice = InsteonCore.IInsteonCore.GetActiveDevice(InsteonAddress.FromString(controllerAddress));
-            IInsteonDevice responderDevice = InsteonCore.IInsteonCore.GetActiveDevice(InsteonAddress.FromString(responderAddress));
+            IGallalixDevice controllerDevice = GallalixCore.IGallalixCore.GetActiveDevice(GallalixAddress.FromString(controllerAddress));
+            IGallalixDevice responderDevice = GallalixCore.IGallalixCore.GetActiveDevice(GallalixAddress.FromString(responderAddress));
 
             if (controllerDevice != null)
             {
                 foreach (DatabaseRecordInfo record in controllerDevice.DatabaseManager.GetAllInUseRecords())
                 {
-                    InsteonDatabaseRecord toDelte = (InsteonDatabaseRecord)record;
+                    GallalixDatabaseRecord toDelte = (GallalixDatabaseRecord)record;
                     // Only controller records that point to the responder on this group are
                     // deleted.
-                    if ((toDelte.DeviceID == (InsteonAddress)responderAddress) && (toDelte.Group.GroupByte == controlGroup) && (toDelte.RecordControl.Controller))
+                    if ((toDelte.DeviceID == (GallalixAddress)responderAddress) && (toDelte.Group.GroupByte == controlGroup) && (toDelte.RecordControl.Controller))
                     {
                         controllerDevice.DatabaseManager.DeleteRecord(toDelte);
                     }
@@ -383,11 +380,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             {
                 foreach (DatabaseRecordInfo record in responderDevice.DatabaseManager.GetAllInUseRecords())
                 {
-                    InsteonDatabaseRecord toDelte = (InsteonDatabaseRecord)record;
+                    GallalixDatabaseRecord toDelte = (GallalixDatabaseRecord)record;
                     // On the responder side, only non-controller records from the controller on
                     // this group are deleted. The responder group is not compared, so every
                     // responder record on that group from the controller goes.
-                    if ((toDelte.DeviceID == (InsteonAddress)controllerAddress) && (toDelte.Group.GroupByte == controlGroup) && (!toDelte.RecordControl.Controller))
+                    if ((toDelte.DeviceID == (GallalixAddress)controllerAddress) && (toDelte.Group.GroupByte == controlGroup) && (!toDelte.RecordControl.Controller))
                     {
                         responderDevice.DatabaseManager.DeleteRecord(toDelte);
                     }
@@ -583,10 +580,10 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             //Delete all records
             foreach (DatabaseRecordInfo currrentRecord in _device.DatabaseManager.GetAllInUseRecords())
             {
-                _device.DatabaseManager.DeleteRecord((InsteonDatabaseRecord)currrentRecord);
+                _device.DatabaseManager.DeleteRecord((GallalixDatabaseRecord)currrentRecord);
             }
 
-            foreach (IInsteonDevice device in InsteonCore.IInsteonCore.ActiveDevices.Values)
+            foreach (IGallalixDevice device in GallalixCore.IGallalixCore.ActiveDevices.Values)
             {
                 // Each device is synced right after its records are cleared, and the controller
                 // itself is synced last.

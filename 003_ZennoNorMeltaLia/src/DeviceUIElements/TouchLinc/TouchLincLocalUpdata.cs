@@ -17,7 +17,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
     {
 		string _touchLincIID = String.Empty;
 		string _taskTitle = "Updating TouchLinc settings file";
-		public TransferTouchLincDbFile(IInsteonDevice touchLinc, bool silent)
+		public TransferTouchLincDbFile(IGallalixDevice touchLinc, bool silent)
 		{
 			// With a null device the address stays empty and the generic title is kept.
 			if(touchLinc != null)
@@ -79,19 +79,19 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 					}
 					catch (Exception ex)
 					{
-						_status = BackgroundTaskStatus.Error;
+						_status = BackgroundTaskStatus.Failed;
 						errorMessage = ex.Message;
 					}
 				}
 				else
 				{
-					_status = BackgroundTaskStatus.Error;
+					_status = BackgroundTaskStatus.Failed;
 					errorMessage = "File not exists: " + fileName;
 				}
 			}
 			else
 			{
-				_status = BackgroundTaskStatus.Error;
+				_status = BackgroundTaskStatus.Failed;
 				errorMessage = "Cannot locate TouchLinc IP";
 			}
 			// Only Completed returns normally; Canceled and Error report 100% with the message,
@@ -103,7 +103,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 					ReportProgress(100, "Succeeded.");
 					break;
 				case BackgroundTaskStatus.Canceled:
-				case BackgroundTaskStatus.Error:
+				case BackgroundTaskStatus.Failed:
 					log.InfoFormat(">>> {0} FAILED: {1}.", _taskTitle, errorMessage);
 					ReportProgress(100, string.Format("FAILED: {0}.", errorMessage));
 					throw new Exception(errorMessage);

@@ -19,7 +19,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 
 		private static readonly ILog Log = LogManager.GetLogger( "AppLog" );
 
-		private readonly IInsteonDevice _touchLincDevice;
+		private readonly IGallalixDevice _touchLincDevice;
 		private bool _savedFromUsbDelegate;
 
 		private TouchLincConfig _config;
@@ -33,7 +33,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 		/// TouchLinc Sync Manager constructor.
 		/// </summary>
 		/// <param name="touchLincDevice">The TouchLinc device where we want to make all the changes.</param>
-		public TouchLincSyncManager( IInsteonDevice touchLincDevice )
+		public TouchLincSyncManager( IGallalixDevice touchLincDevice )
 		{
 			// Every other member uses the device address, so a null device is rejected here.
 			if ( touchLincDevice == null )
@@ -76,16 +76,16 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 			}
 		}
 
-		public IInsteonDevice TouchLincDevice { get { return _touchLincDevice; } }
+		public IGallalixDevice TouchLincDevice { get { return _touchLincDevice; } }
 
 		#endregion Public methods
 
 		#region Private methods
 
-		private static IEnumerable< IInsteonDevice > GetTouchLincDevices()
+		private static IEnumerable< IGallalixDevice > GetTouchLincDevices()
 		{
-			var devices = new List< IInsteonDevice >();
-			foreach ( var device in InsteonCore.IInsteonCore.ActiveDevices.Values )
+			var devices = new List< IGallalixDevice >();
+			foreach ( var device in GallalixCore.IGallalixCore.ActiveDevices.Values )
 			{
 				var type = device.GetType();
 
@@ -115,7 +115,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 		{
 			if ( _config == null )
 			{
-				var gateway = InsteonCore.IInsteonCore.GetCurrentGateway();
+				var gateway = GallalixCore.IGallalixCore.GetCurrentGateway();
 				var gatewayDevice = ( gateway != null )? gateway.GetGatewayDevice() : null;
 				// With no current gateway, the config is built with a null gateway device.
 				_config = new TouchLincConfig( Common.GetSettingsFilePath( _touchLincDevice.Address.Address ), _touchLincDevice, gatewayDevice );
@@ -135,7 +135,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 
 			if ( _links == null )
 			{
-				var gateway = InsteonCore.IInsteonCore.GetCurrentGateway();
+				var gateway = GallalixCore.IGallalixCore.GetCurrentGateway();
 				var gatewayDevice = ( gateway != null )? gateway.GetGatewayDevice() : null;
 				// Links are built from the upload file, read separately from the settings file
 				// held in _config, and both configs are passed in.

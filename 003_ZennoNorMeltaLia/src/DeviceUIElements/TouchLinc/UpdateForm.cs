@@ -29,7 +29,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 		private ManagementEventWatcher _watcher;
 		private bool _downloadCanceling;
 		private bool _isUpgrade;
-		private IInsteonDevice _device;
+		private IGallalixDevice _device;
 		private TouchLincUpdater _updater;
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 		/// </summary>
 		/// <param name="updater">TouchLincUpdater object</param>
 		/// <param name="device">Device object</param>
-		public UpdateForm( TouchLincUpdater updater, IInsteonDevice device )
+		public UpdateForm( TouchLincUpdater updater, IGallalixDevice device )
 		{
 			InitializeComponent();
 			_device = device;

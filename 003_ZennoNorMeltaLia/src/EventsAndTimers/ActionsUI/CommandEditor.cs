@@ -75,7 +75,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ActionsUI
                     if (messageLength > 4)
                     {                        
                             // Bytes 2 to 4 hold the three-byte device address.
-                            txtDeviceID.Address = InsteonAddress.FromBytes(message, 2);
+                            txtDeviceID.Address = GallalixAddress.FromBytes(message, 2);
 
                         if (messageLength > 5)
                         {

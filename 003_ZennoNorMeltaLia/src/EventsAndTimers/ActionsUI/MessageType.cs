@@ -1,5 +1,4 @@
 using ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI;
-using ZennoNor.MeltaLia.AddressManager;
 using ZennoNor.Gallalix;
 
 namespace ZennoNor.MeltaLia.EventsAndTimers.ActionsUI

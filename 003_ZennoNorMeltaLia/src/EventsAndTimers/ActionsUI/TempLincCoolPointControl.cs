@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using ZennoNor.Gallalix.Scripting;
-using ZennoNor.Gallalix.InsteonCore;
 using ZennoNor.Gallalix;
 namespace ZennoNor.MeltaLia.EventsAndTimers.ActionsUI
 {
@@ -35,7 +34,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ActionsUI
             // update according to device type, check if celsius or fahrenheit
             if (item.SourceID.Attributes.ContainsKey("address"))
             {
-                ITempLinc tempLinc = IInsteonCore.GetActiveDevice((InsteonAddress)item.SourceID.Attributes["address"]) as ITempLinc;
+                ITempLinc tempLinc = GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress)item.SourceID.Attributes["address"]) as ITempLinc;
                 if (tempLinc != null)
                     if (!tempLinc.IsFahrenheit)
                     {

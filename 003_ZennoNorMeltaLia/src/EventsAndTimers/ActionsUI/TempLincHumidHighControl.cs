@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.Gallalix;
-using ZennoNor.Gallalix.InsteonCore;
 namespace ZennoNor.MeltaLia.EventsAndTimers.ActionsUI
 {
     public partial class TempLincHumidHighControl : ScriptingParametersControl

@@ -28,7 +28,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
             // only comparison that makes sense for it.
             if (relayCondition)
             {
-                InsteonOnLevel[] relayOptions = new InsteonOnLevel[] { InsteonOnLevel.FromPercent(100), InsteonOnLevel.FromPercent(0) };
+                GallalixOnLevel[] relayOptions = new GallalixOnLevel[] { GallalixOnLevel.FromPercent(100), GallalixOnLevel.FromPercent(0) };
 
                 cbxOnLevel.SetAvailableLevels(relayOptions);
                 cbxRelationalOperators.Items.Clear();

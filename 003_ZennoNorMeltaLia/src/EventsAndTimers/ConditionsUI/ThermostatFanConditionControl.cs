@@ -37,7 +37,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                 {
                     // If the item is not a fan condition, the panel shows "=" and "Auto" as
                     // defaults.
-                    this.cboConditionOps.SelectedOperator = RelationalOperator.Equal;
+                    this.cboConditionOps.SelectedOperator = RelationalOperator.EQ;
                     cboFanMods.SelectedIndex = 0;
                 }
             }

@@ -37,7 +37,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                 }
                 else
                 {
-                    this.cboConditionOps.SelectedOperator = RelationalOperator.Equal;
+                    this.cboConditionOps.SelectedOperator = RelationalOperator.EQ;
                     // Index 19 is the 80% entry (99 - 19 = 80).
                     cboHumidity.SelectedIndex = 19;
                 }

@@ -35,7 +35,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                 {
                     // The "as" cast yields null for any device that is not an ITempLinc, so no
                     // fifth entry is added.
-                    var device = ZennoNor.Gallalix.InsteonCore.IInsteonCore.GetActiveDevice((InsteonAddress)item.SourceID.Attributes["address"]) as ITempLinc;
+                    var device = ZennoNor.Gallalix.GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress)item.SourceID.Attributes["address"]) as ITempLinc;
                     if (device != null)
                     {
                         cboModes.Items.Add("Time of Day");
@@ -76,7 +76,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                 }
                 else
                 {
-                    this.cboConditionOps.SelectedOperator = RelationalOperator.Equal;
+                    this.cboConditionOps.SelectedOperator = RelationalOperator.EQ;
                     cboModes.SelectedIndex = 0;
                 }
             }

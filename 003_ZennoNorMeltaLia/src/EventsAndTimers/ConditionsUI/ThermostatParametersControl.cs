@@ -72,7 +72,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                     condition.Operator = cbxOperators.SelectedOperator;                    
                     // Doubles the shown value before storing it. The up-down range of 1 to 127
                     // gives 2 to 254, so the result always fits in a byte.
-                    condition.Temperature = (InsteonTemperature)((byte)(temperature.Value * 2));
+                    condition.Temperature = (GallalixTemperature)((byte)(temperature.Value * 2));
                 }
             }
         }

@@ -93,7 +93,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                 {
                     // A Celsius device replaces the list bounds with its own MaxCoolPoint (top)
                     // and MinHeatPoint (bottom).
-                    var device = ZennoNor.Gallalix.InsteonCore.IInsteonCore.GetActiveDevice((InsteonAddress)item.SourceID.Attributes["address"]) as ITempLinc;
+                    var device = ZennoNor.Gallalix.GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress)item.SourceID.Attributes["address"]) as ITempLinc;
                     if (device != null && !device.IsFahrenheit)
                     {
                         isCelsius = true;
@@ -120,7 +120,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                 }
                 else
                 {
-                    this.cboConditionOps.SelectedOperator = RelationalOperator.Equal;
+                    this.cboConditionOps.SelectedOperator = RelationalOperator.EQ;
                 }
 
                 // populate temperature dropdownlist

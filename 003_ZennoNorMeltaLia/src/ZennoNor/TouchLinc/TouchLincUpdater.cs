@@ -101,14 +101,14 @@ namespace ZennoNor.TouchLinc
             _getIpEvent.Reset();
 
 
-            IInsteonGateway currentGateway = InsteonCore.IInsteonCore.GetCurrentGateway();
+            IGallalixGateway currentGateway = GallalixCore.IGallalixCore.GetCurrentGateway();
 
             // The handler is attached before sending so a fast reply is not missed; the handler
             // removes itself only when a matching reply arrives.
-            currentGateway.OnInsteonExtendedMessageReceived += new InsteonExtendedMessageEventHandler(gateway_OnInsteonExtendedMessageReceived);
-            InsteonExtendedMessage message = new InsteonExtendedMessage(currentGateway.GetGatewayDevice().Address, (InsteonAddress)touchLincId, new InsteonMessageFlags(0x15), 0x2E, 0x01);
+            currentGateway.OnGallalixExtendedMessageReceived += new GallalixExtendedMessageEventHandler(gateway_OnInsteonExtendedMessageReceived);
+            GallalixExtendedMessage message = new GallalixExtendedMessage(currentGateway.GetGatewayDevice().Address, (GallalixAddress)touchLincId, new GallalixMessageFlags(0x15), 0x2E, 0x01);
             message.Data = new byte[14] { 0x00, 0x01, 0x00, 0x00, 0x00, 0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00,0x00 };
-            InsteonCore.IInsteon.SendInsteonMessage(message, 1);
+            GallalixCore.IGallalix.SendGallalixMessage(message, 1);
 
 
             
@@ -128,17 +128,17 @@ namespace ZennoNor.TouchLinc
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        public static void gateway_OnInsteonExtendedMessageReceived(object sender, InsteonExtendedMessageEventArgs e)
+        public static void gateway_OnInsteonExtendedMessageReceived(object sender, GallalixExtendedMessageEventArgs e)
         {
             // Any extended message with 0x2E/0x01 is taken as the reply, whichever device sent it.
             if ((e.Message.Command1 == 0x2E) && (e.Message.Command2 == 0x01)) //2E indicates a touchLinc response
             {
                 _touchLincIP = string.Format("{0}.{1}.{2}.{3}", e.Message.Data[2], e.Message.Data[3], e.Message.Data[4], e.Message.Data[5]);
 
-                IInsteonGateway currentGateway = InsteonCore.IInsteonCore.GetCurrentGateway();
+                IGallalixGateway currentGateway = GallalixCore.IGallalixCore.GetCurrentGateway();
                 // A new delegate for the same static method compares equal, so this removes the
                 // handler added in GetTouchLincIP.
-                currentGateway.OnInsteonExtendedMessageReceived -= new InsteonExtendedMessageEventHandler(gateway_OnInsteonExtendedMessageReceived);
+                currentGateway.OnGallalixExtendedMessageReceived -= new GallalixExtendedMessageEventHandler(gateway_OnInsteonExtendedMessageReceived);
 
                 _getIpEvent.Set();
             }

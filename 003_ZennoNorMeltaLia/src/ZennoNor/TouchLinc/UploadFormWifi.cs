@@ -26,9 +26,9 @@ namespace ZennoNor.TouchLinc
 		/// Static, so opening a new dialog aborts a worker left running by an earlier one.
 		/// </summary>
 		private static System.Threading.Thread _worker;
-		private IInsteonDevice _stickapter;
+		private IGallalixDevice _stickapter;
 
-		public UploadFormWifi(IInsteonDevice stickapter)
+		public UploadFormWifi(IGallalixDevice stickapter)
 		{
 			InitializeComponent();
 
