@@ -174,7 +174,7 @@ namespace ZennoNor.MeltaLia {
             if (deviceType.IsSubclassOf(typeof(RemoteLinc2))) {
                 if (iDevice != null) {                    
                     // the device is an RL212US/RL212UK
-                    if (iDevice.DeviceInfo.SubCategory == GallalixSubcategory.RemoteLincV2Zigbee || (iDevice.DeviceInfo.Category == GallalixCategory.SmartLinc && (iDevice.DeviceInfo.SubCategory == GallalixSubcategory.SL_RL212US || iDevice.DeviceInfo.SubCategory == GallalixSubcategory.SL_RL212UK))) {                        
+                    if (iDevice.DeviceInfo.SubCategory == GallalixSubcategory.RemoteLincV2Zigbee || (iDevice.DeviceInfo.Category == GallalixCategory.GenericController && (iDevice.DeviceInfo.SubCategory == GallalixSubcategory.SL_RL212US || iDevice.DeviceInfo.SubCategory == GallalixSubcategory.SL_RL212UK))) {                        
                         return _rl212UIFactory;
                     }
                 }

@@ -204,6 +204,17 @@ namespace ZennoNor.Gallalix.Devices
             OpFlags.PendingValue = WithBit(OpFlags.CurrentValue, bit, on);
         }
 
+        /// <summary>
+        /// Writes the flag at once, or leaves it pending for the next sync.
+        /// </summary>
+        protected void ChangeFlag(int bit, bool on, bool writeToDevice)
+        {
+            if (writeToDevice)
+                WriteFlag(bit, on);
+            else
+                SetFlag(bit, on);
+        }
+
         protected bool WriteFlag(int bit, bool on)
         {
             bool ok = SetOperatingFlag(SetFlagCommand, (byte)(2 * bit + (on ? 0 : 1)), WithBit(OpFlags.DeviceValue, bit, on));

@@ -1,3 +1,6 @@
+using System;
+using System.ComponentModel;
+
 namespace ZennoNor.Gallalix.Devices
 {
     /// <summary>
@@ -45,11 +48,82 @@ namespace ZennoNor.Gallalix.Devices
 
     /// <summary>
     /// The second remote generation: eight buttons; the two-button models use the first two.
+    /// Flag bit 3 set is the four-scene mode (channels 1 to 4; clear: eight scenes), bit 2 the
+    /// always-on (scale) behaviour; lock, LED and beep are the common bits. The trigger commands
+    /// of IStickaRemote are not supported.
     /// </summary>
-    public abstract class RemoteLinc2 : SleepingDevice
+    public abstract class RemoteLinc2 : SleepingDevice, IStickaRemote
     {
+        private const int FourButtonBit = 3;
+        private const int ScaleModeBit = 2;
+
         protected RemoteLinc2(GallalixAddress address, IGallalix gallalix, DeviceTypeRecord devRecord)
             : base(address, gallalix, devRecord) { }
+
+        public ButtonMode CurrentButtonMode
+        {
+            get { return GetFlag(FourButtonBit) ? ButtonMode.Four : ButtonMode.Eight; }
+        }
+
+        public void ChangeButtonMode(ButtonMode buttonMode, bool writeToDevice)
+        {
+            ChangeFlag(FourButtonBit, buttonMode == ButtonMode.Four, writeToDevice);
+        }
+
+        public ButtonBehavior ButtonBehavior
+        {
+            get { return GetFlag(ScaleModeBit) ? ButtonBehavior.ScaleMode : ButtonBehavior.ToggleMode; }
+        }
+
+        public void ChangeButtonBehavior(ButtonBehavior behavior, bool writeToDevice)
+        {
+            ChangeFlag(ScaleModeBit, behavior == ButtonBehavior.ScaleMode, writeToDevice);
+        }
+
+        public void SetLEDState(bool enabled, bool writeToDevice)
+        {
+            ChangeFlag(LedOffBit, !enabled, writeToDevice);
+        }
+
+        public bool BeepOnPress
+        {
+            get { return KeyBeepEnabled; }
+        }
+
+        public void SetBeepOnPress(bool enabled, bool writeToDevice)
+        {
+            ChangeFlag(KeyBeepBit, enabled, writeToDevice);
+        }
+
+        public void SetProgrammingLock(bool enabled, bool writeToDevice)
+        {
+            ChangeFlag(ProgrammingLockBit, enabled, writeToDevice);
+        }
+
+        public DateTime LastPropertiesUpdate
+        {
+            get { return LastProperiesUpdate; }
+        }
+
+        EventHandlerList IStickaRemote.EventHandlerList
+        {
+            get { return EventHandlers; }
+        }
+
+        bool IStickaRemote.TriggerGroup(GallalixAddress device, byte group, bool useLocalRampRate)
+        {
+            throw new NotSupportedException();
+        }
+
+        bool IStickaRemote.TriggerGroup(GallalixAddress device, byte group, byte onPercent, bool useLocalRampRate)
+        {
+            throw new NotSupportedException();
+        }
+
+        protected override bool IsChannelActive(IGallalixChannel channel)
+        {
+            return CurrentButtonMode == ButtonMode.Eight || channel.ChannelID <= 4;
+        }
 
         protected override void CreateChannels(byte subcat)
         {

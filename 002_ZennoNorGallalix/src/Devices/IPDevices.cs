@@ -50,7 +50,7 @@ namespace ZennoNor.Gallalix.Devices
         public string Url { get; set; }
         [ZennoNor.Settings.Setting("externalUrl")]
         public string ExternalUrl { get; set; }
-        [ZennoNor.Settings.Setting("frequency")]
+        [ZennoNor.Settings.Setting("freq")]
         public int Frequency { get; set; }
         [ZennoNor.Settings.Setting("model")]
         public string Model { get; set; }

@@ -22,7 +22,7 @@ namespace ZennoNor.Gallalix.Devices
     /// flags and the LED level slot of group 1 (bit 2 blinks on traffic, bit 4 turns the backlight
     /// off); each button's settings are slots of the group of its number.
     /// </summary>
-    public abstract class KeypadLinc : LightingDevice
+    public abstract class KeypadLinc : LightingDevice, IKeypad
     {
         private const int EightButtonBit = 3;
 
@@ -109,6 +109,67 @@ namespace ZennoNor.Gallalix.Devices
         {
             get { return _gallalixEngineVersion >= 2; }
         }
+
+        #region IKeypad
+        /// <summary>
+        /// Button n (from 0) is channel n + 1. The settings stay pending unless startSync writes
+        /// them at once; the LED commands are not supported.
+        /// </summary>
+        public bool SetButtonState(int button, KeypadButtonState state, bool startSync)
+        {
+            Button(button).Toggle = (KeypadChannelToggleModes)state;
+            return Sync(startSync);
+        }
+
+        public bool SetButtonOnLevel(int button, byte onLevel, bool startSync)
+        {
+            Button(button).LocalOnLevel.Update(onLevel);
+            return Sync(startSync);
+        }
+
+        public bool SetButtonRampRate(int button, byte rampRate, bool startSync)
+        {
+            Button(button).RampRate.Update(rampRate);
+            return Sync(startSync);
+        }
+
+        /// <summary>
+        /// The slave's bit in the master's masks: Follow sets the on mask, Off both, None neither.
+        /// </summary>
+        public bool SetButtonRelation(int master, int slave, KeypadButtonRelation relation, bool startSync)
+        {
+            KeypadChannel channel = Button(master);
+            BitArray onMask = channel.OnMask;
+            BitArray offMask = channel.OffMask;
+            onMask[slave] = relation != KeypadButtonRelation.None;
+            offMask[slave] = relation == KeypadButtonRelation.Off;
+            channel.OnMask = onMask;
+            channel.OffMask = offMask;
+            return Sync(startSync);
+        }
+
+        bool IKeypad.GetButtonLED(out byte ledState)
+        {
+            throw new NotSupportedException();
+        }
+
+        bool IKeypad.FixButtonLED(byte group, byte command)
+        {
+            throw new NotSupportedException();
+        }
+
+        private KeypadChannel Button(int button)
+        {
+            return (KeypadChannel)_channelsArray[button];
+        }
+
+        private bool Sync(bool startSync)
+        {
+            if (startSync)
+                SyncProperties(false, true, TaskPriority.Normal, false, false);
+            return true;
+        }
+        #endregion
     }
 
     public class KeypadLinc01 : KeypadLinc

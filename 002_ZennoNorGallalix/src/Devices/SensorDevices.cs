@@ -165,13 +165,26 @@ namespace ZennoNor.Gallalix.Devices
 
     /// <summary>
     /// Battery devices that only send, on group 1 unless they say otherwise; they sleep between sends.
+    /// A message from the device shows it awake: settings marked to sync on the next activation
+    /// are written then.
     /// </summary>
-    public abstract class SleepingDevice : ControllerDevice
+    public abstract class SleepingDevice : ControllerDevice, IGallalixBatteryPoweredDevice
     {
         protected SleepingDevice(GallalixAddress address, IGallalix gallalix, DeviceTypeRecord devRecord)
             : base(address, gallalix, devRecord)
         {
             _deviceSleeps = true;
+        }
+
+        public bool SyncOnNextActivation { get; set; }
+
+        protected override void OnAnyMessage(GallalixMessage message, int groupNumber)
+        {
+            if (SyncOnNextActivation)
+            {
+                SyncOnNextActivation = false;
+                SyncProperties(false, true, TaskPriority.High, false, false);
+            }
         }
     }
 

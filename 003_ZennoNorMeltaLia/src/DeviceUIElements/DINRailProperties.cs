@@ -154,7 +154,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 				}
 
 				// Only the Lighting category shows on level and ramp rate.
-				bool isDimmer = (InsteonDevice.DeviceInfo.Category == GallalixCategory.Lighting);
+				bool isDimmer = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DIMMABLE_CONTROLLER);
 				
 				if (isDimmer == true)
 				{

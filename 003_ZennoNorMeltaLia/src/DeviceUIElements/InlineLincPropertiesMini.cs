@@ -114,7 +114,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 chkBlinkOnTx.Enabled = chkEnableLED.Checked;
 
                 // On level and ramp rate apply only to the dimmable lighting category.
-                if (InsteonDevice.DeviceInfo.Category == Isy.GallalixCategory.DimmableLighting)
+                if (InsteonDevice.DeviceInfo.Category == Isy.GallalixCategory.DIMMABLE_CONTROLLER)
                 {
                     cbxOnLevel.SelectedLevel = _switch.LocalOnLevel;
                     cbxOnLevel.Visible = true;

@@ -238,7 +238,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 if (_keypad != null)
                 {
-                    bool showDimming = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DimmableLightingControl);
+                    bool showDimming = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DIMMABLE_CONTROLLER);
                     // BitArray numbers bits from the least significant bit of the byte. Here bit 0
                     // is the programming lock, bit 2 is blink on traffic, bit 4 is backlight off
                     // and bit 5 is key beep. For example, flags 0x11 check the lock and show the
@@ -318,11 +318,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 
               
                  // Values not yet read from the device show as level 255 and rate 28.
-                 GallalixOnLevel insteonOnLevel = localOnLevel.CurrentValue.HasValue ? new GallalixOnLevel(localOnLevel.CurrentValue.Value) : new GallalixOnLevel(255);
+                 GallalixOnLevel insteonOnLevel = localOnLevel.CurrentValue.HasValue ? new GallalixOnLevel(localOnLevel.CurrentValue.Value) : new GallalixOnLevel((byte)255);
                  cbxOnLevel.SelectedLevel = new GallalixOnLevel(insteonOnLevel);
 
                 var rampRate = _selectedKPLChannel.RampRate;
-                var insteonRampRate = rampRate.CurrentValue.HasValue ? new GallalixRampRate(rampRate.CurrentValue.Value) : new GallalixRampRate(28);
+                var insteonRampRate = rampRate.CurrentValue.HasValue ? new GallalixRampRate(rampRate.CurrentValue.Value) : new GallalixRampRate((byte)28);
                 cbxRampRate.SelectedRate = new GallalixRampRate(insteonRampRate);
 
                 DisplayGrouping();

@@ -119,7 +119,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     cbxLedBrightness.Text = dim;
                 }
                 // On level and ramp rate apply only to dimmable lights.
-                var isDimmer = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DimmableLight);
+                var isDimmer = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DIMMABLE_CONTROLLER);
                 if (isDimmer)
                 {
                     cbxOnLevel.SelectedLevel = _module.LocalOnLevel;

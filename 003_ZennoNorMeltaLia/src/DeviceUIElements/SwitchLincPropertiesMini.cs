@@ -149,7 +149,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
                 // On level and ramp rate apply only to the dimmable lighting category; other
                 // switches hide them but still load their values.
-                bool isAVSwitchDevice = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DIMMABLE_LIGHTING_CONTROL);
+                bool isAVSwitchDevice = (InsteonDevice.DeviceInfo.Category == GallalixCategory.DIMMABLE_CONTROLLER);
 
                 SetcbxOnLevelSelectedLevel(_switch.LocalOnLevel);
                 SetcbxOnLevelVisible(isAVSwitchDevice);

@@ -99,19 +99,19 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             switch (group.ChannelID)
             {
-                case (byte)Thermostat.ThermostatLinkGroup.ResponderGroup:
+                case (byte)ZennoNor.Gallalix.Devices.Thermostat.ThermostatLinkGroup.ResponderGroup:
                     rdoResponderGroup.Checked = true;
                     break;
-                case (byte)Thermostat.ThermostatLinkGroup.CoolingGroup:
+                case (byte)ZennoNor.Gallalix.Devices.Thermostat.ThermostatLinkGroup.CoolingGroup:
                     rdoCoolingGroup.Checked = true;
                     break;
-                case (byte)Thermostat.ThermostatLinkGroup.HeatingGroup:
+                case (byte)ZennoNor.Gallalix.Devices.Thermostat.ThermostatLinkGroup.HeatingGroup:
                     rdoHeatingGroup.Checked = true;
                     break;
-                case (byte)Thermostat.ThermostatLinkGroup.FanStateGroup:
+                case (byte)ZennoNor.Gallalix.Devices.Thermostat.ThermostatLinkGroup.FanStateGroup:
                     rdoFanStateGroup.Checked = true;
                     break;
-                case (byte)Thermostat.ThermostatLinkGroup.ReportingGroup:
+                case (byte)ZennoNor.Gallalix.Devices.Thermostat.ThermostatLinkGroup.ReportingGroup:
                     rdoReportingGroup.Checked = true;
                     break;
             }

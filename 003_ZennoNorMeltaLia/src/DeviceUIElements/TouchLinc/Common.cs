@@ -90,7 +90,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             if (device == null)
                 return false;
 
-            if (device.DeviceInfo.Category == GallalixCategory.GATEWAY || device.DeviceInfo.Category == GallalixCategory.UNSPECIFIED || device.Description == "Unrecognized GALLALIX Device" || device is iMeter)
+            if (device.DeviceInfo.Category == GallalixCategory.Gateways || device.DeviceInfo.Category == GallalixCategory.UNSPECIFIED || device.Description == "Unrecognized GALLALIX Device" || device is iMeter)
                 return false;
 
             // ignore the following devices
