@@ -14,9 +14,11 @@ using ZennoNor.MeltaLia.EventsAndTimers;
 using ZennoNor.MeltaLia.EventsAndTimers.ActionsUI;
 using ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI;
 using ZennoNor.MeltaLia.EventsAndTimers.TriggersUI;
+using ZennoNor.MeltaLia.DeviceUIElements.TouchLinc;
 using ZennoNor.MeltaLia.LinksUI;
 using ZennoNor.MeltaLia.UIElements;
 using ZennoNor.Settings;
+using ZennoNor.TouchLinc;
 using ZennoNor.X10;
 using Telerik.WinControls.UI;
 
@@ -338,6 +340,30 @@ namespace ZennoNor.Tests
                 Assert.Equal((byte)rates[3], (byte)dimmable.RampRate);
             }
             Assert.True(((SwitchedLightingLink)links[2]).On);
+        }
+
+        /// <summary>
+        /// The TouchLinc configuration saves a camera the settings' helper created, found through
+        /// the generic devices, with its settings and the icon chosen; an unknown camera is left without them.
+        /// </summary>
+        [Fact]
+        public void TouchLincConfigSavesACameraOfTheSettings()
+        {
+            string settings = Path.Combine(TestEnvironment.DataDir, "Settings", "cameras.settings.xml");
+            File.Delete(settings);
+            SLSettings.Open(settings);
+            SLSettings.Save(true);
+            SettingsHelper.INSTANCE.CreateCamera("http://127.0.0.1/image.jpg", "Porch", 5);
+            string path = Path.Combine(TestEnvironment.DataDir, "touchlinc.xml");
+            File.WriteAllText(path, "<config><cameras/></config>");
+
+            var config = new TouchLincConfig(path, null, null);
+            config.SaveCamera(1, "icn-dvc-ipcam");
+            config.SaveCamera(9, "icn-dvc-ipcam");
+            XmlElement camera = config.GetCamera("1", false);
+            Assert.Equal(new[] { "1", "Porch", "http://127.0.0.1/image.jpg", "5", "icn-dvc-ipcam" },
+                new[] { "id", "name", "url", "freq", "icon" }.Select(camera.GetAttribute));
+            Assert.Null(config.GetCamera("9", false));
         }
 }
 }
