@@ -586,7 +586,8 @@ namespace ZennoNor.Gallalix.Core
             // taken from hops left.
             IGallalixCore c = GallalixCore.IGallalixCore;
             IGallalixDevice device = c.GetActiveDevice(message.FromAddress);
-            device.HopDistance = (byte)(message.Flags.MaxHops - message.Flags.HopsLeft);
+            if (device != null)
+                device.HopDistance = (byte)(message.Flags.MaxHops - message.Flags.HopsLeft);
             _delayForHops = delayForHops(message.Flags.HopsLeft);
 
             if (!message.Flags.IsDirectACK

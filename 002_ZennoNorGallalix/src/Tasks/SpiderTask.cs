@@ -78,7 +78,7 @@ namespace ZennoNor.Gallalix.Tasks {
                             if (info.LinkStatus != LinkStatus.PendingDelete) {
                                 GallalixDatabaseRecord record = info.Record;
                                 if (record != null) {
-                                    if (device.DeviceID == record.DeviceID) {
+                                    if (device.Address == record.DeviceID) {
                                         log.DebugFormat("device ID \"{0}\" should not be in its own database of {1}, {2}", record.DeviceID.StringAddress(), device.DisplayName, device.Address.StringAddress());
                                     }
                                     else if (!_skipDeleted || record.RecordControl.InUse) { // this record has a valid device ID on it.
