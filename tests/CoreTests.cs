@@ -107,5 +107,136 @@ namespace ZennoNor.Tests
             Assert.True(gallalix.WriteByte(A("22.33.44"), spare, 0x5A, true).Success);
             Assert.Equal(0x5A, gallalix.ReadByte(A("22.33.44"), spare).Value);
         }
+
+        [Fact]
+        public void Step4_LinkDatabasesSyncThroughEachConnector()
+        {
+            IGallalix gallalix = GallalixCore.IGallalix;
+            IGallalixDatabaseManager lamp = f.Device("22.33.44").DatabaseManager;
+            int changes = 0;
+            lamp.DatabaseChanged += (sender, e) => changes++;
+            Assert.True(lamp.SyncDatabaseFromDevice(true, true, true));
+            Assert.False(lamp.IsDatabaseDirty());
+            Assert.Contains(lamp.GetAllRecords(), r => r.Record.DeviceID == A("44.55.66") && r.Record.GroupInt == 2);
+
+            var record = new GallalixDatabaseRecord(new ZennoNorGallalixDatabaseRecordcontrol(false), new GallalixGroup((byte)3), A("44.55.66"), 0x80, 0x1F, 0x01);
+            Assert.True(lamp.AddRecord(record));
+            Assert.True(lamp.IsDatabaseDirty());
+            Assert.True(lamp.SaveDatabaseToDevice(false));
+            Assert.False(lamp.IsDatabaseDirty());
+            int index = lamp.GetAllRecords().ToList().FindIndex(r => r.Record.GroupInt == 3);
+            Assert.Equal(0x03, gallalix.ReadByte(A("22.33.44"), Record(0x0FF8, index, 1)).Value);
+
+            Assert.True(lamp.DeleteRecord(lamp.GetAllRecords()[index].Record));
+            using (DBIncrementTracking save = lamp.StartIncrementalSaveDatabaseToDevice(false))
+                while (save.PerformNextStep() == true) { }
+            Assert.Equal(0, gallalix.ReadByte(A("22.33.44"), Record(0x0FF8, index, 0)).Value & 0x80);
+            Assert.True(changes >= 4);
+
+            // drivers whose devices keep the table elsewhere (55.66.77: at 1FFF) use extended messages
+            var managers = new IGallalixDatabaseManager[] {
+                new GallalixDatabaseManager02(new GallalixDatabase(100), A("55.66.77"), gallalix, new GallalixMemoryAddress(0x1FFF)),
+                new GallalixDatabaseManagerCS(new GallalixDatabase(100), A("55.66.77"), gallalix, new GallalixMemoryAddress(0x1FFF)) };
+            foreach (var manager in managers)
+            {
+                Assert.True(manager.SyncDatabaseFromDevice(true, true, true));
+                Assert.Equal(A("11.22.33"), manager.GetAllRecords().Single().Record.DeviceID);
+            }
+            Assert.True(managers[1].AddRecord(record));
+            Assert.True(managers[1].SyncDatabaseFromDevice(false, true, true));
+            Assert.Equal(0x03, gallalix.ReadByte(A("55.66.77"), Record(0x1FFF, 1, 1)).Value);
+        }
+
+        [Fact]
+        public void Step5_ChannelActionsControlTheDeviceAndStatusReadsItBack()
+        {
+            IGallalixDevice lamp = f.Device("22.33.44");
+            IGallalixChannel channel = lamp.GetChannel(1);
+            var node = (IScriptingNode)channel;
+            ScriptingSourceID source = ScriptingSourceID.GetID(channel);
+
+            Assert.True(node.PerformAction(new Gallalix.Scripting.Action(ScriptingItemDescriptor.Get("TurnOn"), source)));
+            lamp.UpdateDeviceStatus(TaskPriority.High);
+            f.WaitForTasks();
+            Assert.Equal(DeviceStatus.Good, lamp.DeviceStatus);
+            Assert.Equal("On", lamp.CurrentStatus);
+
+            Assert.True(node.PerformAction(new Gallalix.Scripting.Action(ScriptingItemDescriptor.Get("TurnOff"), source)));
+            lamp.UpdateDeviceStatus(TaskPriority.High);
+            f.WaitForTasks();
+            Assert.Equal("Off", lamp.CurrentStatus);
+
+            Assert.True(node.PerformAction(new BeepAction(ScriptingItemDescriptor.Get("Beep"), source) { Duration = 1 }));
+            Assert.True(lamp.IsBeeping);
+            Thread.Sleep(2500);
+            Assert.False(lamp.IsBeeping);
+
+            lamp.SetGallalixRadio(false);
+            lamp.RadioOn = true;
+            lamp.GetGallalixState();
+            Assert.False(lamp.RadioOn);
+
+            int propertyChanges = 0;
+            lamp.PropertiesChanged += (sender, e) => propertyChanges++;
+            ((GenericGallalixDevice)lamp).SyncProperties(true, false, TaskPriority.High, false, false);
+            f.WaitForTasks();
+            Assert.Equal(1, propertyChanges);
+        }
+
+        [Fact]
+        public void Step6_LinksAreMadeDeletedAndHalfLinksFixed()
+        {
+            IGallalixDevice lamp = f.Device("22.33.44");
+            var modem = (IGallalixControllerChannel)f.Core.GetCurrentGateway().GatewayGetAllDevicesChannel();
+            var responder = lamp.GetResponderChannels().Single();
+            Func<GallalixLink> modemLink = () => f.Core.GetLinksForChannel(responder).SingleOrDefault(l => l.ResponderLink != null && l.ResponderLink.Controller == A("11.22.33"));
+            Assert.Contains(f.Core.GetLinksForDevice(lamp), l => l.ControllerLink.Controller == modem);
+
+            Assert.True(f.Core.DeleteLink(modemLink(), true));
+            f.WaitForTasks();
+            Assert.Null(modemLink());
+            Assert.DoesNotContain(f.Core.GetLinksForChannel(modem), l => l.ControllerLink.Responder == A("22.33.44"));
+
+            Assert.NotNull(f.Core.CreateLink(responder, modem, true));
+            f.WaitForTasks();
+            GallalixLink link = modemLink();
+            Assert.NotNull(link.ControllerLink);
+            Assert.Equal(LinkStatus.Synchronized, LinkDiagnostics.GetCombinedLinkStatus(link));
+
+            Assert.True(modem.DeleteLink(link.ControllerLink));
+            modem.Device.SyncDatabase(false, true, TaskPriority.High, false, false);
+            f.WaitForTasks();
+            var found = new List<HalfLink>();
+            var finder = new HalfLinkFinder();
+            finder.FoundHalfLinkEvent += found.Add;
+            finder.FindHalfLink(lamp);
+            HalfLink half = found.Single(h => h.ControllerID == "11.22.33");
+            Assert.Equal("22.33.44", half.ResponderID);
+            half.Fix();
+            f.WaitForTasks();
+            Assert.Equal(LinkStatus.Synchronized, LinkDiagnostics.GetCombinedLinkStatus(modemLink()));
+            Assert.NotNull(modemLink().ControllerLink);
+        }
+
+        [Fact]
+        public void Step7_ShutdownAndRestartRestoreDevicesAndGateway()
+        {
+            Assert.Equal(new[] { CoreStatus.Initializing, CoreStatus.Ready }, f.Statuses.ToArray());
+            string[] devices = f.Core.ActiveDevices.Keys.Select(a => a.StringAddress()).OrderBy(a => a).ToArray();
+            Assert.True(f.Core.SaveSettings(SLSettings.GetNodeAt("gallalix"), true));
+            Assert.True(SLSettings.Save(true));
+            Assert.True(f.Core.Shutdown());
+            Assert.Equal(CoreStatus.Closed, f.Statuses.Last());
+            Assert.Empty(f.Core.ActiveDevices);
+            Assert.Equal(GatewayStatus.NoGatewayAvailable, f.Core.GatewayStatus);
+
+            SLSettings.Open(SLSettings.GetDefaultSettingsFileName());
+            Assert.True(f.Core.Initialize(SLSettings.GetNodeAt("gallalix"), true));
+            Assert.Equal(CoreStatus.Ready, f.Statuses.Last());
+            Assert.Equal(devices, f.Core.ActiveDevices.Keys.Select(a => a.StringAddress()).OrderBy(a => a).ToArray());
+            Assert.Equal(GatewayStatus.GatewayReady, f.Core.GatewayStatus);
+            Assert.Same(f.Device("11.22.33"), f.Core.GetCurrentGateway());
+            f.Core.Shutdown();
+        }
     }
 }
