@@ -581,7 +581,7 @@ namespace ZennoNor.Gallalix.Core
         /// </summary>
         private bool CheckForAck(GallalixMessage message)
         {
-            // These updates run for every incoming message, ACK or not. The sender's HopDistance
+            // These updates run for every incoming message, ACK or not. An active sender's HopDistance
             // becomes hops used, e.g. max 3 with 1 left gives 2. The pause before the next send is
             // taken from hops left.
             IGallalixCore c = GallalixCore.IGallalixCore;
