@@ -8,15 +8,16 @@ using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 using ZennoNor.Gallalix;
+using ZennoNor.Main;
 using ZennoNor.Settings;
 
 namespace ZennoNor.Tests
 {
     /// <summary>
-    /// The core started once for all core tests, the way the main program starts it: the catalogue
-    /// in the data folder (its assembly names made absolute, since the test host is not the
-    /// program's folder), the settings file opened, the global settings loaded and the core
-    /// initialised on the "gallalix" node. The gateway is the stand-in of stubs/Gateway.
+    /// The core started once for all tests that need it, by the main program's own start
+    /// (ZennoNor.Main.Startup), on the data folder holding the main program's catalogue (its
+    /// assembly names made absolute, since the test host is not the program's folder). The
+    /// gateway is the stand-in of stubs/Gateway, set up by the start from the catalogue.
     /// </summary>
     public class CoreFixture
     {
@@ -25,18 +26,23 @@ namespace ZennoNor.Tests
 
         public CoreFixture()
         {
+            // The catalogue files of the main program, with their assembly names made absolute.
+            string data = Path.Combine(TestEnvironment.RepoRoot, "009_ZennoNorMain", "data");
             string bin = Path.Combine(TestEnvironment.RepoRoot, "bin");
-            var catalogue = new XmlDocument();
-            catalogue.Load(Path.Combine(TestEnvironment.RepoRoot, "009_ZennoNorMain", "data", "Devices.xml"));
-            foreach (XmlAttribute assembly in catalogue.SelectNodes("//@assembly | //@loaderAssembly"))
-                assembly.Value = Path.Combine(bin, assembly.Value);
-            catalogue.Save(Path.Combine(TestEnvironment.DataDir, "Devices.xml"));
+            foreach (string file in Directory.GetFiles(data, "*.xml", SearchOption.AllDirectories))
+            {
+                var catalogue = new XmlDocument();
+                catalogue.Load(file);
+                foreach (XmlAttribute assembly in catalogue.SelectNodes("//@assembly | //@loaderAssembly"))
+                    assembly.Value = Path.Combine(bin, assembly.Value);
+                string copy = Path.Combine(TestEnvironment.DataDir, file.Substring(data.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                catalogue.Save(copy);
+            }
 
-            SLSettings.Open(SLSettings.GetDefaultSettingsFileName());
-            GlobalSettings.Instance.LoadSettings(SLSettings.GetNodeAt("houselinc"));
             Core = GallalixCore.IGallalixCore;
             Core.OnCoreStatusChanged += (sender, e) => Statuses.Add(e.Status);
-            Core.Initialize(SLSettings.GetNodeAt("gallalix"), true);
+            Assert.Same(Core, Startup.Start());
         }
 
         public IGallalixDevice Device(string address)

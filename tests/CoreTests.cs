@@ -9,6 +9,7 @@ using ZennoNor.Gallalix.Devices;
 using ZennoNor.Gallalix.Links;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.Gallalix.Tasks;
+using ZennoNor.Main;
 using ZennoNor.Settings;
 
 namespace ZennoNor.Tests
@@ -47,14 +48,12 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Step1_GatewaySetupMakesTheModemTheReadyGateway()
+        public void Step1_FirstStartSetsUpTheModemAsTheReadyGateway()
         {
-            var loader = f.Core.CreateGatewayLoader(f.Core.GetAllAvailableGateways().Single()).Loader;
-            var found = loader.SearchForGateway(loader.GetSearchParameters().Keys.Single());
-            var gateway = (IGallalixGatewayDevice)found.CreateGateway().Gateway;
-
-            Assert.True(f.Core.ActivateGateway(gateway, true).Success);
+            // Startup.Start found no saved gateway and set one up from the catalogue's loader.
             Assert.Equal(GatewayStatus.GatewayReady, f.Core.GatewayStatus);
+            IGallalixGateway gateway = f.Core.GetCurrentGateway();
+            Assert.IsAssignableFrom<IGallalixGatewayDevice>(gateway);
             Assert.Same(gateway, f.Device("11.22.33"));
         }
 
@@ -223,20 +222,17 @@ namespace ZennoNor.Tests
         {
             Assert.Equal(new[] { CoreStatus.Initializing, CoreStatus.Ready }, f.Statuses.ToArray());
             string[] devices = f.Core.ActiveDevices.Keys.Select(a => a.StringAddress()).OrderBy(a => a).ToArray();
-            Assert.True(f.Core.SaveSettings(SLSettings.GetNodeAt("gallalix"), true));
-            Assert.True(SLSettings.Save(true));
-            Assert.True(f.Core.Shutdown());
+            Startup.Stop(f.Core);
             Assert.Equal(CoreStatus.Closed, f.Statuses.Last());
             Assert.Empty(f.Core.ActiveDevices);
             Assert.Equal(GatewayStatus.NoGatewayAvailable, f.Core.GatewayStatus);
 
-            SLSettings.Open(SLSettings.GetDefaultSettingsFileName());
-            Assert.True(f.Core.Initialize(SLSettings.GetNodeAt("gallalix"), true));
+            // The program's start again: the devices of the network file found before are active.
+            Assert.Same(f.Core, Startup.Start());
             Assert.Equal(CoreStatus.Ready, f.Statuses.Last());
             Assert.Equal(devices, f.Core.ActiveDevices.Keys.Select(a => a.StringAddress()).OrderBy(a => a).ToArray());
             Assert.Equal(GatewayStatus.GatewayReady, f.Core.GatewayStatus);
             Assert.Same(f.Device("11.22.33"), f.Core.GetCurrentGateway());
-            f.Core.Shutdown();
         }
     }
 }

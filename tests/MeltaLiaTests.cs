@@ -25,29 +25,22 @@ using Telerik.WinControls.UI;
 namespace ZennoNor.Tests
 {
     /// <summary>
-    /// 003's controls as a host uses them, shown in a form under Xvfb, with no gateway: the device
+    /// 003's controls as a host uses them, shown in a form under Xvfb: the device
     /// objects come from the core's catalogue, the scripting items and links are made directly.
     /// </summary>
+    [Collection("Core")]
     public class MeltaLiaTests
     {
         /// <summary>
-        /// The core with the main program's device catalogue loaded, once. The test host has no
-        /// entry program beside which the catalogue's library could be found, so the copy in the
-        /// data folder names it by its full path.
+        /// The core as the main program starts it (CoreFixture), with its device catalogue.
         /// </summary>
+        public MeltaLiaTests(CoreFixture fixture)
+        {
+        }
+
         static IGallalixCore Core()
         {
-            IGallalixCore core = GallalixCore.IGallalixCore;
-            if (core.GetAllAvailableDevices().Count == 0)
-            {
-                string catalogue = File.ReadAllText(Path.Combine(TestEnvironment.RepoRoot, "009_ZennoNorMain", "data", "Devices", "Devices.Gallalix.xml"));
-                File.WriteAllText(Path.Combine(TestEnvironment.DataDir, "Devices.xml"),
-                    catalogue.Replace("\"ZennoNor.Gallalix.dll\"", "\"" + typeof(GallalixCore).Assembly.Location + "\""));
-                XmlDocument doc = new XmlDocument();
-                doc.LoadXml("<gallalix/>");
-                core.Initialize(new XmlSettingNode(doc, doc.DocumentElement), true);
-            }
-            return core;
+            return GallalixCore.IGallalixCore;
         }
 
         static IGallalixDevice Create(DeviceTypeRecord record, string address)
@@ -88,7 +81,7 @@ namespace ZennoNor.Tests
         public void ManagerGivesEachCatalogueKindTheFactoryOfItsFamily()
         {
             var expected = ("ControLinc01 ControLinc RemoteLinc01 RemoteLinc GarageHawkRemote01 GarageHawkRemote IRLinc01 IRLinc "
-                + "SmartLinc01 PLM SmartLincGateway01 PLM PLMGateway01 PLM PLM03 PLM TouchLinc01 TouchLinc AccessPoint01 AccessPoint "
+                + "GenericGallalixDevice GenericDevice GatewayDevice PLM SmartLinc01 PLM SmartLincGateway01 PLM PLMGateway01 PLM TouchLinc01 TouchLinc AccessPoint01 AccessPoint "
                 + "SwitchLinc01 SwitchLinc InlineLinc01 InlineLinc ToggleLinc01 ToggleLinc KeypadLinc01 KeypadLinc KeypadLinc04DCS KeypadLinc "
                 + "DINRail01 DINRail LampLinc01 LampLinc SocketLinc01 SocketLinc MicroModule01 MicroModule OutletLinc01 OutletLinc "
                 + "FanLinc01 FanLinc BulbLinc01 BulbLinc ApplianceLinc01 ApplicanceLinc TimerLinc01 TimerLinc PluginRelay Plug "
@@ -348,6 +341,12 @@ namespace ZennoNor.Tests
         /// </summary>
         [Fact]
         public void TouchLincConfigSavesACameraOfTheSettings()
+        {
+            using (TestEnvironment.KeepSettings())
+                SaveACameraOfTheSettings();
+        }
+
+        private static void SaveACameraOfTheSettings()
         {
             string settings = Path.Combine(TestEnvironment.DataDir, "Settings", "cameras.settings.xml");
             File.Delete(settings);

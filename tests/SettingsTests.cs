@@ -7,8 +7,15 @@ using ZennoNor.Settings;
 
 namespace ZennoNor.Tests
 {
-    public class SettingsTests
+    public class SettingsTests : IDisposable
     {
+        private readonly IDisposable _keep = TestEnvironment.KeepSettings();
+
+        public void Dispose()
+        {
+            _keep.Dispose();
+        }
+
         /// <summary>
         /// Opens the program's settings file in the test data folder, written with the given text
         /// first, or removed when the text is null.

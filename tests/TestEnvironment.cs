@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Microsoft.Win32;
+using ZennoNor.Settings;
 
 // The core, the scene and script managers and the mail account are singletons: tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -32,6 +33,40 @@ namespace ZennoNor.Tests
             while (!File.Exists(Path.Combine(dir, "ZennoNor.slnx")))
                 dir = Path.GetDirectoryName(dir);
             RepoRoot = dir;
+        }
+
+        /// <summary>
+        /// For a test that opens another settings file, or rewrites the program's: on Dispose the
+        /// program's settings file and the file that was open are put back, so the core that the
+        /// main program's start joined to them saves where the program saves.
+        /// </summary>
+        public static IDisposable KeepSettings()
+        {
+            string open = SLSettings.CurrentFileName;
+            string program = SLSettings.GetDefaultSettingsFileName();
+            byte[] saved = File.Exists(program) ? File.ReadAllBytes(program) : null;
+            return new Restore(delegate
+            {
+                if (saved != null)
+                    File.WriteAllBytes(program, saved);
+                if (!string.IsNullOrEmpty(open))
+                    SLSettings.Open(open);
+            });
+        }
+
+        private class Restore : IDisposable
+        {
+            private readonly Action _action;
+
+            public Restore(Action action)
+            {
+                _action = action;
+            }
+
+            public void Dispose()
+            {
+                _action();
+            }
         }
     }
 }

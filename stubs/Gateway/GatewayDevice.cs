@@ -14,7 +14,7 @@ using ZennoNor.X10;
 
 namespace ZennoNor.Stubs.Gateway
 {
-    public class GatewayDevice : GallalixDevice, IGallalixGatewayDevice, IGallalixGateway
+    public class GatewayDevice : PLM03, IGallalixGatewayDevice, IGallalixGateway
     {
         /// <summary>
         /// The time one message takes on the wire, per hop it travels.
