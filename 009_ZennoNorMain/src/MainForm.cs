@@ -84,7 +84,7 @@ namespace ZennoNor.Main
             TabControl tabs = new TabControl { Dock = DockStyle.Fill };
             tabs.TabPages.Add(Page("Devices", DevicesPage()));
             tabs.TabPages.Add(Page("Scenes", ScenesPage()));
-            tabs.TabPages.Add(Page("Events & Timers", ScriptsPage()));
+            tabs.TabPages.Add(Page("Events and Timers", ScriptsPage()));
             Controls.Add(tabs);
 
             _core.ActiveDeviceListChanged += Core_ActiveDeviceListChanged;
@@ -131,7 +131,9 @@ namespace ZennoNor.Main
 
         private static SplitContainer Split(Control left, Control right, int leftWidth)
         {
-            SplitContainer split = new SplitContainer { SplitterDistance = leftWidth };
+            // Wide enough for the distance to take before the window docks it.
+            SplitContainer split = new SplitContainer { Width = 2000, FixedPanel = FixedPanel.Panel1 };
+            split.SplitterDistance = leftWidth;
             left.Dock = DockStyle.Fill;
             right.Dock = DockStyle.Fill;
             split.Panel1.Controls.Add(left);
