@@ -50,8 +50,10 @@ namespace ZennoNor.Tests
         [Fact]
         public void Step1_FirstStartSetsUpTheModemAsTheReadyGateway()
         {
-            // Startup.Start found no saved gateway and set one up from the catalogue's loader.
+            // Startup.Start found no saved gateway and set one up from the catalogue's loader, and
+            // configured the log in the data folder's Logs.
             Assert.Equal(GatewayStatus.GatewayReady, f.Core.GatewayStatus);
+            Assert.True(System.IO.File.Exists(System.IO.Path.Combine(TestEnvironment.DataDir, "Logs", "HouseLinc.log")));
             IGallalixGateway gateway = f.Core.GetCurrentGateway();
             Assert.IsAssignableFrom<IGallalixGatewayDevice>(gateway);
             Assert.Same(gateway, f.Device("11.22.33"));

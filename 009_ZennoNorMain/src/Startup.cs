@@ -24,7 +24,7 @@ namespace ZennoNor.Main
         {
             string dataDir = GlobalSettings.Instance.GetAppDataFolder();
             log4net.GlobalContext.Properties["LogFolder"] = Path.Combine(dataDir, "Logs");
-            log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(Path.GetDirectoryName(typeof(Startup).Assembly.Location), "log4net.config")));
+            log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "log4net.config")));
 
             SLSettings.Open(SLSettings.GetDefaultSettingsFileName());
             GlobalSettings.Instance.LoadSettings(SLSettings.GetNodeAt("global", true));
