@@ -20,7 +20,7 @@ namespace ZennoNor.Stubs.Gateway
         /// The time one message takes on the wire, per hop it travels.
         /// </summary>
         private const int WireTime = 10;
-        private readonly Queue<GallalixMessage> _wire = new Queue<GallalixMessage>();
+        private readonly Queue<object> _wire = new Queue<object>();
         private SimulatedNetwork _network;
         private Thread _receiver;
         private bool _registered;
@@ -161,15 +161,22 @@ namespace ZennoNor.Stubs.Gateway
         }
 
         /// <summary>
-        /// X10 modules don't answer; the modem only reports whether it could put the command on the
-        /// wire.
+        /// The modem reports whether it could put the command on the wire; a module's answer to a
+        /// status request comes back as received X10 traffic.
         /// </summary>
         public GatewayCommandResult SendX10(X10Address address, X10Command command)
         {
             if (_network == null)
                 return GatewayCommandResult.NoGatewayAvailable;
             lock (_wire)
-                return _wire.Count > 0 ? GatewayCommandResult.GatewayBusy : GatewayCommandResult.Sent;
+            {
+                if (_wire.Count > 0)
+                    return GatewayCommandResult.GatewayBusy;
+                foreach (object answer in _network.AnswerX10(address, command))
+                    _wire.Enqueue(answer);
+                Monitor.Pulse(_wire);
+            }
+            return GatewayCommandResult.Sent;
         }
 
         public GatewayCommandResult AddAddressForMonitoring(GallalixAddress address)
@@ -244,28 +251,39 @@ namespace ZennoNor.Stubs.Gateway
 
         /// <summary>
         /// Raises what comes off the wire, in order, each once it has crossed it; a null entry ends a
-        /// group command.
+        /// group command, X10 addresses and commands are X10 traffic.
         /// </summary>
         private void Receive()
         {
             while (_network != null)
             {
-                GallalixMessage message;
+                object item;
                 lock (_wire)
                 {
                     while (_wire.Count == 0 && _network != null)
                         Monitor.Wait(_wire, 100);
                     if (_wire.Count == 0)
                         return;
-                    message = _wire.Peek();
+                    item = _wire.Peek();
                 }
+                GallalixMessage message = item as GallalixMessage;
                 Thread.Sleep(WireTime * (message == null ? 1 : 1 + message.Flags.MaxHops - message.Flags.HopsLeft));
                 lock (_wire)
                     _wire.Dequeue();
                 try
                 {
                     GallalixExtendedMessage extended = message as GallalixExtendedMessage;
-                    if (message == null)
+                    if (item is X10Address)
+                    {
+                        if (OnX10AddressReceived != null)
+                            OnX10AddressReceived(this, new X10AddressEventArgs((X10Address)item));
+                    }
+                    else if (item is X10Command)
+                    {
+                        if (OnX10CommandReceived != null)
+                            OnX10CommandReceived(this, new X10CommandEventArgs((X10Command)item));
+                    }
+                    else if (message == null)
                     {
                         if (GallalixAllLinkCleanUpStatusReport != null)
                             GallalixAllLinkCleanUpStatusReport(this, new GallalixAllLinkCleanUpStatusEventArgs(AllLinkCleanupStatus.Completed));

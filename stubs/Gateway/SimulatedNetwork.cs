@@ -1,11 +1,12 @@
 // Stand-in for the gateway modem and the devices behind it: the simulated network read from
 // network.xml. Each device answers the messages the core sends from its own state (load level,
-// operating flags, link-table memory); nothing is canned.
+// operating flags, property slots, link-table memory, X10 status); nothing is canned.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using ZennoNor.Gallalix;
+using ZennoNor.X10;
 
 namespace ZennoNor.Stubs.Gateway
 {
@@ -58,15 +59,40 @@ namespace ZennoNor.Stubs.Gateway
         public List<GallalixMessage> Answer(GallalixMessage message)
         {
             SimulatedDevice device;
-            if (message.Flags.IsBroadcast || !_devices.TryGetValue(message.ToAddress, out device) || device.Hops > message.Flags.MaxHops)
+            if (message.Flags.IsBroadcast || !_devices.TryGetValue(message.ToAddress, out device) || device.Hops > message.Flags.MaxHops || device.X10 != null)
                 return new List<GallalixMessage>();
             lock (device)
                 return device.Answer(message, Modem.Address);
         }
+
+        /// <summary>
+        /// What comes back for an X10 command: the module at the address carries it out and
+        /// answers a status request with its address and StatusIsOn or StatusIsOFF.
+        /// </summary>
+        public List<object> AnswerX10(X10Address address, X10Command command)
+        {
+            List<object> answers = new List<object>();
+            foreach (SimulatedDevice device in _devices.Values)
+            {
+                if (device.X10 == null || !device.X10.Equals(address))
+                    continue;
+                lock (device)
+                {
+                    if (device.ApplyX10(command.Command))
+                    {
+                        answers.Add(address);
+                        answers.Add(new X10Command(address.HouseCode, device.OnLevel == 0 ? X10Commands.StatusIsOFF : X10Commands.StatusIsOn));
+                    }
+                }
+            }
+            return answers;
+        }
     }
 
     /// <summary>
-    /// One device: identity, load level, operating flags and 64 KB of memory holding its link table.
+    /// One device: identity, load level, operating flags, property slots per group (slot s in byte
+    /// s of the group's block) and 64 KB of memory holding its link table; an X10 module has only
+    /// its X10 address and load level.
     /// </summary>
     internal class SimulatedDevice
     {
@@ -78,6 +104,7 @@ namespace ZennoNor.Stubs.Gateway
         /// </summary>
         private byte _databaseDelta;
         private byte _operatingFlags;
+        private readonly Dictionary<byte, byte[]> _slots = new Dictionary<byte, byte[]>();
         private readonly byte[] _productKey;
 
         public SimulatedDevice(XmlNode node)
@@ -91,6 +118,16 @@ namespace ZennoNor.Stubs.Gateway
             OnLevel = Hex(node, "onLevel", "00");
             Hops = int.Parse(Attribute(node, "hops", "0"));
             FirstRecord = Convert.ToInt32(Attribute(node, "database", "0FF8"), 16);
+            _operatingFlags = Hex(node, "flags", "00");
+            foreach (XmlNode slots in node.SelectNodes("slots"))
+            {
+                string[] bytes = slots.InnerText.Trim().Split(' ');
+                for (int i = 0; i < bytes.Length; i++)
+                    Slots(byte.Parse(Attribute(slots, "group", "1")))[2 + i] = Convert.ToByte(bytes[i], 16);
+            }
+            string x10 = Attribute(node, "x10", null);
+            if (x10 != null)
+                X10 = new X10Address(X10HouseCodes.FromString(x10.Substring(0, 1)), X10UnitCodes.FromString(x10.Substring(1)));
             int address = FirstRecord;
             foreach (XmlNode record in node.SelectNodes("record"))
             {
@@ -108,6 +145,7 @@ namespace ZennoNor.Stubs.Gateway
         public int Hops { get; private set; }
         public int FirstRecord { get; private set; }
         public int Beeps { get; private set; }
+        public X10Address X10 { get; private set; }
 
         /// <summary>
         /// The direct ACK (or NAK for a command the device doesn't know) and what the device sends
@@ -156,7 +194,7 @@ namespace ZennoNor.Stubs.Gateway
                 case 0x1F:  // operating flags
                     command2 = _operatingFlags;
                     break;
-                case 0x20:  // set an operating flag: odd codes turn a feature off, 0x10/0x11 powerline, 0x12/0x13 radio
+                case 0x20:  // set an operating flag: 2n sets bit n and 2n+1 clears it (n = 0..5); 0x10-0x13 the engine flags
                     SetFlag(command2);
                     break;
                 case 0x28:  // peek/poke: set the high byte of the memory pointer
@@ -169,6 +207,9 @@ namespace ZennoNor.Stubs.Gateway
                 case 0x29:  // poke: write the byte at the pointer
                     _memory[_memoryPointer] = command2;
                     _databaseDelta++;
+                    break;
+                case 0x2E:  // property slots of the group in data 0: read (data 1 = 00) or write slot data 1 (02-0C) with data 2
+                    known = extended != null && ReadOrWriteSlots(extended.Data, modem, maxHops, answers);
                     break;
                 case 0x2F:  // extended link-table read (data 1 = 00) or write (data 1 = 02)
                     known = extended != null && ReadOrWriteLinkTable(extended.Data, modem, maxHops, answers);
@@ -196,6 +237,18 @@ namespace ZennoNor.Stubs.Gateway
                 OnLevel = level;
             else if (command1 == 0x13 || command1 == 0x14)
                 OnLevel = 0x00;
+        }
+
+        /// <summary>
+        /// Carries out an X10 command; true for a status request, which the module answers.
+        /// </summary>
+        public bool ApplyX10(X10Commands command)
+        {
+            if (command == X10Commands.On)
+                OnLevel = 0xFF;
+            else if (command == X10Commands.Off)
+                OnLevel = 0x00;
+            return command == X10Commands.StatusRequest;
         }
 
         /// <summary>
@@ -245,6 +298,34 @@ namespace ZennoNor.Stubs.Gateway
             return true;
         }
 
+        /// <summary>
+        /// A write stores data 2 in slot data 1; a read is answered by the group's slots, with data 0
+        /// the group and data 1 = 01.
+        /// </summary>
+        private bool ReadOrWriteSlots(byte[] data, GallalixAddress modem, int maxHops, List<GallalixMessage> answers)
+        {
+            byte[] slots = Slots(data[0]);
+            if (data[1] >= 2 && data[1] <= 12)
+                slots[data[1]] = data[2];
+            else if (data[1] != 0x00)
+                return false;
+            else
+            {
+                byte[] reply = (byte[])slots.Clone();
+                reply[0] = data[0];
+                reply[1] = 0x01;
+                answers.Add(Extended(modem, 0x2E, reply, maxHops));
+            }
+            return true;
+        }
+
+        private byte[] Slots(byte group)
+        {
+            if (!_slots.ContainsKey(group))
+                _slots[group] = new byte[14];
+            return _slots[group];
+        }
+
         private GallalixExtendedMessage Extended(GallalixAddress modem, byte command1, byte[] data, int maxHops)
         {
             GallalixExtendedMessage message = new GallalixExtendedMessage(Address, modem,
@@ -256,6 +337,12 @@ namespace ZennoNor.Stubs.Gateway
 
         private void SetFlag(byte code)
         {
+            if (code < 12)
+            {
+                int own = 1 << code / 2;
+                _operatingFlags = (byte)((code & 0x01) == 0 ? _operatingFlags | own : _operatingFlags & ~own);
+                return;
+            }
             byte bit = 0;
             if (code == (byte)DeviceSetFlagCommand.SetPowerlineON || code == (byte)DeviceSetFlagCommand.SetPowerlineOFF)
                 bit = 0x80;

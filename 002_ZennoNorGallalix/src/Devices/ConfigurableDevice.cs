@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace ZennoNor.Gallalix.Devices
 {
@@ -29,9 +30,9 @@ namespace ZennoNor.Gallalix.Devices
         protected const int KeyBeepBit = 5;
 
         /// <summary>
-        /// Property name to slot, for the slots of group 1 that this device keeps.
+        /// Property name to group and slot, for the slots that this device keeps.
         /// </summary>
-        private readonly Dictionary<string, byte> _slots = new Dictionary<string, byte>();
+        private readonly Dictionary<string, byte[]> _slots = new Dictionary<string, byte[]>();
 
         protected ConfigurableDevice(GallalixAddress address, IGallalix gallalix, DeviceTypeRecord devRecord)
             : base(address, gallalix, devRecord)
@@ -177,7 +178,12 @@ namespace ZennoNor.Gallalix.Devices
 
         protected void AddSlot(string name, byte slot)
         {
-            _slots[name] = slot;
+            AddSlot(name, 1, slot);
+        }
+
+        protected void AddSlot(string name, byte group, byte slot)
+        {
+            _slots[name] = new byte[] { group, slot };
         }
 
         /// <summary>
@@ -221,6 +227,28 @@ namespace ZennoNor.Gallalix.Devices
             if (ok)
                 FireDeviceEvent(opFlagsChangedEventKey);
             return ok;
+        }
+
+        /// <summary>
+        /// Starts a sync that writes the pending settings, when startSync is set.
+        /// </summary>
+        protected bool Sync(bool startSync)
+        {
+            if (startSync)
+                SyncProperties(false, true, TaskPriority.Normal, false, false);
+            return true;
+        }
+
+        /// <summary>
+        /// Links the current gateway as a responder of the controller channel, as
+        /// RegisterWithGateway does for every controller channel.
+        /// </summary>
+        protected void LinkGateway(IGallalixControllerChannel controller, bool syncDatabase)
+        {
+            IGallalixGateway gateway = GallalixCore.IGallalixCore.GetCurrentGateway();
+            IGallalixResponderChannel responder = gateway == null ? null : gateway.GatewayGetAllDevicesChannel() as IGallalixResponderChannel;
+            if (responder != null)
+                GallalixCore.IGallalixCore.CreateLink(responder, controller, syncDatabase);
         }
 
         protected static byte WithBit(byte flags, int bit, bool on)
@@ -271,14 +299,16 @@ namespace ZennoNor.Gallalix.Devices
                 FireDeviceEvent(opFlagsChangedEventKey);
             }
 
-            byte[] data;
-            if (_slots.Count > 0 && ReadSlots(1, out data))
+            foreach (byte group in _slots.Values.Select(slot => slot[0]).Distinct())
             {
-                foreach (KeyValuePair<string, byte> slot in _slots)
-                    Prop(slot.Key).DeviceValue = data[slot.Value];
+                byte[] data;
+                if (!ReadSlots(group, out data))
+                    success = false;
+                else
+                    foreach (KeyValuePair<string, byte[]> slot in _slots)
+                        if (slot.Value[0] == group)
+                            Prop(slot.Key).DeviceValue = data[slot.Value[1]];
             }
-            else if (_slots.Count > 0)
-                success = false;
 
             return success;
         }
@@ -301,8 +331,8 @@ namespace ZennoNor.Gallalix.Devices
                 }
             }
 
-            foreach (KeyValuePair<string, byte> slot in _slots)
-                success &= WritePending(Prop(slot.Key), 1, slot.Value);
+            foreach (KeyValuePair<string, byte[]> slot in _slots)
+                success &= WritePending(Prop(slot.Key), slot.Value[0], slot.Value[1]);
 
             if (ignoreDirtyFlag)
                 success &= ReadProperties();

@@ -162,13 +162,6 @@ namespace ZennoNor.Gallalix.Devices
         {
             return (KeypadChannel)_channelsArray[button];
         }
-
-        private bool Sync(bool startSync)
-        {
-            if (startSync)
-                SyncProperties(false, true, TaskPriority.Normal, false, false);
-            return true;
-        }
         #endregion
     }
 

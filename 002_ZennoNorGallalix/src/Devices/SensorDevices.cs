@@ -145,10 +145,7 @@ namespace ZennoNor.Gallalix.Devices
         /// </summary>
         public void FixGatewayInGroup2(bool syncDatabase)
         {
-            IGallalixGateway gateway = GallalixCore.IGallalixCore.GetCurrentGateway();
-            IGallalixResponderChannel responder = gateway == null ? null : gateway.GatewayGetAllDevicesChannel() as IGallalixResponderChannel;
-            if (responder != null)
-                GallalixCore.IGallalixCore.CreateLink(responder, GetChannel(2) as IGallalixControllerChannel, syncDatabase);
+            LinkGateway(GetChannel(2) as IGallalixControllerChannel, syncDatabase);
         }
 
         protected override void CreateChannels(byte subcat)
