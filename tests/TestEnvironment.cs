@@ -37,18 +37,20 @@ namespace ZennoNor.Tests
 
         /// <summary>
         /// For a test that opens another settings file, or rewrites the program's: on Dispose the
-        /// program's settings file and the file that was open are put back, so the core that the
-        /// main program's start joined to them saves where the program saves.
+        /// program's settings file (or its absence) and the file that was open, if any, are put
+        /// back, so the core that the main program's start joined to them saves where the program saves.
         /// </summary>
         public static IDisposable KeepSettings()
         {
-            string open = SLSettings.CurrentFileName;
+            string open = SLSettings.SettingsRoot == null ? null : SLSettings.CurrentFileName;
             string program = SLSettings.GetDefaultSettingsFileName();
             byte[] saved = File.Exists(program) ? File.ReadAllBytes(program) : null;
             return new Restore(delegate
             {
                 if (saved != null)
                     File.WriteAllBytes(program, saved);
+                else
+                    File.Delete(program);
                 if (!string.IsNullOrEmpty(open))
                     SLSettings.Open(open);
             });

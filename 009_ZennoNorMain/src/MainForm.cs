@@ -186,7 +186,7 @@ namespace ZennoNor.Main
         /// </summary>
         private void ShowDevice()
         {
-            _deviceTabs.TabPages.Clear();
+            ReleaseDevice();
             IGallalixDevice device = _devices.SelectedDevice as IGallalixDevice;
             if (device == null)
                 return;
@@ -230,6 +230,23 @@ namespace ZennoNor.Main
             links.Controls.Add(WithButtons(_links, Button("Save link", SaveLink_Click), Button("Edit selected links...", EditLinks_Click)));
             links.Controls.Add(_linkEditor);
             _deviceTabs.TabPages.Add(Page("Links", links));
+        }
+
+        /// <summary>
+        /// The pages of the device shown let it go before they are dropped, so none that the window
+        /// disposes is left listening to the device (under Mono its handler throws on the core's
+        /// thread and the device's later listeners miss the event).
+        /// </summary>
+        private void ReleaseDevice()
+        {
+            foreach (Control page in _deviceTabs.TabPages.Cast<TabPage>().SelectMany(p => p.Controls.Cast<Control>()))
+            {
+                if (page is DeviceControlBase)
+                    ((DeviceControlBase)page).SetDevice(null);
+                else if (page is DevicePropertiesBase)
+                    ((DevicePropertiesBase)page).SetDevice(null);
+            }
+            _deviceTabs.TabPages.Clear();
         }
 
         private IEnumerable<ResponderLink> SelectedResponderLinks()
@@ -363,6 +380,7 @@ namespace ZennoNor.Main
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             _core.ActiveDeviceListChanged -= Core_ActiveDeviceListChanged;
+            ReleaseDevice();
             base.OnFormClosed(e);
         }
 

@@ -78,6 +78,10 @@ namespace ZennoNor.Stubs.Gateway
         /// </summary>
         private byte _databaseDelta;
         private byte _operatingFlags;
+        /// <summary>
+        /// The property slots of each group (slot s at index s).
+        /// </summary>
+        private readonly Dictionary<byte, byte[]> _slots = new Dictionary<byte, byte[]>();
         private readonly byte[] _productKey;
 
         public SimulatedDevice(XmlNode node)
@@ -173,6 +177,9 @@ namespace ZennoNor.Stubs.Gateway
                 case 0x2F:  // extended link-table read (data 1 = 00) or write (data 1 = 02)
                     known = extended != null && ReadOrWriteLinkTable(extended.Data, modem, maxHops, answers);
                     break;
+                case 0x2E:  // property slots of group data 0: data 1 = 0 reads them, else writes slot data 1
+                    known = extended != null && ReadOrWriteSlots(extended.Data, modem, maxHops, answers);
+                    break;
                 case 0x30:  // beep
                     Beeps++;
                     break;
@@ -242,6 +249,28 @@ namespace ZennoNor.Stubs.Gateway
                 if ((_memory[address] & 0x02) == 0)
                     break;
             }
+            return true;
+        }
+
+        /// <summary>
+        /// The reply to a read carries the group in data 0, 1 in data 1 and slot s in data s.
+        /// </summary>
+        private bool ReadOrWriteSlots(byte[] data, GallalixAddress modem, int maxHops, List<GallalixMessage> answers)
+        {
+            byte[] slots;
+            if (!_slots.TryGetValue(data[0], out slots))
+                _slots[data[0]] = slots = new byte[14];
+            if (data[1] > 12)
+                return false;
+            if (data[1] != 0)
+            {
+                slots[data[1]] = data[2];
+                return true;
+            }
+            byte[] reply = (byte[])slots.Clone();
+            reply[0] = data[0];
+            reply[1] = 0x01;
+            answers.Add(Extended(modem, 0x2E, reply, maxHops));
             return true;
         }
 

@@ -76,6 +76,8 @@ namespace ZennoNor.Gallalix.Devices
             List<IGallalixChannel> channels = new List<IGallalixChannel>();
             for (int id = 1; id <= 8; id++)
                 channels.Add(new KeypadChannel(this, id, id == 1 ? string.Empty : "Button " + (char)('A' + id - 1)));
+            ((Channels.Channel)channels[0]).AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOn"), new ActionHandler(TurnOn));
+            ((Channels.Channel)channels[0]).AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOff"), new ActionHandler(TurnOff));
             _channelsArray = channels.ToArray();
         }
 
