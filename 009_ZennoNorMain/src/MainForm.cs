@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using ZennoNor.Gallalix;
+using ZennoNor.Gallalix.Devices;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.Gallalix.Tasks;
 using ZennoNor.MeltaLia;
@@ -20,7 +21,8 @@ namespace ZennoNor.Main
     /// <summary>
     /// The main window: the device list with add-device by address, and for the selected device
     /// the controls its UI factory gives (control, channels, properties) and its links with the
-    /// link editors; the scene list with its members and response editors; the Events and Timers
+    /// link editors, for a camera or an iTach its properties page; the scene list with its members
+    /// and response editors; the Events and Timers
     /// scripts with the parameter control of each trigger, condition and action.
     /// </summary>
     public class MainForm : Form
@@ -166,6 +168,9 @@ namespace ZennoNor.Main
                     rows.Add(row);
                 }
             }
+            // The devices on the IP network: the cameras and the iTachs.
+            foreach (IDevice device in GenericDeviceManager.Cameras.Cast<IDevice>().Concat(GenericDeviceManager.ITachs))
+                rows.Add(new DL_DeviceInfo(MeltaLiaManager.Instance[device].GetDeviceIcon(32), device) { Groups = new BindingList<DL_DeviceGroupInfo>() });
             _devices.BindToDataSource(rows);
         }
 
@@ -187,9 +192,19 @@ namespace ZennoNor.Main
         private void ShowDevice()
         {
             _deviceTabs.TabPages.Clear();
-            IGallalixDevice device = _devices.SelectedDevice as IGallalixDevice;
+            IDevice selected = _devices.SelectedDevice;
+            IGallalixDevice device = selected as IGallalixDevice;
             if (device == null)
+            {
+                // A camera or an iTach: its properties page alone.
+                DevicePropertiesBase page = selected == null ? null : MeltaLiaManager.Instance[selected].GetDevicePropertiesUI();
+                if (page != null)
+                {
+                    page.SetDevice(selected);
+                    _deviceTabs.TabPages.Add(Page("Properties", page));
+                }
                 return;
+            }
             DeviceUIFactory factory = MeltaLiaManager.Instance[device];
 
             DeviceControlBase control = factory.GetDeviceControlUI();

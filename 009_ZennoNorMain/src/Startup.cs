@@ -5,6 +5,7 @@ using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.Logging;
+using ZennoNor.MeltaLia.DeviceUIElements;
 using ZennoNor.Settings;
 
 namespace ZennoNor.Main
@@ -12,8 +13,8 @@ namespace ZennoNor.Main
     /// <summary>
     /// Sets the suite going and brings it down again, in the order the code requires: the data
     /// folder (registered DataDir), logging, the settings file, the global settings, the core on
-    /// its "gallalix" node with the gateway restored or set up from the catalogue, then the
-    /// scripts; on the way down everything is saved before anything is shut down, because the
+    /// its "gallalix" node with the gateway restored or set up from the catalogue, the iTach list,
+    /// then the scripts; on the way down everything is saved before anything is shut down, because the
     /// core's Shutdown removes the devices' nodes from the settings tree.
     /// </summary>
     public static class Startup
@@ -35,6 +36,7 @@ namespace ZennoNor.Main
             core.LoadTasks(coreNode);
             if (core.GatewayStatus != GatewayStatus.GatewayReady)
                 SetUpGateway(core);
+            new ITachList().LoadData();
 
             ScriptManager.Instance.Initialize(SLSettings.GetNodeAt("scripts", true), core);
             ISettingNode location = SLSettings.GetNodeAt("location", true);
@@ -69,6 +71,7 @@ namespace ZennoNor.Main
             ScriptManager.Instance.SaveSettings(SLSettings.GetNodeAt("scripts", true));
             GlobalSettings.Instance.SaveSettings(SLSettings.GetNodeAt("global", true));
             SLSettings.Save(true);
+            new ITachList().SaveData();
             ScriptManager.Instance.Shutdown();
             core.Shutdown();
         }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Xml;
 using ZennoNor.Gallalix;
 
@@ -91,6 +92,9 @@ namespace ZennoNor.Stubs.Gateway
             OnLevel = Hex(node, "onLevel", "00");
             Hops = int.Parse(Attribute(node, "hops", "0"));
             FirstRecord = Convert.ToInt32(Attribute(node, "database", "0FF8"), 16);
+            string ip = Attribute(node, "ip", null);
+            if (ip != null)
+                IpAddress = IPAddress.Parse(ip);
             int address = FirstRecord;
             foreach (XmlNode record in node.SelectNodes("record"))
             {
@@ -115,6 +119,8 @@ namespace ZennoNor.Stubs.Gateway
         /// </summary>
         public List<GallalixMessage> Answer(GallalixMessage message, GallalixAddress modem)
         {
+            if (IpAddress != null && message.Command1 == 0x2E && message.Command2 == 0x01)
+                return AnswerIpRequest(message, modem);
             List<GallalixMessage> answers = new List<GallalixMessage>();
             GallalixExtendedMessage extended = message as GallalixExtendedMessage;
             byte command1 = message.Command1;
@@ -253,6 +259,31 @@ namespace ZennoNor.Stubs.Gateway
             data[13] = _checksum.CalculateChecksum(message);
             return message;
         }
+
+        #region A device on the IP network too (a TouchLinc)
+
+        /// <summary>
+        /// The address a TouchLinc has on the IP network (network.xml's ip), or null.
+        /// </summary>
+        public IPAddress IpAddress { get; private set; }
+
+        /// <summary>
+        /// The answer to the request for that address (extended 2E/01): the ACK, then an extended
+        /// 2E/01 message carrying the address at data 2-5.
+        /// </summary>
+        private List<GallalixMessage> AnswerIpRequest(GallalixMessage message, GallalixAddress modem)
+        {
+            int maxHops = message.Flags.MaxHops;
+            GallalixExtendedMessage reply = new GallalixExtendedMessage(Address, modem,
+                new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.DirectMessage, true, maxHops - Hops, maxHops), 0x2E, 0x01);
+            reply.Data = new byte[14];
+            IpAddress.GetAddressBytes().CopyTo(reply.Data, 2);
+            reply.Data[13] = _checksum.CalculateChecksum(reply);
+            return new List<GallalixMessage> { new GallalixMessage(Address, modem,
+                new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.DirectMessage_ACK, false, maxHops - Hops, maxHops), 0x2E, 0x01), reply };
+        }
+
+        #endregion
 
         private void SetFlag(byte code)
         {

@@ -10,16 +10,32 @@ namespace ZennoNor.Gallalix.Devices
     /// <summary>
     /// Keeps the devices that are not on the powerline/radio network: the network cameras of the
     /// settings' "cameras" node, one "camera" child each (the node TouchLinc's SettingsHelper
-    /// edits). They are read when first asked for, and the core's generic-device lookup finds
-    /// them under their type name, the genericType of their scripting ID.
+    /// edits), read when first asked for, and the iTachs, which 003's ITachList reads from the
+    /// data folder's ITachs.xml into ITachs and writes from there. The core's generic-device lookup
+    /// finds them under their type name, the genericType of their scripting ID.
     /// </summary>
     public static class GenericDeviceManager
     {
         private static List<Camera> _cameras;
+        private static readonly List<ITach> _iTachs = new List<ITach>();
 
         static GenericDeviceManager()
         {
             ((GallalixCore)GallalixCore.IGallalixCore).SetGenericDeviceGetter(typeof(Camera).Name, FindCamera);
+            ((GallalixCore)GallalixCore.IGallalixCore).SetGenericDeviceGetter(typeof(ITach).Name, FindITach);
+        }
+
+        public static List<ITach> ITachs
+        {
+            get { return _iTachs; }
+        }
+
+        /// <summary>
+        /// Null when no iTach has that ID.
+        /// </summary>
+        public static ITach FindITach(int id)
+        {
+            return _iTachs.Find(iTach => iTach.ID == id);
         }
 
         public static IList<Camera> Cameras

@@ -1,5 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text;
+
+using ZennoNor.Gallalix.Scripting;
 
 namespace ZennoNor.Gallalix.Devices
 {
@@ -43,39 +49,56 @@ namespace ZennoNor.Gallalix.Devices
     /// </summary>
     public class Camera : IPDevice
     {
+        private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
+
         public Camera()
             : base("Camera", "Network camera") { }
 
+        /// <summary>
+        /// The settings are kept by property name; a change is told to the page showing the camera.
+        /// </summary>
+        private T Get<T>([CallerMemberName] string name = null)
+        {
+            object value;
+            return _values.TryGetValue(name, out value) ? (T)value : default(T);
+        }
+
+        private void Set(object value, [CallerMemberName] string name = null)
+        {
+            _values[name] = value;
+            OnPropertyChanged(name);
+        }
+
         [ZennoNor.Settings.Setting("url")]
-        public string Url { get; set; }
+        public string Url { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("externalUrl")]
-        public string ExternalUrl { get; set; }
+        public string ExternalUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("freq")]
-        public int Frequency { get; set; }
+        public int Frequency { get { return Get<int>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("model")]
-        public string Model { get; set; }
+        public string Model { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("leftUrl")]
-        public string LeftUrl { get; set; }
+        public string LeftUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("rightUrl")]
-        public string RightUrl { get; set; }
+        public string RightUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("upUrl")]
-        public string UpUrl { get; set; }
+        public string UpUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("downUrl")]
-        public string DownUrl { get; set; }
+        public string DownUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("inUrl")]
-        public string InUrl { get; set; }
+        public string InUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("outUrl")]
-        public string OutUrl { get; set; }
+        public string OutUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("stopUrl")]
-        public string StopUrl { get; set; }
+        public string StopUrl { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("stopDelay")]
-        public int StopDelay { get; set; }
+        public int StopDelay { get { return Get<int>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("userInfoParam")]
-        public string UserInfoParam { get; set; }
+        public string UserInfoParam { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("userName")]
-        public string UserName { get; set; }
+        public string UserName { get { return Get<string>(); } set { Set(value); } }
         [ZennoNor.Settings.Setting("password")]
-        public string Password { get; set; }
+        public string Password { get { return Get<string>(); } set { Set(value); } }
 
         protected override string Host
         {
@@ -88,12 +111,18 @@ namespace ZennoNor.Gallalix.Devices
     }
 
     /// <summary>
-    /// An infrared/serial network adapter, reached at its IP address.
+    /// An infrared/serial network adapter, reached at its IP address; it takes its commands on a
+    /// TCP port.
     /// </summary>
     public class ITach : IPDevice
     {
+        public const int CommandPort = 4998;
+
         public ITach()
-            : base("ITach", "Network infrared adapter") { }
+            : base("ITach", "Network infrared adapter")
+        {
+            AddActionDescriptor(ScriptingItemDescriptor.Get("SendIR"), SendIR);
+        }
 
         [ZennoNor.Settings.Setting("ipAddress")]
         public string IpAddress { get; set; }
@@ -101,6 +130,25 @@ namespace ZennoNor.Gallalix.Devices
         protected override string Host
         {
             get { return IpAddress; }
+        }
+
+        /// <summary>
+        /// Sends the action's infrared code, as one line ending in a carriage return, to the
+        /// command port; false when the iTach can't be reached.
+        /// </summary>
+        private bool SendIR(Scripting.Action action)
+        {
+            byte[] line = Encoding.ASCII.GetBytes(((SendIRAction)action)._irCode + "\r");
+            try
+            {
+                using (TcpClient client = new TcpClient(IpAddress, CommandPort))
+                    client.GetStream().Write(line, 0, line.Length);
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
         }
     }
 }

@@ -2,13 +2,14 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 
+using ZennoNor.Gallalix.Devices;
 using ZennoNor.Logging;
 using Telerik.WinControls;
 using ZennoNor.Utilities;
 
 namespace ZennoNor.MeltaLia.DeviceUIElements
 {
-	internal class ITachList
+	public class ITachList
 	{
 		const string xmlFileName = "ITachs.xml";
 
@@ -51,8 +52,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			// Selects only ITach elements directly under an ITachs root. A file with no matches
 			// still returns true.
 			XmlNodeList list = doc.SelectNodes(@"/ITachs/ITach");
+			GenericDeviceManager.ITachs.Clear();
 			foreach (XmlElement element in list)
 			{
+				ITach iTach = new ITach();
+				GenericDeviceSettingsHelper.LoadDevice(new Settings.XmlSettingNode(doc, element), iTach);
+				GenericDeviceManager.ITachs.Add(iTach);
 			}
 
 			return true;
@@ -64,6 +69,14 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		/// <returns>Returns true</returns>
 		public bool SaveData()
 		{
+			XmlDocument doc = new XmlDocument();
+			XmlElement root = doc.CreateElement("ITachs");
+			doc.AppendChild(root);
+			foreach (ITach iTach in GenericDeviceManager.ITachs)
+			{
+				GenericDeviceSettingsHelper.SaveDevice(new Settings.XmlSettingNode(doc, (XmlElement)root.AppendChild(doc.CreateElement("ITach"))), iTach);
+			}
+			doc.Save(GetDataFilePath());
 			return true;
 		}
 	}

@@ -33,6 +33,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             InitializeComponent();
         }
 
+        protected override void OnDeviceChanged()
+        {
+            UpdateItach();
+        }
+
         /// <summary>
         /// Update this control's UI.
         /// </summary>

@@ -939,6 +939,10 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void btnUpdateApp_Click(object sender, EventArgs e)
         {
+            using (UpdateForm updateForm = new UpdateForm(new TouchLincUpdater(), InsteonDevice))
+            {
+                updateForm.ShowDialog(TopLevelControl);
+            }
         }
 
         private void radPageViewPage_General_MouseEnter(object sender, EventArgs e)
@@ -1332,6 +1336,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         private Telerik.WinControls.UI.RadGridView radGridView_Rooms;
         private Telerik.WinControls.UI.RadButton radButton1;
         private System.Windows.Forms.Label lblReset;
+        private System.Windows.Forms.Button btnUpdateApp;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Button btnUp;
         private System.Windows.Forms.Button btnDown;
@@ -1385,6 +1390,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             this.radPageViewPage_General = new Telerik.WinControls.UI.RadPageViewPage();
             this.radButton1 = new Telerik.WinControls.UI.RadButton();
             this.lblReset = new System.Windows.Forms.Label();
+            this.btnUpdateApp = new System.Windows.Forms.Button();
             this.lblTouchLincName = new System.Windows.Forms.Label();
             this.txtTouchLincName = new System.Windows.Forms.TextBox();
             this.radPageViewPage_Rooms = new Telerik.WinControls.UI.RadPageViewPage();
@@ -1711,6 +1717,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             this.radPageViewPage_General.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.radPageViewPage_General.Controls.Add(this.radButton1);
             this.radPageViewPage_General.Controls.Add(this.lblReset);
+            this.radPageViewPage_General.Controls.Add(this.btnUpdateApp);
             this.radPageViewPage_General.Controls.Add(this.lblTouchLincName);
             this.radPageViewPage_General.Controls.Add(this.txtTouchLincName);
             this.radPageViewPage_General.Location = new System.Drawing.Point(10, 35);
@@ -1739,6 +1746,16 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             this.lblReset.Size = new System.Drawing.Size(27, 13);
             this.lblReset.TabIndex = 1;
             this.lblReset.Text = "This";
+            // 
+            // btnUpdateApp
+            // 
+            this.btnUpdateApp.Location = new System.Drawing.Point(6, 90);
+            this.btnUpdateApp.Name = "btnUpdateApp";
+            this.btnUpdateApp.Size = new System.Drawing.Size(106, 24);
+            this.btnUpdateApp.TabIndex = 3;
+            this.btnUpdateApp.Text = "Install App";
+            this.btnUpdateApp.UseVisualStyleBackColor = true;
+            this.btnUpdateApp.Click += new System.EventHandler(this.btnUpdateApp_Click);
             // 
             // lblTouchLincName
             // 

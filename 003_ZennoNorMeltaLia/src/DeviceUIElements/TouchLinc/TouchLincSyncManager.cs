@@ -170,6 +170,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 				// while it is uploading.
 				upForm.OnComplete += ( _, __ ) => this.GetLinks().SynchronizePendingLinks();
 
+				// The link-database file follows the configuration to the TouchLinc, sent the same way.
+				upForm.OnComplete += ( _, __ ) => GallalixCore.IGallalixCore.QueueBackgroundTask( new TransferTouchLincDbFile( _touchLincDevice, true ), TaskPriority.Normal );
+
 				// Cleared before each WiFi dialog so a USB save from an earlier call cannot make
 				// this upload report success.
 				_savedFromUsbDelegate = false;

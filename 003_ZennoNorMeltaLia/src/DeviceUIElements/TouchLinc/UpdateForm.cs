@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Management;
 using System.Net;
 using System.Threading;
@@ -341,8 +342,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 				File.Delete( Filepath );
 		}
 
+		/// <summary>
+		/// Unpacks the downloaded app onto the drive.
+		/// </summary>
 		private void UnzipFile()
 		{
+			ZipFile.ExtractToDirectory( Filepath, _driveName );
 		}
 
 		private void Uninstall()

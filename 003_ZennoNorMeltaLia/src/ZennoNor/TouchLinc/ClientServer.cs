@@ -48,7 +48,7 @@ namespace ZennoNor.TouchLinc
 			try {
 				var b = Encoding.ASCII.GetBytes(text);
 				var bytes = new byte[b.Length+1];
-				// Text commands are always tagged CommandRequested, ahead of the ASCII bytes.
+				// Text commands are always tagged Text, ahead of the ASCII bytes.
 				bytes[0] = (byte)RequestType.Text;
 				System.Array.Copy(b,0,bytes,1,b.Length);
 				

@@ -1,6 +1,8 @@
+using System;
 using System.Xml;
 using System.Threading;
 using ZennoNor.Gallalix;
+using ZennoNor.Settings;
 
 namespace ZennoNor.TouchLinc
 {
@@ -55,6 +57,23 @@ namespace ZennoNor.TouchLinc
         }
 
         #endregion
+
+        /// <summary>
+        /// Reads the update list from the address in the settings' touchlinc node (updatesUrl),
+        /// else from the published one; when it can't be read there is no new version.
+        /// </summary>
+        public TouchLincUpdater()
+        {
+            ISettingNode touchLinc = SLSettings.GetNodeAt("touchlinc", false);
+            try
+            {
+                _xml.Load(touchLinc == null ? _newUpdatesUrl : touchLinc.GetStringValue("updatesUrl", _newUpdatesUrl));
+            }
+            catch (Exception)
+            {
+                _xml = null;
+            }
+        }
 
         #region Methods
 
