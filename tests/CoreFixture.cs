@@ -68,6 +68,18 @@ namespace ZennoNor.Tests
     }
 
     /// <summary>
+    /// Runs the "Core" collection first, so the other tests find the program's settings open, as
+    /// the main program's start left them; the rest keep the order they come in.
+    /// </summary>
+    public class CoreFirstOrderer : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName == "Core" ? 0 : 1);
+        }
+    }
+
+    /// <summary>
     /// Runs the tests of a class in the order of their names, so the shared core goes from setup
     /// to shutdown.
     /// </summary>

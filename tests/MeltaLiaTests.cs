@@ -56,7 +56,7 @@ namespace ZennoNor.Tests
             return Create(Core().GetAllAvailableDevices().First(r => r.TypeName.EndsWith("." + typeName)), address);
         }
 
-        static Form Show(params Control[] controls)
+        internal static Form Show(params Control[] controls)
         {
             var form = new Form();
             var panel = new FlowLayoutPanel { Dock = DockStyle.Fill };
@@ -67,7 +67,7 @@ namespace ZennoNor.Tests
             return form;
         }
 
-        static T Find<T>(Control parent, string name) where T : Control
+        internal static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
         }

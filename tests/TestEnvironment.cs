@@ -5,6 +5,7 @@ using ZennoNor.Settings;
 
 // The core, the scene and script managers and the mail account are singletons: tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Xunit.TestCollectionOrderer("ZennoNor.Tests.CoreFirstOrderer", "ZennoNor.Tests")]
 
 namespace ZennoNor.Tests
 {
