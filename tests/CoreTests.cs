@@ -219,20 +219,29 @@ namespace ZennoNor.Tests
             Assert.NotNull(modemLink().ControllerLink);
         }
 
+        /// <summary>
+        /// Each active device's address and class, in address order.
+        /// </summary>
+        string[] Kinds()
+        {
+            return f.Core.ActiveDevices.Values.Select(d => d.Address.StringAddress() + " " + d.GetType().Name).OrderBy(a => a).ToArray();
+        }
+
         [Fact]
         public void Step7_ShutdownAndRestartRestoreDevicesAndGateway()
         {
             Assert.Equal(new[] { CoreStatus.Initializing, CoreStatus.Ready }, f.Statuses.ToArray());
-            string[] devices = f.Core.ActiveDevices.Keys.Select(a => a.StringAddress()).OrderBy(a => a).ToArray();
+            string[] devices = Kinds();
             Startup.Stop(f.Core);
             Assert.Equal(CoreStatus.Closed, f.Statuses.Last());
             Assert.Empty(f.Core.ActiveDevices);
             Assert.Equal(GatewayStatus.NoGatewayAvailable, f.Core.GatewayStatus);
 
-            // The program's start again: the devices of the network file found before are active.
+            // The program's start again: the devices of the network file found before are active, each
+            // of its own kind.
             Assert.Same(f.Core, Startup.Start());
             Assert.Equal(CoreStatus.Ready, f.Statuses.Last());
-            Assert.Equal(devices, f.Core.ActiveDevices.Keys.Select(a => a.StringAddress()).OrderBy(a => a).ToArray());
+            Assert.Equal(devices, Kinds());
             Assert.Equal(GatewayStatus.GatewayReady, f.Core.GatewayStatus);
             Assert.Same(f.Device("11.22.33"), f.Core.GetCurrentGateway());
         }

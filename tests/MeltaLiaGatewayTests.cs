@@ -81,7 +81,7 @@ namespace ZennoNor.Tests
                 DeviceGrid grid = All<DeviceGrid>(window).Single();
                 RadGridView view = MeltaLiaTests.Find<RadGridView>(grid, "rgvDeviceList2");
                 Assert.Contains("50.00.01", view.Rows.Select(r => (string)r.Cells["DeviceID"].Value));
-                Assert.Equal(f.Core.ActiveDevices.Count, view.Rows.Count);
+                Assert.Equal(f.Core.ActiveDevices.Count + GenericDeviceManager.Cameras.Count + GenericDeviceManager.ITachs.Count, view.Rows.Count);
 
                 grid.SetSelectedDevice(keypad);
                 Wait();

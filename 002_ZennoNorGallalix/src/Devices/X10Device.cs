@@ -76,6 +76,18 @@ namespace ZennoNor.Gallalix.Devices
         }
 
         /// <summary>
+        /// An X10 device can't tell who it is: without saved settings its identity is its catalogue
+        /// record's, whose product key finds the record again when the settings are restored.
+        /// </summary>
+        protected override bool OnLoad(GallalixDeviceIdentity identity, Settings.ISettingNode deviceSettings)
+        {
+            if (identity == null)
+                identity = new GallalixDeviceIdentity(_address, new GallalixDeviceInfo(_deviceTypeRecord.Category,
+                    _deviceTypeRecord.Subcategory, new GallalixFirmware(0, string.Empty)), _deviceTypeRecord.ProductKey);
+            return base.OnLoad(identity, deviceSettings);
+        }
+
+        /// <summary>
         /// X10 devices do not answer.
         /// </summary>
         public override bool Ping(int totalAttempts)
