@@ -1,16 +1,11 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
-using System.Threading;
 using HLogCollector;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using Xunit;
-using ZennoNor.Gallalix.Scripting;
 
 namespace ZennoNor.Tests
 {
@@ -22,13 +17,11 @@ namespace ZennoNor.Tests
     public class LogCollectorFixture : IDisposable
     {
         public readonly string Root = Path.Combine(Path.GetTempPath(), "HLogCollectorTests-" + Guid.NewGuid().ToString("N"));
-        public readonly string MailDir;
-        private readonly Process _smtp;
+        public readonly MailServer Server;
 
         public LogCollectorFixture()
         {
             string dataDir = TestEnvironment.DataDir;
-            MailDir = Path.Combine(Root, "mail");
             Directory.CreateDirectory(Root);
             File.WriteAllText(Path.Combine(dataDir, "Logs", "reports.xml"), "<reports />");
             File.WriteAllText(Path.Combine(dataDir, "Logs", "Change.2024.05.06.07.08.09.csv"), "device,change");
@@ -36,31 +29,13 @@ namespace ZennoNor.Tests
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\ZennoNor\HouseLinc"))
                 key.SetValue("Version", "2.10");
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-                "-m aiosmtpd -n -l 127.0.0.1:" + port + " -c aiosmtpd.handlers.Mailbox " + MailDir) { UseShellExecute = false });
-            for (int i = 0; i < 100; i++)
-            {
-                try { using (new TcpClient("127.0.0.1", port)) { break; } }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-
-            EmailAccountManager account = EmailAccountManager.Instance;
-            account.DisplayName = "House";
-            account.Email = "house@home.test";
-            account.SmtpServer = "127.0.0.1";
-            account.ServerPort = port;
-            account.Login = string.Empty;
-            account.SaveToFile();
+            Server = new MailServer(Path.Combine(Root, "mail"));
+            Server.SetAccount(string.Empty, string.Empty);
         }
 
         public void Dispose()
         {
-            _smtp.Kill();
-            _smtp.WaitForExit();
+            Server.Dispose();
             Directory.Delete(Root, true);
         }
     }
@@ -91,8 +66,7 @@ namespace ZennoNor.Tests
             using (TheLogCollector form = Send("support.desk@vendor.test", "owner@home.test", subject))
             { Assert.Equal("The logs were sent.", form.lblStatus.Text); }
 
-            string mail = Directory.GetFiles(Path.Combine(_fixture.MailDir, "new"))
-                .Select(File.ReadAllText).Single(m => m.Contains(subject));
+            string mail = _fixture.Server.Mail(subject);
             Assert.Matches(@"(?m)^To: .*support\.desk@vendor\.test", mail);
             Assert.Matches(@"(?m)^Cc: .*owner@home\.test", mail);
             Match zip = Regex.Match(mail, @"HouseLincLogs\.zip.*?\r?\n\r?\n([A-Za-z0-9+/=\r\n]+)", RegexOptions.Singleline);

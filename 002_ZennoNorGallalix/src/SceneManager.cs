@@ -206,6 +206,10 @@ namespace ZennoNor.Gallalix
                 // Loaded first because Scene.LoadFromSettings can advance it by ref when it
                 // assigns IDs to scenes with none. Defaults to 1 when the value is absent.
                 _nextSceneID = scenesNode.GetValue<uint>("nextSceneID", 1);
+                // The core loads the scenes on every start, also after a Shutdown let go of the
+                // messages.
+                GallalixCore.IGallalix.UnregisterNotificationSink(this);
+                GallalixCore.IGallalix.RegisterNotificationSink(GallalixAddress.AllAddresses, this);
 
                 ISettingNode[] sceneNodes = scenesNode.GetChildren("scene");
 

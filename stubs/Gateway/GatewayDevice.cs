@@ -143,21 +143,61 @@ namespace ZennoNor.Stubs.Gateway
             {
                 if (_wire.Count > 0)
                     return GatewayCommandResult.GatewayBusy;
-                foreach (SimulatedDevice device in _network.Devices)
-                {
-                    byte[] record = device == _network.Modem ? null : device.FindResponderRecord(_address, group.GroupByte);
-                    if (record != null)
-                    {
-                        lock (device)
-                            device.ApplyGroupCommand(command, record[5]);
-                        _wire.Enqueue(new GallalixMessage(device.Address, _address,
-                            new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.AllLinkCleanup_ACK, false, 3 - device.Hops, 3), command, group.GroupByte));
-                    }
-                }
+                foreach (SimulatedDevice device in CarryOut(_address, group.GroupByte, command))
+                    _wire.Enqueue(new GallalixMessage(device.Address, _address,
+                        new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.AllLinkCleanup_ACK, false, 3 - device.Hops, 3), command, group.GroupByte));
                 _wire.Enqueue(null);
                 Monitor.Pulse(_wire);
             }
             return GatewayCommandResult.Sent;
+        }
+
+        /// <summary>
+        /// Someone presses a button of a device in the network: the device sends the group
+        /// broadcast (command1 0x11 on, 0x13 off), its responders carry it out, and the modem
+        /// reports the broadcast it heard.
+        /// </summary>
+        public void Press(GallalixAddress controller, byte group, byte command1)
+        {
+            lock (_wire)
+            {
+                CarryOut(controller, group, command1);
+                _wire.Enqueue(new GallalixMessage(controller, new GallalixAddress(0x00, 0x00, group),
+                    new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.AllLinkBroadcast, false, 3, 3), command1, 0x00));
+                Monitor.Pulse(_wire);
+            }
+        }
+
+        /// <summary>
+        /// An X10 transmitter on the powerline sends a message: the modem reports its address,
+        /// then its command, as it hears each.
+        /// </summary>
+        public void HearX10(X10Message message)
+        {
+            if (OnX10AddressReceived != null)
+                OnX10AddressReceived(this, new X10AddressEventArgs(message.Address));
+            if (OnX10CommandReceived != null)
+                OnX10CommandReceived(this, new X10CommandEventArgs(message.Command));
+        }
+
+        /// <summary>
+        /// Every device but the controller and the modem with a responder record for the
+        /// controller and group carries out the group command; returns those devices.
+        /// </summary>
+        private List<SimulatedDevice> CarryOut(GallalixAddress controller, byte group, byte command1)
+        {
+            List<SimulatedDevice> responders = new List<SimulatedDevice>();
+            foreach (SimulatedDevice device in _network.Devices)
+            {
+                byte[] record = device == _network.Modem || device.Address == controller ? null : device.FindResponderRecord(controller, group);
+                if (record != null)
+                {
+                    lock (device)
+                        device.ApplyGroupCommand(command1, record[5]);
+                    responders.Add(device);
+                }
+            }
+            return responders;
         }
 
         /// <summary>

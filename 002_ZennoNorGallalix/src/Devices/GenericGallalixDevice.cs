@@ -19,7 +19,7 @@ namespace ZennoNor.Gallalix.Devices
         #region Device abstract methods
         /// <summary>
         /// Builds one switched-lighting channel, numbered 1. Its scripted TurnOn, TurnOff and Beep
-        /// actions map to this device's handlers.
+        /// actions and its on-level condition map to this device's handlers.
         /// </summary>
         protected override void CreateChannels(byte subcat)
         {
@@ -31,6 +31,7 @@ namespace ZennoNor.Gallalix.Devices
             ch.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOn"), new ActionHandler(TurnOn));
             ch.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOff"), new ActionHandler(TurnOff));
             ch.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("Beep"), new ActionHandler(BeepInternal));
+            ch.AddConditionDescriptor(Scripting.ScriptingItemDescriptor.Get("DimmerCondition"), new ConditionEvaluator(EvaluateOnLevelCondition));
 
             gallalixChannelList.Add(ch);
 

@@ -168,8 +168,9 @@ namespace ZennoNor.Gallalix.Scripting
                 foreach (Script script in _scripts.Values)
                     script.Cancel();
 
-                // shut down the clock
+                // shut down the clock; a new one serves the next Initialize
                 _clock.Shutdown();
+                _clock = new Clock();
                 log.Trace("Shutting down Clock");
                 // shutdown each script, cancel's any currently executing actions, and removes
                 // all triggers.

@@ -419,6 +419,8 @@ namespace ZennoNor.Gallalix.Tasks
                 {
                     tnp.OnTaskCompleted(task);
                 }
+                if (task.IsHouseSync)
+                    Reports.ReportManager.Instance.Add(task);
                 // Example: three tasks queued makes the total 3. When the third one completes, the
                 // number is 3 >= 3 and both counters return to 0.
                 if (_currentTaskNumber >= _totalTaskCount)
