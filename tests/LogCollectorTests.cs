@@ -16,27 +16,24 @@ namespace ZennoNor.Tests
     /// </summary>
     public class LogCollectorFixture : IDisposable
     {
-        public readonly string Root = Path.Combine(Path.GetTempPath(), "HLogCollectorTests-" + Guid.NewGuid().ToString("N"));
         public readonly MailServer Server;
 
         public LogCollectorFixture()
         {
             string dataDir = TestEnvironment.DataDir;
-            Directory.CreateDirectory(Root);
             File.WriteAllText(Path.Combine(dataDir, "Logs", "reports.xml"), "<reports />");
             File.WriteAllText(Path.Combine(dataDir, "Logs", "Change.2024.05.06.07.08.09.csv"), "device,change");
 
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\ZennoNor\HouseLinc"))
                 key.SetValue("Version", "2.10");
 
-            Server = new MailServer(Path.Combine(Root, "mail"));
+            Server = new MailServer();
             Server.SetAccount(string.Empty, string.Empty);
         }
 
         public void Dispose()
         {
             Server.Dispose();
-            Directory.Delete(Root, true);
         }
     }
 

@@ -19,9 +19,9 @@ namespace ZennoNor.Tests
         public readonly int Port;
         private readonly Process _smtp;
 
-        public MailServer(string mailDir)
+        public MailServer()
         {
-            MailDir = mailDir;
+            MailDir = Path.Combine(Path.GetTempPath(), "zennonor-mail-" + Guid.NewGuid().ToString("N"));
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             Port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -70,6 +70,8 @@ namespace ZennoNor.Tests
         {
             _smtp.Kill();
             _smtp.WaitForExit();
+            if (Directory.Exists(MailDir))
+                Directory.Delete(MailDir, true);
         }
     }
 }

@@ -42,13 +42,15 @@ namespace ZennoNor.Tests
         /// </summary>
         public static IDisposable KeepSettings()
         {
-            string open = SLSettings.CurrentFileName;
+            string open = SLSettings.SettingsRoot == null ? null : SLSettings.CurrentFileName;
             string program = SLSettings.GetDefaultSettingsFileName();
             byte[] saved = File.Exists(program) ? File.ReadAllBytes(program) : null;
             return new Restore(delegate
             {
                 if (saved != null)
                     File.WriteAllBytes(program, saved);
+                else
+                    File.Delete(program);
                 if (!string.IsNullOrEmpty(open))
                     SLSettings.Open(open);
             });

@@ -153,54 +153,6 @@ namespace ZennoNor.Stubs.Gateway
         }
 
         /// <summary>
-        /// Someone presses a button of a device in the network: the device sends the group
-        /// broadcast (command1 0x11 on, 0x13 off), its responders carry it out, and the modem
-        /// reports the broadcast it heard.
-        /// </summary>
-        public void Press(GallalixAddress controller, byte group, byte command1)
-        {
-            lock (_wire)
-            {
-                CarryOut(controller, group, command1);
-                _wire.Enqueue(new GallalixMessage(controller, new GallalixAddress(0x00, 0x00, group),
-                    new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.AllLinkBroadcast, false, 3, 3), command1, 0x00));
-                Monitor.Pulse(_wire);
-            }
-        }
-
-        /// <summary>
-        /// An X10 transmitter on the powerline sends a message: the modem reports its address,
-        /// then its command, as it hears each.
-        /// </summary>
-        public void HearX10(X10Message message)
-        {
-            if (OnX10AddressReceived != null)
-                OnX10AddressReceived(this, new X10AddressEventArgs(message.Address));
-            if (OnX10CommandReceived != null)
-                OnX10CommandReceived(this, new X10CommandEventArgs(message.Command));
-        }
-
-        /// <summary>
-        /// Every device but the controller and the modem with a responder record for the
-        /// controller and group carries out the group command; returns those devices.
-        /// </summary>
-        private List<SimulatedDevice> CarryOut(GallalixAddress controller, byte group, byte command1)
-        {
-            List<SimulatedDevice> responders = new List<SimulatedDevice>();
-            foreach (SimulatedDevice device in _network.Devices)
-            {
-                byte[] record = device == _network.Modem || device.Address == controller ? null : device.FindResponderRecord(controller, group);
-                if (record != null)
-                {
-                    lock (device)
-                        device.ApplyGroupCommand(command1, record[5]);
-                    responders.Add(device);
-                }
-            }
-            return responders;
-        }
-
-        /// <summary>
         /// X10 modules don't answer; the modem only reports whether it could put the command on the
         /// wire.
         /// </summary>
@@ -248,6 +200,54 @@ namespace ZennoNor.Stubs.Gateway
 
         public void ForceRecovery()
         {
+        }
+
+        /// <summary>
+        /// Someone presses a button of a device in the network: the device sends the group
+        /// broadcast (command1 0x11 on, 0x13 off), its responders carry it out, and the modem
+        /// reports the broadcast it heard.
+        /// </summary>
+        public void Press(GallalixAddress controller, byte group, byte command1)
+        {
+            lock (_wire)
+            {
+                CarryOut(controller, group, command1);
+                _wire.Enqueue(new GallalixMessage(controller, new GallalixAddress(0x00, 0x00, group),
+                    new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.AllLinkBroadcast, false, 3, 3), command1, 0x00));
+                Monitor.Pulse(_wire);
+            }
+        }
+
+        /// <summary>
+        /// An X10 transmitter on the powerline sends a message: the modem reports its address,
+        /// then its command, as it hears each.
+        /// </summary>
+        public void HearX10(X10Message message)
+        {
+            if (OnX10AddressReceived != null)
+                OnX10AddressReceived(this, new X10AddressEventArgs(message.Address));
+            if (OnX10CommandReceived != null)
+                OnX10CommandReceived(this, new X10CommandEventArgs(message.Command));
+        }
+
+        /// <summary>
+        /// Every device but the controller and the modem with a responder record for the
+        /// controller and group carries out the group command; returns those devices.
+        /// </summary>
+        private List<SimulatedDevice> CarryOut(GallalixAddress controller, byte group, byte command1)
+        {
+            List<SimulatedDevice> responders = new List<SimulatedDevice>();
+            foreach (SimulatedDevice device in _network.Devices)
+            {
+                byte[] record = device == _network.Modem || device.Address == controller ? null : device.FindResponderRecord(controller, group);
+                if (record != null)
+                {
+                    lock (device)
+                        device.ApplyGroupCommand(command1, record[5]);
+                    responders.Add(device);
+                }
+            }
+            return responders;
         }
 
         public GatewayCommandResult FactoryReset()
