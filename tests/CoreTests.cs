@@ -219,6 +219,34 @@ namespace ZennoNor.Tests
             Assert.NotNull(modemLink().ControllerLink);
         }
 
+        [Fact]
+        public void Step6b_LinksAreMovedAndCopiedWithTheirResponse()
+        {
+            IGallalixDevice lamp = f.Device("22.33.44");
+            IGallalixDevice other = f.Core.CreateDevice(A("22.33.55")).Device;
+            Assert.True(f.Core.ActivateDevice(other).Success);
+            f.WaitForTasks();
+            Func<IGallalixDevice, GallalixLink> modemLink = device => f.Core.GetLinksForChannel(device.GetResponderChannels().Single())
+                .SingleOrDefault(l => l.ResponderLink != null && l.ResponderLink.Controller == A("11.22.33"));
+            var off = (SwitchedLightingLink)modemLink(lamp).ResponderLink;
+            off.On = false;
+            Assert.True(off.Responder.SaveLink(off));
+
+            // Moved to the other lamp: the modem now controls it, with the response, and not the lamp.
+            Assert.True(LinkCopyHelper.MoveLink(modemLink(lamp), other.GetResponderChannels().Single()));
+            f.WaitForTasks();
+            Assert.Null(modemLink(lamp));
+            Assert.Equal(LinkStatus.Synchronized, LinkDiagnostics.GetCombinedLinkStatus(modemLink(other)));
+            Assert.False(((SwitchedLightingLink)modemLink(other).ResponderLink).On);
+
+            // Copied back: both lamps answer the modem.
+            Assert.True(LinkCopyHelper.CopyLink(modemLink(other), lamp.GetResponderChannels().Single()));
+            f.WaitForTasks();
+            Assert.Equal(LinkStatus.Synchronized, LinkDiagnostics.GetCombinedLinkStatus(modemLink(lamp)));
+            Assert.Equal(LinkStatus.Synchronized, LinkDiagnostics.GetCombinedLinkStatus(modemLink(other)));
+            Assert.False(((SwitchedLightingLink)modemLink(lamp).ResponderLink).On);
+        }
+
         /// <summary>
         /// Each active device's address and class, in address order.
         /// </summary>
