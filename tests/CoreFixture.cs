@@ -51,6 +51,19 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
+        /// The device at the address, created from its replies and activated the first time.
+        /// </summary>
+        public IGallalixDevice Active(string address)
+        {
+            if (Device(address) == null)
+            {
+                Assert.True(Core.ActivateDevice(Core.CreateDevice(GallalixAddress.FromString(address)).Device).Success);
+                WaitForTasks();
+            }
+            return Device(address);
+        }
+
+        /// <summary>
         /// Waits until both task queues are empty and idle.
         /// </summary>
         public void WaitForTasks()

@@ -29,20 +29,6 @@ namespace ZennoNor.Tests
             f = fixture;
         }
 
-        /// <summary>
-        /// The device at the address, activated from its replies the first time.
-        /// </summary>
-        IGallalixDevice Active(string address)
-        {
-            if (f.Device(address) == null)
-            {
-                DeviceCreationResult created = f.Core.CreateDevice(GallalixAddress.FromString(address));
-                Assert.True(f.Core.ActivateDevice(created.Device).Success);
-                f.WaitForTasks();
-            }
-            return f.Device(address);
-        }
-
         static void Wait()
         {
             for (int i = 0; i < 10; i++)
@@ -72,8 +58,8 @@ namespace ZennoNor.Tests
         [Fact]
         public void MainWindowListsTheDevicesAndShowsTheSelectedDevicesControls()
         {
-            IGallalixDevice lamp = Active("50.00.01");
-            IGallalixDevice keypad = Active("50.00.02");
+            IGallalixDevice lamp = f.Active("50.00.01");
+            IGallalixDevice keypad = f.Active("50.00.02");
             using (var window = new MainForm(f.Core))
             {
                 window.Show();
@@ -113,7 +99,7 @@ namespace ZennoNor.Tests
         [Fact]
         public void DirectControlButtonsSwitchTheLampAndShowItsStatus()
         {
-            IGallalixDevice lamp = Active("50.00.01");
+            IGallalixDevice lamp = f.Active("50.00.01");
             DeviceDirectControl control = MeltaLiaManager.Instance[lamp].GetDeviceDirectControl();
             using (MeltaLiaTests.Show(control))
             {
@@ -139,7 +125,7 @@ namespace ZennoNor.Tests
         [Fact]
         public void PropertiesPageWritesTheOnLevelAndShowsItReadBack()
         {
-            var lamp = (LampLinc)Active("50.00.01");
+            var lamp = (LampLinc)f.Active("50.00.01");
             DevicePropertiesBase page = MeltaLiaManager.Instance[lamp].GetDevicePropertiesUI();
             using (MeltaLiaTests.Show(page))
             {
@@ -168,7 +154,7 @@ namespace ZennoNor.Tests
         [Fact]
         public void SceneListCreatesCopiesAndRemovesScenesAndAnEditorSavesAResponse()
         {
-            IGallalixDevice lamp = Active("50.00.01");
+            IGallalixDevice lamp = f.Active("50.00.01");
             Scene hall = SceneManager.Instance.CreateNewScene("Hall 9");
             var scenes = new SceneList();
             using (MeltaLiaTests.Show(scenes))
@@ -215,8 +201,8 @@ namespace ZennoNor.Tests
         [Fact]
         public void DeviceSelectionListListsTheCoreDevicesAndReportsTheChoice()
         {
-            IGallalixDevice lamp = Active("50.00.01");
-            IGallalixDevice keypad = Active("50.00.02");
+            IGallalixDevice lamp = f.Active("50.00.01");
+            IGallalixDevice keypad = f.Active("50.00.02");
             IGallalixDevice[] devices = f.Core.ActiveDevices.Select(d => d.Value).ToArray();
             var list = new DeviceSelectionList();
             int changes = 0;

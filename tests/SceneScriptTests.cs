@@ -33,16 +33,6 @@ namespace ZennoNor.Tests
             return ScriptingItemDescriptor.Get(id);
         }
 
-        /// <summary>
-        /// The device at the address, activated first if it isn't yet.
-        /// </summary>
-        internal static IGallalixDevice Active(CoreFixture f, string address)
-        {
-            if (f.Device(address) == null)
-                Assert.True(f.Core.ActivateDevice(f.Core.CreateDevice(GallalixAddress.FromString(address)).Device).Success);
-            return f.Device(address);
-        }
-
         string Status(IGallalixDevice device)
         {
             Thread.Sleep(300);
@@ -66,7 +56,7 @@ namespace ZennoNor.Tests
         [Fact]
         public void Step1_SceneIsWrittenToItsDevicesSavedTriggeredAndFollowsItsButton()
         {
-            IGallalixDevice lamp = Active(f, "60.00.01"), button = Active(f, "60.00.02");
+            IGallalixDevice lamp = f.Active("60.00.01"), button = f.Active("60.00.02");
             var modem = (IGallalixDevice)f.Core.GetCurrentGateway();
             Scene scene = SceneManager.Instance.CreateNewScene("Evening");
             var members = new[] { new SceneMember(modem.Address, 0x60, true), new SceneMember(button.Address, 1, true), new SceneMember(lamp.Address, 1, true) };
@@ -120,7 +110,7 @@ namespace ZennoNor.Tests
         public void Step2_TimeOfDayScriptFromTheSettingsRunsWhenItsConditionsHold()
         {
             ScriptManager scripts = ScriptManager.Instance;
-            IGallalixChannel channel = Active(f, "60.00.01").GetChannel(1);
+            IGallalixChannel channel = f.Active("60.00.01").GetChannel(1);
             ScriptingSourceID lamp = ScriptingSourceID.GetID(channel);
 
             // light and dark outside follow the location: where it is noon now, and half a world away
@@ -164,7 +154,7 @@ namespace ZennoNor.Tests
             WaitFor(() => loaded.LastExecutedResult == "All Succeeded");
             Assert.Equal(new[] { "True", "True", "True", "True" }, loaded.GetConditions().Select(c => c.LastStatus));
             Assert.Equal(new[] { "Success", "Success" }, loaded.GetActions().Select(a => a.LastStatus));
-            Assert.Equal("On", Status(Active(f, "60.00.01")));
+            Assert.Equal("On", Status(f.Active("60.00.01")));
 
             Assert.True(scripts.SaveSettings(node));
             Assert.Equal("All Succeeded", saved().GetFirstChild("lastRun", false).GetStringValue("result", ""));
@@ -175,7 +165,7 @@ namespace ZennoNor.Tests
         public void Step3_X10MessageRunsTheEnabledScriptThatSendsGallalixAndX10()
         {
             ScriptManager scripts = ScriptManager.Instance;
-            IGallalixDevice lamp = Active(f, "60.00.01");
+            IGallalixDevice lamp = f.Active("60.00.01");
             Func<bool, string, Script> add = (enabled, message) =>
             {
                 var heard = (OnX10Trigger)scripts.CreateDefaultScriptingItem(D("OnX10"), scripts.X10Scripting);

@@ -78,7 +78,7 @@ namespace ZennoNor.Tests
             var ran = new List<string>();
             Func<string, GenericTask> task = title => new GenericTask(title, new Action<string>(ran.Add), new object[] { title });
             Assert.True(f.Core.RegisterForBackgroundTaskNotification(notes) && f.Core.RegisterForBackgroundQueueTaskNotification(notes));
-            IGallalixDevice lamp = SceneScriptTests.Active(f, "60.00.01");
+            IGallalixDevice lamp = f.Active("60.00.01");
             f.WaitForTasks();
             ISettingNode node = SLSettings.GetNodeAt("gallalix", true);
             GenericTask removed = task("removed"), canceled = task("canceled");
@@ -114,7 +114,7 @@ namespace ZennoNor.Tests
         [Fact]
         public void Step3_NightlyMaintenanceSyncsEachDeviceReportsTheSyncAndMailsTheChanges()
         {
-            IGallalixDevice lamp = SceneScriptTests.Active(f, "60.00.01");
+            IGallalixDevice lamp = f.Active("60.00.01");
             ISettingNode options = SLSettings.GetNodeAt("global", true);
             GlobalSettings.Instance.SaveSettings(options);
             options.GetFirstChild("houseSync", true).SetValue("createChangeReport", true);
