@@ -118,11 +118,11 @@ namespace ZennoNor.Main
         }
 
         /// <summary>
-        /// A row of buttons under the given content.
+        /// A row of buttons under the given content; the two fill the place they are put in.
         /// </summary>
         private static Control WithButtons(Control content, params Control[] buttons)
         {
-            Panel panel = new Panel();
+            Panel panel = new Panel { Dock = DockStyle.Fill };
             FlowLayoutPanel row = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
             row.Controls.AddRange(buttons);
             content.Dock = DockStyle.Fill;
