@@ -38,7 +38,7 @@ namespace ZennoNor.Tests
             }
         }
 
-        static IEnumerable<T> All<T>(Control parent) where T : Control
+        internal static IEnumerable<T> All<T>(Control parent) where T : Control
         {
             foreach (Control child in parent.Controls)
             {

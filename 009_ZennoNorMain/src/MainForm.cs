@@ -42,6 +42,9 @@ namespace ZennoNor.Main
         private readonly ListBox _items = new ListBox { Dock = DockStyle.Fill };
         private readonly Panel _parameters = new Panel { Dock = DockStyle.Bottom, Height = 160 };
         private ScriptingParametersControl _parameterControl;
+        private readonly CheckBox _enabled = new CheckBox { Text = "Enabled", AutoSize = true };
+        private readonly ComboBox _sources = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220 };
+        private readonly ComboBox _kinds = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 240 };
 
         /// <summary>
         /// The parameter control of each trigger, condition and action type that has one.
@@ -342,12 +345,39 @@ namespace ZennoNor.Main
         #endregion
 
         #region Events and Timers
+        /// <summary>
+        /// The scripts with New, Delete, Test and Enabled; the items of the selected script, with a
+        /// source node and one of the kinds it supports to add an item, Remove and Apply; under them
+        /// the parameter control of the selected item.
+        /// </summary>
         private Control ScriptsPage()
         {
+            _scripts.SelectedIndexChanged += delegate { LoadSources(); };
+            _sources.SelectedIndexChanged += delegate { ShowKinds(); };
+            _enabled.CheckedChanged += delegate
+            {
+                if (SelectedScript != null)
+                    SelectedScript.Enabled = _enabled.Checked;
+            };
+            Control scripts = WithButtons(_scripts,
+                Button("New", NewScript_Click),
+                Button("Delete", DeleteScript_Click),
+                Button("Test", delegate { if (SelectedScript != null) SelectedScript.Test(); }),
+                _enabled);
             Panel items = new Panel();
-            items.Controls.Add(WithButtons(_items, Button("Apply", ApplyParameters_Click)));
+            items.Controls.Add(WithButtons(_items, _sources, _kinds,
+                Button("Add", AddItem_Click), Button("Remove", RemoveItem_Click), Button("Apply", ApplyParameters_Click)));
             items.Controls.Add(_parameters);
-            return Split(_scripts, items, 400);
+            return Split(scripts, items, 400);
+        }
+
+        private Script SelectedScript
+        {
+            get
+            {
+                Item<Script> script = _scripts.SelectedItem as Item<Script>;
+                return script == null ? null : script.Value;
+            }
         }
 
         private void LoadScripts()
@@ -357,10 +387,29 @@ namespace ZennoNor.Main
                 _scripts.Items.Add(new Item<Script>(script, script.Name));
         }
 
+        private void NewScript_Click(object sender, EventArgs e)
+        {
+            Script script = ScriptManager.Instance.CreateNewScript();
+            ScriptManager.Instance.AddScript(script);
+            _scripts.Items.Add(new Item<Script>(script, script.Name));
+            _scripts.SelectedIndex = _scripts.Items.Count - 1;
+        }
+
+        private void DeleteScript_Click(object sender, EventArgs e)
+        {
+            if (SelectedScript == null)
+                return;
+            ScriptManager.Instance.DeleteScript(SelectedScript);
+            LoadScripts();
+            ShowItems();
+        }
+
         private void ShowItems()
         {
             _items.Items.Clear();
+            ShowParameters();
             Item<Script> script = _scripts.SelectedItem as Item<Script>;
+            _enabled.Checked = script != null && script.Value.Enabled;
             if (script == null)
                 return;
             IEnumerable<ScriptingItem> items = script.Value.GetTriggers().Cast<ScriptingItem>()
@@ -369,12 +418,76 @@ namespace ZennoNor.Main
                 _items.Items.Add(new Item<ScriptingItem>(item, item.DisplayName));
         }
 
+        /// <summary>
+        /// The nodes an item can be made for: the core's own and the channels of the active devices.
+        /// </summary>
+        private void LoadSources()
+        {
+            ScriptManager scripts = ScriptManager.Instance;
+            List<IScriptingNode> nodes = new List<IScriptingNode> { scripts.Clock, scripts.Calendar, scripts.X10Scripting, scripts.SystemScripts, scripts.EmailAlert, scripts.GallalixScripting };
+            lock (_core.ActiveDevices.SyncRoot)
+                nodes.AddRange(_core.ActiveDevices.Values.SelectMany(d => d.GetChannels()).OfType<IScriptingNode>());
+            _sources.Items.Clear();
+            foreach (IScriptingNode node in nodes)
+            {
+                IGallalixChannel channel = node as IGallalixChannel;
+                string address = channel == null ? string.Empty : channel.Device.Address.StringAddress() + " ";
+                _sources.Items.Add(new Item<IScriptingNode>(node, address + node.SourceName.Replace("\r\n", string.Empty)));
+            }
+            ShowKinds();
+        }
+
+        private void ShowKinds()
+        {
+            _kinds.Items.Clear();
+            Item<IScriptingNode> source = _sources.SelectedItem as Item<IScriptingNode>;
+            if (source != null)
+                foreach (ScriptingItemDescriptor kind in source.Value.GetSupportedScriptingDescriptors() ?? new ScriptingItemDescriptor[0])
+                    _kinds.Items.Add(new Item<ScriptingItemDescriptor>(kind, kind.DescriptorType + ": " + kind.DisplayName));
+        }
+
+        /// <summary>
+        /// Gives the selected script its items as changed, through the core's updates, which register
+        /// the triggers anew: the clock takes a trigger's changed time. The list shows the labels
+        /// anew, with the given item selected.
+        /// </summary>
+        private void UpdateItems(Func<IEnumerable<ScriptingItem>, IEnumerable<ScriptingItem>> change, ScriptingItem selected)
+        {
+            Script script = SelectedScript;
+            script.UpdateTriggers(change(script.GetTriggers()).OfType<Trigger>().ToList());
+            script.UpdateConditions(change(script.GetConditions()).OfType<Condition>().ToList());
+            script.UpdateActions(change(script.GetActions()).OfType<Gallalix.Scripting.Action>().ToList());
+            ShowItems();
+            _items.SelectedIndex = _items.Items.Cast<Item<ScriptingItem>>().ToList().FindIndex(i => i.Value == selected);
+        }
+
+        private void AddItem_Click(object sender, EventArgs e)
+        {
+            Item<IScriptingNode> source = _sources.SelectedItem as Item<IScriptingNode>;
+            Item<ScriptingItemDescriptor> kind = _kinds.SelectedItem as Item<ScriptingItemDescriptor>;
+            if (SelectedScript == null || source == null || kind == null)
+                return;
+            ScriptingItem item = ScriptManager.Instance.CreateDefaultScriptingItem(kind.Value, source.Value);
+            UpdateItems(items => items.Concat(new[] { item }), item);
+        }
+
+        private void RemoveItem_Click(object sender, EventArgs e)
+        {
+            Item<ScriptingItem> item = _items.SelectedItem as Item<ScriptingItem>;
+            if (item != null)
+                UpdateItems(items => items.Where(i => i != item.Value), null);
+        }
+
+        /// <summary>
+        /// The selected item's parameter control, or for a message action the message editor.
+        /// </summary>
         private void ShowParameters()
         {
             _parameters.Controls.Clear();
             _parameterControl = null;
             Item<ScriptingItem> item = _items.SelectedItem as Item<ScriptingItem>;
             Func<ScriptingParametersControl> create;
+            SendGallalixAction message = item == null ? null : item.Value as SendGallalixAction;
             if (item != null && ParameterControls.TryGetValue(item.Value.GetType(), out create))
             {
                 _parameterControl = create();
@@ -382,13 +495,32 @@ namespace ZennoNor.Main
                 _parameters.Controls.Add(_parameterControl);
                 _parameterControl.SetValues(item.Value);
             }
+            else if (message != null)
+                _parameters.Controls.Add(Button("Message...", delegate { EditMessage(message); }));
         }
 
+        private void EditMessage(SendGallalixAction message)
+        {
+            using (CommandEditor editor = new CommandEditor(message.DisplayName, message.MessageHexString))
+            {
+                if (editor.ShowDialog(this) != DialogResult.OK)
+                    return;
+                message.MessageHexString = editor.Message;
+                UpdateItems(items => items, message);
+            }
+        }
+
+        /// <summary>
+        /// Writes the parameter control's values into the selected item, and gives the script its
+        /// items anew, so a trigger runs at its new time.
+        /// </summary>
         private void ApplyParameters_Click(object sender, EventArgs e)
         {
             Item<ScriptingItem> item = _items.SelectedItem as Item<ScriptingItem>;
             if (item != null && _parameterControl != null)
                 _parameterControl.GetValues(item.Value);
+            if (item != null)
+                UpdateItems(items => items, item.Value);
         }
         #endregion
 

@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+using ZennoNor.Gallalix;
+using ZennoNor.Gallalix.Scripting;
+using ZennoNor.Main;
+using ZennoNor.Settings;
+
+namespace ZennoNor.Tests
+{
+    /// <summary>
+    /// The Events and Timers page of the main window on the running core, with the lamp 88.00.01 of
+    /// stubs/Gateway/network.xml.
+    /// </summary>
+    [Collection("Core")]
+    public class EventsAndTimersPageTests
+    {
+        readonly CoreFixture f;
+
+        public EventsAndTimersPageTests(CoreFixture fixture)
+        {
+            f = fixture;
+        }
+
+        /// <summary>
+        /// A script made with the page's calls: New, then a time trigger of the clock, a day-of-week
+        /// condition of the calendar and Turn On of the lamp, each added from its source; Apply hands
+        /// it to the clock, which runs it at the trigger's time. That time is given with its seconds,
+        /// as a settings file holds it (the page's time control takes whole minutes).
+        /// </summary>
+        [Fact]
+        public void ScriptMadeOnThePageRunsAtItsTime()
+        {
+            IGallalixDevice lamp = f.Active("88.00.01");
+            var before = ScriptManager.Instance.GetAllScripts();
+            using (var window = new MainForm(f.Core))
+            {
+                window.Show();
+                TabPage page = MeltaLiaGatewayTests.All<TabPage>(window).Single(p => p.Text == "Events and Timers");
+                ((TabControl)page.Parent).SelectedTab = page;
+                Action<string> click = text => MeltaLiaGatewayTests.All<Button>(page).Single(b => b.Text == text).PerformClick();
+                ComboBox[] combos = MeltaLiaGatewayTests.All<ComboBox>(page).ToArray();
+                Action<ComboBox, string> choose = (combo, text) =>
+                    combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith(text));
+                click("New");
+                foreach (string[] item in new[] { new[] { "Clock", "Trigger: Time of the Day" }, new[] { "Calendar", "Condition: Day of the week" }, new[] { "88.00.01", "Action: Turn On" } })
+                {
+                    choose(combos[0], item[0]);
+                    choose(combos[1], item[1]);
+                    click("Add");
+                }
+                Script script = ScriptManager.Instance.GetAllScripts().Except(before).Single();
+                Assert.Equal(new[] { "Time of the Day", "Day of the week", "Turn On" }, script.GetTriggers().Cast<ScriptingItem>()
+                    .Concat(script.GetConditions()).Concat(script.GetActions()).Select(i => i.Descriptor.DisplayName));
+
+                var node = new XmlSettingNode(new object(), new XmlDocument().CreateElement("trigger"));
+                script.GetTriggers()[0].Save(node);
+                node.SetValue<TimeSpan>("time", DateTime.Now.TimeOfDay.Add(TimeSpan.FromSeconds(2)));
+                Assert.True(script.GetTriggers()[0].Load(node));
+                click("Apply");
+                for (int i = 0; i < 100 && script.LastExecutedResult != "All Succeeded"; i++)
+                    Thread.Sleep(100);
+                lamp.UpdateDeviceStatus(TaskPriority.High);
+                f.WaitForTasks();
+                Assert.Equal("On", lamp.CurrentStatus);
+
+                click("Delete");
+                Assert.Null(ScriptManager.Instance.GetScript(script.ID));
+                window.Close();
+            }
+        }
+    }
+}
