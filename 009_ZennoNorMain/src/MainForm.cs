@@ -8,6 +8,7 @@ using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Devices;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.Gallalix.Tasks;
+using ZennoNor.Logging;
 using ZennoNor.MeltaLia;
 using ZennoNor.MeltaLia.DeviceUIElements;
 using ZennoNor.MeltaLia.EventsAndTimers;
@@ -87,6 +88,7 @@ namespace ZennoNor.Main
             tabs.TabPages.Add(Page("Devices", DevicesPage()));
             tabs.TabPages.Add(Page("Scenes", ScenesPage()));
             tabs.TabPages.Add(Page("Events and Timers", ScriptsPage()));
+            tabs.TabPages.Add(Page("Logs", LogsPage()));
             Controls.Add(tabs);
 
             _core.ActiveDeviceListChanged += Core_ActiveDeviceListChanged;
@@ -389,6 +391,82 @@ namespace ZennoNor.Main
             Item<ScriptingItem> item = _items.SelectedItem as Item<ScriptingItem>;
             if (item != null && _parameterControl != null)
                 _parameterControl.GetValues(item.Value);
+        }
+        #endregion
+
+        #region Logs
+        private readonly BindableAppender _appLog = new BindableAppender();
+        private readonly BindableAppenderEx _activity = new BindableAppenderEx();
+
+        /// <summary>
+        /// The application log from the chosen level up, and the device activity that the devices
+        /// report (room, device, ID, group, command): each appender joins the logging and is bound
+        /// to its grid on this thread, until the window closes. The mail account that alerts, change
+        /// reports and the log collector send with, and the log collector, started as this program
+        /// starts it.
+        /// </summary>
+        private Control LogsPage()
+        {
+            _appLog.Configure();
+            _activity.Configure();
+            _appLog.AttachUI();
+            _activity.AttachUI();
+            FormClosed += delegate
+            {
+                log4net.Repository.Hierarchy.Logger root = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root;
+                root.RemoveAppender(_appLog);
+                root.RemoveAppender(_activity);
+            };
+
+            ComboBox level = new ComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "LevelName" };
+            for (int order = 12; order > 0; order--)
+                level.Items.Add((LogLevelDescription)order);
+            level.SelectedItem = (LogLevelDescription)_appLog.MinLogLevel;
+            level.SelectedIndexChanged += delegate { _appLog.MinLogLevel = ((LogLevelDescription)level.SelectedItem).Level; };
+            Panel appLog = new Panel();
+            appLog.Controls.Add(LogGrid(_appLog, "TimeStamp", "Level", "LoggerName", "RenderedMessage"));
+            appLog.Controls.Add(level);
+
+            Control views = Split(appLog, LogGrid(_activity, "Time", "Room", "DeviceName", "DeviceID", "Group", "Command"), 550);
+            return WithButtons(views, Button("Mail account...", MailAccount_Click), Button("Send logs...", SendLogs_Click));
+        }
+
+        /// <summary>
+        /// The appender's entries are known by their properties only once it holds some; Mono's
+        /// grid doesn't look for them again when its list changes, so it is bound again until its
+        /// columns are.
+        /// </summary>
+        private static DataGridView LogGrid(IBindingList log, params string[] properties)
+        {
+            DataGridView grid = new DataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false };
+            foreach (string property in properties)
+                grid.Columns.Add(new DataGridViewTextBoxColumn { Name = property, DataPropertyName = property, HeaderText = property });
+            grid.Columns[properties.Length - 1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+            grid.DataSource = log;
+            log.ListChanged += delegate
+            {
+                if (!grid.Columns[0].IsDataBound)
+                {
+                    grid.DataSource = null;
+                    grid.DataSource = log;
+                }
+            };
+            return grid;
+        }
+
+        private void MailAccount_Click(object sender, EventArgs e)
+        {
+            using (MailAccountDialog dialog = new MailAccountDialog())
+                dialog.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// The log collector beside this program; argument 1 tells it that this program started it.
+        /// </summary>
+        private void SendLogs_Click(object sender, EventArgs e)
+        {
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(
+                System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HLogCollector.exe"), "1") { UseShellExecute = false });
         }
         #endregion
 
