@@ -185,6 +185,8 @@ namespace ZennoNor.Gallalix
                 var member = GetMember(memberID);
                 if (member != null)
                 {
+                    // Its records on the devices hold the data of the last save, not later edits.
+                    member.DiscardChange();
                     _deletedMembers[memberID] = member;
                     Modified = _memberList.Remove(memberID);
 
@@ -291,11 +293,19 @@ namespace ZennoNor.Gallalix
         }
 
         /// <summary>
-        /// The copy keeps the id, name and notes only. It has no members and no trigger info.
+        /// The copy keeps the id, name and notes, and a copy of each member, not yet on the devices.
+        /// It has no trigger info.
         /// </summary>
         public Scene Clone()
         {
             var scene = new Scene(_id, _name, _notes, String.Empty);
+            foreach (var member in GetAllMembers())
+            {
+                var copy = new SceneMember(member.MemberAddress, member.Group, true);
+                copy.SetSettings(member.IsController, member.IsResponder, member.Data1, member.Data2, member.Data3);
+                copy.Tag = (byte)(member.Tag & 0xfc);
+                scene.AddMember(copy);
+            }
             return scene;
         }
 
@@ -337,8 +347,8 @@ namespace ZennoNor.Gallalix
         }
 
         /// <summary>
-        /// Writes the name and notes captured at the last device save, not pending edits. Members
-        /// are written as they stand now.
+        /// Writes the notes captured at the last device save, not pending edits. The name and the
+        /// members are written as they stand now.
         /// </summary>
         internal bool SaveToSettings(ISettingNode sceneNode)
         {
@@ -346,9 +356,8 @@ namespace ZennoNor.Gallalix
             if (sceneNode != null)
             {
                 sceneNode.SetValue<UInt32>("id", _id);
-                // _nameCopy is refreshed only in SaveToDevices, so an unsaved rename is not
-                // persisted here.
-                sceneNode.SetStringValue("name", _nameCopy);
+                // The name as it stands: a new or pasted scene keeps the name it was given.
+                sceneNode.SetStringValue("name", _name);
                 sceneNode.SetStringValue("lastTrigger", lastTriggerInfo);
                 sceneNode.SetStringValue("notes", _notesCopy);
 

@@ -369,14 +369,15 @@ public string TempStatus
 }
 
 /// <summary>
-/// Called after a save: the current data becomes the undo snapshot and tag bits 0 and 1 record
-/// which roles are now stored on the device. Other tag bits are kept. The role snapshots are left
-/// unchanged.
+/// Called after a save: the current data and roles become the undo snapshot and tag bits 0 and 1
+/// record which roles are now stored on the device. Other tag bits are kept.
 /// </summary>
 public void ResetStatus()
 {
     this._newlyAdded = false;
     this._modified = false;
+    this._controllerCopy = this._controller;
+    this._responderCopy = this._responder;
     this._data1Copy = this._data1;
     this._data2Copy = this._data2;
     this._data3Copy = this._data3;

@@ -231,6 +231,10 @@ namespace ZennoNor.MeltaLia
 
                 NotifySelectedSceneChanged();
             }
+            else if (this.SelectedSceneChanged != null) {
+                // The last scene is gone: listeners are told that none is selected (ID 0).
+                this.SelectedSceneChanged(new SceneChangedEventArgs(0));
+            }
         }
 
         private void lvScenes_MouseDown(object sender, MouseEventArgs e) {

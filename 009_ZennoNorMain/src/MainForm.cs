@@ -36,7 +36,9 @@ namespace ZennoNor.Main
         private readonly Panel _linkEditor = new Panel { Dock = DockStyle.Bottom, Height = 140 };
 
         private readonly SceneList _scenes = new SceneList { Dock = DockStyle.Fill };
-        private readonly ListBox _members = new ListBox { Dock = DockStyle.Fill };
+        private readonly SceneMembersGrid _members = new SceneMembersGrid { Dock = DockStyle.Fill };
+        private readonly DeviceSelectionList _sceneDevices = new DeviceSelectionList { MultiSelect = false };
+        private Scene _shownScene;
 
         private readonly ListBox _scripts = new ListBox { Dock = DockStyle.Fill };
         private readonly ListBox _items = new ListBox { Dock = DockStyle.Fill };
@@ -83,7 +85,8 @@ namespace ZennoNor.Main
             Width = 1100;
             Height = 720;
 
-            TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+            TabControl tabs = new TabControl { Dock = DockStyle.Fill, AllowDrop = true };
+            tabs.DragOver += Tabs_DragOver;
             tabs.TabPages.Add(Page("Devices", DevicesPage()));
             tabs.TabPages.Add(Page("Scenes", ScenesPage()));
             tabs.TabPages.Add(Page("Events and Timers", ScriptsPage()));
@@ -313,31 +316,159 @@ namespace ZennoNor.Main
                 Button("New", delegate { _scenes.CreateNewScene(null); }),
                 Button("Remove", delegate { _scenes.RemoveSelectedScenes(); }),
                 Button("Copy", delegate { _scenes.CopySelectedSceneToClipboard(); }),
-                Button("Paste", delegate { _scenes.PasteSceneFromClipboard(); }));
-            return Split(scenes, WithButtons(_members, Button("Response...", EditResponse_Click)), 500);
+                Button("Paste", Paste_Click));
+            _members.GroupChanged += SceneGroup_Changed;
+            _members.ChannelsDropped += AddSceneMembers;
+            _sceneDevices.VisibleChanged += delegate
+            {
+                if (_sceneDevices.Visible)
+                    lock (_core.ActiveDevices.SyncRoot)
+                        _sceneDevices.AddDevices(_core.ActiveDevices.Values.ToArray());
+            };
+            Control choice = WithButtons(_sceneDevices, Button("Add to scene", AddSceneDevice_Click));
+            choice.Dock = DockStyle.Bottom;
+            choice.Height = 220;
+            Panel members = new Panel();
+            members.Controls.Add(WithButtons(_members, Button("Response...", EditResponse_Click)));
+            members.Controls.Add(choice);
+            return Split(scenes, members, 500);
         }
 
+        private static string MemberID(IGallalixChannel channel)
+        {
+            return string.Format("{0}.{1:X2}", channel.Device.Address.StringAddress(), channel.ChannelID);
+        }
+
+        /// <summary>
+        /// Shows each device of the selected scene with its groups, those in the scene with their
+        /// roles, response and status, which follows the scene's writes to the devices.
+        /// </summary>
         private void ShowMembers()
         {
-            _members.Items.Clear();
+            if (_shownScene != null)
+                _shownScene.MemberStatusChanged -= SceneMember_StatusChanged;
+            _shownScene = _scenes.SelectedScene;
+            BindingList<SL_DeviceInfo> rows = new BindingList<SL_DeviceInfo>();
+            if (_shownScene != null)
+            {
+                _shownScene.MemberStatusChanged += SceneMember_StatusChanged;
+                foreach (IGallalixDevice device in _shownScene.GetAllMembers().Select(m => _core.GetActiveDevice(m.MemberAddress)).Where(d => d != null).Distinct())
+                {
+                    SL_DeviceInfo row = new SL_DeviceInfo(device, true) { Included = true, Groups = new BindingList<SL_DeviceGroupInfo>() };
+                    foreach (IGallalixChannel channel in device.GetChannels())
+                    {
+                        SceneMember member = _shownScene.GetMember(MemberID(channel));
+                        SL_DeviceGroupInfo group = new SL_DeviceGroupInfo(member == null ? channel.DisplayName : member.MemberName, channel, true);
+                        if (member != null)
+                        {
+                            group.Included = true;
+                            group.IsController = member.IsController;
+                            group.IsResponder = member.IsResponder;
+                            group.Response = member.GetSettingsDisplay();
+                            group.Status = member.Status;
+                        }
+                        row.Groups.Add(group);
+                    }
+                    rows.Add(row);
+                }
+            }
+            _members.ShowRows(rows);
+        }
+
+        private void SceneMember_StatusChanged(object sender, EventArgs e)
+        {
+            if (IsHandleCreated)
+                BeginInvoke(new MethodInvoker(ShowMembers));
+        }
+
+        /// <summary>
+        /// Writes the scene to its devices: links of new and changed members, removals; then shows it.
+        /// </summary>
+        private void SaveScene(Scene scene)
+        {
+            scene.SaveToDevices();
+            ShowMembers();
+        }
+
+        /// <summary>
+        /// The channels join the selected scene with the roles their kind allows.
+        /// </summary>
+        private void AddSceneMembers(IEnumerable<IGallalixChannel> channels)
+        {
             Scene scene = _scenes.SelectedScene;
-            if (scene != null)
-                foreach (SceneMember member in scene.GetAllMembers())
-                    _members.Items.Add(new Item<SceneMember>(member, member.MemberName));
+            if (scene == null)
+                return;
+            foreach (IGallalixChannel channel in channels.Where(c => !scene.ContainsMember(MemberID(c))))
+                scene.AddMember(new SceneMember(channel.Device.Address, (byte)channel.ChannelID, true, channel.Device.ChannelCount > 1));
+            SaveScene(scene);
+        }
+
+        /// <summary>
+        /// The device checked in the list joins with its first channel, as a device dragged from
+        /// the device list does.
+        /// </summary>
+        private void AddSceneDevice_Click(object sender, EventArgs e)
+        {
+            IGallalixDevice device = _sceneDevices.SelectedDevice();
+            if (device != null)
+                AddSceneMembers(device.GetChannels().Take(1));
+        }
+
+        private void SceneGroup_Changed(SL_DeviceGroupInfo group)
+        {
+            Scene scene = _scenes.SelectedScene;
+            if (scene == null)
+                return;
+            SceneMember member = scene.GetMember(MemberID(group.Tag));
+            if (!group.Included)
+                scene.RemoveMember(MemberID(group.Tag), false);
+            else if (member == null)
+                scene.AddMember(new SceneMember(group.Tag.Device.Address, (byte)group.Tag.ChannelID, true, group.Tag.Device.ChannelCount > 1));
+            else
+            {
+                member.IsController = group.IsController;
+                member.IsResponder = group.IsResponder;
+            }
+            SaveScene(scene);
+        }
+
+        private void Paste_Click(object sender, EventArgs e)
+        {
+            _scenes.PasteSceneFromClipboard();
+            if (_scenes.SelectedScene != null)
+                SaveScene(_scenes.SelectedScene);
         }
 
         private void EditResponse_Click(object sender, EventArgs e)
         {
-            Item<SceneMember> member = _members.SelectedItem as Item<SceneMember>;
-            SceneResponseEditor editor = member == null ? null : MeltaLiaManager.Instance.GetResponseEditor(member.Value.GroupType);
+            Scene scene = _scenes.SelectedScene;
+            SL_DeviceGroupInfo group = _members.SelectedGroup;
+            SceneMember member = scene == null || group == null ? null : scene.GetMember(MemberID(group.Tag));
+            SceneResponseEditor editor = member == null ? null : MeltaLiaManager.Instance.GetResponseEditor(member.GroupType);
             if (editor == null)
                 return;
             using (editor)
             {
-                editor.SetMember(_scenes.SelectedScene, member.Value);
+                editor.SetMember(scene, member);
                 if (editor.ShowDialog(this) == DialogResult.OK)
+                {
                     editor.SaveResponse();
+                    SaveScene(scene);
+                }
             }
+        }
+
+        /// <summary>
+        /// Channels dragged from the device list and held over a page's tab open that page, so they
+        /// can be dropped on the scene's members.
+        /// </summary>
+        private static void Tabs_DragOver(object sender, DragEventArgs e)
+        {
+            TabControl tabs = (TabControl)sender;
+            System.Drawing.Point at = tabs.PointToClient(new System.Drawing.Point(e.X, e.Y));
+            for (int i = 0; i < tabs.TabCount; i++)
+                if (tabs.GetTabRect(i).Contains(at))
+                    tabs.SelectedIndex = i;
         }
         #endregion
 

@@ -467,10 +467,12 @@ namespace Telerik.WinControls.UI
             }
         }
 
-        /// <summary>Makes the column as wide as its widest shown value.</summary>
+        /// <summary>Makes the column as wide as its widest shown value or its header (Mono's
+        /// GetPreferredWidth answers its minimum whatever the cells hold).</summary>
         public void BestFit()
         {
-            if (View != null) Width = View.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true);
+            if (View != null && View.DataGridView != null)
+                Width = View.DataGridView.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[View.Index].PreferredSize.Width).Concat(new[] { View.HeaderCell.PreferredSize.Width }).Max();
         }
 
         internal override void Sync()
