@@ -319,11 +319,14 @@ namespace ZennoNor.Main
                 Button("Paste", Paste_Click));
             _members.GroupChanged += SceneGroup_Changed;
             _members.ChannelsDropped += AddSceneMembers;
+            // The page shown lists the devices active now, and the members of those.
             _sceneDevices.VisibleChanged += delegate
             {
-                if (_sceneDevices.Visible)
-                    lock (_core.ActiveDevices.SyncRoot)
-                        _sceneDevices.AddDevices(_core.ActiveDevices.Values.ToArray());
+                if (!_sceneDevices.Visible)
+                    return;
+                lock (_core.ActiveDevices.SyncRoot)
+                    _sceneDevices.AddDevices(_core.ActiveDevices.Values.ToArray());
+                ShowMembers();
             };
             Control choice = WithButtons(_sceneDevices, Button("Add to scene", AddSceneDevice_Click));
             choice.Dock = DockStyle.Bottom;

@@ -30,6 +30,7 @@ namespace ZennoNor.Main
             ShowGroupPanel = false;
             MasterTemplate.AllowAddNewRow = false;
             MasterTemplate.AllowDeleteRow = false;
+            MasterTemplate.ShowRowHeaderColumn = false;
             // A device row's boxes only show; a group row's boxes (the child columns) are ticked.
             MasterTemplate.Columns.AddRange(
                 new GridViewCheckBoxColumn { Name = "Included", FieldName = "Included", HeaderText = "In scene", ReadOnly = true },

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using ZennoNor.Gallalix;
+using ZennoNor.Main;
+using ZennoNor.MeltaLia;
+
+namespace ZennoNor.Tests
+{
+    /// <summary>
+    /// The main window's Scenes page on the running core, with the lamp 87.00.01 and the switch
+    /// 87.00.02 of stubs/Gateway/network.xml, whose link tables start empty.
+    /// </summary>
+    [Collection("Core")]
+    public class ScenesPageTests
+    {
+        readonly CoreFixture f;
+
+        public ScenesPageTests(CoreFixture fixture)
+        {
+            f = fixture;
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        static void Wait()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// The records on the device that name the other device, read back from the device.
+        /// </summary>
+        static string[] Links(IGallalixDevice device, IGallalixDevice other)
+        {
+            Assert.True(device.DatabaseManager.ReadDatabaseFromDevice(true));
+            return device.DatabaseManager.GetAllInUseRecords().Select(r => r.Record)
+                .Where(r => r.DeviceID == other.Address).Select(r => r.RecordControl.Controller ? "controller" : "responder").OrderBy(r => r).ToArray();
+        }
+
+        /// <summary>
+        /// Two devices checked in the page's device list and added join a new scene as controller
+        /// and responder, and the page writes the scene's links into both devices; removing the
+        /// scene takes them out again.
+        /// </summary>
+        [Fact]
+        public void ScenesPageWritesTheSceneToItsDevicesAndRemovesIt()
+        {
+            IGallalixDevice lamp = f.Active("87.00.01"), button = f.Active("87.00.02");
+            using (var window = new MainForm(f.Core))
+            {
+                window.Show();
+                All(window).OfType<TabControl>().First().SelectedIndex = 1;
+                Wait();
+                SceneList scenes = All(window).OfType<SceneList>().Single();
+                ListView devices = MeltaLiaTests.Find<ListView>(All(window).OfType<DeviceSelectionList>().Single(), "_list");
+                Button add = All(window).OfType<Button>().Single(b => b.Text == "Add to scene");
+                scenes.CreateNewScene("Porch 17");
+                foreach (IGallalixDevice device in new[] { lamp, button })
+                {
+                    devices.Items.Cast<ListViewItem>().Single(i => i.Tag == device).Checked = true;
+                    add.PerformClick();
+                }
+                f.WaitForTasks();
+                Assert.Equal(new[] { "controller", "responder" }, Links(lamp, button));
+                Assert.Equal(new[] { "controller", "responder" }, Links(button, lamp));
+
+                All(window).OfType<Button>().Single(b => b.Text == "Remove").PerformClick();
+                f.WaitForTasks();
+                Assert.Empty(Links(lamp, button));
+                Assert.Empty(Links(button, lamp));
+            }
+        }
+    }
+}
