@@ -14,11 +14,11 @@ namespace ZennoNor.Tests
     /// 87.00.02 of stubs/Gateway/network.xml, whose link tables start empty.
     /// </summary>
     [Collection("Core")]
-    public class ScenesPageTests
+    public class MainWindowScenesTests
     {
         readonly CoreFixture f;
 
-        public ScenesPageTests(CoreFixture fixture)
+        public MainWindowScenesTests(CoreFixture fixture)
         {
             f = fixture;
         }
@@ -53,7 +53,7 @@ namespace ZennoNor.Tests
         /// scene takes them out again.
         /// </summary>
         [Fact]
-        public void ScenesPageWritesTheSceneToItsDevicesAndRemovesIt()
+        public void TheSceneReachesItsDevicesAndLeavesThemWhenRemoved()
         {
             IGallalixDevice lamp = f.Active("87.00.01"), button = f.Active("87.00.02");
             using (var window = new MainForm(f.Core))
