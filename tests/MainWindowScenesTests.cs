@@ -74,7 +74,7 @@ namespace ZennoNor.Tests
                 Assert.Equal(new[] { "controller", "responder" }, Links(lamp, button));
                 Assert.Equal(new[] { "controller", "responder" }, Links(button, lamp));
 
-                All(window).OfType<Button>().Single(b => b.Text == "Remove").PerformClick();
+                All(scenes.Parent).OfType<Button>().Single(b => b.Text == "Remove").PerformClick();
                 f.WaitForTasks();
                 Assert.Empty(Links(lamp, button));
                 Assert.Empty(Links(button, lamp));
