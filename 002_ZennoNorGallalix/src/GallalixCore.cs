@@ -824,10 +824,10 @@ namespace ZennoNor.Gallalix {
 						foreach(IGallalixControllerChannel channel in controllerChannels) {
 							ReadOnlyCollection<ControllerLink> links = channel.GetLinks();
 							foreach(ControllerLink link in links) {
-								// This collects controller links on other devices that point at
-								// this device as responder, and responder links that point at it
-								// as controller.
-								if(link.Responder == device.Address) {
+								// This collects the device's own links, controller links on other
+								// devices that point at it as responder, and responder links that
+								// point at it as controller, so each link has both its parts.
+								if(scanDevice == device || link.Responder == device.Address) {
 									innerList.Add(link);
 								}
 							}
@@ -839,7 +839,7 @@ namespace ZennoNor.Gallalix {
 						foreach(IGallalixResponderChannel channel in responderChannels) {
 							ReadOnlyCollection<ResponderLink> links = channel.GetLinks();
 							foreach(ResponderLink link in links) {
-								if(link.Controller == device.Address) {
+								if(scanDevice == device || link.Controller == device.Address) {
 									innerList.Add(link);
 								}
 							}

@@ -32,7 +32,7 @@ namespace ZennoNor.Main
         private readonly DeviceGrid _devices = new DeviceGrid { Dock = DockStyle.Fill };
         private readonly InsteonAddressEdit _address = new InsteonAddressEdit { Dock = DockStyle.Fill };
         private readonly TabControl _deviceTabs = new TabControl { Dock = DockStyle.Fill };
-        private readonly ListBox _links = new ListBox { Dock = DockStyle.Fill, SelectionMode = SelectionMode.MultiExtended };
+        private readonly ListBox _links = new ListBox { Dock = DockStyle.Fill, SelectionMode = SelectionMode.MultiExtended, HorizontalScrollbar = true };
         private readonly Panel _linkEditor = new Panel { Dock = DockStyle.Bottom, Height = 140 };
 
         private readonly SceneList _scenes = new SceneList { Dock = DockStyle.Fill };
@@ -66,7 +66,7 @@ namespace ZennoNor.Main
         };
 
         /// <summary>
-        /// The link editor of each responder link type.
+        /// The link editor of each responder link type; a TempLinc's links have their own.
         /// </summary>
         private static readonly Dictionary<Type, Func<LinkEditControl>> LinkEditors = new Dictionary<Type, Func<LinkEditControl>>
         {
@@ -74,6 +74,7 @@ namespace ZennoNor.Main
             { typeof(SwitchedLightingLink), () => new LinkSwitchedLightingEdit() },
             { typeof(TemperatureControlLink), () => new LinkTemperatureEdit() },
             { typeof(LockingLink), () => new LockingLinkEdit() },
+            { typeof(ITempLinc), () => new TempLincLinkEdit() },
         };
 
         public MainForm(IGallalixCore core)
@@ -240,7 +241,7 @@ namespace ZennoNor.Main
 
             _links.Items.Clear();
             foreach (GallalixLink link in _core.GetLinksForDevice(device))
-                _links.Items.Add(new Item<GallalixLink>(link, LinkEditControl.FormatLinkInfo(link)));
+                _links.Items.Add(LinkItem(link));
             Panel links = new Panel();
             links.Controls.Add(WithButtons(_links, Button("Save link", SaveLink_Click), Button("Edit selected links...", EditLinks_Click)));
             links.Controls.Add(_linkEditor);
@@ -274,7 +275,7 @@ namespace ZennoNor.Main
             _linkEditor.Controls.Clear();
             ResponderLink link = SelectedResponderLinks().FirstOrDefault();
             Func<LinkEditControl> create;
-            if (link != null && LinkEditors.TryGetValue(link.GetType(), out create))
+            if (link != null && LinkEditors.TryGetValue(link.Responder.Device is ITempLinc ? typeof(ITempLinc) : link.GetType(), out create))
             {
                 LinkEditControl editor = create();
                 editor.SetLink(link);
@@ -285,12 +286,30 @@ namespace ZennoNor.Main
 
         /// <summary>
         /// The editor writes into the link when it loses the focus (to this button); the link
-        /// is then saved to its responder channel.
+        /// is then saved to its responder channel and written to the device.
         /// </summary>
         private void SaveLink_Click(object sender, EventArgs e)
         {
-            foreach (ResponderLink link in SelectedResponderLinks().Take(1))
-                link.Responder.SaveLink(link);
+            SaveLinks(SelectedResponderLinks().Take(1).ToList());
+        }
+
+        /// <summary>
+        /// Saves the links to their responder channels, then syncs the link table of each device
+        /// whose links changed, as the core does when it creates or deletes a link.
+        /// </summary>
+        private void SaveLinks(List<ResponderLink> links)
+        {
+            List<IGallalixDevice> changed = links.Where(l => l.Responder.SaveLink(l)).Select(l => l.Responder.Device).Distinct().ToList();
+            foreach (IGallalixDevice device in changed.Where(d => !d.DeviceSleeps()))
+                device.SyncDatabase(false, true, TaskPriority.Normal, false, false);
+            for (int i = 0; i < _links.Items.Count; i++)
+                _links.Items[i] = LinkItem(((Item<GallalixLink>)_links.Items[i]).Value);
+            ShowLinkEditor();
+        }
+
+        private static Item<GallalixLink> LinkItem(GallalixLink link)
+        {
+            return new Item<GallalixLink>(link, LinkEditControl.FormatLinkInfo(link));
         }
 
         private void EditLinks_Click(object sender, EventArgs e)
@@ -300,8 +319,7 @@ namespace ZennoNor.Main
             {
                 edit.SetLinks(links);
                 if (edit.ShowDialog(this) == DialogResult.OK)
-                    foreach (ResponderLink link in links)
-                        link.Responder.SaveLink(link);
+                    SaveLinks(links);
             }
         }
         #endregion

@@ -3,6 +3,7 @@ namespace ZennoNor.MeltaLia.LinksUI
     using System;
     using System.Windows.Forms;
     using System.Drawing;
+    using System.Text;
     using ZennoNor.Gallalix;
     using ZennoNor.Utilities;
 
@@ -160,9 +161,35 @@ namespace ZennoNor.MeltaLia.LinksUI
             }
         }
 
+        /// <summary>
+        /// The link by what it is: its controller and responder, its group, and what the
+        /// responder does (the text of its own link type's editor).
+        /// </summary>
         public static string FormatLinkInfo(GallalixLink link)
         {
-            return "No information available for this link";
+            ResponderLink r = link.ResponderLink;
+            ControllerLink c = link.ControllerLink;
+            if (r == null && c == null)
+                return "No information available for this link";
+
+            StringBuilder b = new StringBuilder();
+            b.Append("Controller: ");
+            b.Append(c != null ? FormatChannel(c.Controller) : r.Controller.ToString());
+            b.Append(", Responder: ");
+            b.Append(r != null ? FormatChannel(r.Responder) : c.Responder.ToString());
+            b.Append(", Group: ");
+            b.Append((r != null ? r.Group : c.Controller.Group).ToString());
+            // Each editor's text is empty for the other link types.
+            string response = r == null ? string.Empty : LinkDimmableLightingEdit.FormatLinkInfo(r)
+                + LinkSwitchedLightingEdit.FormatLinkInfo(r) + LinkTemperatureEdit.FormatLinkInfo(r) + LockingLinkEdit.FormatLinkInfo(r);
+            if (response.Length > 0)
+                b.Append(", " + response);
+            return b.ToString();
+        }
+
+        private static string FormatChannel(IGallalixChannel channel)
+        {
+            return channel.Device.Address + " " + channel.DisplayName;
         }
 
         public bool DisplayLinks

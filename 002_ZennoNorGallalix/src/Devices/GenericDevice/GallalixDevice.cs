@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Timers;
 
@@ -2082,11 +2083,11 @@ namespace ZennoNor.Gallalix.Devices.GenericDevice
 
                 // Each responder channel is linked to the gateway's all-devices controller, and
                 // each controller channel to its responder. Nothing is linked when that gateway
-                // channel belongs to this device.
+                // channel belongs to this device; a responder link it has keeps its values.
                 if (cChannel != null && cChannel.Device.Address != _address)
                 {
                     var responders = GetResponderChannels();
-                    foreach (var responder in responders)
+                    foreach (var responder in responders.Where(r => !r.GetLinks().Any(cChannel.DoesControl)))
                     {
                         GallalixCore.IGallalixCore.CreateLink(responder, cChannel, true);
                     }
