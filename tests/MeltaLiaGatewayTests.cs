@@ -29,7 +29,7 @@ namespace ZennoNor.Tests
             f = fixture;
         }
 
-        static void Wait()
+        internal static void Wait()
         {
             for (int i = 0; i < 10; i++)
             {
