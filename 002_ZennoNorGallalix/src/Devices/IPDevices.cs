@@ -51,8 +51,14 @@ namespace ZennoNor.Gallalix.Devices
     {
         private readonly Dictionary<string, object> _values = new Dictionary<string, object>();
 
+        /// <summary>
+        /// A camera whose settings give no refresh time takes the image's default, one second.
+        /// </summary>
         public Camera()
-            : base("Camera", "Network camera") { }
+            : base("Camera", "Network camera")
+        {
+            Frequency = 1;
+        }
 
         /// <summary>
         /// The settings are kept by property name; a change is told to the page showing the camera.
