@@ -606,18 +606,18 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             // 
             // urlTextBox
             // 
-            this.urlTextBox.Location = new System.Drawing.Point(197, 58);
+            this.urlTextBox.Location = new System.Drawing.Point(197, 34);
             this.urlTextBox.Name = "urlTextBox";
             this.urlTextBox.Size = new System.Drawing.Size(232, 20);
-            this.urlTextBox.TabIndex = 1;
+            this.urlTextBox.TabIndex = 0;
             this.urlTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.urlTextBox_KeyPress);
             // 
             // externalUrlTextBox
             // 
-            this.externalUrlTextBox.Location = new System.Drawing.Point(197, 34);
+            this.externalUrlTextBox.Location = new System.Drawing.Point(197, 58);
             this.externalUrlTextBox.Name = "externalUrlTextBox";
             this.externalUrlTextBox.Size = new System.Drawing.Size(232, 20);
-            this.externalUrlTextBox.TabIndex = 0;
+            this.externalUrlTextBox.TabIndex = 1;
             this.externalUrlTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.externalUrlTextBox_KeyPress);
             // 
             // CameraProperties
