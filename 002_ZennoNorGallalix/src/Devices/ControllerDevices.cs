@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 
 namespace ZennoNor.Gallalix.Devices
 {
@@ -249,12 +250,19 @@ namespace ZennoNor.Gallalix.Devices
     }
 
     /// <summary>
-    /// The touch-screen controller is a modem with a screen.
+    /// The touch-screen controller is a modem with a screen. Each room, device and scene of its
+    /// configuration sends on a group of its own, 1 to 254, whose channel the TouchLinc's page
+    /// names after it; so each channel has a name of its own, and naming it leaves the device's.
     /// </summary>
     public class TouchLinc01 : PLM
     {
         public TouchLinc01(GallalixAddress address, IGallalix gallalix, DeviceTypeRecord devRecord)
             : base(address, gallalix, devRecord) { }
+
+        protected override void CreateChannels(byte subcat)
+        {
+            CreateControllerChannels(Enumerable.Range(1, 254).Select(group => "Group " + group).ToArray());
+        }
     }
 
     public abstract class PLMGateway : GatewayDevice
