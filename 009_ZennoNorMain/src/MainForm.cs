@@ -15,6 +15,8 @@ using ZennoNor.MeltaLia.EventsAndTimers.ActionsUI;
 using ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI;
 using ZennoNor.MeltaLia.EventsAndTimers.TriggersUI;
 using ZennoNor.MeltaLia.LinksUI;
+using ZennoNor.Settings;
+using ZennoNor.TouchLinc;
 
 namespace ZennoNor.Main
 {
@@ -153,6 +155,7 @@ namespace ZennoNor.Main
             Panel list = new Panel();
             list.Controls.Add(_devices);
             list.Controls.Add(add);
+            list.Controls.Add(IPDeviceButtons());
             return Split(list, _deviceTabs, 430);
         }
 
@@ -394,10 +397,79 @@ namespace ZennoNor.Main
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
+            SaveCameras();
             _core.ActiveDeviceListChanged -= Core_ActiveDeviceListChanged;
             ReleaseDevice();
             base.OnFormClosed(e);
         }
+
+        #region Cameras and iTachs
+        /// <summary>
+        /// Under the device list: a camera or an iTach is added, and the selected one removed. The
+        /// cameras are the settings' "cameras" node, through the TouchLinc's SettingsHelper; the
+        /// iTachs are written to their list file at once.
+        /// </summary>
+        private Control IPDeviceButtons()
+        {
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            buttons.Controls.Add(Button("Add camera", AddCamera_Click));
+            buttons.Controls.Add(Button("Add iTach", AddITach_Click));
+            buttons.Controls.Add(Button("Remove camera or iTach", RemoveIPDevice_Click));
+            return buttons;
+        }
+
+        private void AddCamera_Click(object sender, EventArgs e)
+        {
+            // The helper checks for the settings file when first used; a first start has none yet.
+            SLSettings.Save(true);
+            // The camera takes the ID that CreateCamera gives its node.
+            Camera camera = new Camera { ID = SettingsHelper.INSTANCE.GetCameraMaxId() + 1 };
+            camera.DisplayName = "Camera " + camera.ID;
+            SettingsHelper.INSTANCE.CreateCamera(string.Empty, camera.DisplayName, camera.Frequency);
+            GenericDeviceManager.Cameras.Add(camera);
+            LoadDevices();
+        }
+
+        private void AddITach_Click(object sender, EventArgs e)
+        {
+            ITach iTach = new ITach { ID = GenericDeviceManager.ITachs.Select(i => i.ID).DefaultIfEmpty().Max() + 1 };
+            iTach.DisplayName = "iTach " + iTach.ID;
+            GenericDeviceManager.ITachs.Add(iTach);
+            new ITachList().SaveData();
+            LoadDevices();
+        }
+
+        private void RemoveIPDevice_Click(object sender, EventArgs e)
+        {
+            Camera camera = _devices.SelectedDevice as Camera;
+            ITach iTach = _devices.SelectedDevice as ITach;
+            if (camera != null)
+            {
+                SettingsHelper.INSTANCE.RemoveCamera(camera.ID.ToString());
+                GenericDeviceManager.Cameras.Remove(camera);
+            }
+            else if (iTach != null)
+            {
+                GenericDeviceManager.ITachs.Remove(iTach);
+                new ITachList().SaveData();
+            }
+            LoadDevices();
+        }
+
+        /// <summary>
+        /// Each camera's settings, as its page left them, go to its node: all of them (the model
+        /// and its commands too), then address, name and refresh time through the helper, which
+        /// saves the settings file.
+        /// </summary>
+        private static void SaveCameras()
+        {
+            foreach (Camera camera in GenericDeviceManager.Cameras)
+            {
+                GenericDeviceSettingsHelper.SaveDevice(SettingsHelper.INSTANCE.GetCamera(camera.ID.ToString()), camera);
+                SettingsHelper.INSTANCE.UpdateCamera(camera.ID.ToString(), camera.Url, camera.DisplayName, camera.Frequency);
+            }
+        }
+        #endregion
 
         /// <summary>
         /// A list entry: the object and the text shown for it.

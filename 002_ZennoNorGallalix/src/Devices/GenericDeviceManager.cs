@@ -10,9 +10,10 @@ namespace ZennoNor.Gallalix.Devices
     /// <summary>
     /// Keeps the devices that are not on the powerline/radio network: the network cameras of the
     /// settings' "cameras" node, one "camera" child each (the node TouchLinc's SettingsHelper
-    /// edits), read when first asked for, and the iTachs, which 003's ITachList reads from the
-    /// data folder's ITachs.xml into ITachs and writes from there. The core's generic-device lookup
-    /// finds them under their type name, the genericType of their scripting ID.
+    /// edits), read when first asked for, the main window adding and removing them here, and the
+    /// iTachs, which 003's ITachList reads from the data folder's ITachs.xml into ITachs and writes
+    /// from there. The core's generic-device lookup finds them under their type name, the
+    /// genericType of their scripting ID.
     /// </summary>
     public static class GenericDeviceManager
     {
@@ -52,7 +53,7 @@ namespace ZennoNor.Gallalix.Devices
                         _cameras.Add(camera);
                     }
                 }
-                return _cameras.AsReadOnly();
+                return _cameras;
             }
         }
 
