@@ -130,7 +130,8 @@ namespace ZennoNor.Tests
         /// <summary>
         /// Job 1: the address the user enters answers with a page, not an image, so the models of
         /// the data folder's Cameras.xml are tried there; the model found (chosen in its dialog)
-        /// gives the image address and the pan/tilt/zoom commands. The image is shown, and the
+        /// gives the image address and the pan/tilt/zoom commands, which the page's boxes show (a
+        /// camera without a refresh time of its own takes a valid one). The image is shown, and the
         /// commands reach the camera, the stop after the model's delay.
         /// </summary>
         [Fact]
@@ -141,7 +142,7 @@ namespace ZennoNor.Tests
                 snapshot.Save(Path.Combine(web, "snapshot.jpg"), ImageFormat.Jpeg);
             var log = new StringBuilder();
             int port;
-            var camera = new Camera { Frequency = 1 };
+            var camera = new Camera();
             DevicePropertiesBase page = MeltaLiaManager.Instance[camera].GetDevicePropertiesUI();
             page.SetDevice(camera);
             using (Host server = WebServer(web, out port, log))
@@ -156,6 +157,7 @@ namespace ZennoNor.Tests
                 Assert.Equal(new Size(64, 48), image.Image.Size);
                 Assert.Equal("Network camera", camera.Model);
                 Assert.Equal("http://127.0.0.1:" + port + "/snapshot.jpg", camera.Url);
+                Assert.Equal(new[] { camera.Url, "/ptz?move=left" }, new[] { url.Text, Find<TextBox>(page, "panLeftTextBox").Text });
 
                 image.PanLeft();
                 WaitFor(() => Logged(log, "GET /ptz?move=left "), "pan left");
@@ -214,7 +216,8 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 3: a room added on the TouchLinc's page is written to its settings; Save &amp; Sync
+        /// Job 3: a room added on the TouchLinc's page is written to its settings and names its
+        /// group's channel, not the TouchLinc; Save &amp; Sync
         /// learns the TouchLinc's address from the TouchLinc (its answer to 2E/01) and sends the
         /// upload file there, then the link-database file; the update list comes from the address
         /// the settings give.
@@ -247,6 +250,7 @@ namespace ZennoNor.Tests
                 rooms.CurrentCell = rooms.Rows[rooms.NewRowIndex].Cells["Name"];
                 Application.DoEvents();
                 Assert.Contains("name=\"Kitchen\"", File.ReadAllText(Common.GetSettingsFilePath(address)));
+                Assert.Equal(new[] { "TouchLinc", "Kitchen (room)" }, new[] { touchLinc.DisplayName, touchLinc.GetChannel(1).DisplayName });
 
                 Find<Button>(page, "btnWifiUpload").PerformClick();
                 page.Dispose();
