@@ -10,10 +10,10 @@ namespace ZennoNor.Gallalix.Devices
     /// <summary>
     /// Keeps the devices that are not on the powerline/radio network: the network cameras of the
     /// settings' "cameras" node, one "camera" child each (the node TouchLinc's SettingsHelper
-    /// edits), read when first asked for, the main window adding and removing them here, and the
-    /// iTachs, which 003's ITachList reads from the data folder's ITachs.xml into ITachs and writes
-    /// from there. The core's generic-device lookup finds them under their type name, the
-    /// genericType of their scripting ID.
+    /// edits), read when first asked for after a settings file opens, the main window adding and
+    /// removing them here, and the iTachs, which 003's ITachList reads from the data folder's
+    /// ITachs.xml into ITachs and writes from there. The core's generic-device lookup finds them
+    /// under their type name, the genericType of their scripting ID.
     /// </summary>
     public static class GenericDeviceManager
     {
@@ -24,6 +24,8 @@ namespace ZennoNor.Gallalix.Devices
         {
             ((GallalixCore)GallalixCore.IGallalixCore).SetGenericDeviceGetter(typeof(Camera).Name, FindCamera);
             ((GallalixCore)GallalixCore.IGallalixCore).SetGenericDeviceGetter(typeof(ITach).Name, FindITach);
+            // The cameras are those of the settings file open: one opened later is read again.
+            SLSettings.NewSettingsFileOpened += delegate { _cameras = null; };
         }
 
         public static List<ITach> ITachs
