@@ -69,11 +69,6 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     break;
             }
 
-            // Mono's bindings follow a "<property>Changed" event only, not PropertyChanged, so the
-            // boxes read the camera again here (or a box would write its old text back).
-            foreach (Control control in settingsGroupBox.Controls)
-                foreach (Binding binding in control.DataBindings)
-                    binding.ReadValue();
             UpdateControls();
         }
 
