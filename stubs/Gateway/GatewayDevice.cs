@@ -351,12 +351,14 @@ namespace ZennoNor.Stubs.Gateway
         }
 
         /// <summary>
-        /// The core disposes the gateway when it lets it go: the modem is closed.
+        /// The core disposes the gateway when it lets it go: the modem is closed, and the devices'
+        /// state is kept for the next start.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (disposing && _network != null)
             {
+                _network.Save();
                 _network = null;
                 _receiver.Join();
                 SetStatus(GatewayStatus.NoGatewayAvailable);

@@ -7,13 +7,16 @@ using System.IO;
 using System.Net;
 using System.Xml;
 using ZennoNor.Gallalix;
+using ZennoNor.Settings;
 using ZennoNor.X10;
 
 namespace ZennoNor.Stubs.Gateway
 {
     /// <summary>
     /// The devices of one network file. A file is read once per process, so the devices keep their
-    /// state while the program stops and starts again, as real devices stay powered.
+    /// state while the program stops and starts again, as real devices stay powered; when the
+    /// gateway closes, their state goes to a file of that name in the program's data folder, which
+    /// the next process reads in place of the network file.
     /// </summary>
     internal class SimulatedNetwork
     {
@@ -38,7 +41,7 @@ namespace ZennoNor.Stubs.Gateway
         {
             FileName = fileName;
             XmlDocument doc = new XmlDocument();
-            doc.Load(fileName);
+            doc.Load(File.Exists(StateFile) ? StateFile : fileName);
             Modem = new SimulatedDevice(doc.SelectSingleNode("network/modem"));
             _devices[Modem.Address] = Modem;
             foreach (XmlNode node in doc.SelectNodes("network/device"))
@@ -51,6 +54,24 @@ namespace ZennoNor.Stubs.Gateway
         public IEnumerable<SimulatedDevice> Devices
         {
             get { return _devices.Values; }
+        }
+
+        private string StateFile
+        {
+            get { return Path.Combine(GlobalSettings.Instance.GetAppDataFolder(), Path.GetFileName(FileName)); }
+        }
+
+        /// <summary>
+        /// Writes the devices as they are now, in the network file's format.
+        /// </summary>
+        public void Save()
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement network = (XmlElement)doc.AppendChild(doc.CreateElement("network"));
+            foreach (SimulatedDevice device in _devices.Values)
+                lock (device)
+                    device.Save((XmlElement)network.AppendChild(doc.CreateElement(device == Modem ? "modem" : "device")));
+            doc.Save(StateFile);
         }
 
         /// <summary>
@@ -140,6 +161,34 @@ namespace ZennoNor.Stubs.Gateway
                     _memory[address + i] = Convert.ToByte(bytes[i], 16);
                 address -= 8;
             }
+        }
+
+        /// <summary>
+        /// The device's attributes, property slots and link records, as its constructor reads them.
+        /// </summary>
+        public void Save(XmlElement node)
+        {
+            node.SetAttribute("address", Address.ToString());
+            node.SetAttribute("category", ((byte)Info.Category).ToString("X2"));
+            node.SetAttribute("subcategory", ((byte)Info.SubCategory).ToString("X2"));
+            node.SetAttribute("firmware", Info.FirmwareVersion.Firmware.ToString("X2"));
+            node.SetAttribute("ipk", BitConverter.ToString(_productKey).Replace("-", string.Empty));
+            node.SetAttribute("onLevel", OnLevel.ToString("X2"));
+            node.SetAttribute("hops", Hops.ToString());
+            node.SetAttribute("database", FirstRecord.ToString("X4"));
+            node.SetAttribute("flags", _operatingFlags.ToString("X2"));
+            if (X10 != null)
+                node.SetAttribute("x10", X10.ToString());
+            if (IpAddress != null)
+                node.SetAttribute("ip", IpAddress.ToString());
+            foreach (KeyValuePair<byte, byte[]> slots in _slots)
+            {
+                XmlElement element = (XmlElement)node.AppendChild(node.OwnerDocument.CreateElement("slots"));
+                element.SetAttribute("group", slots.Key.ToString());
+                element.InnerText = BitConverter.ToString(slots.Value, 2, 11).Replace("-", " ");
+            }
+            for (int address = FirstRecord; address >= 0 && (_memory[address] & 0x02) != 0; address -= 8)
+                node.AppendChild(node.OwnerDocument.CreateElement("record")).InnerText = BitConverter.ToString(_memory, address, 8).Replace("-", " ");
         }
 
         public GallalixAddress Address { get; private set; }
