@@ -73,15 +73,15 @@ namespace ZennoNor.Tests
                 Wait();
                 Assert.Same(keypad, grid.SelectedDevice);
                 TabControl tabs = All<TabControl>(window).Single(t => t.TabPages.Count > 0 && t.TabPages[0].Text == "Control");
-                Assert.Equal(new[] { "Control", "Channels", "Properties", "Links" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Equal(new[] { "Control", "Direct control", "Channels", "Properties", "Links" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
                 DirectControlUI buttons = All<DirectControlUI>(tabs.TabPages[0]).Single();
                 Assert.Same(keypad.GetChannels()[0], buttons.Channel);
                 Assert.True(MeltaLiaTests.Find<Button>(buttons, "_btnTurnOn").Visible);
-                DeviceChannels channels = All<DeviceChannels>(tabs.TabPages[1]).Single();
+                DeviceChannels channels = All<DeviceChannels>(tabs.TabPages[2]).Single();
                 Assert.Same(keypad.GetChannels()[0], channels.GetCurrentChannel());
                 Assert.Equal("Button C", MeltaLiaTests.Find<Control>(channels, "_button2").Text);
                 Assert.False(MeltaLiaTests.Find<Control>(channels, "_button7").Visible);
-                var properties = (KeypadLincPropertiesMini)All<DevicePropertiesBase>(tabs.TabPages[2]).Single();
+                var properties = (KeypadLincPropertiesMini)All<DevicePropertiesBase>(tabs.TabPages[3]).Single();
                 Assert.True(MeltaLiaTests.Find<RadioButton>(properties, "_rdoSixButton").Checked);
                 window.Close();
             }

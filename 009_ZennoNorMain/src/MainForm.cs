@@ -19,8 +19,9 @@ using ZennoNor.MeltaLia.LinksUI;
 namespace ZennoNor.Main
 {
     /// <summary>
-    /// The main window: the device list with add-device by address, and for the selected device
-    /// the controls its UI factory gives (control, channels, properties) and its links with the
+    /// The main window: the device list with add-device by address (the kind asked of the device or
+    /// picked from the catalogue) and its menu, and for the selected device the controls its UI
+    /// factory gives (control, direct control, channels, properties) and its links with the
     /// link editors, for a camera or an iTach its properties page; the scene list with its members
     /// and response editors; the Events and Timers
     /// scripts with the parameter control of each trigger, condition and action.
@@ -31,6 +32,8 @@ namespace ZennoNor.Main
 
         private readonly DeviceGrid _devices = new DeviceGrid { Dock = DockStyle.Fill };
         private readonly InsteonAddressEdit _address = new InsteonAddressEdit { Dock = DockStyle.Fill };
+        private readonly ComboBox _deviceType = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly BindingList<DL_DeviceInfo> _deviceRows = new BindingList<DL_DeviceInfo>();
         private readonly TabControl _deviceTabs = new TabControl { Dock = DockStyle.Fill };
         private readonly ListBox _links = new ListBox { Dock = DockStyle.Fill, SelectionMode = SelectionMode.MultiExtended };
         private readonly Panel _linkEditor = new Panel { Dock = DockStyle.Bottom, Height = 140 };
@@ -147,43 +150,97 @@ namespace ZennoNor.Main
         #region Devices
         private Control DevicesPage()
         {
-            TableLayoutPanel add = new TableLayoutPanel { Dock = DockStyle.Bottom, Height = 32, ColumnCount = 2 };
+            TableLayoutPanel add = new TableLayoutPanel { Dock = DockStyle.Bottom, Height = 32, ColumnCount = 3 };
             add.Controls.Add(_address, 0, 0);
-            add.Controls.Add(Button("Add device", AddDevice_Click), 1, 0);
+            add.Controls.Add(_deviceType, 1, 0);
+            add.Controls.Add(Button("Add device", AddDevice_Click), 2, 0);
+            // The kind of a device that doesn't answer (an X10 module) is picked from the catalogue.
+            _deviceType.Items.Add("Ask the device");
+            foreach (DeviceTypeRecord record in _core.GetAllAvailableDevices())
+                _deviceType.Items.Add(new Item<DeviceTypeRecord>(record, record.DisplayName));
+            _deviceType.SelectedIndex = 0;
+            ContextMenuStrip menu = new ContextMenuStrip();
+            // The grid shows the items of a device row by their names.
+            menu.Items.Add(new ToolStripMenuItem("Remove device...", null, RemoveDevice_Click, "deleteToolStripMenuItem"));
+            _devices.DeviceMenuStrip = menu;
             Panel list = new Panel();
             list.Controls.Add(_devices);
             list.Controls.Add(add);
             return Split(list, _deviceTabs, 430);
         }
 
+        /// <summary>
+        /// The grid is bound to the rows once; UpdateDeviceRows changes them.
+        /// </summary>
         private void LoadDevices()
         {
-            BindingList<DL_DeviceInfo> rows = new BindingList<DL_DeviceInfo>();
+            UpdateDeviceRows();
+            _devices.BindToDataSource(_deviceRows);
+        }
+
+        /// <summary>
+        /// Brings the rows in line with the devices listed: the core's active devices and the
+        /// devices on the IP network (the cameras and the iTachs). A device gone loses its row and a
+        /// new one gets one; the other rows stay as they are, expanded or selected.
+        /// </summary>
+        private void UpdateDeviceRows()
+        {
+            List<IDevice> devices;
             lock (_core.ActiveDevices.SyncRoot)
+                devices = _core.ActiveDevices.Values.Cast<IDevice>().ToList();
+            devices.AddRange(GenericDeviceManager.Cameras.Cast<IDevice>().Concat(GenericDeviceManager.ITachs));
+            foreach (DL_DeviceInfo row in _deviceRows.Where(r => !devices.Contains(r.Tag)).ToList())
+                _deviceRows.Remove(row);
+            foreach (IDevice device in devices.Where(d => !_deviceRows.Any(r => r.Tag == d)).ToList())
             {
-                foreach (IGallalixDevice device in _core.ActiveDevices.Values)
-                {
-                    DL_DeviceInfo row = new DL_DeviceInfo(MeltaLiaManager.Instance[device].GetDeviceIcon(32), device);
-                    row.Groups = new BindingList<DL_DeviceGroupInfo>(device.GetChannels().Select(c => new DL_DeviceGroupInfo(c)).ToList());
-                    rows.Add(row);
-                }
+                IGallalixDevice gallalix = device as IGallalixDevice;
+                DL_DeviceInfo row = gallalix == null ? new DL_DeviceInfo(MeltaLiaManager.Instance[device].GetDeviceIcon(32), device)
+                    : new DL_DeviceInfo(MeltaLiaManager.Instance[device].GetDeviceIcon(32), gallalix);
+                row.Groups = new BindingList<DL_DeviceGroupInfo>(gallalix == null ? new List<DL_DeviceGroupInfo>()
+                    : gallalix.GetChannels().Select(c => new DL_DeviceGroupInfo(c)).ToList());
+                _deviceRows.Add(row);
             }
-            // The devices on the IP network: the cameras and the iTachs.
-            foreach (IDevice device in GenericDeviceManager.Cameras.Cast<IDevice>().Concat(GenericDeviceManager.ITachs))
-                rows.Add(new DL_DeviceInfo(MeltaLiaManager.Instance[device].GetDeviceIcon(32), device) { Groups = new BindingList<DL_DeviceGroupInfo>() });
-            _devices.BindToDataSource(rows);
         }
 
         private void Core_ActiveDeviceListChanged(object sender, ActiveDeviceListChangedEventArgs e)
         {
             if (IsHandleCreated)
-                BeginInvoke(new MethodInvoker(LoadDevices));
+                BeginInvoke(new MethodInvoker(UpdateDeviceRows));
         }
 
+        /// <summary>
+        /// A device that answers is asked who it is; one of the kind picked is made from its
+        /// catalogue record (its settings, such as an X10 module's code, are then on its pages).
+        /// </summary>
         private void AddDevice_Click(object sender, EventArgs e)
         {
-            if (_address.ValidAddress)
+            if (!_address.ValidAddress)
+                return;
+            Item<DeviceTypeRecord> kind = _deviceType.SelectedItem as Item<DeviceTypeRecord>;
+            if (kind == null)
                 _core.QueueBackgroundTask(new AutoCreateDeviceTask(_address.Address), TaskPriority.High);
+            else
+            {
+                DeviceCreationResult created = _core.CreateDevice(_address.Address, kind.Value);
+                if (created.Success)
+                    _core.ActivateDevice(created.Device);
+            }
+        }
+
+        /// <summary>
+        /// Takes the selected devices out of the core's list, and their links out of the other
+        /// devices when the user says so.
+        /// </summary>
+        private void RemoveDevice_Click(object sender, EventArgs e)
+        {
+            List<IGallalixDevice> devices = _devices.GetSelectedDevices().OfType<IGallalixDevice>().Distinct().ToList();
+            if (devices.Count == 0)
+                return;
+            DialogResult answer = MessageBox.Show(this, string.Format("Remove {0}?\n\nRemove the links to it from the other devices too?",
+                string.Join(", ", devices.Select(d => d.DisplayName + " " + d.Address.StringAddress()))), "Remove device", MessageBoxButtons.YesNoCancel);
+            if (answer != DialogResult.Cancel)
+                foreach (IGallalixDevice device in devices)
+                    _core.DeactivateDevice(device.Address, answer == DialogResult.Yes);
         }
 
         /// <summary>
@@ -208,18 +265,27 @@ namespace ZennoNor.Main
             DeviceUIFactory factory = MeltaLiaManager.Instance[device];
 
             DeviceControlBase control = factory.GetDeviceControlUI();
+            DirectControlUI buttons = control as DirectControlUI;
             if (control != null)
             {
                 control.SetDevice(device);
-                DirectControlUI buttons = control as DirectControlUI;
                 if (buttons != null)
                     buttons.Channel = _devices.SelectedChannel ?? device.GetChannels().FirstOrDefault();
                 _deviceTabs.TabPages.Add(Page("Control", control));
+            }
+            DeviceDirectControl direct = factory.GetDeviceDirectControl();
+            if (direct != null)
+            {
+                direct.SetDevice(device);
+                _deviceTabs.TabPages.Add(Page("Direct control", direct));
             }
             DeviceChannels channels = factory.GetDeviceChannelsControl();
             if (channels != null)
             {
                 channels.SetDevice(device);
+                // The channel chosen here is the one the control's buttons drive.
+                if (buttons != null)
+                    channels.SelectionChanged += delegate { buttons.Channel = channels.GetCurrentChannel() ?? buttons.Channel; };
                 _deviceTabs.TabPages.Add(Page("Channels", channels));
             }
             DevicePropertiesBase properties = factory.GetDevicePropertiesUI();
@@ -228,14 +294,11 @@ namespace ZennoNor.Main
                 properties.SetDevice(device);
                 _deviceTabs.TabPages.Add(Page("Properties", properties));
             }
-            else
+            DevicePropertiesControl propertiesControl = factory.GetDevicePropertiesControl();
+            if (propertiesControl != null)
             {
-                DevicePropertiesControl propertiesControl = factory.GetDevicePropertiesControl();
-                if (propertiesControl != null)
-                {
-                    propertiesControl.SetDevice(device);
-                    _deviceTabs.TabPages.Add(Page("Properties", propertiesControl));
-                }
+                propertiesControl.SetDevice(device);
+                _deviceTabs.TabPages.Add(Page(properties == null ? "Properties" : "All properties", propertiesControl));
             }
 
             _links.Items.Clear();
@@ -248,20 +311,38 @@ namespace ZennoNor.Main
         }
 
         /// <summary>
-        /// The pages of the device shown let it go before they are dropped, so none that the window
-        /// disposes is left listening to the device (under Mono its handler throws on the core's
-        /// thread and the device's later listeners miss the event).
+        /// The pages of the device shown let it go and are disposed, so none is left listening to
+        /// the device (under Mono its handler throws on the core's thread and the device's later
+        /// listeners miss the event) or working for it. The link list and its editor stay with the
+        /// window.
         /// </summary>
         private void ReleaseDevice()
         {
-            foreach (Control page in _deviceTabs.TabPages.Cast<TabPage>().SelectMany(p => p.Controls.Cast<Control>()))
+            List<TabPage> pages = _deviceTabs.TabPages.Cast<TabPage>().ToList();
+            foreach (Control page in pages.SelectMany(p => p.Controls.Cast<Control>()))
             {
                 if (page is DeviceControlBase)
                     ((DeviceControlBase)page).SetDevice(null);
                 else if (page is DevicePropertiesBase)
                     ((DevicePropertiesBase)page).SetDevice(null);
+                else if (page is DeviceChannels)
+                    ((DeviceChannels)page).SetDevice(null);
+                else if (page is DeviceDirectControl)
+                {
+                    ((DeviceDirectControl)page).UnsetDevice();
+                    ((DeviceDirectControl)page).SetDevice(null);
+                }
             }
+            // Under Mono a tab control loses track of its pages when the focus leaves a page that
+            // is being removed: the focus goes to the device list first.
+            if (_deviceTabs.ContainsFocus)
+                _devices.Focus();
+            foreach (Control kept in new Control[] { _links, _linkEditor })
+                if (kept.Parent != null)
+                    kept.Parent.Controls.Remove(kept);
             _deviceTabs.TabPages.Clear();
+            foreach (TabPage page in pages)
+                page.Dispose();
         }
 
         private IEnumerable<ResponderLink> SelectedResponderLinks()

@@ -91,9 +91,9 @@ namespace ZennoNor.Stubs.Gateway
     }
 
     /// <summary>
-    /// One device: identity, load level, operating flags, property slots per group (slot s in byte
-    /// s of the group's block) and 64 KB of memory holding its link table; an X10 module has only
-    /// its X10 address and load level.
+    /// One device: identity, load level (and a fan controller's fan level), operating flags,
+    /// property slots per group (slot s in byte s of the group's block) and 64 KB of memory holding
+    /// its link table; an X10 module has only its X10 address and load level.
     /// </summary>
     internal class SimulatedDevice
     {
@@ -146,6 +146,7 @@ namespace ZennoNor.Stubs.Gateway
         public GallalixDeviceInfo Info { get; private set; }
         public GallalixProductKey ProductKey { get { return new GallalixProductKey(_productKey[0], _productKey[1], _productKey[2]); } }
         public byte OnLevel { get; private set; }
+        public byte FanLevel { get; private set; }
         public int Hops { get; private set; }
         public int FirstRecord { get; private set; }
         public int Beeps { get; private set; }
@@ -185,17 +186,26 @@ namespace ZennoNor.Stubs.Gateway
                     product[5] = (byte)Info.SubCategory;
                     answers.Add(Extended(modem, 0x03, product, maxHops));
                     break;
-                case 0x11:  // on at the level in Command2
+                case 0x11:  // on at the level in Command2; extended with data 0 = 02, a fan controller's fan
                 case 0x12:
-                    OnLevel = command2;
+                    if (extended != null && extended.Data[0] == 0x02)
+                        FanLevel = command2;
+                    else
+                        OnLevel = command2;
                     break;
                 case 0x13:  // off
                 case 0x14:
-                    OnLevel = command2 = 0x00;
+                    command2 = 0x00;
+                    goto case 0x11;
+                case 0x15:  // brighten and dim by one of 32 steps
+                    OnLevel = (byte)Math.Min(0xFF, OnLevel + 8);
                     break;
-                case 0x19:  // status: link-table delta and load level
+                case 0x16:
+                    OnLevel = (byte)Math.Max(0, OnLevel - 8);
+                    break;
+                case 0x19:  // status: link-table delta and load level; 19/01 a keypad's LED bits (slot 9 of group 1), 19/03 the fan level
                     ackCommand1 = _databaseDelta;
-                    command2 = OnLevel;
+                    command2 = command2 == 0x01 ? Slots(1)[9] : command2 == 0x03 ? FanLevel : OnLevel;
                     break;
                 case 0x1F:  // operating flags
                     command2 = _operatingFlags;

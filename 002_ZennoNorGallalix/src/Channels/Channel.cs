@@ -368,8 +368,11 @@ namespace ZennoNor.Gallalix.Channels
     {
       bool rc = false;
 
-      if (!_scripting.ContainsKey(action.Descriptor))
+      if (_scripting == null || !_scripting.ContainsKey(action.Descriptor))
+      {
+        log.WarnFormat("{0} takes no {1} command.", ((IGallalixChannel)this).DisplayName, action.DisplayName);
         return false;
+      }
 
       if (action.SourceID != SourceID)
           return false;

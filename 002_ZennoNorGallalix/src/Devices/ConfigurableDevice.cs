@@ -397,6 +397,32 @@ namespace ZennoNor.Gallalix.Devices
             get { return Prop("ledLevel").CurrentValue; }
             set { Prop("ledLevel").PendingValue = value; }
         }
+
+        protected override void CreateChannels(byte subcat)
+        {
+            base.CreateChannels(subcat);
+            AddDimmerActions((Channels.Channel)_channelsArray[0]);
+        }
+
+        /// <summary>
+        /// A dimmer's load (category 01) takes fast on and off, brighten, dim and an on-level
+        /// besides on and off.
+        /// </summary>
+        protected void AddDimmerActions(Channels.Channel load)
+        {
+            if (_deviceTypeRecord.Category != GallalixCategory.DIMMABLE_CONTROLLER)
+                return;
+            load.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOnFast"), action => SendLoadCommand(0x12, 0xFF));
+            load.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOffFast"), action => SendLoadCommand(0x14, 0x00));
+            load.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("Brighten"), action => SendLoadCommand(0x15, 0x00));
+            load.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("Dim"), action => SendLoadCommand(0x16, 0x00));
+            load.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("SetOnLevel"), action => SendLoadCommand(0x11, ((Scripting.SetOnLevelAction)action).Level));
+        }
+
+        private bool SendLoadCommand(byte command1, byte command2)
+        {
+            return SendDirectMessage((GallalixCommand)command1, (GallalixCommand)command2).Success;
+        }
     }
 
     /// <summary>

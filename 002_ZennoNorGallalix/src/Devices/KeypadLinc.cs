@@ -78,6 +78,15 @@ namespace ZennoNor.Gallalix.Devices
                 channels.Add(new KeypadChannel(this, id, id == 1 ? string.Empty : "Button " + (char)('A' + id - 1)));
             ((Channels.Channel)channels[0]).AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOn"), new ActionHandler(TurnOn));
             ((Channels.Channel)channels[0]).AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOff"), new ActionHandler(TurnOff));
+            ((Channels.Channel)channels[0]).AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("Beep"), new ActionHandler(BeepInternal));
+            AddDimmerActions((Channels.Channel)channels[0]);
+            // Buttons 2 to 8 have no load: on and off switch their LEDs.
+            for (int id = 2; id <= 8; id++)
+            {
+                byte group = (byte)id;
+                ((Channels.Channel)channels[id - 1]).AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOn"), action => ((IKeypad)this).FixButtonLED(group, 0x11));
+                ((Channels.Channel)channels[id - 1]).AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOff"), action => ((IKeypad)this).FixButtonLED(group, 0x13));
+            }
             _channelsArray = channels.ToArray();
         }
 
@@ -115,7 +124,7 @@ namespace ZennoNor.Gallalix.Devices
         #region IKeypad
         /// <summary>
         /// Button n (from 0) is channel n + 1. The settings stay pending unless startSync writes
-        /// them at once; the LED commands are not supported.
+        /// them at once.
         /// </summary>
         public bool SetButtonState(int button, KeypadButtonState state, bool startSync)
         {
@@ -150,14 +159,22 @@ namespace ZennoNor.Gallalix.Devices
             return Sync(startSync);
         }
 
+        /// <summary>
+        /// The status request 19/01 is answered with the LED bits: bit n is button n + 1.
+        /// </summary>
         bool IKeypad.GetButtonLED(out byte ledState)
         {
-            throw new NotSupportedException();
+            return ReadPropertyInternal(0x19, 0x01, out ledState, 0, 0);
         }
 
+        /// <summary>
+        /// Lights the LED of the button of the group for an on command (11, 12) and puts it out for
+        /// any other; the LED bits are written to slot 9 of group 1.
+        /// </summary>
         bool IKeypad.FixButtonLED(byte group, byte command)
         {
-            throw new NotSupportedException();
+            byte leds;
+            return ((IKeypad)this).GetButtonLED(out leds) && WriteSlot(1, 9, WithBit(leds, group - 1, command == 0x11 || command == 0x12));
         }
 
         private KeypadChannel Button(int button)

@@ -233,7 +233,8 @@ namespace ZennoNor.Gallalix.Devices
     }
 
     /// <summary>
-    /// Channel 1 is the light, channel 2 the fan (scene members of group 2 are fan responses).
+    /// Channel 1 is the light, channel 2 the fan (scene members of group 2 are fan responses). The
+    /// fan takes its speed as the level of an extended on with data 0 = 02, its group.
     /// </summary>
     public abstract class FanLinc : LightingDevice
     {
@@ -250,8 +251,17 @@ namespace ZennoNor.Gallalix.Devices
         {
             base.CreateChannels(subcat);
             List<IGallalixChannel> channels = new List<IGallalixChannel>(_channelsArray);
-            channels.Add(new Channels.FanChannel(this, 2, "Fan"));
+            Channels.FanChannel fan = new Channels.FanChannel(this, 2, "Fan");
+            fan.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("SetFanSpeed"), new ActionHandler(SetFanSpeed));
+            channels.Add(fan);
             _channelsArray = channels.ToArray();
+        }
+
+        private bool SetFanSpeed(Scripting.Action action)
+        {
+            byte[] data = new byte[14];
+            data[0] = 0x02;
+            return WritePropertyExInternal(0x11, (byte)((Scripting.SetFanSpeedAction)action).Speed, data, true);
         }
     }
 

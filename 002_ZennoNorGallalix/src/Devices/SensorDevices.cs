@@ -77,6 +77,7 @@ namespace ZennoNor.Gallalix.Devices
             relay.SetEventHandlerList(EventHandlers);
             relay.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOn"), new ActionHandler(TurnOn));
             relay.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOff"), new ActionHandler(TurnOff));
+            relay.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("Beep"), new ActionHandler(BeepInternal));
             _channelsArray = new IGallalixChannel[] { relay, new Channels.ControllerChannel(this, 2, (GallalixGroup)1, "Sensor") };
         }
     }

@@ -5,7 +5,7 @@ using ZennoNor.Gallalix.Database;
 namespace ZennoNor.Gallalix.Tasks {
     /// <summary>
     /// Looks up a device at an address, creates it, and if activation succeeds queues a full sync
-    /// at high priority.
+    /// at high priority, which reads the device's and the gateway's links first.
     /// </summary>
     public class AutoCreateDeviceTask : BackgroundTask {
         protected static readonly ILog log = LogManager.GetLogger("AppLog");
@@ -36,8 +36,14 @@ namespace ZennoNor.Gallalix.Tasks {
                     // Reports completion once created, even if activation then fails.
                     ReportProgress(100, "Device found");
                     DeviceActivationResult actResult = GallalixCore.IGallalixCore.ActivateDevice(createResult.Device);
+                    // The links the device and the gateway hold are read before the new ones are
+                    // written beside them.
                     if(actResult.Success) {
-                        createResult.Device.SyncAll(false, true, TaskPriority.High, false, false);
+                        createResult.Device.SyncAll(true, true, TaskPriority.High, false, false);
+                        IGallalixDevice gateway = GallalixCore.IGallalixCore.GetCurrentGateway() as IGallalixDevice;
+                        if(gateway != null) {
+                            gateway.SyncDatabase(true, true, TaskPriority.High, false, false);
+                        }
                     }
                 }
                 else {

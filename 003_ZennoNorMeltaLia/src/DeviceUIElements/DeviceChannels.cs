@@ -29,10 +29,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         }
 
         /// <summary>
-        /// The device is stored before OnDevicechanged runs, so overrides can read it.
+        /// OnDeviceChanging runs while the old device is still set; the device is stored before
+        /// OnDevicechanged runs, so overrides can read it.
         /// </summary>
         public void SetDevice(IGallalixDevice device)
         {
+            OnDeviceChanging();
             _device = device;
             OnDevicechanged();
         }

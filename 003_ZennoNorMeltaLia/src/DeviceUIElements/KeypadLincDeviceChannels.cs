@@ -30,6 +30,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             {
                 _device.ChannelCountChanged -= new EventHandler(device_ChannelCountChanged);
             }
+            _buttons.UnsetDevice();
             base.OnDeviceChanging();
         }
 

@@ -194,7 +194,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
 
                         lblStatus.Text = "Actual temperature as of " + DateTime.Now.ToString("hh:mm tt");
                     }
-                    else if (_insteonDevice.DeviceStatus != DeviceStatus.StatusPending)
+                    else if (_insteonDevice.DeviceStatus == DeviceStatus.Unreachable)
                     {
                         lblStatus.Text = "Failed to retrieve Thermostat information as of " + DateTime.Now.ToString("hh:mm tt");
                     }

@@ -82,7 +82,7 @@ namespace ZennoNor.Gallalix.Devices.GenericDevice
         /// </summary>
         protected System.Timers.Timer reportBroadcastTimeoutTimer = new System.Timers.Timer(25000);
 
-        protected static readonly object devicePropertyChangedEventKey = new object();
+        protected static new readonly object devicePropertyChangedEventKey = Device.devicePropertyChangedEventKey;
         protected static readonly object databaseChangedEventKey = new object();
         protected static readonly object groupNameChangedEventKey = new object();
         protected static readonly object groupCountChangedEventKey = new object();
@@ -162,12 +162,19 @@ namespace ZennoNor.Gallalix.Devices.GenericDevice
 
         #region opFlags
 
-        public event EventHandler opFlagsChanged;
+        /// <summary>
+        /// This class lists IDevice again, so this event is the one IDevice.opFlagsChanged reaches;
+        /// it is kept under the key the flag reads and writes fire.
+        /// </summary>
+        public event EventHandler opFlagsChanged
+        {
+            add { EventHandlers.AddHandler(opFlagsChangedEventKey, value); }
+            remove { EventHandlers.RemoveHandler(opFlagsChangedEventKey, value); }
+        }
 
         public void OnFlagsChanged()
         {
-            if (opFlagsChanged != null)
-                opFlagsChanged(this, EventArgs.Empty);
+            FireDeviceEvent(opFlagsChangedEventKey);
         }
 
 
