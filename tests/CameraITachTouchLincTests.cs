@@ -101,7 +101,7 @@ namespace ZennoNor.Tests
                 return log.ToString().Contains(request);
         }
 
-        static void WaitFor(Func<bool> done, string what)
+        internal static void WaitFor(Func<bool> done, string what)
         {
             DateTime end = DateTime.Now.AddSeconds(30);
             while (!done() && DateTime.Now < end)
@@ -115,7 +115,7 @@ namespace ZennoNor.Tests
         /// <summary>
         /// A modal dialog the test answers as the user would, once it is open.
         /// </summary>
-        static Timer Answer(string dialogType, Action<Form> answer)
+        internal static Timer Answer(string dialogType, Action<Form> answer)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += delegate

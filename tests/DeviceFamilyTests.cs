@@ -135,7 +135,7 @@ namespace ZennoNor.Tests
             Assert.Equal("Heat", device.CurrentStatusDescription);
         }
 
-        class Sink : IX10Notify
+        internal class Sink : IX10Notify
         {
             public readonly List<X10Commands> Heard = new List<X10Commands>();
             public void OnX10Message(X10Message message) { lock (Heard) Heard.Add(message.X10Command); }

@@ -29,7 +29,7 @@ namespace ZennoNor.Tests
             f = fixture;
         }
 
-        static void Wait()
+        internal static void Wait()
         {
             for (int i = 0; i < 10; i++)
             {
@@ -38,7 +38,7 @@ namespace ZennoNor.Tests
             }
         }
 
-        static IEnumerable<T> All<T>(Control parent) where T : Control
+        internal static IEnumerable<T> All<T>(Control parent) where T : Control
         {
             foreach (Control child in parent.Controls)
             {

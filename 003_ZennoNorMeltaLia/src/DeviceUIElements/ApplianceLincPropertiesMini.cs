@@ -30,9 +30,22 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
             _applianceLinc = Device as ApplianceLinc;
             if (Device != null) {
                 UpdateUI();
-                Device.opFlagsChanged += (object e, EventArgs sender) => { UpdateUI(); };
+                Device.opFlagsChanged += Device_opFlagsChanged;
             }
             base.OnDeviceChanged();
+        }
+
+        /// <summary>
+        /// The outgoing device stops refreshing this page.
+        /// </summary>
+        protected override void OnDeviceChanging() {
+            if (Device != null)
+                Device.opFlagsChanged -= Device_opFlagsChanged;
+            base.OnDeviceChanging();
+        }
+
+        private void Device_opFlagsChanged(object sender, EventArgs e) {
+            UpdateUI();
         }
 
         private void UpdateUI() {

@@ -97,20 +97,31 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 }
                 // Operating flags can change without a property change, so they also trigger a
                 // marshaled refresh.
-                Device.opFlagsChanged +=
-                    new EventHandler((e, sender) =>
-                    {
-                        if (this.InvokeRequired)
-                        {
-                            this.Invoke(new MethodInvoker(delegate { UpdateUI(); }));//lambda allows threadsafe calls
-                        }
-                        else
-                        {
-                            UpdateUI();
-                        }
-                    });
+                Device.opFlagsChanged += Device_opFlagsChanged;
             }
             base.OnDeviceChanged();
+        }
+
+        /// <summary>
+        /// The outgoing device stops refreshing this page.
+        /// </summary>
+        protected override void OnDeviceChanging()
+        {
+            if (Device != null)
+                Device.opFlagsChanged -= Device_opFlagsChanged;
+            base.OnDeviceChanging();
+        }
+
+        private void Device_opFlagsChanged(object sender, EventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(delegate { UpdateUI(); }));//lambda allows threadsafe calls
+            }
+            else
+            {
+                UpdateUI();
+            }
         }
         #endregion
 
