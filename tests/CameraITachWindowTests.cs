@@ -23,11 +23,6 @@ namespace ZennoNor.Tests
             f = fixture;
         }
 
-        static Control Named(Control parent, string text)
-        {
-            return parent.Controls.Cast<Control>().Select(c => c.Text == text ? c : Named(c, text)).FirstOrDefault(c => c != null);
-        }
-
         /// <summary>
         /// The row of the device, if one is given, is the only one selected in the window's list, and
         /// the button is clicked.
@@ -40,7 +35,7 @@ namespace ZennoNor.Tests
                 grid.ClearSelection();
                 grid.Rows.Single(r => r.Cells["Tag"].Value == device).IsSelected = true;
             }
-            ((Button)Named(window, button)).PerformClick();
+            MeltaLiaGatewayTests.All<Button>(window).First(b => b.Text == button).PerformClick();
         }
 
         /// <summary>

@@ -28,11 +28,6 @@ namespace ZennoNor.Tests
             server = mailServer;
         }
 
-        static IEnumerable<Control> Descendants(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-        }
-
         /// <summary>
         /// The account set in the dialog is the one the program sends with, to the alert recipients
         /// set there.
@@ -71,7 +66,7 @@ namespace ZennoNor.Tests
             using (var window = new MainForm(f.Core))
             {
                 window.Show();
-                List<DataGridView> grids = Descendants(window).OfType<DataGridView>().ToList();
+                List<DataGridView> grids = MeltaLiaGatewayTests.All<DataGridView>(window).ToList();
                 DataGridView activity = grids.Single(g => g.DataSource is BindableAppenderEx);
                 DataGridView appLog = grids.Single(g => g.DataSource is BindableAppender);
                 object gateway = f.Core.GetCurrentGateway();

@@ -23,20 +23,6 @@ namespace ZennoNor.Tests
             f = fixture;
         }
 
-        static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
-        static void Wait()
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
         /// <summary>
         /// The records on the device that name the other device, read back from the device.
         /// </summary>
@@ -59,11 +45,11 @@ namespace ZennoNor.Tests
             using (var window = new MainForm(f.Core))
             {
                 window.Show();
-                All(window).OfType<TabControl>().First().SelectedIndex = 1;
-                Wait();
-                SceneList scenes = All(window).OfType<SceneList>().Single();
-                ListView devices = MeltaLiaTests.Find<ListView>(All(window).OfType<DeviceSelectionList>().Single(), "_list");
-                Button add = All(window).OfType<Button>().Single(b => b.Text == "Add to scene");
+                MeltaLiaGatewayTests.All<Control>(window).OfType<TabControl>().First().SelectedIndex = 1;
+                MeltaLiaGatewayTests.Wait();
+                SceneList scenes = MeltaLiaGatewayTests.All<Control>(window).OfType<SceneList>().Single();
+                ListView devices = MeltaLiaTests.Find<ListView>(MeltaLiaGatewayTests.All<Control>(window).OfType<DeviceSelectionList>().Single(), "_list");
+                Button add = MeltaLiaGatewayTests.All<Control>(window).OfType<Button>().Single(b => b.Text == "Add to scene");
                 scenes.CreateNewScene("Porch 17");
                 foreach (IGallalixDevice device in new[] { lamp, button })
                 {
@@ -74,7 +60,7 @@ namespace ZennoNor.Tests
                 Assert.Equal(new[] { "controller", "responder" }, Links(lamp, button));
                 Assert.Equal(new[] { "controller", "responder" }, Links(button, lamp));
 
-                All(scenes.Parent).OfType<Button>().Single(b => b.Text == "Remove").PerformClick();
+                MeltaLiaGatewayTests.All<Control>(scenes.Parent).OfType<Button>().Single(b => b.Text == "Remove").PerformClick();
                 f.WaitForTasks();
                 Assert.Empty(Links(lamp, button));
                 Assert.Empty(Links(button, lamp));
