@@ -29,12 +29,12 @@ namespace ZennoNor.Tests
         /// A script made with the page's calls: New, then a time trigger of the clock, a day-of-week
         /// condition of the calendar and Turn On of the lamp, each added from its source; Apply hands
         /// it to the clock, which runs it at the trigger's time. That time is given with its seconds,
-        /// as a settings file holds it (the page's time control takes whole minutes).
+        /// as a settings file holds it (the page's time control takes whole minutes). The lamp is
+        /// activated while the page is open: it is a source once the page is shown again.
         /// </summary>
         [Fact]
         public void ScriptMadeOnThePageRunsAtItsTime()
         {
-            IGallalixDevice lamp = f.Active("88.00.01");
             var before = ScriptManager.Instance.GetAllScripts();
             using (var window = new MainForm(f.Core))
             {
@@ -46,6 +46,9 @@ namespace ZennoNor.Tests
                 Action<ComboBox, string> choose = (combo, text) =>
                     combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith(text));
                 click("New");
+                IGallalixDevice lamp = f.Active("88.00.01");
+                ((TabControl)page.Parent).SelectedIndex = 0;
+                ((TabControl)page.Parent).SelectedTab = page;
                 foreach (string[] item in new[] { new[] { "Clock", "Trigger: Time of the Day" }, new[] { "Calendar", "Condition: Day of the week" }, new[] { "88.00.01", "Action: Turn On" } })
                 {
                     choose(combos[0], item[0]);

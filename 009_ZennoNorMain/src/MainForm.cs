@@ -591,6 +591,8 @@ namespace ZennoNor.Main
         private Control ScriptsPage()
         {
             _scripts.SelectedIndexChanged += delegate { LoadSources(); };
+            // The page shown lists the devices active now, as the Scenes page does.
+            _sources.VisibleChanged += delegate { if (_sources.Visible) LoadSources(); };
             _sources.SelectedIndexChanged += delegate { ShowKinds(); };
             _enabled.CheckedChanged += delegate
             {
