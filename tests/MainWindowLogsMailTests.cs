@@ -56,6 +56,35 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
+        /// An Email Alert made on the Events and Timers page takes its recipient and subject in the
+        /// page's boxes, and Test sends it.
+        /// </summary>
+        [Fact]
+        public void MailAlertMadeOnThePageArrives()
+        {
+            server.SetAccount(string.Empty, string.Empty);
+            string subject = "Alert " + Guid.NewGuid().ToString("N");
+            using (var window = new MainForm(f.Core))
+            {
+                window.Show();
+                TabPage page = MeltaLiaGatewayTests.All<TabPage>(window).Single(p => p.Text == "Events and Timers");
+                ((TabControl)page.Parent).SelectedTab = page;
+                Action<string> click = text => MeltaLiaGatewayTests.All<Button>(page).Single(b => b.Text == text).PerformClick();
+                ComboBox[] combos = MeltaLiaGatewayTests.All<ComboBox>(page).ToArray();
+                click("New");
+                combos[0].SelectedIndex = combos[0].Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Email");
+                combos[1].SelectedIndex = 0;
+                click("Add");
+                MeltaLiaTests.Find<TextBox>(page, "Recipient").Text = "owner@home.test";
+                MeltaLiaTests.Find<TextBox>(page, "Subject").Text = subject;
+                click("Test");
+                Assert.Matches(@"(?m)^To: owner@home\.test", server.Mail(subject));
+                click("Delete");
+                window.Close();
+            }
+        }
+
+        /// <summary>
         /// A lamp switched at its button shows in the device-activity view, and in the application
         /// log view.
         /// </summary>

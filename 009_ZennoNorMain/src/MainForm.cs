@@ -719,7 +719,8 @@ namespace ZennoNor.Main
         }
 
         /// <summary>
-        /// The selected item's parameter control, or for a message action the message editor.
+        /// The selected item's parameter control, for a message action the message editor, for a
+        /// mail action its fields.
         /// </summary>
         private void ShowParameters()
         {
@@ -737,6 +738,25 @@ namespace ZennoNor.Main
             }
             else if (message != null)
                 _parameters.Controls.Add(Button("Message...", delegate { EditMessage(message); }));
+            else if (item != null && item.Value is EmailAlertAction)
+                _parameters.Controls.Add(MailFields((EmailAlertAction)item.Value));
+        }
+
+        /// <summary>
+        /// A mail action's recipients, subject and body, which no control of the library edits:
+        /// each box writes into the action as it is typed.
+        /// </summary>
+        private static Control MailFields(EmailAlertAction mail)
+        {
+            TableLayoutPanel fields = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
+            foreach (string property in new[] { "Recipient", "CarbonCopy", "Subject", "Body" })
+            {
+                TextBox box = new TextBox { Name = property, Width = 400 };
+                box.DataBindings.Add("Text", mail, property, false, DataSourceUpdateMode.OnPropertyChanged);
+                fields.Controls.Add(new Label { Text = property, AutoSize = true });
+                fields.Controls.Add(box);
+            }
+            return fields;
         }
 
         private void EditMessage(SendGallalixAction message)
