@@ -26,6 +26,25 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
+        /// Shows the window on its Events and Timers page: click presses a button of the page, combos
+        /// are its source and kind lists.
+        /// </summary>
+        internal static TabPage ShowScriptsPage(MainForm window, out Action<string> click, out ComboBox[] combos)
+        {
+            window.Show();
+            TabPage page = MeltaLiaGatewayTests.All<TabPage>(window).Single(p => p.Text == "Events and Timers");
+            ((TabControl)page.Parent).SelectedTab = page;
+            click = text => MeltaLiaGatewayTests.All<Button>(page).Single(b => b.Text == text).PerformClick();
+            combos = MeltaLiaGatewayTests.All<ComboBox>(page).ToArray();
+            return page;
+        }
+
+        internal static void Choose(ComboBox combo, string text)
+        {
+            combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith(text));
+        }
+
+        /// <summary>
         /// A script made with the page's calls: New, then a time trigger of the clock, a day-of-week
         /// condition of the calendar and Turn On of the lamp, each added from its source; Apply hands
         /// it to the clock, which runs it at the trigger's time. That time is given with its seconds,
@@ -38,21 +57,17 @@ namespace ZennoNor.Tests
             var before = ScriptManager.Instance.GetAllScripts();
             using (var window = new MainForm(f.Core))
             {
-                window.Show();
-                TabPage page = MeltaLiaGatewayTests.All<TabPage>(window).Single(p => p.Text == "Events and Timers");
-                ((TabControl)page.Parent).SelectedTab = page;
-                Action<string> click = text => MeltaLiaGatewayTests.All<Button>(page).Single(b => b.Text == text).PerformClick();
-                ComboBox[] combos = MeltaLiaGatewayTests.All<ComboBox>(page).ToArray();
-                Action<ComboBox, string> choose = (combo, text) =>
-                    combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith(text));
+                Action<string> click;
+                ComboBox[] combos;
+                TabPage page = ShowScriptsPage(window, out click, out combos);
                 click("New");
                 IGallalixDevice lamp = f.Active("88.00.01");
                 ((TabControl)page.Parent).SelectedIndex = 0;
                 ((TabControl)page.Parent).SelectedTab = page;
                 foreach (string[] item in new[] { new[] { "Clock", "Trigger: Time of the Day" }, new[] { "Calendar", "Condition: Day of the week" }, new[] { "88.00.01", "Action: Turn On" } })
                 {
-                    choose(combos[0], item[0]);
-                    choose(combos[1], item[1]);
+                    Choose(combos[0], item[0]);
+                    Choose(combos[1], item[1]);
                     click("Add");
                 }
                 Script script = ScriptManager.Instance.GetAllScripts().Except(before).Single();

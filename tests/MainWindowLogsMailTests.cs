@@ -66,14 +66,12 @@ namespace ZennoNor.Tests
             string subject = "Alert " + Guid.NewGuid().ToString("N");
             using (var window = new MainForm(f.Core))
             {
-                window.Show();
-                TabPage page = MeltaLiaGatewayTests.All<TabPage>(window).Single(p => p.Text == "Events and Timers");
-                ((TabControl)page.Parent).SelectedTab = page;
-                Action<string> click = text => MeltaLiaGatewayTests.All<Button>(page).Single(b => b.Text == text).PerformClick();
-                ComboBox[] combos = MeltaLiaGatewayTests.All<ComboBox>(page).ToArray();
+                Action<string> click;
+                ComboBox[] combos;
+                TabPage page = EventsAndTimersPageTests.ShowScriptsPage(window, out click, out combos);
                 click("New");
-                combos[0].SelectedIndex = combos[0].Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Email");
-                combos[1].SelectedIndex = 0;
+                EventsAndTimersPageTests.Choose(combos[0], "Email");
+                EventsAndTimersPageTests.Choose(combos[1], "Action: Email Alert");
                 click("Add");
                 MeltaLiaTests.Find<TextBox>(page, "Recipient").Text = "owner@home.test";
                 MeltaLiaTests.Find<TextBox>(page, "Subject").Text = subject;
