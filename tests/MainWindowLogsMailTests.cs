@@ -56,6 +56,33 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
+        /// An Email Alert made on the Events and Timers page takes its recipient and subject in the
+        /// page's boxes, and Test sends it.
+        /// </summary>
+        [Fact]
+        public void MailAlertMadeOnThePageArrives()
+        {
+            server.SetAccount(string.Empty, string.Empty);
+            string subject = "Alert " + Guid.NewGuid().ToString("N");
+            using (var window = new MainForm(f.Core))
+            {
+                Action<string> click;
+                ComboBox[] combos;
+                TabPage page = EventsAndTimersPageTests.ShowScriptsPage(window, out click, out combos);
+                click("New");
+                EventsAndTimersPageTests.Choose(combos[0], "Email");
+                EventsAndTimersPageTests.Choose(combos[1], "Action: Email Alert");
+                click("Add");
+                MeltaLiaTests.Find<TextBox>(page, "Recipient").Text = "owner@home.test";
+                MeltaLiaTests.Find<TextBox>(page, "Subject").Text = subject;
+                click("Test");
+                Assert.Matches(@"(?m)^To: owner@home\.test", server.Mail(subject));
+                click("Delete");
+                window.Close();
+            }
+        }
+
+        /// <summary>
         /// A lamp switched at its button shows in the device-activity view, and in the application
         /// log view.
         /// </summary>
