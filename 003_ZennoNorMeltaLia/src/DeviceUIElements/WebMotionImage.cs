@@ -499,8 +499,19 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 // Reset the wait icon timing.
                 waitIconStopwatch.Reset();
 
-                // Asynchronously get the response
-                request.BeginGetResponse(new AsyncCallback(ResponseAsyncCallback), request);
+                // Asynchronously get the response, begun outside the window's synchronization
+                // context: under Mono the request's own work goes on in the context it was begun
+                // in, and once the window has closed a post there ends the program before it saves.
+                SynchronizationContext context = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(null);
+                try
+                {
+                    request.BeginGetResponse(new AsyncCallback(ResponseAsyncCallback), request);
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(context);
+                }
             }
             catch (WebException e)
             {
