@@ -346,9 +346,10 @@ namespace ZennoNor.Main
                 }
             }
             // Under Mono a tab control loses track of its pages when the focus leaves a page that
-            // is being removed: the focus goes to the device list first.
-            if (_deviceTabs.ContainsFocus)
-                _devices.Focus();
+            // is being removed: the focus, or the active control that a closed dialog left in a
+            // page, goes to the device list first.
+            if (_deviceTabs.ContainsFocus || _deviceTabs.Contains(_deviceTabs.GetContainerControl().ActiveControl))
+                _devices.Select();
             foreach (Control kept in new Control[] { _links, _linkEditor })
                 if (kept.Parent != null)
                     kept.Parent.Controls.Remove(kept);
