@@ -23,11 +23,12 @@ namespace ZennoNor.Main
 {
     /// <summary>
     /// The main window: the device list with add-device by address (the kind asked of the device or
-    /// picked from the catalogue) and its menu, and for the selected device the controls its UI
-    /// factory gives (control, direct control, channels, properties) and its links with the
-    /// link editors, for a camera or an iTach its properties page; the scene list with its members
-    /// and response editors; the Events and Timers
-    /// scripts with the parameter control of each trigger, condition and action.
+    /// picked from the catalogue), its menu and the camera and iTach buttons, and for the selected
+    /// device the controls its UI factory gives (control, direct control, channels, properties) and
+    /// its links with the link editors, for a camera or an iTach its properties page; the scene list
+    /// with its members and response editors; the Events and Timers scripts with their items and
+    /// the parameter control of each trigger, condition and action; the live logs, the mail account
+    /// and sending the logs.
     /// </summary>
     public class MainForm : Form
     {
