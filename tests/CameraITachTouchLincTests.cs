@@ -130,8 +130,8 @@ namespace ZennoNor.Tests
         /// <summary>
         /// Job 1: the address the user enters answers with a page, not an image, so the models of
         /// the data folder's Cameras.xml are tried there; the model found (chosen in its dialog)
-        /// gives the image address and the pan/tilt/zoom commands (a camera without a refresh time
-        /// of its own takes a valid one). The image is shown, and the
+        /// gives the image address and the pan/tilt/zoom commands, which the page's boxes show (a
+        /// camera without a refresh time of its own takes a valid one). The image is shown, and the
         /// commands reach the camera, the stop after the model's delay.
         /// </summary>
         [Fact]
@@ -157,6 +157,7 @@ namespace ZennoNor.Tests
                 Assert.Equal(new Size(64, 48), image.Image.Size);
                 Assert.Equal("Network camera", camera.Model);
                 Assert.Equal("http://127.0.0.1:" + port + "/snapshot.jpg", camera.Url);
+                Assert.Equal(new[] { camera.Url, "/ptz?move=left" }, new[] { url.Text, Find<TextBox>(page, "panLeftTextBox").Text });
 
                 image.PanLeft();
                 WaitFor(() => Logged(log, "GET /ptz?move=left "), "pan left");

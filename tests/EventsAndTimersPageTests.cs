@@ -90,5 +90,48 @@ namespace ZennoNor.Tests
                 window.Close();
             }
         }
+
+        /// <summary>
+        /// On the page a script is renamed; the location is given to the settings and the clock,
+        /// so it is light outside where it is noon now, and dark half a world away; the system
+        /// maintenance's action takes its options, which are global settings.
+        /// </summary>
+        [Fact]
+        public void ScriptNameLocationAndMaintenanceOptionsAreSetOnThePage()
+        {
+            ScriptManager scripts = ScriptManager.Instance;
+            using (var window = new MainForm(f.Core))
+            {
+                Action<string> click;
+                ComboBox[] combos;
+                TabPage page = ShowScriptsPage(window, out click, out combos);
+                // The scripts' list, then their items'.
+                ListBox[] lists = MeltaLiaGatewayTests.All<ListBox>(page).OrderBy(l => l.Items.Count == 0).ToArray();
+                click("New");
+                MeltaLiaGatewayTests.All<TextBox>(page).Single(t => t.GetType() == typeof(TextBox)).Text = "Porch at dusk";
+                click("Rename");
+                Assert.Single(scripts.GetAllScripts(), s => s.Name == "Porch at dusk");
+                Assert.Equal("Porch at dusk", lists[0].SelectedItem.ToString());
+                click("Delete");
+
+                decimal noon = Math.Round((decimal)(12 - DateTime.UtcNow.TimeOfDay.TotalHours) * 15, 2);
+                var light = (Condition)scripts.CreateDefaultScriptingItem(ScriptingItemDescriptor.Get("LightOutside"), scripts.Clock);
+                scripts.SetLocationInfo(0, noon > 0 ? noon - 180 : noon + 180);
+                NumericUpDown[] location = MeltaLiaGatewayTests.All<NumericUpDown>(page).ToArray();
+                location[0].Value = 0;
+                location[1].Value = noon;
+                click("Set location");
+                Assert.True(scripts.Clock.EvaluateCondition(light));
+                Assert.Equal(noon, SLSettings.GetNodeAt("location", true).GetValue<decimal>("longitude", 0m));
+
+                lists[0].SelectedIndex = lists[0].FindStringExact("System Maintenance");
+                lists[1].SelectedIndex = lists[1].FindStringExact("System Maintenance");
+                MeltaLiaTests.Find<CheckBox>(page, "CreateChangeReport").Checked = true;
+                MeltaLiaTests.Find<TextBox>(page, "ChangeReportEmails").Text = "owner@home.test";
+                Assert.Equal(new object[] { true, "owner@home.test" }, new object[] { GlobalSettings.Instance.CreateChangeReport, GlobalSettings.Instance.ChangeReportEmails });
+                MeltaLiaTests.Find<CheckBox>(page, "CreateChangeReport").Checked = false;
+                window.Close();
+            }
+        }
     }
 }

@@ -273,6 +273,29 @@ namespace ZennoNor.Tests
             }
         }
 
+        /// <summary>
+        /// A device renamed on its Properties page, and a group given a name (as a TouchLinc's room
+        /// names its group), show their names in the device list at once.
+        /// </summary>
+        [Fact]
+        public void Job11_NamesChangedShowInTheListAtOnce()
+        {
+            IGallalixDevice lamp = f.Active("88.00.01");
+            IGallalixChannel buttonD = f.Active("85.00.02").GetChannels().Single(c => c.Name == "Button D");
+            using (MainForm window = Window(lamp))
+            {
+                RadGridView view = MeltaLiaTests.Find<RadGridView>(Find<DeviceGrid>(window), "rgvDeviceList2");
+                TextBox name = MeltaLiaTests.Find<TextBox>(Page<DevicePropertiesControl>(window, "Properties"), "_txtDeviceName");
+                name.Text = "Porch lamp";
+                buttonD.UserName = "Kitchen (room)";
+                MeltaLiaGatewayTests.Wait();
+                Assert.Contains("Porch lamp", view.Rows.Select(r => (string)r.Cells["Name"].Value));
+                Assert.Contains("Kitchen (room)", view.MasterTemplate.Templates[0].Rows.Select(r => ((DL_DeviceGroupInfo)r.DataBoundItem).NameInDeviceList));
+                name.Text = buttonD.UserName = string.Empty;
+                window.Close();
+            }
+        }
+
         [Fact]
         public void Job10_ThermostatPageClaimsNoFailureBeforeItsStatusWasRead()
         {

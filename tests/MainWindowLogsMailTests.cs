@@ -8,7 +8,6 @@ using ZennoNor.Gallalix;
 using ZennoNor.Gallalix.Scripting;
 using ZennoNor.Logging;
 using ZennoNor.Main;
-using ZennoNor.Settings;
 
 namespace ZennoNor.Tests
 {
@@ -29,8 +28,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// The account set in the dialog is the one the program sends with, to the alert recipients
-        /// set there.
+        /// The account set in the dialog is the one the program sends with.
         /// </summary>
         [Fact]
         public void MailAccountDialogSetsTheAccountTheProgramSendsWith()
@@ -45,11 +43,10 @@ namespace ZennoNor.Tests
                 MeltaLiaTests.Find<TextBox>(dialog, "Password").Text = "secret";
                 MeltaLiaTests.Find<TextBox>(dialog, "Sender name").Text = "Home";
                 MeltaLiaTests.Find<TextBox>(dialog, "Sender address").Text = "home@house.test";
-                MeltaLiaTests.Find<TextBox>(dialog, "Alert recipients").Text = "owner@home.test";
                 ((Button)dialog.AcceptButton).PerformClick();
             }
             string subject = "Alert " + Guid.NewGuid().ToString("N");
-            Assert.True(EmailAccountManager.Instance.SendMail(GlobalSettings.Instance.ErrorAlertEmail.Receipients, string.Empty, subject, "The door is open.", null));
+            Assert.True(EmailAccountManager.Instance.SendMail("owner@home.test", string.Empty, subject, "The door is open.", null));
             string mail = server.Mail(subject);
             Assert.Matches(@"(?m)^From: ""Home"" <home@house\.test>", mail);
             Assert.Matches(@"(?m)^To: owner@home\.test", mail);

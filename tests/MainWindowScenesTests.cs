@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -34,9 +35,10 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Two devices checked in the page's device list and added join a new scene as controller
-        /// and responder, and the page writes the scene's links into both devices; removing the
-        /// scene takes them out again.
+        /// Two devices checked in the page's device list and added join a new scene, named in the
+        /// page's box, as controller and responder, and the page writes the scene's links into both
+        /// devices; the scene takes a new name, a paste with nothing copied does nothing, and
+        /// removing the scene takes the links out again.
         /// </summary>
         [Fact]
         public void TheSceneReachesItsDevicesAndLeavesThemWhenRemoved()
@@ -50,7 +52,10 @@ namespace ZennoNor.Tests
                 SceneList scenes = MeltaLiaGatewayTests.All<Control>(window).OfType<SceneList>().Single();
                 ListView devices = MeltaLiaTests.Find<ListView>(MeltaLiaGatewayTests.All<Control>(window).OfType<DeviceSelectionList>().Single(), "_list");
                 Button add = MeltaLiaGatewayTests.All<Control>(window).OfType<Button>().Single(b => b.Text == "Add to scene");
-                scenes.CreateNewScene("Porch 17");
+                Action<string> click = text => MeltaLiaGatewayTests.All<Button>(scenes.Parent).Single(b => b.Text == text).PerformClick();
+                TextBox name = MeltaLiaGatewayTests.All<TextBox>(scenes.Parent).Single();
+                name.Text = "Porch 17";
+                click("New");
                 foreach (IGallalixDevice device in new[] { lamp, button })
                 {
                     devices.Items.Cast<ListViewItem>().Single(i => i.Tag == device).Checked = true;
@@ -60,7 +65,13 @@ namespace ZennoNor.Tests
                 Assert.Equal(new[] { "controller", "responder" }, Links(lamp, button));
                 Assert.Equal(new[] { "controller", "responder" }, Links(button, lamp));
 
-                MeltaLiaGatewayTests.All<Control>(scenes.Parent).OfType<Button>().Single(b => b.Text == "Remove").PerformClick();
+                name.Text = "Porch 18";
+                click("Rename");
+                Assert.Equal("Porch 18", scenes.SelectedScene.Name);
+                Clipboard.Clear();
+                click("Paste");
+                Assert.Single(SceneManager.Instance.GetAllScenes(), s => s.Name.StartsWith("Porch"));
+                click("Remove");
                 f.WaitForTasks();
                 Assert.Empty(Links(lamp, button));
                 Assert.Empty(Links(button, lamp));

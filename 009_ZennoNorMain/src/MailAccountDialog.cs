@@ -2,14 +2,12 @@ using System;
 using System.Windows.Forms;
 
 using ZennoNor.Gallalix.Scripting;
-using ZennoNor.Settings;
 
 namespace ZennoNor.Main
 {
     /// <summary>
     /// The mail account that alerts, change reports and the log collector send with: OK saves it
-    /// through the account manager (the global settings and hled.bin in the data folder), with the
-    /// recipients of the error alerts in the global settings.
+    /// through the account manager (the global settings and hled.bin in the data folder).
     /// </summary>
     public class MailAccountDialog : Form
     {
@@ -20,7 +18,6 @@ namespace ZennoNor.Main
         private readonly TextBox _password = new TextBox { UseSystemPasswordChar = true };
         private readonly TextBox _senderName = new TextBox();
         private readonly TextBox _senderAddress = new TextBox();
-        private readonly TextBox _recipients = new TextBox();
 
         public MailAccountDialog()
         {
@@ -39,7 +36,6 @@ namespace ZennoNor.Main
             Field(fields, "Password", _password);
             Field(fields, "Sender name", _senderName);
             Field(fields, "Sender address", _senderAddress);
-            Field(fields, "Alert recipients", _recipients);
 
             Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             ok.Click += Ok_Click;
@@ -61,7 +57,6 @@ namespace ZennoNor.Main
             _password.Text = account.Password.Length > 0 ? account.DecryptPassword(account.Password) : string.Empty;
             _senderName.Text = account.DisplayName;
             _senderAddress.Text = account.Email;
-            _recipients.Text = GlobalSettings.Instance.ErrorAlertEmail.Receipients;
         }
 
         private static void Field(TableLayoutPanel fields, string caption, Control box)
@@ -87,7 +82,6 @@ namespace ZennoNor.Main
             account.DisplayName = _senderName.Text.Trim();
             account.Email = _senderAddress.Text.Trim();
             account.SaveToFile();
-            GlobalSettings.Instance.ErrorAlertEmail.Receipients = _recipients.Text.Trim();
         }
     }
 }

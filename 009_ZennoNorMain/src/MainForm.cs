@@ -45,6 +45,7 @@ namespace ZennoNor.Main
         private readonly SceneList _scenes = new SceneList { Dock = DockStyle.Fill };
         private readonly SceneMembersGrid _members = new SceneMembersGrid { Dock = DockStyle.Fill };
         private readonly DeviceSelectionList _sceneDevices = new DeviceSelectionList { MultiSelect = false };
+        private readonly TextBox _sceneName = new TextBox { Width = 140 };
         private Scene _shownScene;
 
         private readonly ListBox _scripts = new ListBox { Dock = DockStyle.Fill };
@@ -54,6 +55,9 @@ namespace ZennoNor.Main
         private readonly CheckBox _enabled = new CheckBox { Text = "Enabled", AutoSize = true };
         private readonly ComboBox _sources = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 220 };
         private readonly ComboBox _kinds = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 240 };
+        private readonly TextBox _scriptName = new TextBox { Width = 160 };
+        private readonly NumericUpDown _latitude = new NumericUpDown { Minimum = -90, Maximum = 90, DecimalPlaces = 4, Width = 80 };
+        private readonly NumericUpDown _longitude = new NumericUpDown { Minimum = -180, Maximum = 180, DecimalPlaces = 4, Width = 80 };
 
         /// <summary>
         /// The parameter control of each trigger, condition and action type that has one.
@@ -194,7 +198,8 @@ namespace ZennoNor.Main
         /// <summary>
         /// Brings the rows in line with the devices listed: the core's active devices and the
         /// devices on the IP network (the cameras and the iTachs). A device gone loses its row and a
-        /// new one gets one; the other rows stay as they are, expanded or selected.
+        /// new one gets one; the other rows stay as they are, expanded or selected. Each row
+        /// follows its device's names.
         /// </summary>
         private void UpdateDeviceRows()
         {
@@ -203,16 +208,71 @@ namespace ZennoNor.Main
                 devices = _core.ActiveDevices.Values.Cast<IDevice>().ToList();
             devices.AddRange(GenericDeviceManager.Cameras.Cast<IDevice>().Concat(GenericDeviceManager.ITachs));
             foreach (DL_DeviceInfo row in _deviceRows.Where(r => !devices.Contains(r.Tag)).ToList())
+            {
+                FollowNames(row.Tag, false);
                 _deviceRows.Remove(row);
+            }
             foreach (IDevice device in devices.Where(d => !_deviceRows.Any(r => r.Tag == d)).ToList())
             {
                 IGallalixDevice gallalix = device as IGallalixDevice;
                 DL_DeviceInfo row = gallalix == null ? new DL_DeviceInfo(MeltaLiaManager.Instance[device].GetDeviceIcon(32), device)
                     : new DL_DeviceInfo(MeltaLiaManager.Instance[device].GetDeviceIcon(32), gallalix);
-                row.Groups = new BindingList<DL_DeviceGroupInfo>(gallalix == null ? new List<DL_DeviceGroupInfo>()
-                    : gallalix.GetChannels().Select(c => new DL_DeviceGroupInfo(c)).ToList());
+                row.Groups = GroupRows(device);
                 _deviceRows.Add(row);
+                FollowNames(device, true);
             }
+        }
+
+        private static BindingList<DL_DeviceGroupInfo> GroupRows(IDevice device)
+        {
+            IGallalixDevice gallalix = device as IGallalixDevice;
+            return new BindingList<DL_DeviceGroupInfo>(gallalix == null ? new List<DL_DeviceGroupInfo>()
+                : gallalix.GetChannels().Select(c => new DL_DeviceGroupInfo(c)).ToList());
+        }
+
+        /// <summary>
+        /// A device's row is told of a new name of the device, its room or one of its groups (a
+        /// TouchLinc's room), and until the row goes; the device tells it on the core's thread.
+        /// </summary>
+        private void FollowNames(IDevice device, bool follow)
+        {
+            IGallalixDevice gallalix = device as IGallalixDevice;
+            if (follow)
+            {
+                device.DisplayNameChanged += Device_NamesChanged;
+                device.RoomChanged += Device_NamesChanged;
+                if (gallalix != null)
+                    gallalix.GroupNameChanged += Device_NamesChanged;
+            }
+            else
+            {
+                device.DisplayNameChanged -= Device_NamesChanged;
+                device.RoomChanged -= Device_NamesChanged;
+                if (gallalix != null)
+                    gallalix.GroupNameChanged -= Device_NamesChanged;
+            }
+        }
+
+        private void Device_NamesChanged(object sender, EventArgs e)
+        {
+            // A group's new name comes from the group, the others from the device.
+            IDevice device = sender as IDevice ?? ((IGallalixChannel)sender).Device;
+            if (IsHandleCreated)
+                BeginInvoke(new MethodInvoker(delegate { UpdateDeviceNames(device); }));
+        }
+
+        /// <summary>
+        /// The row shows the device's names anew, in its place, and its group rows are made anew.
+        /// </summary>
+        private void UpdateDeviceNames(IDevice device)
+        {
+            DL_DeviceInfo row = _deviceRows.FirstOrDefault(r => r.Tag == device);
+            if (row == null)
+                return;
+            row.Name = device.DisplayName;
+            row.Room = device.Room;
+            row.Groups = GroupRows(device);
+            _deviceRows.ResetItem(_deviceRows.IndexOf(row));
         }
 
         private void Core_ActiveDeviceListChanged(object sender, ActiveDeviceListChangedEventArgs e)
@@ -315,6 +375,7 @@ namespace ZennoNor.Main
             }
 
             _links.Items.Clear();
+            _linkEditor.Controls.Clear();
             foreach (GallalixLink link in _core.GetLinksForDevice(device))
                 _links.Items.Add(LinkItem(link));
             Panel links = new Panel();
@@ -372,9 +433,10 @@ namespace ZennoNor.Main
             if (link != null && LinkEditors.TryGetValue(link.Responder.Device is ITempLinc ? typeof(ITempLinc) : link.GetType(), out create))
             {
                 LinkEditControl editor = create();
-                editor.SetLink(link);
                 editor.Dock = DockStyle.Fill;
+                // Added first: a ramp rate list is filled once its handle is made.
                 _linkEditor.Controls.Add(editor);
+                editor.SetLink(link);
             }
         }
 
@@ -421,8 +483,9 @@ namespace ZennoNor.Main
         #region Scenes
         private Control ScenesPage()
         {
-            Control scenes = WithButtons(_scenes,
-                Button("New", delegate { _scenes.CreateNewScene(null); }),
+            Control scenes = WithButtons(_scenes, _sceneName,
+                Button("New", delegate { _scenes.CreateNewScene(_sceneName.Text.Trim()); }),
+                Button("Rename", RenameScene_Click),
                 Button("Remove", delegate { _scenes.RemoveSelectedScenes(); }),
                 Button("Copy", delegate { _scenes.CopySelectedSceneToClipboard(); }),
                 Button("Paste", Paste_Click));
@@ -544,8 +607,23 @@ namespace ZennoNor.Main
             SaveScene(scene);
         }
 
+        /// <summary>
+        /// The selected scene takes the name in the box, which is written as a member change is.
+        /// </summary>
+        private void RenameScene_Click(object sender, EventArgs e)
+        {
+            Scene scene = _scenes.SelectedScene;
+            if (scene == null)
+                return;
+            scene.Name = _sceneName.Text.Trim();
+            SaveScene(scene);
+        }
+
         private void Paste_Click(object sender, EventArgs e)
         {
+            // Under Mono an empty clipboard gives no data object, where .NET gives an empty one.
+            if (Clipboard.GetDataObject() == null)
+                return;
             _scenes.PasteSceneFromClipboard();
             if (_scenes.SelectedScene != null)
                 SaveScene(_scenes.SelectedScene);
@@ -586,9 +664,10 @@ namespace ZennoNor.Main
 
         #region Events and Timers
         /// <summary>
-        /// The scripts with New, Delete, Test and Enabled; the items of the selected script, with a
-        /// source node and one of the kinds it supports to add an item, Remove and Apply; under them
-        /// the parameter control of the selected item.
+        /// The scripts with New, Delete, Test and Enabled, Rename and the location of the sunrise
+        /// and sunset triggers; the items of the selected script, with a source node and one of the
+        /// kinds it supports to add an item, Remove and Apply; under them the parameter control of
+        /// the selected item.
         /// </summary>
         private Control ScriptsPage()
         {
@@ -601,11 +680,15 @@ namespace ZennoNor.Main
                 if (SelectedScript != null)
                     SelectedScript.Enabled = _enabled.Checked;
             };
-            Control scripts = WithButtons(_scripts,
+            ISettingNode location = SLSettings.GetNodeAt("location", true);
+            _latitude.Value = location.GetValue<decimal>("latitude", 0m);
+            _longitude.Value = location.GetValue<decimal>("longitude", 0m);
+            Control scripts = WithButtons(WithButtons(WithButtons(_scripts,
                 Button("New", NewScript_Click),
                 Button("Delete", DeleteScript_Click),
                 Button("Test", delegate { if (SelectedScript != null) SelectedScript.Test(); }),
-                _enabled);
+                _enabled), _scriptName, Button("Rename", RenameScript_Click)),
+                new Label { Text = "Latitude, longitude", AutoSize = true }, _latitude, _longitude, Button("Set location", SetLocation_Click));
             Panel items = new Panel();
             items.Controls.Add(WithButtons(_items, _sources, _kinds,
                 Button("Add", AddItem_Click), Button("Remove", RemoveItem_Click), Button("Apply", ApplyParameters_Click)));
@@ -635,6 +718,31 @@ namespace ZennoNor.Main
             ScriptManager.Instance.AddScript(script);
             _scripts.Items.Add(new Item<Script>(script, script.Name));
             _scripts.SelectedIndex = _scripts.Items.Count - 1;
+        }
+
+        /// <summary>
+        /// The selected script takes the name in the box; it is saved with the scripts.
+        /// </summary>
+        private void RenameScript_Click(object sender, EventArgs e)
+        {
+            Script script = SelectedScript;
+            string name = _scriptName.Text.Trim();
+            if (script == null || name.Length == 0)
+                return;
+            script.Name = name;
+            _scripts.Items[_scripts.SelectedIndex] = new Item<Script>(script, script.Name);
+        }
+
+        /// <summary>
+        /// The location goes to the settings' "location" node, which the start reads, and to the
+        /// clock, which schedules the sunrise and sunset triggers anew.
+        /// </summary>
+        private void SetLocation_Click(object sender, EventArgs e)
+        {
+            ISettingNode location = SLSettings.GetNodeAt("location", true);
+            location.SetValue("latitude", _latitude.Value);
+            location.SetValue("longitude", _longitude.Value);
+            ScriptManager.Instance.SetLocationInfo(_latitude.Value, _longitude.Value);
         }
 
         private void DeleteScript_Click(object sender, EventArgs e)
@@ -741,20 +849,24 @@ namespace ZennoNor.Main
             else if (message != null)
                 _parameters.Controls.Add(Button("Message...", delegate { EditMessage(message); }));
             else if (item != null && item.Value is EmailAlertAction)
-                _parameters.Controls.Add(MailFields((EmailAlertAction)item.Value));
+                _parameters.Controls.Add(Fields(item.Value, "Recipient", "CarbonCopy", "Subject", "Body"));
+            else if (item != null && item.Value.Descriptor == ScriptingItemDescriptor.Get("SystemMaintenance"))
+                _parameters.Controls.Add(Fields(GlobalSettings.Instance, "FullSync", "CreateChangeReport", "ChangeReportEmails"));
         }
 
         /// <summary>
-        /// A mail action's recipients, subject and body, which no control of the library edits:
-        /// each box writes into the action as it is typed.
+        /// Fields that no control of the library edits: a mail action's recipients, subject and
+        /// body; the system maintenance's options, which are global settings. Each box writes into
+        /// its property as it is typed or ticked.
         /// </summary>
-        private static Control MailFields(EmailAlertAction mail)
+        private static Control Fields(object source, params string[] properties)
         {
             TableLayoutPanel fields = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2 };
-            foreach (string property in new[] { "Recipient", "CarbonCopy", "Subject", "Body" })
+            foreach (string property in properties)
             {
-                TextBox box = new TextBox { Name = property, Width = 400 };
-                box.DataBindings.Add("Text", mail, property, false, DataSourceUpdateMode.OnPropertyChanged);
+                bool flag = TypeDescriptor.GetProperties(source)[property].PropertyType == typeof(bool);
+                Control box = flag ? (Control)new CheckBox { Name = property } : new TextBox { Name = property, Width = 400 };
+                box.DataBindings.Add(flag ? "Checked" : "Text", source, property, false, DataSourceUpdateMode.OnPropertyChanged);
                 fields.Controls.Add(new Label { Text = property, AutoSize = true });
                 fields.Controls.Add(box);
             }
@@ -866,6 +978,8 @@ namespace ZennoNor.Main
         {
             SaveCameras();
             _core.ActiveDeviceListChanged -= Core_ActiveDeviceListChanged;
+            foreach (DL_DeviceInfo row in _deviceRows)
+                FollowNames(row.Tag, false);
             ReleaseDevice();
             base.OnFormClosed(e);
         }

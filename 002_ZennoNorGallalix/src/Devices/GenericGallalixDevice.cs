@@ -18,14 +18,16 @@ namespace ZennoNor.Gallalix.Devices
 
         #region Device abstract methods
         /// <summary>
-        /// Builds one switched-lighting channel, numbered 1. Its scripted TurnOn, TurnOff and Beep
-        /// actions and its on-level condition map to this device's handlers.
+        /// Builds one lighting channel, numbered 1: dimmable for a dimmer of the catalogue (category
+        /// 01), so its links carry an on-level and ramp rate, else switched. Its scripted TurnOn,
+        /// TurnOff and Beep actions and its on-level condition map to this device's handlers.
         /// </summary>
         protected override void CreateChannels(byte subcat)
         {
             List<IGallalixChannel> gallalixChannelList = new List<IGallalixChannel>();
 
-            Channels.SwitchedLightingChannel ch = new ZennoNor.Gallalix.Channels.SwitchedLightingChannel(this, 1);
+            Channels.Channel ch = _deviceTypeRecord.Category == GallalixCategory.DIMMABLE_CONTROLLER ? new Channels.DimmableLightingChannel(this, 1)
+                : (Channels.Channel)new ZennoNor.Gallalix.Channels.SwitchedLightingChannel(this, 1);
             ch.SetEventHandlerList(EventHandlers);
             ZennoNor.Gallalix.Scripting.ScriptingSourceID ch1id = ZennoNor.Gallalix.Scripting.ScriptingSourceID.GetID(ch);
             ch.AddActionDescriptor(Scripting.ScriptingItemDescriptor.Get("TurnOn"), new ActionHandler(TurnOn));

@@ -252,6 +252,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
 
             webMotionImage.ShowStatusInfo = true;
+            // Mono's bindings follow a "<property>Changed" event only, not PropertyChanged, so the
+            // boxes read the camera's found settings here (or a box would write its old text back).
+            foreach (Control control in settingsGroupBox.Controls)
+                foreach (Binding binding in control.DataBindings)
+                    binding.ReadValue();
 
             if (!cameraFound)
             {

@@ -547,7 +547,7 @@ namespace ZennoNor.Settings
         }
 
         /// <summary>
-        /// Gets a value indicating whether [full sync].
+        /// Gets or sets a value indicating whether [full sync].
         /// </summary>
         /// <value><c>true</c> if [full sync]; otherwise, <c>false</c>.</value>
         public bool FullSync
@@ -556,10 +556,15 @@ namespace ZennoNor.Settings
             {
                 return this._fullSync;
             }
+
+            set
+            {
+                this._fullSync = value;
+            }
         }
 
         /// <summary>
-        /// Gets a value indicating whether [create change report].
+        /// Gets or sets a value indicating whether [create change report].
         /// </summary>
         /// <value><c>true</c> if [create change report]; otherwise, <c>false</c>.</value>
         public bool CreateChangeReport
@@ -568,10 +573,15 @@ namespace ZennoNor.Settings
             {
                 return this._createChangeReport;
             }
+
+            set
+            {
+                this._createChangeReport = value;
+            }
         }
 
         /// <summary>
-        /// Gets the change report emails.
+        /// Gets or sets the change report emails.
         /// </summary>
         /// <value>The change report emails.</value>
         public string ChangeReportEmails
@@ -579,6 +589,11 @@ namespace ZennoNor.Settings
             get
             {
                 return this._changeReportEmails;
+            }
+
+            set
+            {
+                this._changeReportEmails = value;
             }
         }
 
