@@ -93,8 +93,8 @@ namespace ZennoNor.Tests
 
         /// <summary>
         /// On the page a script is renamed; the location is given to the settings and the clock,
-        /// so it is light outside where it is noon now, and dark half a world away; the system
-        /// maintenance's action takes its options, which are global settings.
+        /// which was half a world away before, so it is light outside where it is noon now; the
+        /// system maintenance's action takes its options, which are global settings.
         /// </summary>
         [Fact]
         public void ScriptNameLocationAndMaintenanceOptionsAreSetOnThePage()
