@@ -63,7 +63,8 @@ namespace ZennoNor.Gallalix
       /// </summary>
       protected Exception _error = null;
       /// <summary>
-      /// Set only by CheckCancel. Cancel itself only changes the status.
+      /// Set by CheckCancel and cleared when the status is reset to Queued. Cancel itself only
+      /// changes the status.
       /// </summary>
       private bool _canceled = false;
       private bool _pauseRequested = false;
@@ -252,6 +253,7 @@ namespace ZennoNor.Gallalix
                if (value == BackgroundTaskStatus.Queued)
                {//can only reset to queued
                   _status = value;
+                  _canceled = false;
                }
             }
          }
