@@ -18,12 +18,13 @@ namespace ZennoNor.Gallalix {
         public CachedValue(T invalidValue) {
             // Once a non-default invalid value is set for T, a different one throws; repeating the
             // same value, or replacing default(T), is allowed.
-            if (!_invalidValue.Equals(invalidValue)) {
-                if (!_invalidValue.Equals(default(T))) {
+            if (!Equals(_invalidValue, invalidValue)) {
+                if (!Equals(_invalidValue, default(T))) {
                     throw new ArgumentException("You can not change the invalid value of a CachedValue");
                 }
             }
             _invalidValue = invalidValue;
+            _deviceValue = _invalidValue;
         }
 
         private CachedValue(T deviceValue, DateTime deviceUpdate) {
@@ -45,9 +46,7 @@ namespace ZennoNor.Gallalix {
 
         public bool IsValid {
             get {
-                // Equals is called on the current value, so a reference-type T holding null throws
-                // here.
-                return !CurrentValue.Equals(InvalidValue);
+                return !Equals(CurrentValue, InvalidValue);
             }
         }
 
@@ -69,7 +68,7 @@ namespace ZennoNor.Gallalix {
         public virtual bool Save(ISettingNode settingsNode) {
             // An invalid value is never saved, and an existing "device" child is removed so a
             // later read yields the invalid value again.
-            if (!_deviceValue.Equals(_invalidValue)) {
+            if (!Equals(_deviceValue, _invalidValue)) {
                 ISettingNode node = settingsNode.GetFirstChild("device", true);
                 node.SetValue("value", _deviceValue);
                 node.SetValue("lastUpdate", _lastDeviceUpdate);
