@@ -135,7 +135,7 @@ namespace ZennoNor.Gallalix.Channels
     }
 
     /// <summary>
-    /// Matches by controller and group only. It deletes the first record not already pending delete
+    /// Matches by controller, group and channel. It deletes the first record not already pending delete
     /// and returns false when none matches.
     /// </summary>
     bool IGallalixResponderChannel.DeleteLink(ResponderLink link)
@@ -147,6 +147,7 @@ namespace ZennoNor.Gallalix.Channels
         GallalixDatabaseRecord record = drec.Record;
         if (record.DeviceID == link.Controller &&
             record.Group == link.Group &&
+            record.Data3 == (Byte)_channelID &&
             drec.LinkStatus != LinkStatus.PendingDelete)
         {
           return _device.DatabaseManager.DeleteRecord(record);
