@@ -250,6 +250,7 @@ namespace ZennoNor.Gallalix.Channels
             drec.LinkStatus != LinkStatus.PendingDelete)
         {
           _device.DatabaseManager.DeleteRecord(record);
+          retVal = true;
         }
       }
       return retVal;
