@@ -251,7 +251,7 @@ namespace ZennoNor.Gallalix.Core
                 }
             }
 
-            return retVal;
+            return deviceFound;
         }
 
         private bool PingDevice()
