@@ -133,7 +133,7 @@ namespace ZennoNor.Gallalix.Core
         }
 
         /// <summary>
-        /// The lock covers only fetching the live key collection, not iterating it afterwards.
+        /// Returns the keys of a copy taken under the lock, so iterating them afterwards is safe.
         /// </summary>
         public Dictionary<GallalixAddress, IGallalixNotifyList>.KeyCollection Keys
         {
@@ -141,7 +141,7 @@ namespace ZennoNor.Gallalix.Core
             {
                 lock (this._list)
                 {
-                    return this._list.Keys;
+                    return new Dictionary<GallalixAddress, IGallalixNotifyList>(this._list).Keys;
                 }
             }
         }
@@ -161,16 +161,19 @@ namespace ZennoNor.Gallalix.Core
         }
 
         /// <summary>
-        /// Enumerates the dictionary without taking the lock.
+        /// Enumerates a copy of the dictionary taken under the lock.
         /// </summary>
         public IEnumerator<KeyValuePair<GallalixAddress, IGallalixNotifyList>> GetEnumerator()
         {
-            return this._list.GetEnumerator();
+            lock (this._list)
+            {
+                return new List<KeyValuePair<GallalixAddress, IGallalixNotifyList>>(this._list).GetEnumerator();
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return this._list.GetEnumerator();
+            return this.GetEnumerator();
         }
     }
 }
