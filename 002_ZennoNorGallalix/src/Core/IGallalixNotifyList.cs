@@ -9,29 +9,33 @@ namespace ZennoNor.Gallalix.Core
     {
 
         /// <summary>
-        /// Holds the list lock while forwarding, the same lock GallalixDeviceSinkList takes in Add
-        /// and Remove, so the list cannot change mid-loop. A sink that throws stops delivery to the
-        /// rest.
+        /// Copies the list under the list lock, the same lock GallalixDeviceSinkList takes in Add
+        /// and Remove, then forwards outside the lock, so changes apply from the next message.
+        /// A sink that throws stops delivery to the rest.
         /// </summary>
         void IGallalixNotify.OnGallalixMessage(GallalixMessage message)
         {
+            IGallalixNotify[] devices;
             lock (this)
             {
-                foreach (IGallalixNotify device in this)
-                {
-                    device.OnGallalixMessage(message);
-                }
+                devices = ToArray();
+            }
+            foreach (IGallalixNotify device in devices)
+            {
+                device.OnGallalixMessage(message);
             }
         }
 
         void IGallalixNotify.OnGallalixExtendedMessage(GallalixExtendedMessage message)
         {
+            IGallalixNotify[] devices;
             lock (this)
             {
-                foreach (IGallalixNotify device in this)
-                {
-                    device.OnGallalixExtendedMessage(message);
-                }
+                devices = ToArray();
+            }
+            foreach (IGallalixNotify device in devices)
+            {
+                device.OnGallalixExtendedMessage(message);
             }
         }
     }
