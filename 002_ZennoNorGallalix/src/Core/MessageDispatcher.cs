@@ -158,7 +158,7 @@ namespace ZennoNor.Gallalix.Core
 		/// </summary>
 		private void PrivateDispose(bool disposing)
 		{
-            if (disposing)
+            if (disposing && _gateway != null)
 			{
 				// unattach from events
 				DetachGateway();
@@ -809,6 +809,8 @@ namespace ZennoNor.Gallalix.Core
                             readResult = this.ReadByte(deviceAddress, memoryAddress);
                             if (readResult.Success && readResult.Value == value)
                                 retVal = new WriteByteResult(readResult.Result);
+                            else
+                                retVal = new WriteByteResult(GatewayCommandResult.Failed);
                         }
                         else
                         {
@@ -859,7 +861,7 @@ namespace ZennoNor.Gallalix.Core
                         IGallalixCore c = GallalixCore.IGallalixCore;
                         IGallalixDevice device = c.GetActiveDevice(deviceAddress);
                         int hopCount = device.HopDistance;
-                        GallalixMessageFlags flags = new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.DirectMessage, true, hopCount, hopCount);
+                        GallalixMessageFlags flags = new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.DirectMessage, false, hopCount, hopCount);
 
                         // write byte
                         GallalixMessage message = new GallalixMessage(deviceAddress, deviceAddress, flags, 0x29, value);
@@ -872,6 +874,8 @@ namespace ZennoNor.Gallalix.Core
                                 readResult = this.ReadByte(deviceAddress, memoryAddress);
                                 if (readResult.Success && readResult.Value == value)
                                     retVal = new WriteByteResult(readResult.Result);
+                                else
+                                    retVal = new WriteByteResult(GatewayCommandResult.Failed);
                             }
                             else
                             {
