@@ -365,6 +365,7 @@ namespace ZennoNor.Gallalix.Database
                                 // An exception on one record is logged and the loop moves on, so
                                 // the remaining pending records are still tried.
                                 log.ErrorFormat("Exception with read, write, verify. Record[{0}] to {1}. Exception: {2}", i, this._address, ex.ToString());
+                                failed = true;
                             }
                         }
                     }
@@ -1334,7 +1335,10 @@ namespace ZennoNor.Gallalix.Database
                 // for writing.
                 for (int i = 0; i < this._database.RecordCount; i++)
                 {
-                    this._database[i].SetCurrentAsPending();
+                    if (this._database[i] != null)
+                    {
+                        this._database[i].SetCurrentAsPending();
+                    }
                 }
             }
 
