@@ -209,7 +209,7 @@ namespace ZennoNor.Gallalix.Database
 
                 // 2. Complete dump of the records marked at the high water mark
                 //
-                if (endOfDB || i < _maxAttempt)
+                if (endOfDB || i >= _maxAttempt)
                 {
                     int j = 0;
                     dumpPass = true;
