@@ -457,11 +457,10 @@ namespace ZennoNor.Gallalix.Database
                 GallalixDatabaseRecordSet[] records = _database.Records;
                 foreach (GallalixDatabaseRecordSet recSet in records)
                 {
-                    // Stops at the first empty slot instead of skipping it, so records after a gap
-                    // are not listed here. The other listings skip empty slots.
+                    // Empty slots are skipped, as in the other listings.
                     if (recSet == null)
                     {
-                        break;
+                        continue;
                     }
                     else
                     {
@@ -1284,8 +1283,8 @@ namespace ZennoNor.Gallalix.Database
                 return true;
             }
 
-            // Every path returns true, so this never reports the database as unchanged.
-            return true;
+            // The counters match, so the database has not changed since the last read.
+            return false;
         }
 
         /// <summary>
