@@ -51,9 +51,7 @@ namespace ZennoNor.Gallalix.Database
 
         protected override bool SyncDatabaseFromDevice(bool forceRead, bool write)
         {
-            // Syncing writes instead of reading; forceRead is ignored and the base save skips the
-            // reload below.
-            return base.SaveDatabaseToDevice(write);
+            return base.SyncDatabaseFromDevice(forceRead, write);
         }
 
         protected override bool SaveDatabaseToDevice(bool forceSave)
