@@ -51,10 +51,10 @@ namespace ZennoNor.Gallalix.Devices
 			if (fileNames.Length <= 0)
 				return false;
 
-			// Only device records are cleared here. Gateway records are never cleared, so loading
-			// settings again appends duplicate gateways, and lookups return the first match, which
-			// is the older one.
+			// Device and gateway records are both cleared here, so loading settings again
+			// replaces the earlier records.
 			_deviceRecords.Clear();
+			_gateways.Clear();
 			bool fullyLoaded = true;
 			// Every file is attempted even after one fails, and the result is false if any file
 			// was missing. A file that exists but holds malformed XML throws instead of returning
