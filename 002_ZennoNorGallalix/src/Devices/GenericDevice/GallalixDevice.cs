@@ -589,6 +589,7 @@ namespace ZennoNor.Gallalix.Devices.GenericDevice
         private void CreateDefaultDatabaseManager()
         {
             _dbManager = new Database.GallalixDatabaseManager01(_database, _address, _gallalix, new GallalixMemoryAddress(0x0F, 0xF8));
+            _dbManager.DatabaseChanged += _database_DatabaseChanged;
         }
 
         protected virtual IGallalixDatabaseManager DatabaseManager
@@ -1413,7 +1414,7 @@ namespace ZennoNor.Gallalix.Devices.GenericDevice
         public void SyncProperties(bool readFromDevice, bool writePendingChanges, TaskPriority priority,
             bool silentMode, bool houseSync)
         {
-            if (!_isActive && _propertiesSyncTask != null)
+            if (!_isActive)
                 return;
 
             _propertiesSyncTask = new SyncPropertiesTask(
