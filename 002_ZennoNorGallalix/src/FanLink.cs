@@ -81,9 +81,10 @@ namespace ZennoNor.Gallalix
 
             if (fanLink != null)
             {
-                // Only the speed enum is copied, not _speedByte, so after a copy SpeedByte can
-                // disagree with Speed.
+                // Both the speed enum and _speedByte are copied, so SpeedByte stays consistent
+                // with Speed.
                 _speed = fanLink._speed;
+                _speedByte = fanLink._speedByte;
                 return true;
             }
 
