@@ -189,7 +189,7 @@ namespace ZennoNor.Gallalix
                 return false;
             }
 
-            return base.Equals( obj ) && this == addr;
+            return this == addr;
         }
 
         public bool Equals( GallalixAddress p ) 
@@ -1209,7 +1209,7 @@ namespace ZennoNor.Gallalix
                 return false;
             }
 
-            return base.Equals( obj ) && this == flag;
+            return this == flag;
         }
 
         /// <summary>
