@@ -448,7 +448,7 @@ namespace ZennoNor.Gallalix {
             bool registered = false;
 
             // first stop any open recovery tasks on any gateway already registered
-            if(_currentGateway != null) {
+            if(_currentGateway != null && _currentGateway != gateway) {
                 _currentGateway.StopRecovery();
                 UnregisterGateway(_currentGateway);		// stop listening to the gateway
             }
@@ -465,6 +465,7 @@ namespace ZennoNor.Gallalix {
 
                 // start listening for events so that if the gateway somehow fails, then we
                 // can start recovery on the next one
+                _currentGateway.OnGatewayStatusChanged -= new GatewayStatusChangedEventHandler(_currentGateway_OnGatewayStatusChanged);
                 _currentGateway.OnGatewayStatusChanged += new GatewayStatusChangedEventHandler(_currentGateway_OnGatewayStatusChanged);
                 registered = true;
             }
