@@ -298,9 +298,9 @@ namespace ZennoNor.Gallalix
             lock( _dbLock )
             {
                 List<int> deviceLinks = new List<int>();
-                for( int i = 0; i < _records.Count; i++ )
+                foreach( int i in _records.Keys )
                 {
-                    if( _records.ContainsKey( i ) )
+                    if( _records[ i ] != null )
                     {
                         GallalixDatabaseRecord r = _records[ i ].CurrentRecord;
                         if( ( r != null ) && r.RecordControl.InUse && ( r.DeviceID == gatewayID ) && !r.RecordControl.Controller )
@@ -315,16 +315,27 @@ namespace ZennoNor.Gallalix
                     // whatever was in 0 and 1 moves to 2 and 5.
                     if( deviceLinks[ i ] != i )
                     {
+                        if( !_records.ContainsKey( i ) || ( _records[ i ] == null ) )
+                        {
+                            _records[ i ] = new GallalixDatabaseRecordSet();
+                        }
                         GallalixDatabaseRecord temp = _records[ i ].CurrentRecord;
                         _records[ i ].Update( _records[ deviceLinks[ i ] ].CurrentRecord );
-                        _records[ deviceLinks[ i ] ].Update( temp );
+                        if( temp != null )
+                        {
+                            _records[ deviceLinks[ i ] ].Update( temp );
+                        }
+                        else
+                        {
+                            _records[ deviceLinks[ i ] ].Delete();
+                        }
                         changed = true;
                     }
                 }
-                int last = _records.Count - 1;
+                int last = ( _records.Count > 0 ) ? _records.Keys[ _records.Count - 1 ] : -1;
                 for( int i = deviceLinks.Count; i < last; i++ )
                 {
-                    if( _records.ContainsKey( i ) )
+                    if( _records.ContainsKey( i ) && ( _records[ i ] != null ) )
                     {
                         GallalixDatabaseRecord r = _records[ i ].CurrentRecord;
                         if( ( r != null ) && r.RecordControl.InUse && r.RecordControl.Controller && ( r.DeviceID == gatewayID ) )
@@ -392,7 +403,7 @@ namespace ZennoNor.Gallalix
         {
             for( int i = lastIndex; i >= 0; --i )
             {
-                if( ( _records[ i ] != null ) && ( _records[ i ].CurrentRecord != null )
+                if( _records.ContainsKey( i ) && ( _records[ i ] != null ) && ( _records[ i ].CurrentRecord != null )
                     && ( _records[ i ].CurrentRecord.DeviceID != gatewayID ) )
                 {
                     return i;
