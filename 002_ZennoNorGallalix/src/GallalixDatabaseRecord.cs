@@ -190,7 +190,7 @@ namespace ZennoNor.Gallalix
             if (r == null)
                 return false;
 
-            return base.Equals(obj) && this == r;
+            return this == r;
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace ZennoNor.Gallalix
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (_data1 << 16) | (_data2 << 8) | _data3;
         }
 
         /// <summary>
