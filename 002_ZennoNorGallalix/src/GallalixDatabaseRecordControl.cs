@@ -151,7 +151,7 @@ namespace ZennoNor.Gallalix
 
             if ( ReferenceEquals( rc, null ) )
                 return false;
-            return base.Equals( obj ) && this == rc;
+            return this == rc;
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace ZennoNor.Gallalix
 
         public override int GetHashCode()
         {
-            return _flags.GetHashCode();
+            return ( (int)_flags & 0xC2 );
         }
 
         public GallalixDatabaseRecordControl Clone()
