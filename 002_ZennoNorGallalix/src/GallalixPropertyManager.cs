@@ -109,10 +109,10 @@ namespace ZennoNor.Gallalix
                     {
                         // Load the property
                         string propName = node.GetValue<string>("name");
-                        GallalixProperty prop = new GallalixProperty(propName);
+                        GallalixProperty prop = _properties.ContainsKey(propName) ? _properties[propName] : new GallalixProperty(propName);
                         if (prop.Load(node))
                         {
-                            _properties.Add(propName, prop);
+                            _properties[propName] = prop;
                         }
                     }
                 }
