@@ -16,23 +16,27 @@ namespace ZennoNor.Gallalix
 		{
             // _invalidValue is static, so once any record has set it to something other than
             // default(T), a different value throws. When T is a reference type and _invalidValue
-            // is still null, this Equals call throws a NullReferenceException.
-            if (_invalidValue.Equals(invalidValue) == false
-            && _invalidValue.Equals(default(T)) == false)
+            // is still null, the static Equals call compares it without throwing.
+            if (Equals(_invalidValue, invalidValue) == false
+            && Equals(_invalidValue, default(T)) == false)
             {
                 throw new ArgumentException("You can not change the invalid value of a GallalixPropertyRecord");
             }
             _invalidValue = invalidValue;
+            _deviceValue = _invalidValue;
+            _pendingValue = _invalidValue;
         }
 
         public GallalixPropertyRecord(T invalidValue, bool readOnly)
         {
-            if (_invalidValue.Equals(invalidValue) == false
-            && _invalidValue.Equals(default(T)) == false)
+            if (Equals(_invalidValue, invalidValue) == false
+            && Equals(_invalidValue, default(T)) == false)
             {
                 throw new ArgumentException("You can not change the invalid value of a GallalixPropertyRecord");
             }
             _invalidValue = invalidValue;
+            _deviceValue = _invalidValue;
+            _pendingValue = _invalidValue;
             _readOnly = readOnly;
         }
 
@@ -77,7 +81,7 @@ namespace ZennoNor.Gallalix
             get
             {
                 // With no pending value (equal to the invalid value) the device value is returned.
-                return _pendingValue.Equals(_invalidValue)
+                return Equals(_pendingValue, _invalidValue)
                             ? _deviceValue
                             : _pendingValue;
             }
@@ -90,7 +94,7 @@ namespace ZennoNor.Gallalix
         public bool IsValid
         {
             // False when neither a pending value nor a device value has been set.
-            get { return CurrentValue.Equals(InvalidValue)? false:true; }
+            get { return Equals(CurrentValue, InvalidValue)? false:true; }
         }
 
         public DateTime LastUserUpdate
@@ -136,7 +140,7 @@ namespace ZennoNor.Gallalix
                 return false;
             }
 
-            if (!_pendingValue.Equals(_invalidValue))
+            if (!Equals(_pendingValue, _invalidValue))
             {
                 return true;
             }
@@ -150,7 +154,7 @@ namespace ZennoNor.Gallalix
         public bool Update(T value)
         {
             // If the updated value is the same as the device's value clear the pending value
-            if (_deviceValue.Equals(value))
+            if (Equals(_deviceValue, value))
             {
                 _pendingValue = _invalidValue;                
             }
@@ -169,7 +173,7 @@ namespace ZennoNor.Gallalix
             _deviceValue = value;
 
             // If the updated value is the same as the device's value then clear the pending value.
-            if (_pendingValue.Equals(_deviceValue))
+            if (Equals(_pendingValue, _deviceValue))
             {
                 _pendingValue = _invalidValue;
             }
