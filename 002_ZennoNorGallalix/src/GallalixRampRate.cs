@@ -299,7 +299,7 @@ namespace ZennoNor.Gallalix
             {
                 return false;
             }
-            return base.Equals(obj) && this == other;
+            return this == other;
         }
 
         /// <summary>
