@@ -46,7 +46,7 @@ namespace ZennoNor.Gallalix
             {
                 return false;
             }
-            return base.Equals(obj) && this == other;
+            return this == other;
         }
 
         public override int GetHashCode()
