@@ -45,7 +45,6 @@ namespace ZennoNor.Gallalix.Reports
 
         public void StartNewHouseSync() 
         {
-            _reports._startTime = DateTime.Now;
            // Archiving happens only when the report holds tasks. With an empty list, the file and
            // the list stay as they are, but the start time is still set.
            if (_reports != null && _reports._taskList.Count > 0)
@@ -72,10 +71,13 @@ namespace ZennoNor.Gallalix.Reports
                     }
                     catch { }
                 }
-                this.Serialize();
-                // Cleared only after saving, so the finished report survives in reports.xml.
-                this.Clear();
+                // Cleared only after a successful save, so the finished report survives in reports.xml.
+                if (this.Serialize())
+                {
+                    this.Clear();
+                }
             }
+            _reports._startTime = DateTime.Now;
             
         }
         /// <summary>
