@@ -25,7 +25,7 @@ namespace ZennoNor.Gallalix.Reports
         {
             // Written with seven fractional digits and no zone suffix, whatever the Kind of the
             // stored value.
-            get { return _startTime.ToString("yyyy-MM-ddTHH:mm:ss.fffffff"); }
+            get { return _startTime.ToString("yyyy-MM-ddTHH:mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture); }
             // Read back as UTC, so a local time that was written unmarked comes back as UTC with
             // the clock digits unchanged. Invalid text throws FormatException.
             set { _startTime = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Utc); }
@@ -34,7 +34,7 @@ namespace ZennoNor.Gallalix.Reports
         [XmlAttribute("end", DataType = "string")]
         public string EndTimeInternal
         {
-            get { return _endTime.ToString("yyyy-MM-ddTHH:mm:ss.fffffff"); }
+            get { return _endTime.ToString("yyyy-MM-ddTHH:mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture); }
             set { _endTime = System.Xml.XmlConvert.ToDateTime(value, System.Xml.XmlDateTimeSerializationMode.Utc); }
         }
 
