@@ -404,6 +404,8 @@ namespace ZennoNor.Gallalix
             // Read once and passed to every CreateDatabaseRecord call, so all records built in
             // this save use the same retry setting.
             var byteFirmwareRetryNumber = GlobalSettings.Instance.FirmwareRetryNumber;
+            lock (_memberList)
+            {
             // Removal pass. Each deleted member is paired with every other deleted member and then
             // with every remaining member, so no link record or button relation that involved a
             // removed member is left on any device.
@@ -740,6 +742,7 @@ namespace ZennoNor.Gallalix
                 // Called after the member has been paired with every other member, so the
                 // removed-role flags apply to all of its pairs in this pass.
                 member.ResetStatus();
+            }
             }
 
             //
