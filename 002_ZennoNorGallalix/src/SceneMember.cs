@@ -972,6 +972,9 @@ private void Initialize()
             this._name = device.DisplayName;
         }
     }
+    this._data1Copy = this._data1;
+    this._data2Copy = this._data2;
+    this._data3Copy = this._data3;
 }
 }
 }
