@@ -30,11 +30,12 @@ namespace ZennoNor.Gallalix.Scripting
 
 		protected override bool OnLoad(ISettingNode node)
 		{
-			// A top-level value of 0, or a missing one, falls back to "duration" under the source
+			// A missing top-level value falls back to "duration" under the source
 			// element. That defaults to 30 if the source element has no such value.
-			_duration = node.GetValue("duration", 0);
-			if (_duration == 0)
+			_duration = node.GetValue("duration", int.MinValue);
+			if (_duration == int.MinValue)
 			{
+				_duration = 0;
 				ISettingNode sourceElement = node.GetFirstChild("source", false);
 				if (sourceElement != null)
 				{
