@@ -183,7 +183,7 @@ namespace ZennoNor.Gallalix.Scripting
             {
                 foreach (TimerItem item in _timeList)
                 {
-                    if(t.Equals(item))
+                    if(t == (item as TimeTriggerHandler))
                     {
                         // The break must follow Remove, because continuing a foreach over the
                         // modified list would throw InvalidOperationException.
