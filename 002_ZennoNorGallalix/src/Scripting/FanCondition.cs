@@ -37,7 +37,8 @@ namespace ZennoNor.Gallalix.Scripting
 		/// <param name="node">The node to load information from.</param>
 		/// <returns>True if the method completed successfully, otherwise false.</returns>
 		protected override bool OnLoad(ISettingNode node) {
-			// Only the speed is loaded; the operator keeps whatever value it already had.
+			// The operator keeps its current value when none was stored.
+			_operator = node.GetValue<RelationalOperator>("operator", _operator);
 			_speed = node.GetValue<FanSpeed>("speed", FanSpeed.Medium);
 			return base.OnLoad(node);
 		}
@@ -47,7 +48,8 @@ namespace ZennoNor.Gallalix.Scripting
 		/// <param name="node">The node to persist information to.</param>
 		/// <returns>True if the method completed successfully, otherwise false.</returns>
 		protected override bool OnSave(ISettingNode node) {
-			// Only the speed is written, so Operator does not survive a save and reload.
+			// Both the operator and the speed are written.
+			node.SetValue<RelationalOperator>("operator", _operator);
 			node.SetValue<FanSpeed>("speed", _speed);
 			return base.OnSave(node);
 		}
