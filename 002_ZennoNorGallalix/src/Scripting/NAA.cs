@@ -63,9 +63,9 @@ namespace ZennoNor.Gallalix.Scripting
             // Only the date matters, so the time is truncated to local midnight.
             localDt = localDt - localDt.TimeOfDay;      // midnight, 00:00:00
 
-            // East of UTC, local midnight falls on the previous UTC date. The Julian day and the
-            // base midnight below both come from that UTC date.
-            DateTime utcDt = localDt.ToUniversalTime();
+            // The Julian day and the base midnight below both come from the local date, taken as
+            // a UTC date.
+            DateTime utcDt = new DateTime(localDt.Year, localDt.Month, localDt.Day, 0, 0, 0, DateTimeKind.Utc);
             double jd = calcJD(utcDt.Year, utcDt.Month, utcDt.Day);
             // The calc routines take longitude as positive to the west, so the sign is flipped
             // here.
@@ -81,7 +81,7 @@ namespace ZennoNor.Gallalix.Scripting
         {
             localDt = localDt - localDt.TimeOfDay;      // midnight, 00:00:00
 
-            DateTime utcDt = localDt.ToUniversalTime();
+            DateTime utcDt = new DateTime(localDt.Year, localDt.Month, localDt.Day, 0, 0, 0, DateTimeKind.Utc);
             double jd = calcJD(utcDt.Year, utcDt.Month, utcDt.Day);
             double minutes = calcSunsetUTC(jd, (double)lat, -1 * (double)lon);       
             DateTime dtSunset = (utcDt - utcDt.TimeOfDay).AddMinutes(minutes);     // just in UTC time
