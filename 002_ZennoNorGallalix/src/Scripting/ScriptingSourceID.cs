@@ -54,11 +54,14 @@ namespace ZennoNor.Gallalix.Scripting
         public static ScriptingSourceID CreateID(ScriptingSourceType type, Dictionary<string,string> attributes)
         {
             ScriptingSourceID id = null;
-            id = GetExistingID(type, attributes);
-            if(id == null)
+            lock(_sourceIDs)
             {
-                id = new ScriptingSourceID(type, attributes);
-                lock(_sourceIDs) { _sourceIDs.Add(id); }
+                id = GetExistingID(type, attributes);
+                if(id == null)
+                {
+                    id = new ScriptingSourceID(type, attributes);
+                    _sourceIDs.Add(id);
+                }
             }
             return id;
         }
