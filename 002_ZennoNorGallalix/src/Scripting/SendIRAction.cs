@@ -70,14 +70,14 @@ namespace ZennoNor.Gallalix.Scripting
 
         public override Action Clone()
         {
-            // The display name is not copied, so the clone keeps an empty one until it is loaded
-            // again.
+            // The display name is copied along with the other values.
             SendIRAction clone = new SendIRAction(Descriptor, SourceID);
 
             clone._ipAddress = _ipAddress;
             clone._selectedPort = _selectedPort;
             clone._selectedCode = _selectedCode;
             clone._irCode = _irCode;
+            clone._displayName = _displayName;
 
             return clone;
         }
