@@ -146,7 +146,7 @@ namespace ZennoNor.Gallalix.Scripting
 		#endregion
 
 		/// <summary>
-		/// TriggerCommand is not copied, so the clone keeps the constructor's 0x11.
+		/// TriggerCommand is copied along with the scene fields.
 		/// </summary>
 		public override Action Clone() {
 			TriggerSceneAction action = new TriggerSceneAction(this.Descriptor, this.SourceID);
@@ -154,6 +154,7 @@ namespace ZennoNor.Gallalix.Scripting
 			action._gatewayIID = this._gatewayIID;
 			action._gatewayGroup = this._gatewayGroup;
 			action.groupRequired = this.groupRequired;
+			action.TriggerCommand = this.TriggerCommand;
 			return action;
 		}
 	}
