@@ -287,11 +287,16 @@ namespace ZennoNor.Gallalix.Tasks
                     {
                         lock (_hpQ)
                         {
-                            _hpQCurrentTask = _hpQ[0];
+                            _hpQCurrentTask = _hpQ.Count > 0 ? _hpQ[0] : null;
                             if (_hpQCurrentTask != null)
                             {
                                 _hpQ.Remove(_hpQCurrentTask);
                             }
+                        }
+
+                        if (_hpQCurrentTask == null)
+                        {
+                            break;
                         }
 
                         // Start runs the task synchronously on this pool thread. The manager is
@@ -304,6 +309,7 @@ namespace ZennoNor.Gallalix.Tasks
                         {
                             _hpQCurrentTask = null;
                             count = _hpQ.Count;
+                            pauseRequestCount = _hpQLockCount;
                         }
                     }
                 }
@@ -331,11 +337,16 @@ namespace ZennoNor.Gallalix.Tasks
             {
                 lock (_lpQ)
                 {
-                    _lpQCurrentTask = _lpQ[0];
+                    _lpQCurrentTask = _lpQ.Count > 0 ? _lpQ[0] : null;
                     if (_lpQCurrentTask != null)
                     {
                         _lpQ.Remove(_lpQCurrentTask);
                     }
+                }
+
+                if (_lpQCurrentTask == null)
+                {
+                    break;
                 }
 
                 OnTaskStarting(_lpQCurrentTask);
