@@ -79,7 +79,7 @@ namespace ZennoNor.Gallalix.Tasks {
         }
 
         public bool ShouldRetry {
-            get { return _shouldRetry; }
+            get { return _shouldRetry && !Canceled; }
         }
 
         public override string Title {
@@ -96,6 +96,7 @@ namespace ZennoNor.Gallalix.Tasks {
         /// between steps.
         /// </summary>
         protected override void DoWork() {
+            _shouldRetry = false;
             log.Info(Title);
             if (CheckCancel()) {
                 return;
@@ -186,7 +187,7 @@ namespace ZennoNor.Gallalix.Tasks {
             // perform retries if it failed
             if (_retryIfFailed && !Canceled && _retryCount < _maxRetryCount) {
                 if (DeviceDBM.DatabaseStatus == DatabaseStatus.PendingSynch || (_write && DeviceDBM.IsDatabaseDirty())) {
-                    _shouldRetry = false; // maintenance needed, but don't need to retry
+                    _shouldRetry = true; // maintenance still needed, so retry
                 }
             }
 
