@@ -91,7 +91,7 @@ namespace ZennoNor.Settings
         /// <summary>
         /// The SMTP port.
         /// </summary>
-        private int emailPort = 13;
+        private int emailPort = 25;
 
         /// <summary>
         /// Should SSL be used for SMTP communication.
@@ -387,7 +387,7 @@ namespace ZennoNor.Settings
             // GetStringValue.
             node.SetStringValue("webHouseId", this.webHouseId.ToString());
 
-            node.SetStringValue("nextDeviceGroup", "128");
+            node.SetStringValue("nextDeviceGroup", this.nextDeviceGroup.ToString());
         }
 
         /// <summary>
