@@ -68,6 +68,7 @@ namespace ZennoNor.MeltaLia
                     _data = new object();
                 }
             }
+            GC.SuppressFinalize(this);
         }
 
         ~ClipboardTransfer()
