@@ -631,6 +631,7 @@ namespace ZennoNor.MeltaLia
                     _currentSelected.InvalidateRow();
                     _rowToDrag.InvalidateRow();
                 }
+                _dragging = false;
 
             }
         }
