@@ -195,8 +195,8 @@ namespace ZennoNor.Tests
 
         /// <summary>
         /// Job 7: the selection list shows the core's devices with their addresses, reports the
-        /// checked one, keeps one checked at a time when single-select, and gives back the row the
-        /// user selects.
+        /// checked one, keeps one checked at a time when single-select, and gives back the checked
+        /// rows, not a row that is only highlighted.
         /// </summary>
         [Fact]
         public void DeviceSelectionListListsTheCoreDevicesAndReportsTheChoice()
@@ -224,7 +224,7 @@ namespace ZennoNor.Tests
                 Assert.True(changes >= 2);
 
                 lampRow.Selected = true;
-                Assert.Equal(new[] { lamp }, list.SelectedDevices());
+                Assert.Equal(new[] { keypad }, list.SelectedDevices());
             }
         }
     }

@@ -86,7 +86,7 @@ namespace ZennoNor.MeltaLia {
 			List<IGallalixDevice> ret = new List<IGallalixDevice>();
 			IGallalixDevice item;
 
-			foreach (ListViewItem listItem in _list.SelectedItems) {
+			foreach (ListViewItem listItem in _list.CheckedItems) {
 				item = listItem.Tag as IGallalixDevice;
 
 				if (item != null) {
