@@ -81,7 +81,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			if (map != null)
 			{
 				for (int i = 0; i < map.Length; i++)
-					if (map[i] == true)
+					if (map[i] == true && this._allChannels != null && i < this._allChannels.Length)
 						channels.Add(this._allChannels[i]);
 			}
 
