@@ -48,6 +48,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		#region UI
 		private void UpdateUI()
 		{
+			if (this._allChannels == null)
+				return;
+
 			for (int i = 0; i < this._allChannels.Length; i++)
 				this._buttons.SetButtonText(i, this._allChannels[i].DisplayName);
 		}
