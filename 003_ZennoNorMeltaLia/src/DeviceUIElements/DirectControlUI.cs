@@ -264,8 +264,6 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
 		private void btnClick(object sender, EventArgs e)
 		{
-			if (SetLevelClicked != null)
-				SetLevelClicked(this, EventArgs.Empty);
 			if (_autoRespond && _sNode != null)
 			{
 				Control ctl = sender as Control;
@@ -477,7 +475,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnTurnOn.TabIndex = 5;
 			this._btnTurnOn.Text = "Turn &On";
 			this._btnTurnOn.UseVisualStyleBackColor = true;
-			this._btnTurnOn.Click += new System.EventHandler(this.btnClick);
+			this._btnTurnOn.Click += new System.EventHandler(this._btnTurnOn_Click);
 			// 
 			// lblBeep
 			// 
@@ -497,7 +495,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnTurnOff.TabIndex = 4;
 			this._btnTurnOff.Text = "Turn O&ff";
 			this._btnTurnOff.UseVisualStyleBackColor = true;
-			this._btnTurnOff.Click += new System.EventHandler(this.btnClick);
+			this._btnTurnOff.Click += new System.EventHandler(this._btnTurnOff_Click);
 			// 
 			// _btnBeep
 			// 
@@ -518,7 +516,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnFastOn.TabIndex = 6;
 			this._btnFastOn.Text = "Fast O&n";
 			this._btnFastOn.UseVisualStyleBackColor = true;
-			this._btnFastOn.Click += new System.EventHandler(this.btnClick);
+			this._btnFastOn.Click += new System.EventHandler(this._btnFastOn_Click);
 			// 
 			// _btnFastOff
 			// 
@@ -528,7 +526,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnFastOff.TabIndex = 7;
 			this._btnFastOff.Text = "F&ast Off";
 			this._btnFastOff.UseVisualStyleBackColor = true;
-			this._btnFastOff.Click += new System.EventHandler(this.btnClick);
+			this._btnFastOff.Click += new System.EventHandler(this._btnFastOff_Click);
 			// 
 			// _btnSceneOn
 			// 
@@ -538,7 +536,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnSceneOn.TabIndex = 8;
 			this._btnSceneOn.Text = "Scene On";
 			this._btnSceneOn.UseVisualStyleBackColor = true;
-			this._btnSceneOn.Click += new System.EventHandler(this.btnClick);
+			this._btnSceneOn.Click += new System.EventHandler(this._btnSceneOn_Click);
 			// 
 			// _btnSceneOff
 			// 
@@ -548,7 +546,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnSceneOff.TabIndex = 9;
 			this._btnSceneOff.Text = "Scene Off";
 			this._btnSceneOff.UseVisualStyleBackColor = true;
-			this._btnSceneOff.Click += new System.EventHandler(this.btnClick);
+			this._btnSceneOff.Click += new System.EventHandler(this._btnSceneOff_Click);
 			// 
 			// _btnDim
 			// 
@@ -558,7 +556,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnDim.TabIndex = 2;
 			this._btnDim.Text = "&Dim";
 			this._btnDim.UseVisualStyleBackColor = true;
-			this._btnDim.Click += new System.EventHandler(this.btnClick);
+			this._btnDim.Click += new System.EventHandler(this._btnDim_Click);
 			// 
 			// _btnBrighten
 			// 
@@ -568,7 +566,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			this._btnBrighten.TabIndex = 3;
 			this._btnBrighten.Text = "&Brighten";
 			this._btnBrighten.UseVisualStyleBackColor = true;
-			this._btnBrighten.Click += new System.EventHandler(this.btnClick);
+			this._btnBrighten.Click += new System.EventHandler(this._btnBrighten_Click);
 			// 
 			// _btnSetLevel
 			// 
