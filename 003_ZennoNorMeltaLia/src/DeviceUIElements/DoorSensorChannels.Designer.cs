@@ -43,6 +43,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             this.rdoHeartbeat.TabStop = true;
             this.rdoHeartbeat.Text = "Heartbeat";
             this.rdoHeartbeat.UseVisualStyleBackColor = true;
+            this.rdoHeartbeat.CheckedChanged += new System.EventHandler(this.group_CheckedChanged);
             // 
             // rdoTwoGroupClose
             // 
@@ -54,6 +55,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             this.rdoTwoGroupClose.TabStop = true;
             this.rdoTwoGroupClose.Text = "Close";
             this.rdoTwoGroupClose.UseVisualStyleBackColor = true;
+            this.rdoTwoGroupClose.CheckedChanged += new System.EventHandler(this.group_CheckedChanged);
             // 
             // rdoBatteryLow
             // 
@@ -65,6 +67,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             this.rdoBatteryLow.TabStop = true;
             this.rdoBatteryLow.Text = "Battery Low";
             this.rdoBatteryLow.UseVisualStyleBackColor = true;
+            this.rdoBatteryLow.CheckedChanged += new System.EventHandler(this.group_CheckedChanged);
             // 
             // DoorSensorChannels
             // 
