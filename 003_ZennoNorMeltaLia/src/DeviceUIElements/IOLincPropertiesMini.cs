@@ -452,8 +452,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             }
 
             // If no item matches the stored pair exactly, this picks the first item whose product
-            // is strictly larger. That relies on the list being in ascending order of product. A
-            // stored 1 × 15 (1.5 seconds) lands on "2 seconds".
+            // is strictly larger, or the last item when none is larger. That relies on the list
+            // being in ascending order of product. A stored 1 × 15 (1.5 seconds) lands on "2 seconds".
             if (!foundItem)
             {
                 int totalValue = this._ioLinc.MomentaryDelay * this._ioLinc.MomentaryPrescaler;
@@ -468,6 +468,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                         foundItem = true;
                         break;
                     }
+                }
+
+                if (!foundItem && this.cbxDuration.Items.Count > 0)
+                {
+                    this.cbxDuration.SelectedIndex = this.cbxDuration.Items.Count - 1;
                 }
 
                 // This writes the chosen item back to the device and calls UpdateUI, which comes
