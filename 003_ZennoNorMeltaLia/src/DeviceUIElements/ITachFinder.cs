@@ -58,14 +58,13 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 serverSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
                 // Create a multicast IP address
                 IPAddress newaddress = IPAddress.Parse("239.255.250.250");
-                // Join the multicast group address
-                serverSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(newaddress));
-
                 // Bind to UDP port 9131 on any local address
                 IPEndPoint client = new IPEndPoint(IPAddress.Any, 9131);
                 // If the port is already held or the group join fails, the catch shows the error
                 // and nothing is listened for.
                 serverSocket.Bind(client);
+                // Join the multicast group address
+                serverSocket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(newaddress));
 
 
                 // Listen on multi-cast address
@@ -96,8 +95,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             {
                 // Must finish before byteData is read. The next BeginReceiveFrom reuses the same
                 // buffer, so parsing happens first.
-                serverSocket.EndReceiveFrom(ar, ref epTemp);
-                string mcastreceived = System.Text.Encoding.ASCII.GetString(byteData, 0, byteData.Length);
+                int received = serverSocket.EndReceiveFrom(ar, ref epTemp);
+                string mcastreceived = System.Text.Encoding.ASCII.GetString(byteData, 0, received);
                 iTachBeaconMessage itachBeacon = new iTachBeaconMessage(mcastreceived);
                 //Update the window
                 AddItach(itachBeacon);
