@@ -103,7 +103,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         private void tbIPAddress_TextChanged(object sender, EventArgs e)
         {
             // Runs on every keystroke, so IpAddress holds each partial value while the user types.
-            _iTach.IpAddress = tbIPAddress.Text;
+            if (_iTach != null)
+                _iTach.IpAddress = tbIPAddress.Text;
         }
 
         protected override void Dispose(bool disposing)
