@@ -24,8 +24,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// </summary>
         private bool _usersChange;
         /// <summary>
-        /// Remembers that the brightness list last chose "Off", so a later percentage choice turns
-        /// the LED back on once.
+        /// Remembers that the LED is off, as read from the flags or last chosen in the brightness
+        /// list, so a later percentage choice turns the LED back on once.
         /// </summary>
         private bool _ledOff;
         #endregion
@@ -98,11 +98,14 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     chkEnableLED.Visible = false;
                     lblLedBrightness.Visible = true;
                     cbxLedBrightness.Visible = true;
+                    // Bit 4 set means the LED is off.
+                    _ledOff = operatingFlags[4];
+                    cbxLedBrightness.SelectedItem = _ledOff ? "Off" : _switch.LEDDimPercent + "%";
                 }
                 else
                 {
                     chkEnableLED.Visible = true;
-                    chkBlinkOnTx.Visible = false;
+                    chkBlinkOnTx.Visible = true;
                     lblLedBrightness.Visible = false;
                     cbxLedBrightness.Visible = false;
                 }
