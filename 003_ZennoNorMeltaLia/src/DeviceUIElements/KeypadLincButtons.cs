@@ -643,6 +643,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
             // Channels are fetched again because a flag change can switch the button mode and the
             // channel names.
+            if (_keypadLinc == null)
+                return;
             _allChannels = KeypadLinc.GetChannels();
             UpdateUI();
             }
