@@ -54,7 +54,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 case 2:
                     rdoWet.Checked = true;
                     break;
-                case 3:
+                case 4:
                     rdoHeartbeat.Checked = true;
                     break;
             }
