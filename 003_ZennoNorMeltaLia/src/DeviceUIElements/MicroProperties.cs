@@ -372,7 +372,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void chkKeyBeep_CheckedChanged(object sender, EventArgs e)
         {
-            if (_module != null && InsteonDevice != null)
+            if (_usersChange && _module != null && InsteonDevice != null)
             {
                 _module.KeyBeepEnabled = chkKeyBeep.Checked;
                 InsteonDevice.SyncProperties(false, true, TaskPriority.High);
