@@ -7,6 +7,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
     using System.Collections;
     public partial class OutletLincPropertiesMini : ZennoNor.MeltaLia.DeviceUIElements.InsteonDevicePropertiesBase
     {
+        private bool _updatingRampRate;
+
         public OutletLincPropertiesMini()
         {
             InitializeComponent();
@@ -50,7 +52,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 this.chkBlinkOnTx.Checked = tempBitArray[1];
                 // Blinking can only be edited while the LED is enabled.
                 this.chkBlinkOnTx.Enabled = chkEnableLED.Checked;
-                this.cbxRampRate.SelectedRate = _outlet.RampRate;
+                _updatingRampRate = true;
+                try
+                {
+                    this.cbxRampRate.SelectedRate = _outlet.RampRate;
+                }
+                finally
+                {
+                    _updatingRampRate = false;
+                }
                 this.lblTimestamp.Text = String.Format("Last update: {0:yyyy/MM/dd hh:mm:ss tt}", _outlet.LastProperiesUpdate);
                 // The title shows when the device still has unsynced property changes.
                 if (InsteonDevice != null && InsteonDevice.IsPropertyDirty)
@@ -111,7 +121,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
          private void cbxRampRate_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (_outlet != null)
+            if (_outlet != null && !_updatingRampRate)
             {
                 _outlet.RampRate = cbxRampRate.SelectedRate;
                 if (InsteonDevice != null)
