@@ -90,9 +90,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			// Make sure we have captured at least 1 button to perform the logic
 			if( _selectedChannel != null )
 			{
-				// UserName changes only when the text differs from Name. Typing the original Name
-				// back leaves the earlier UserName in place.
-				if ((_selectedChannel.Name != _txtChannelName.Text) ) // check if the current button name is different than what we have on file. If so, save the info in global button array object
+				// UserName changes whenever the text differs from the displayed name, so typing the
+				// original Name back replaces the earlier UserName.
+				if ((_selectedChannel.DisplayName != _txtChannelName.Text) ) // check if the current button name is different than what we have on file. If so, save the info in global button array object
 					_selectedChannel.UserName = _txtChannelName.Text;
 			}
 			// This runs even with no selection, so the captions still track the channel names.
