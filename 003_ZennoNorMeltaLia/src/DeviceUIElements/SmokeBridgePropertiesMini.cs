@@ -95,7 +95,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void chkProgrammingLock_Click(object sender, EventArgs e)
         {
-            if ((_smoke != null) && (InsteonDevice != null))
+            if (_usersChange && (_smoke != null) && (InsteonDevice != null))
             {
                 // Each box stores its own setting on the device object, then syncs at once instead
                 // of waiting for Write To Device.
@@ -106,7 +106,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void chkBlinkOnTx_Click(object sender, EventArgs e)
         {
-            if ((_smoke != null) && (InsteonDevice != null))
+            if (_usersChange && (_smoke != null) && (InsteonDevice != null))
             {
                 _smoke.BlinkOnTx = chkBlinkOnTx.Checked;
                 InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
@@ -115,7 +115,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void chkLedOn_Click(object sender, EventArgs e)
         {
-            if ((_smoke != null) && (InsteonDevice != null))
+            if (_usersChange && (_smoke != null) && (InsteonDevice != null))
             {
                 _smoke.LEDEnabled = chkLedOn.Checked;
                 InsteonDevice.SyncProperties(false, true, TaskPriority.Normal, false, false);
