@@ -444,6 +444,10 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         {
             if (_switch != null && InsteonDevice != null)
             {
+                if (!_usersChange)
+                {
+                    return;
+                }
                 _switch.KeyBeepEnabled = chkKeyBeep.Checked;
                 InternalSyncProperties();
             }
