@@ -142,6 +142,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         protected override void OnDeviceChanging()
         {
             base.OnDeviceChanging();
+
+            if (_insteonDevice != null)
+                _insteonDevice.DeviceStatusChanged -= new EventHandler(OnDeviceStatusChanged);
         }
 
 		
@@ -161,7 +164,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             if (_insteonDevice == null)
                 return;
 
-            // A handler is added each time a device is set here. Nothing shown removes it.
+            // A handler is added each time a device is set here. OnDeviceChanging and Dispose remove it.
             _insteonDevice.DeviceStatusChanged += new EventHandler(OnDeviceStatusChanged);
 
             templinc = _insteonDevice as ITempLinc;
@@ -321,9 +324,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             {
                 // Both lists share an index scale. Cool value = MaxCoolPoint - index, and heat
                 // value = MaxCoolPoint - index - 2. This test accepts only a heat index of at
-                // least cool index + 2. For example, with MaxCoolPoint 90 and cool index 5 (85),
-                // the heat index must be at least 7, which is 81.
-                if (cboCoolPoints.SelectedIndex + 2 > cboHeatPoints.SelectedIndex)
+                // least the cool index. For example, with MaxCoolPoint 90 and cool index 5 (85),
+                // the heat index must be at least 5, which is 83.
+                if (cboCoolPoints.SelectedIndex > cboHeatPoints.SelectedIndex)
                 {
                     MessageBox.Show("Cool Set Point must be at least 2 degrees higher than Heat Set Point.",
                                     "Invalid Selection",
@@ -372,8 +375,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             if (usersChanging && templinc != null)
             {
                 // This is the mirror of the cool check. The heat index must be at least the cool
-                // index + 2, or the pick is rejected and reverted without sending.
-                if (cboHeatPoints.SelectedIndex - 2 < cboCoolPoints.SelectedIndex)
+                // index, or the pick is rejected and reverted without sending.
+                if (cboHeatPoints.SelectedIndex < cboCoolPoints.SelectedIndex)
                 {
                     MessageBox.Show("Heat Set Point must be at least 2 degrees lower than Cool Set Point.", 
                                     "Invalid Selection", 
@@ -595,7 +598,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     string current = "Actual temperature as of " + DateTime.Now.ToString("hh:mm tt");
                     lblStatus.Text = current;
                 
-                    lblTemperature.Text = rdoFahrenheit.Checked ? Converter.ToFahrenheit(templinc.Temperature) + "°" : templinc.Temperature + "°";
+                    lblTemperature.Text = templinc.IsFahrenheit ? Converter.ToFahrenheit(templinc.Temperature) + "°" : templinc.Temperature + "°";
                     lblHumidity.Text = templinc.Humidity + "%";
                     lblCurrentThermoMode.Text = _insteonDevice.CurrentStatusDescription;
                     lblCurrentFanMode.Text = templinc.FanMode == TempLincFan.Auto ? "Auto" : "Always";
@@ -613,6 +616,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     cboCoolPoints.Items.Add(i);
                     cboHeatPoints.Items.Add(i - 2);
                 }
+
+                lblCurrentCoolPoint.Text = templinc.CoolSetPoint.ToString();
+                lblCurrentHeatPoint.Text = templinc.HeatSetPoint.ToString();
 
                 // An out-of-range device value leaves the previous selection cleared (-1) rather
                 // than selecting a wrong entry.
@@ -818,6 +824,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 			{
 				components.Dispose();
 			}
+			if (disposing && _insteonDevice != null)
+				_insteonDevice.DeviceStatusChanged -= new EventHandler(OnDeviceStatusChanged);
 			base.Dispose(disposing);
 		}
 
