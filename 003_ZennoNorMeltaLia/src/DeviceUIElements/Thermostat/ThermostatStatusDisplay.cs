@@ -219,6 +219,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.Thermostat
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _device != null)
+            {
+                _device.DeviceStatusChanged -= _device_DeviceStatusChanged;
+                ThermostatController thermostatController = _device as ThermostatController;
+                if (thermostatController != null)
+                {
+                    thermostatController.SensorPropertyChanged -= OnSensorPropertyChanged;
+                }
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
