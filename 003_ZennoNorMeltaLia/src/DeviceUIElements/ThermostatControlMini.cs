@@ -110,8 +110,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
             this.lblRemoteTemp.Text = "--";
 
             // The combos get "--" as free text, which matches no item, so no entry looks selected.
+            bool userSelection = _userSelection;
+            _userSelection = false;
             cboCoolPoints.Text = this.lblCurrentCoolPoint.Text;
             cboHeatPoints.Text = this.lblCurrentHeatPoint.Text;
+            _userSelection = userSelection;
         }
 
         private void SetSensorDisplay()
@@ -153,6 +156,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements {
                     {
                         lblTemperature.Text = thermostat.Temperature.DisplayName;
                         lblDegree.Visible = true;
+                        lblThermoOp.Visible = true;
                         lblCurrentThermoMode.Text = thermostat.CurrentMode.DisplayName;
                         lblCurrentCoolPoint.Text = thermostat.CoolSetPoint.DisplayName;
                         lblCurrentHeatPoint.Text = thermostat.HeatSetPoint.DisplayName;
