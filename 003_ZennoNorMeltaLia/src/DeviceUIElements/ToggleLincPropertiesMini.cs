@@ -104,6 +104,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 if (_switch != null)
                 {
                     _usersChange = false;
+                    gbxProperties.Visible = true;
                     // BitArray index 0 is the least significant bit of the byte. Example: flags
                     // 0x13 (binary 00010011) gives lock on, blink on, LED off.
                     BitArray bits = new BitArray(new byte[] { _switch.OperatingFlags });
