@@ -244,6 +244,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
             LoadUncheckScenes();
             LoadUncheckEvents();
             LoadUncheckDevices();
+            LoadUncheckCameras();
             if (_grid.Rows.Count > 0)
             {
                 _grid.TableElement.ScrollToRow(0);
