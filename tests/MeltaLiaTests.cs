@@ -337,7 +337,7 @@ namespace ZennoNor.Tests
 
         /// <summary>
         /// The TouchLinc configuration saves a camera the settings' helper created, found through
-        /// the generic devices, with its settings and the icon chosen; an unknown camera is left without them.
+        /// the generic devices, with its settings and the icon chosen; an unknown camera keeps only its id.
         /// </summary>
         [Fact]
         public void TouchLincConfigSavesACameraOfTheSettings()
@@ -362,7 +362,7 @@ namespace ZennoNor.Tests
             XmlElement camera = config.GetCamera("1", false);
             Assert.Equal(new[] { "1", "Porch", "http://127.0.0.1/image.jpg", "5", "icn-dvc-ipcam" },
                 new[] { "id", "name", "url", "freq", "icon" }.Select(camera.GetAttribute));
-            Assert.Null(config.GetCamera("9", false));
+            Assert.Equal("<camera id=\"9\" />", config.GetCamera("9", false).OuterXml);
         }
 }
 }

@@ -190,14 +190,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         {
             var cameraXml = GetCamera(cameraId.ToString(), true);
 
-            // Clears every attribute and child of the camera element, including "id". The settings
-            // helper then rewrites the stored fields.
+            // Clears every attribute and child of the camera element, then restores "id". The
+            // settings helper then rewrites the stored fields.
             cameraXml.RemoveAll();
+            cameraXml.SetAttribute("id", cameraId.ToString());
 
             ZennoNor.Settings.ISettingNode xmlNode = new ZennoNor.Settings.XmlSettingNode(this, cameraXml);
             ZennoNor.Gallalix.Devices.Camera camera = ZennoNor.Gallalix.Devices.GenericDeviceManager.FindCamera(cameraId);
-            // When the camera is unknown, the element is left empty. The icon is written back only
-            // when a camera is found.
+            // When the camera is unknown, the element is left with only its id. The icon is written
+            // back only when a camera is found.
             if (camera != null)
             {
                 ZennoNor.Gallalix.Devices.GenericDeviceSettingsHelper.SaveDevice(xmlNode, camera);
