@@ -115,7 +115,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                 bool include = Convert.ToBoolean(row.Cells["Include"].Value);
                 if (include)
                 {
-                    string id = "" + row.Cells["id"].Value;
+                    string id = "" + row.Cells["Id"].Value;
                     string name = "" + row.Cells["Name"].Value;
                     string icon = "" + row.Cells["IconFileName"].Value;
                     // A null order converts to 0.
