@@ -437,6 +437,11 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                                         if (newDeviceNode.Attributes["id"].Value == deviceNode.Attributes["id"].Value)
                                         {
                                             deviceStillExists = true;
+                                            // A device whose own groupId changed or was removed loses its old device group link.
+                                            if (deviceNode.Attributes["groupId"] != null && (newDeviceNode.Attributes["groupId"] == null || newDeviceNode.Attributes["groupId"].Value != deviceNode.Attributes["groupId"].Value))
+                                            {
+                                                DeleteLink((string)_device.Address, byte.Parse(deviceNode.Attributes["groupId"].Value), deviceNode.Attributes["id"].Value, 0x01);
+                                            }
                                             break;
                                         }
                                     }
@@ -504,10 +509,10 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
                     }
                 }
 
-                if (!sceneStillExists)
+                if (!sceneStillExists && sceneNode.Attributes["groupId"] != null)
                 {
-                    // A removed scene must have a groupId attribute in the upload file, or reading
-                    // its Value fails.
+                    // A removed scene without a groupId attribute in the upload file never had the
+                    // controller added as a member, so it is skipped.
                     byte groupId = byte.Parse(sceneNode.Attributes["groupId"].Value);
 
                     Scene scene = SceneManager.Instance.GetScene(uint.Parse(sceneId));
