@@ -110,6 +110,14 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 				// Attach an event handler when volume is inserted and start listening for the event
 				_watcher.EventArrived += USBInserted;
 				_watcher.Start();
+
+				// Stop listening when the form is closed by any means
+				FormClosed += ( s, args ) =>
+				{
+					_watcher.EventArrived -= USBInserted;
+					_watcher.Stop();
+					_watcher.Dispose();
+				};
 			}
 			catch
 			{
@@ -242,7 +250,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 		private void BtnCopyClick( object sender, EventArgs e )
 		{
 			_driveName = cboDrives.Text.Split( ':' )[0] + ":\\";
-			StartSetup();
+			ThreadPool.QueueUserWorkItem( param0 => StartSetup() );
 		}
 
 		/// <summary>
@@ -332,7 +340,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
 			Uninstall();
 
 			UpdateLabel( "Copying files, please wait..." );
-			UnzipFile();
+			try
+			{
+				UnzipFile();
+			}
+			catch
+			{
+				UpdateLabel( "An error occured while copying files." );
+				return;
+			}
 
 			// Working is complete, notify it done
 			OnComplete( null, null );
