@@ -570,7 +570,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                                 {
                                     try
                                     {
-                                        image = new Bitmap(buffer);
+                                        buffer.Position = 0;
+                                        using (var decoded = new Bitmap(buffer))
+                                            image = new Bitmap(decoded);
                                     }
                                     catch (OutOfMemoryException ex)
                                     {
@@ -597,8 +599,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     else
                     {
                         busy = false;
-                        OnCommandComplete();  // report the change
                         OnWebRequestSucceeded();  // update the status icon
+                        OnCommandComplete();  // report the change
                     }
                 }
             }
@@ -910,6 +912,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
             if (CommandComplete != null)
                 CommandComplete(this, EventArgs.Empty);
+            SendPendingCommand();
         }
 
         // Called from non-UI threads.
