@@ -31,39 +31,39 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 str = str.Replace("AMXB<-UUID=", "");
                 int pos = str.IndexOf('>');
                 UUID = str.Substring(0, pos);
-                // This result is never used, but it throws if the remaining text is under 62
-                // characters.
-                string s = str.Substring(62);
+                // This result is never used; the start index is capped at the remaining text
+                // length.
+                string s = str.Substring(Math.Min(62, str.Length));
                 // Replace removes every match, not only the first, so a value repeated elsewhere
                 // in the text also gets removed there.
                 str = str.Replace(UUID + "><-SDKClass=", "");
                 pos = str.IndexOf('>');
                 SDKClass = str.Substring(0, pos);
-                s = str.Substring(62);
+                s = str.Substring(Math.Min(62, str.Length));
                 str = str.Replace(SDKClass + "><-Make=", "");
                 pos = str.IndexOf('>');
                 Make = str.Substring(0, pos);
-                s = str.Substring(62);
+                s = str.Substring(Math.Min(62, str.Length));
                 str = str.Replace(Make + "><-Model=", "");
                 pos = str.IndexOf('>');
                 Model = str.Substring(0, pos);
-                s = str.Substring(62);
+                s = str.Substring(Math.Min(62, str.Length));
                 str = str.Replace(Model + "><-Revision=", "");
                 pos = str.IndexOf('>');
                 Revision = str.Substring(0, pos);
-                s = str.Substring(62);
+                s = str.Substring(Math.Min(62, str.Length));
                 str = str.Replace(Revision + "><-Pkg_Level=", "");
                 pos = str.IndexOf('>');
                 Pkg_Level = str.Substring(0, pos);
-                s = str.Substring(62);
+                s = str.Substring(Math.Min(62, str.Length));
                 str = str.Replace(Pkg_Level + "><-Config-URL=", "");
                 pos = str.IndexOf('>');
                 ConfigURL = str.Substring(0, pos);
-                s = str.Substring(62);
+                s = str.Substring(Math.Min(62, str.Length));
                 str = str.Replace(ConfigURL + "><-PCB_PN=", "");
                 pos = str.IndexOf('>');
                 PCB_PN = str.Substring(0, pos);
-                s = str.Substring(62);
+                s = str.Substring(Math.Min(62, str.Length));
                 str = str.Replace(PCB_PN + "><-Status=", "");
                 pos = str.IndexOf('>');
                 Status = str.Substring(0, pos);
