@@ -26,7 +26,7 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
             if (item != null)
             {
                 // The list is rebuilt on every call so that entries never pile up. "Time of Day"
-                // is appended only for a TempLinc source.
+                // is appended for a TempLinc source, or when the stored condition already uses it.
                 cboModes.Items.Clear();
                 cboModes.Items.AddRange(new string[] { "Auto", "Off", "Cool", "Heat" });
 
@@ -63,8 +63,12 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.ConditionsUI
                             break;
 
                         case TempLincMode.TimeOfDay:
-                            // Index 4 exists only when the device check above appended "Time of
-                            // Day".
+                            // Index 4 exists when the device check above appended "Time of
+                            // Day"; otherwise it is appended here so the stored mode is kept.
+                            if (cboModes.Items.Count < 5)
+                            {
+                                cboModes.Items.Add("Time of Day");
+                            }
                             cboModes.SelectedIndex = 4;
                             break;
 
