@@ -58,6 +58,9 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.TriggersUI
                 // The picker shows the offset as a time of day, e.g. Offset -90 gives 01:30 with
                 // Before checked.
                 _adjustTime.Value = DateTime.Today.AddMinutes(Math.Abs(sr.Offset));
+                _adjustTime.Checked = true;
+                _rdioBefore.Enabled = true;
+                _rdoAfter.Enabled = true;
             }
             else {       
                 // Radio buttons follow the picker's checkbox; _adjustTime_ValueChanged re-enables
