@@ -55,6 +55,9 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.TriggersUI
                     _rdioBefore.Checked = true;
                 }
 
+                _adjustTime.Checked = true;
+                _rdioBefore.Enabled = true;
+                _rdoAfter.Enabled = true;
                 // The picker shows the offset as a time of day, e.g. Offset 45 gives 00:45 with
                 // After checked.
                 _adjustTime.Value = DateTime.Today.AddMinutes(Math.Abs(sr.Offset));
