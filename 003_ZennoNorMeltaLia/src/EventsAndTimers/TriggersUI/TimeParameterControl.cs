@@ -48,7 +48,8 @@ namespace ZennoNor.MeltaLia.EventsAndTimers.TriggersUI
         {            
             // Queued before the null check so it runs even for a null item, after the values below
             // are applied; it only acts if the margin ended up unchecked.
-            this.BeginInvoke(new EventHandler(SetSecurityMargin), item, EventArgs.Empty);
+            if (this.IsHandleCreated)
+                this.BeginInvoke(new EventHandler(SetSecurityMargin), item, EventArgs.Empty);
 
             if (item == null)
                 return;
