@@ -102,12 +102,12 @@ namespace ZennoNor.MeltaLia.LinksUI
         {
             // Keeps the heat index at least two above the cool index, moving heat up (cool 5, heat
             // 6 gives heat 7). If cool is within the last two items, heat cannot move, so cool
-            // drops to heat minus two.
+            // drops to heat minus two when heat is at index 2 or above.
             if (_coolSelector.SelectedIndex + 2 > _heatSelector.SelectedIndex)
             {
                 if (_coolSelector.SelectedIndex < _coolSelector.Items.Count - 2)
                     _heatSelector.SelectedIndex = _coolSelector.SelectedIndex + 2;
-                else
+                else if (_heatSelector.SelectedIndex >= 2)
                     _coolSelector.SelectedIndex = _heatSelector.SelectedIndex - 2;
             }
         }
@@ -115,12 +115,13 @@ namespace ZennoNor.MeltaLia.LinksUI
         private void _heatSelector_SelectionChangeCommitted(object sender, EventArgs e)
         {
             // Same rule seen from heat: cool moves down (heat 4, cool 3 gives cool 2). At heat
-            // index 0 or 1 cool cannot go lower, so heat is pushed back to cool plus two.
+            // index 0 or 1 cool cannot go lower, so heat is pushed back to cool plus two when cool
+            // is not within the last two items.
             if (_heatSelector.SelectedIndex - 2 < _coolSelector.SelectedIndex)
             {
                 if (_heatSelector.SelectedIndex > 1)
                     _coolSelector.SelectedIndex = _heatSelector.SelectedIndex - 2;
-                else
+                else if (_coolSelector.SelectedIndex < _heatSelector.Items.Count - 2)
                     _heatSelector.SelectedIndex = _coolSelector.SelectedIndex + 2;
             }
         }
