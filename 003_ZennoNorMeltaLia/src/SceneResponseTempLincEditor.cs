@@ -120,7 +120,7 @@ namespace ZennoNor.MeltaLia
       // The check runs only for selections the user makes, not for ones set in code.
       if (usersChange)
       {
-        if ((cbxCoolSetPoint.SelectedIndex + 2) > cbxHeatSetPoint.SelectedIndex)
+        if (cbxCoolSetPoint.SelectedIndex > cbxHeatSetPoint.SelectedIndex)
         {
           MessageBox.Show("Cool Set Point must be at least 2 degrees higher than Heat Set Point.", "Invalid Selection",
           MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -128,6 +128,7 @@ namespace ZennoNor.MeltaLia
           if (_member != null)
           {
             usersChange = false;
+            cbxCoolSetPoint.SelectedIndex = cbxHeatSetPoint.SelectedIndex;
             usersChange = true;
           }
         }
@@ -138,7 +139,7 @@ namespace ZennoNor.MeltaLia
     {
       if (usersChange)
       {
-        if ((cbxHeatSetPoint.SelectedIndex - 2) < cbxCoolSetPoint.SelectedIndex)
+        if (cbxHeatSetPoint.SelectedIndex < cbxCoolSetPoint.SelectedIndex)
         {
           MessageBox.Show("Heat Set Point must be at least 2 degrees higher than Cool Set Point.", "Invalid Selection",
             MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -146,6 +147,7 @@ namespace ZennoNor.MeltaLia
           if (_member != null)
           {
             usersChange = false;
+            cbxHeatSetPoint.SelectedIndex = cbxCoolSetPoint.SelectedIndex;
             usersChange = true;
           }
         }
