@@ -261,8 +261,8 @@ namespace ZennoNor.TouchLinc
         {
             /// <summary>
             /// Returns a regex fragment for a room icon name, or null when there are no keywords,
-            /// as for Generic. The fragments are unanchored, so "bed" also matches inside "Master
-            /// Bedroom".
+            /// as for Generic. The fragments are unanchored, except that the BedRoom fragment
+            /// skips names containing "master".
             /// </summary>
             public static string GetKeywordsPattern(string roomFileName)
             {
@@ -277,7 +277,7 @@ namespace ZennoNor.TouchLinc
                     case Garage:
                         return "garage|car";
                     case BedRoom:
-                        return "bed|sleep";
+                        return "^(?!.*master).*(bed|sleep)";
                     case Patio:
                         return "patio";
                     case Pool:
@@ -341,8 +341,8 @@ namespace ZennoNor.TouchLinc
             /// <summary>
             /// Walks the public fields in reflection order and returns the first icon whose pattern
             /// matches the name. If nothing matches, it returns Generic. The outcome depends on
-            /// that order: for "Master Bedroom", whichever of BedRoom or MasterBedroom is met first
-            /// wins. A null name throws inside Regex.IsMatch when a pattern exists.
+            /// that order where patterns overlap. A null name throws inside Regex.IsMatch when a
+            /// pattern exists.
             /// </summary>
             public static string GetIconFileFromName(string name)
             {
