@@ -95,7 +95,7 @@ namespace ZennoNor.TouchLinc {
         {
             if (xml != null)
             {
-                this.ItemType = TouchLincItemType.Device;
+                this.ItemType = TouchLincItemType.Room;
                 this.Id = xml.Attributes["id"].Value;
                 this.Name = xml.Attributes["name"].Value;
                 this.Order = int.Parse(xml.Attributes["order"].Value);
