@@ -154,9 +154,8 @@ namespace ZennoNor.X10.Core
                 Dictionary<X10Address,IX10NotifyList>.KeyCollection keys;
                 lock (_list)
 				{
-                    // This is a live view of the dictionary and is not guarded by the lock once
-                    // returned.
-                    keys = _list.Keys;
+                    // The keys of a copy, so iterating them after the lock is released is safe.
+                    keys = new Dictionary<X10Address,IX10NotifyList>(_list).Keys;
 				}
 
                 return keys;
@@ -183,8 +182,11 @@ namespace ZennoNor.X10.Core
 
       public IEnumerator<KeyValuePair<X10Address,IX10NotifyList>> GetEnumerator()
       {
-         // Enumerates the dictionary without taking the lock.
-         return _list.GetEnumerator();
+         // Enumerates a copy of the dictionary taken under the lock.
+         lock (_list)
+         {
+            return new List<KeyValuePair<X10Address,IX10NotifyList>>(_list).GetEnumerator();
+         }
       }
 
       #endregion
@@ -193,7 +195,7 @@ namespace ZennoNor.X10.Core
 
       System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
       {
-         return ((System.Collections.IEnumerable)_list).GetEnumerator();
+         return GetEnumerator();
       }
 
       #endregion
@@ -208,14 +210,16 @@ namespace ZennoNor.X10.Core
 
       void IX10Notify.OnX10Message(X10Message message)
       {
-         // The lock is held while every listener runs, so a listener that adds or removes
-         // listeners for this same address changes the list during the foreach and makes it throw.
+         // The list is copied under the lock and the listeners run outside it, so a listener may
+         // add or remove listeners for this same address; changes apply from the next message.
+         IX10Notify[] sinks;
          lock (this)
          {
-            foreach (IX10Notify sink in this)
-            {
-               sink.OnX10Message(message);
-            }
+            sinks = this.ToArray();
+         }
+         foreach (IX10Notify sink in sinks)
+         {
+            sink.OnX10Message(message);
          }
       }
       #endregion
