@@ -265,7 +265,7 @@ namespace ZennoNor.Gallalix.Database
                     log.WarnFormat("ReadDatabase did not reach the last record of {0}", _address.StringAddress());
                 }
                 // Check if we missed any records
-                if (finished || count < _maxAttempt) {
+                if (finished || count >= _maxAttempt) {
                     int i = 0;
                     success = true;
                     // Fills gaps below the highest index received, one record at a time; any
