@@ -94,7 +94,7 @@ namespace ZennoNor.Gallalix
             {
                 return false;
             }
-            return (base.Equals(obj)) && (this == other);
+            return (this == other);
         }
         public bool Equals(GallalixCommand p)
         {
