@@ -283,9 +283,10 @@ namespace ZennoNor.MeltaLia
                                 dataObject.SetData(typeof(IScriptingNode), s);
 
                                 _dragging = true;
-                                // DoDragDrop blocks until the drop ends; _dragging is also cleared
-                                // on MouseUp.
+                                // DoDragDrop blocks until the drop ends and takes the button
+                                // release, so _dragging is cleared after it.
                                 this.rgvScenes.DoDragDrop(dataObject, DragDropEffects.All);
+                                _dragging = false;
                             }
 
 			            }
