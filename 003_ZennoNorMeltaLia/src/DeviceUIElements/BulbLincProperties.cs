@@ -108,7 +108,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
 		private void chkProgrammingLock_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if (theDevice != null)
+			if (usersChange && theDevice != null)
 				theDevice.SetProgrammingLock(!chkProgrammingLock.Checked);
 		}
 

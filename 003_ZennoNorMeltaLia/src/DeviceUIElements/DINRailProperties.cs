@@ -358,7 +358,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		// keybeep selection changed
 		private void chkKeyBeep_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if ((_module != null) && (InsteonDevice != null))
+			if ((_usersChange == true) && (_module != null) && (InsteonDevice != null))
 			{
 				_module.KeyBeepEnabled = chkKeyBeep.Checked;
 				InsteonDevice.SyncProperties (false, true, TaskPriority.High, false, false);

@@ -120,7 +120,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 return;
             }
 
+            _changingDevice = true;
             UpdateUI();
+            _changingDevice = false;
         }
 
         private void _txtChannelName_TextChanged(object sender, EventArgs e)
@@ -787,7 +789,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             this.chkBlinkOnTx.TabIndex = 21;
             this.chkBlinkOnTx.Text = "Blink on Tx";
             this.chkBlinkOnTx.UseVisualStyleBackColor = true;
-            this.chkBlinkOnTx.CheckedChanged += new System.EventHandler(this.chkBlinkOnTx_Click);
+            this.chkBlinkOnTx.Click += new System.EventHandler(this.chkBlinkOnTx_Click);
             // 
             // chkKeyBeep
             // 
