@@ -82,7 +82,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		#region Controls 
 		private void _txtChannelName_TextChanged(object sender, EventArgs e)
 		{
-			if (this._selectedChannel != null && this._selectedChannel.Name != this._txtChannelName.Text)
+			if (this._selectedChannel != null && this._selectedChannel.DisplayName != this._txtChannelName.Text)
 			{
 				this._selectedChannel.UserName = this._txtChannelName.Text;
 			}

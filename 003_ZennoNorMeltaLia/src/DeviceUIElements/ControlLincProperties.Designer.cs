@@ -73,7 +73,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 
         private void _txtChannelName_TextChanged(object sender, EventArgs e)
         {
-            if (_selectedChannel != null && _selectedChannel.Name != _txtChannelName.Text)
+            if (_selectedChannel != null && _selectedChannel.DisplayName != _txtChannelName.Text)
             {
                 _selectedChannel.UserName = _txtChannelName.Text;
             }
