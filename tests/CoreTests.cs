@@ -43,7 +43,15 @@ namespace ZennoNor.Tests
         class Sink : IGallalixNotify
         {
             public readonly List<GallalixMessage> Messages = new List<GallalixMessage>();
-            public void OnGallalixMessage(GallalixMessage message) { lock (Messages) Messages.Add(message); }
+            /// <summary>
+            /// Set for a sink that unregisters itself when it hears its first message.
+            /// </summary>
+            public IGallalix Leaves;
+            public void OnGallalixMessage(GallalixMessage message)
+            {
+                lock (Messages) Messages.Add(message);
+                if (Leaves != null) Leaves.UnregisterNotificationSink(this);
+            }
             public void OnGallalixExtendedMessage(GallalixExtendedMessage message) { }
         }
 
@@ -93,6 +101,8 @@ namespace ZennoNor.Tests
         {
             IGallalix gallalix = GallalixCore.IGallalix;
             var sink = new Sink();
+            // A sink at the same address that leaves while the message is delivered.
+            gallalix.RegisterNotificationSink(A("22.33.44"), new Sink { Leaves = gallalix });
             gallalix.RegisterNotificationSink(A("22.33.44"), sink);
             var flags = new GallalixMessageFlags(GallalixMessageFlags.GallalixMessageType.DirectMessage, false, 3, 3);
 
@@ -114,9 +124,11 @@ namespace ZennoNor.Tests
         {
             IGallalix gallalix = GallalixCore.IGallalix;
             IGallalixDatabaseManager lamp = f.Device("22.33.44").DatabaseManager;
-            int changes = 0;
+            int changes = 0, deviceChanges = 0;
             lamp.DatabaseChanged += (sender, e) => changes++;
+            f.Device("22.33.44").DatabaseChanged += (sender, e) => deviceChanges++;
             Assert.True(lamp.SyncDatabaseFromDevice(true, true, true));
+            CameraITachTouchLincTests.WaitFor(() => deviceChanges > 0, "the device tells of its database's change");
             Assert.False(lamp.IsDatabaseDirty());
             Assert.Contains(lamp.GetAllRecords(), r => r.Record.DeviceID == A("44.55.66") && r.Record.GroupInt == 2);
 
@@ -171,6 +183,10 @@ namespace ZennoNor.Tests
             Assert.True(lamp.IsBeeping);
             Thread.Sleep(2500);
             Assert.False(lamp.IsBeeping);
+            // A beep saved with its default, forever, is forever when loaded again.
+            var saved = new XmlSettingNode(new object(), new System.Xml.XmlDocument().CreateElement("action"));
+            Assert.True(new BeepAction(ScriptingItemDescriptor.Get("Beep"), source).Save(saved));
+            Assert.Equal(0, ((BeepAction)ScriptingItem.LoadFromSettings(saved)).Duration);
 
             lamp.SetGallalixRadio(false);
             lamp.RadioOn = true;
