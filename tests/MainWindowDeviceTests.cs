@@ -19,7 +19,7 @@ namespace ZennoNor.Tests
 {
     /// <summary>
     /// The main window's Devices page on the running core, as a user drives it: the devices
-    /// 85.00.01 to 85.00.09 of stubs/Gateway/network.xml answer through the gateway stand-in.
+    /// 85.00.01 to 85.00.0A of stubs/Gateway/network.xml answer through the gateway stand-in.
     /// </summary>
     [Collection("Core")]
     public class MainWindowDeviceTests
@@ -160,6 +160,15 @@ namespace ZennoNor.Tests
                         && stamp.Text == string.Format("Last update: {0:yyyy/MM/dd hh:mm:ss tt}", device.LastProperiesUpdate), address + " shows the time of the read");
                     window.Close();
                 }
+            }
+
+            // An IOLinc without a prescaler whose delay is past the longest choice shows that choice.
+            var io = (IOLinc)f.Active("85.00.0A");
+            io.MomentaryDelay = 255;
+            using (MainForm window = Window(io))
+            {
+                Assert.Equal("25 seconds", MeltaLiaTests.Find<ComboBox>(Page<DevicePropertiesBase>(window, "Properties"), "cbxDuration").Text);
+                window.Close();
             }
         }
 
