@@ -48,6 +48,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		#region UI
 		private void UpdateUI()
 		{
+			if (this._allChannels == null)
+				return;
+
 			for (int i = 0; i < this._allChannels.Length; i++)
 				this._buttons.SetButtonText(i, this._allChannels[i].DisplayName);
 		}
@@ -79,7 +82,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
 		#region Controls 
 		private void _txtChannelName_TextChanged(object sender, EventArgs e)
 		{
-			if (this._selectedChannel != null && this._selectedChannel.Name != this._txtChannelName.Text)
+			if (this._selectedChannel != null && this._selectedChannel.DisplayName != this._txtChannelName.Text)
 			{
 				this._selectedChannel.UserName = this._txtChannelName.Text;
 			}
