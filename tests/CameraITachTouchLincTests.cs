@@ -128,7 +128,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 1: the address the user enters answers with a page, not an image, so the models of
+        /// The address the user enters answers with a page, not an image, so the models of
         /// the data folder's Cameras.xml are tried there; the model found (chosen in its dialog)
         /// gives the image address and the pan/tilt/zoom commands, which the page's boxes show (a
         /// camera without a refresh time of its own takes a valid one). The image is shown, and the
@@ -172,7 +172,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 2: the finder lists the unit whose beacon arrives on its multicast group, and the
+        /// The finder lists the unit whose beacon arrives on its multicast group, and the
         /// one picked gives the iTach its address; the iTach list goes to the data folder's file and
         /// comes back from it, and a script's Send IR action reaches the iTach read back, through its
         /// command port.
@@ -216,7 +216,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 3: a room added on the TouchLinc's page is written to its settings and names its
+        /// A room added on the TouchLinc's page is written to its settings and names its
         /// group's channel, not the TouchLinc; Save &amp; Sync
         /// learns the TouchLinc's address from the TouchLinc (its answer to 2E/01) and sends the
         /// upload file there, then the link-database file; the update list comes from the address

@@ -87,7 +87,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job1_DirectControlPageSwitchesTheLamp()
+        public void DirectControlPageSwitchesTheLamp()
         {
             IGallalixDevice lamp = f.Active("85.00.06");
             using (MainForm window = Window(lamp))
@@ -99,7 +99,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job2_RemoteShowsBothItsPropertiesPages()
+        public void RemoteShowsBothItsPropertiesPages()
         {
             IGallalixDevice remote = f.Active("85.00.08");
             using (MainForm window = Window(remote))
@@ -111,7 +111,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job3_FanControllerPageDimsTheLightAndSetsTheFanSpeed()
+        public void FanControllerPageDimsTheLightAndSetsTheFanSpeed()
         {
             IGallalixDevice fan = f.Active("85.00.01");
             using (MainForm window = Window(fan))
@@ -128,7 +128,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job3_KeypadButtonChosenOnTheChannelsPageLightsItsLed()
+        public void KeypadButtonChosenOnTheChannelsPageLightsItsLed()
         {
             IGallalixDevice keypad = f.Active("85.00.02");
             IGallalixChannel buttonC = keypad.GetChannels().Single(c => c.Name == "Button C");
@@ -144,7 +144,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job4_PropertiesPagesShowWhatTheirWriteReadsBack()
+        public void PropertiesPagesShowWhatTheirWriteReadsBack()
         {
             foreach (string address in new[] { "85.00.06", "85.00.07" })
             {
@@ -173,7 +173,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job5_AddDeviceKeepsTheLinksOfTheDeviceAndOfTheGateway()
+        public void AddDeviceKeepsTheLinksOfTheDeviceAndOfTheGateway()
         {
             var modem = (IGallalixDevice)f.Core.GetCurrentGateway();
             f.WaitForTasks();
@@ -192,7 +192,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job6_X10ModuleAddedAsThePickedKindTakesItsCodeAndSwitches()
+        public void X10ModuleAddedAsThePickedKindTakesItsCodeAndSwitches()
         {
             using (MainForm window = Window(null))
             {
@@ -219,7 +219,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job7_ListKeepsItsRowsAsDevicesComeAndGo()
+        public void ListKeepsItsRowsAsDevicesComeAndGo()
         {
             IGallalixDevice keypad = f.Active("85.00.02");
             f.Core.DeactivateDevice(GallalixAddress.FromString("85.00.09"), false);
@@ -244,7 +244,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job8_RightClickOnADeviceOffersToRemoveIt()
+        public void RightClickOnADeviceOffersToRemoveIt()
         {
             IGallalixDevice lamp = f.Active("85.00.09");
             using (MainForm window = Window(lamp))
@@ -267,7 +267,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job9_PagesOfTheDeviceLeftAreDisposedWithTheFocusInThem()
+        public void PagesOfTheDeviceLeftAreDisposedWithTheFocusInThem()
         {
             IGallalixDevice lamp = f.Active("85.00.06");
             IGallalixDevice fan = f.Active("85.00.01");
@@ -287,7 +287,7 @@ namespace ZennoNor.Tests
         /// names its group), show their names in the device list at once.
         /// </summary>
         [Fact]
-        public void Job11_NamesChangedShowInTheListAtOnce()
+        public void NamesChangedShowInTheListAtOnce()
         {
             IGallalixDevice lamp = f.Active("88.00.01");
             IGallalixChannel buttonD = f.Active("85.00.02").GetChannels().Single(c => c.Name == "Button D");
@@ -306,7 +306,7 @@ namespace ZennoNor.Tests
         }
 
         [Fact]
-        public void Job10_ThermostatPageClaimsNoFailureBeforeItsStatusWasRead()
+        public void ThermostatPageClaimsNoFailureBeforeItsStatusWasRead()
         {
             IGallalixDevice thermostat = f.Active("85.00.05");
             using (MainForm window = Window(thermostat))

@@ -119,7 +119,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 3: the lamp's properties page writes a changed on-level to the device at once, and
+        /// The lamp's properties page writes a changed on-level to the device at once, and
         /// shows the level the device gives back on refresh, with no change pending.
         /// </summary>
         [Fact]
@@ -147,7 +147,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 6: the scene list shows the manager's scenes, creates one, copies and pastes it under
+        /// The scene list shows the manager's scenes, creates one, copies and pastes it under
         /// a new name, and removes them; the response editor the manager gives for a lamp member
         /// saves the on-level chosen into the member.
         /// </summary>
@@ -194,7 +194,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 7: the selection list shows the core's devices with their addresses, reports the
+        /// The selection list shows the core's devices with their addresses, reports the
         /// checked one, keeps one checked at a time when single-select, and gives back the checked
         /// rows, not a row that is only highlighted.
         /// </summary>

@@ -73,7 +73,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 1: every kind of the catalogue gets the UI factory of its family; the two-button
+        /// Every kind of the catalogue gets the UI factory of its family; the two-button
         /// remotes and the touch screen are told apart from their look-alikes by subcategory and
         /// class; the network devices and no device have factories of their own.
         /// </summary>
@@ -110,7 +110,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Issue 8 and job 7: the device grid bound to device rows shows them, with a child row
+        /// The device grid bound to device rows shows them, with a child row
         /// per channel, selects the first and reports it, and reports a device the host selects.
         /// </summary>
         [Fact]
@@ -157,7 +157,7 @@ namespace ZennoNor.Tests
             new Dictionary<string, string> { { "address", "40.00.01" }, { "channelID", "1" } });
 
         /// <summary>
-        /// Job 5, triggers: the time with its random margin, the signed sunrise and sunset offsets
+        /// Triggers: the time with its random margin, the signed sunrise and sunset offsets
         /// (no offset clears the choice), and the X10 message.
         /// </summary>
         [Fact]
@@ -182,7 +182,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 5, conditions: operator and on-level (any level, or on/off for a relay), the fan,
+        /// Conditions: operator and on-level (any level, or on/off for a relay), the fan,
         /// the humidity and temperature lists counted from their top, the mode list and the
         /// thermostat's mode, operator and temperature.
         /// </summary>
@@ -222,7 +222,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 5, actions: the set points and humidity limits picked from their lists.
+        /// Actions: the set points and humidity limits picked from their lists.
         /// </summary>
         [Fact]
         public void ActionControlsWriteTheirValuesIntoTheAction()
@@ -241,7 +241,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 7: each selector gives back the value chosen, picked or typed, and the fallbacks
+        /// Each selector gives back the value chosen, picked or typed, and the fallbacks
         /// its code names (ramp rate 0, an LED level off the list).
         /// </summary>
         [Fact]
@@ -288,7 +288,7 @@ namespace ZennoNor.Tests
         }
 
         /// <summary>
-        /// Job 4: the dimmable link editor shows a link's on-level and ramp rate and writes the
+        /// The dimmable link editor shows a link's on-level and ramp rate and writes the
         /// edited ones into it when the user leaves it; MultiLinkEdit writes one on-level and ramp
         /// rate into every dimmable link on OK and leaves the other links alone.
         /// </summary>
