@@ -315,7 +315,7 @@ namespace ZennoNor.Gallalix
                     // whatever was in 0 and 1 moves to 2 and 5.
                     if( deviceLinks[ i ] != i )
                     {
-                        if( !_records.ContainsKey( i ) || ( _records[ i ] == null ) )
+                        if( this[ i ] == null )
                         {
                             _records[ i ] = new GallalixDatabaseRecordSet();
                         }
@@ -335,7 +335,7 @@ namespace ZennoNor.Gallalix
                 int last = ( _records.Count > 0 ) ? _records.Keys[ _records.Count - 1 ] : -1;
                 for( int i = deviceLinks.Count; i < last; i++ )
                 {
-                    if( _records.ContainsKey( i ) && ( _records[ i ] != null ) )
+                    if( this[ i ] != null )
                     {
                         GallalixDatabaseRecord r = _records[ i ].CurrentRecord;
                         if( ( r != null ) && r.RecordControl.InUse && r.RecordControl.Controller && ( r.DeviceID == gatewayID ) )
@@ -403,7 +403,7 @@ namespace ZennoNor.Gallalix
         {
             for( int i = lastIndex; i >= 0; --i )
             {
-                if( _records.ContainsKey( i ) && ( _records[ i ] != null ) && ( _records[ i ].CurrentRecord != null )
+                if( ( this[ i ] != null ) && ( this[ i ].CurrentRecord != null )
                     && ( _records[ i ].CurrentRecord.DeviceID != gatewayID ) )
                 {
                     return i;
