@@ -121,6 +121,9 @@ namespace ZennoNor.Tests
             Assert.Equal(new[] { false, true }, new[] { scripts.Clock.EvaluateCondition(light), scripts.Clock.EvaluateCondition(dark) });
             scripts.SetLocationInfo(0, noon);
             Assert.Equal(new[] { true, false }, new[] { scripts.Clock.EvaluateCondition(light), scripts.Clock.EvaluateCondition(dark) });
+            // above the polar circle midsummer's day is light from its start to its end, midwinter's sun rises and sets at noon
+            Func<int, TimeSpan> daylight = month => NAA.GetSunsetTime(78, 15, new DateTime(2026, month, 21)) - NAA.GetSunriseTime(78, 15, new DateTime(2026, month, 21));
+            Assert.True(daylight(6) > TimeSpan.FromHours(23) && daylight(12) < TimeSpan.FromMinutes(5));
 
             var today = (DayOfWeekCondition)scripts.CreateDefaultScriptingItem(D("DayOfWeek"), scripts.Calendar);
             foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))

@@ -276,8 +276,10 @@ namespace ZennoNor.Gallalix.Scripting
             double sdRad = degToRad(solarDec);
 
             // 90.833° is the zenith angle used for rise and set. When the sun stays above or below
-            // the horizon all day, the Acos argument leaves [-1, 1] and HA becomes NaN.
-            double HA = Math.Acos(Math.Cos(degToRad(90.833)) / (Math.Cos(latRad) * Math.Cos(sdRad)) - Math.Tan(latRad) * Math.Tan(sdRad));
+            // the horizon all day, the Acos argument leaves [-1, 1]; it is held at the nearer end,
+            // so midnight sun rises at solar midnight and sets a day later (HA 180°) and polar
+            // night rises and sets at solar noon (HA 0).
+            double HA = Math.Acos(Math.Max(-1.0, Math.Min(1.0, Math.Cos(degToRad(90.833)) / (Math.Cos(latRad) * Math.Cos(sdRad)) - Math.Tan(latRad) * Math.Tan(sdRad))));
 
             return HA;		// in radians (for sunset, use -HA)
         }
@@ -287,7 +289,7 @@ namespace ZennoNor.Gallalix.Scripting
             double latRad = degToRad(lat);
             double sdRad = degToRad(solarDec);
 
-            double HA = Math.Acos(Math.Cos(degToRad(90.833)) / (Math.Cos(latRad) * Math.Cos(sdRad)) - Math.Tan(latRad) * Math.Tan(sdRad));
+            double HA = Math.Acos(Math.Max(-1.0, Math.Min(1.0, Math.Cos(degToRad(90.833)) / (Math.Cos(latRad) * Math.Cos(sdRad)) - Math.Tan(latRad) * Math.Tan(sdRad))));
 
             // The negative angle makes delta = longitude + HA, which places sunset after solar
             // noon.
