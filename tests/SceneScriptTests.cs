@@ -162,6 +162,16 @@ namespace ZennoNor.Tests
             Assert.True(scripts.SaveSettings(node));
             Assert.Equal("All Succeeded", saved().GetFirstChild("lastRun", false).GetStringValue("result", ""));
             Assert.True(scripts.DeleteScript(loaded));
+
+            // once the last script is deleted, the saved list holds none; the others come back from the node saved before
+            Assert.True(scripts.SaveSettings(node));
+            var emptied = new XmlSettingNode(new object(), new System.Xml.XmlDocument().CreateElement("scripts"));
+            Assert.True(scripts.SaveSettings(emptied));
+            foreach (Script each in scripts.GetAllScripts())
+                Assert.True(scripts.DeleteScript(each));
+            Assert.True(scripts.SaveSettings(emptied));
+            Assert.Empty(emptied.GetChildren("script"));
+            Assert.True(scripts.Initialize(node, f.Core));
         }
 
         [Fact]

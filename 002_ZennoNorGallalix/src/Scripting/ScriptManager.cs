@@ -573,13 +573,13 @@ namespace ZennoNor.Gallalix.Scripting
             {
                 lock (_scripts)
                 {
-                    // With no scripts, the stored counter and script nodes are left as they were.
+                    // Old script nodes are removed first, so each save rewrites the full list
+                    // instead of appending to it, and a list with no scripts left saves none.
+                    settings.RemoveAllChildren("script");
+                    // With no scripts, the stored counter is left as it was.
                     if (_scripts.Count > 0)
                     {
                         settings.SetValue<uint>("nextEventID", _nextEventID);
-                        // Old script nodes are removed first, so each save rewrites the full list
-                        // instead of appending to it.
-                        settings.RemoveAllChildren("script");
                         foreach (Script script in _scripts.Values)
                         {
                             ISettingNode node = settings.AddChild("script");
