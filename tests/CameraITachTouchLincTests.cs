@@ -260,6 +260,18 @@ namespace ZennoNor.Tests
             Assert.Contains("name=\"Kitchen\"", Encoding.UTF8.GetString(upload));
             Assert.Equal(new byte[] { (byte)RequestType.SaveConfig }.Concat(upload), File.ReadAllBytes(Path.Combine(folder, "1")));
             Assert.Equal(new byte[] { (byte)RequestType.SaveDB }.Concat(File.ReadAllBytes(Common.GetTouchLincDBFilePath(address))), File.ReadAllBytes(Path.Combine(folder, "2")));
+
+            // a room's device that is no longer active gets no row, and the device after it keeps its own
+            File.WriteAllText(Common.GetSettingsFilePath(address), "<config><rooms><room id=\"1\" name=\"Hall\" icon=\"icn-rm-generic\" order=\"1\"><device id=\"99.00.09\" /><device id=\"50.00.01\" /></room></rooms>"
+                + "<devices><device id=\"99.00.09\" icon=\"icn-dvc-generic\" /><device id=\"50.00.01\" icon=\"icn-dvc-lamp\" /></devices></config>");
+            f.Active("50.00.01");
+            page = MeltaLiaManager.Instance[touchLinc].GetDevicePropertiesUI();
+            using (Answer("MessageBoxForm", box => box.DialogResult = DialogResult.OK))
+            {
+                page.SetDevice(touchLinc);
+                using (Show(page))
+                    Assert.Equal(new object[] { "50.00.01" }, Find<RadGridView>(page, "radGridView_Devices").Rows.Select(r => r.Tag));
+            }
             Assert.True(f.Core.DeactivateDevice(touchLinc.Address, false).Success);
 
             string web = Directory.CreateDirectory(Path.Combine(TestEnvironment.DataDir, "updates")).FullName;

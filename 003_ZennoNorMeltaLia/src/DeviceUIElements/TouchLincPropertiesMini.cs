@@ -295,7 +295,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                     string roomId = parentRoomNode.Attributes["id"].Value;
                     if (parentRoomId != roomId)
                     {
-                        if (roomId == id)
+                        // A device no longer active gets no row; the next save purges it.
+                        if (roomId == id && GallalixCore.IGallalixCore.GetActiveDevice((GallalixAddress) id) != null)
                         {
                             XmlNode roomNode = parentRoomNode.ParentNode;
 
