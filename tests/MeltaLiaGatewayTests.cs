@@ -83,7 +83,24 @@ namespace ZennoNor.Tests
                 Assert.False(MeltaLiaTests.Find<Control>(channels, "_button7").Visible);
                 var properties = (KeypadLincPropertiesMini)All<DevicePropertiesBase>(tabs.TabPages[3]).Single();
                 Assert.True(MeltaLiaTests.Find<RadioButton>(properties, "_rdoSixButton").Checked);
+
+                // the bottom slot groups button 1, as the top one does, and button 1 shows its dimmer again after another button
+                tabs.SelectedIndex = 3;
+                KeypadLincButtons layout = MeltaLiaTests.Find<KeypadLincButtons>(properties, "_buttons");
+                layout.SetCheckState(1, CheckState.Checked);
+                MeltaLiaTests.Find<KeypadLincButtons>(properties, "_buttonsGrouping").SetCheckState(5, CheckState.Indeterminate);
+                var buttonC = (KeypadChannel)keypad.GetChannels()[1];
+                Assert.Equal(new[] { true, false }, new[] { buttonC.OnMask[0], buttonC.OnMask[7] });
+                layout.SetCheckState(0, CheckState.Checked);
+                Wait();
+                Assert.True(MeltaLiaTests.Find<Panel>(properties, "pnlDimmer").Visible);
                 window.Close();
+            }
+            // given a device that is not on the network, the page shows the six-button layout
+            using (var other = new KeypadLincPropertiesMini())
+            {
+                Assert.True(other.SetDevice(new Camera()));
+                Assert.True(MeltaLiaTests.Find<RadioButton>(other, "_rdoSixButton").Checked);
             }
             int heard = 0;
             keypad.DeviceStatusChanged += delegate { heard++; };

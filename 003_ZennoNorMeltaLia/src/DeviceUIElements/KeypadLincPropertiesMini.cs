@@ -206,12 +206,12 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             _buttons.SixButton = (channelCount != 8);
             _buttonsGrouping.SixButton = (channelCount != 8);
 
-            for (int i = 0; i < _allChannels.Length; i++)
+            for (int i = 0; _allChannels != null && i < _allChannels.Length; i++)
             {
                 _buttons.SetButtonText(i, _allChannels[i].DisplayName);
             }
 
-            if (channelCount != 8)
+            if (channelCount != 8 && _allChannels != null)
             {
                 // In the six-button layout slot 5 repeats the first channel's name.
                 _buttons.SetButtonText(5, _allChannels[0].DisplayName);
@@ -292,7 +292,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             bool[] buttons = _buttons.CheckedButtons;
             // The first checked button wins. If no button is checked, the previous selection
             // stays.
-            for (int i = 0; i < buttons.Length; i++)
+            for (int i = 0; _allChannels != null && i < buttons.Length; i++)
             {
                 if (buttons[i])
                 {
@@ -311,9 +311,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             {
                 _txtChannelName.Text = _selectedChannel.DisplayName;
                 
-                // This can only narrow the visibility that UpdateUI set. The panel stays shown
-                // only for channel 1 of a dimmable keypad.
-                pnlDimmer.Visible = pnlDimmer.Visible && _selectedChannel.ChannelID == 1;
+                // The panel is shown only for channel 1 of a dimmable keypad.
+                pnlDimmer.Visible = _keypad != null && InsteonDevice.DeviceInfo.Category == GallalixCategory.DIMMABLE_CONTROLLER && _selectedChannel.ChannelID == 1;
                 
 
                 var localOnLevel = _selectedKPLChannel.LocalOnLevel;
@@ -504,7 +503,8 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
             newOnMask = new System.Collections.BitArray(onMask);
 
             // The grouping editor always has six or eight slots. In the six-button layout slot 0
-            // maps to mask bit 0, slots 1 to 4 map to bits 2 to 5, and slot 5 writes bit 7. For
+            // maps to mask bit 0, slots 1 to 4 map to bits 2 to 5, and slot 5, which the editor
+            // keeps in the state of slot 0, writes bit 0 too, as DisplayGrouping reads it. For
             // example, slot 3 writes bit 4. Bits that no slot reaches stay false.
             int channelCount = _allChannels.Length == 8 ? 8 : 6;
             for (int i = 0; i < channelCount; i++)
@@ -514,7 +514,7 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
                 {
                     if (i == 5)
                     {
-                        buttonOn = 7;
+                        buttonOn = 0;
                     }
                     else
                     {
