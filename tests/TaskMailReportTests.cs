@@ -142,6 +142,14 @@ namespace ZennoNor.Tests
             string mail = server.Mail("HL change report " + Path.GetFileNameWithoutExtension(csv));
             Assert.Matches(@"(?m)^To: .*house@home\.test.*owner@home\.test", mail);
             Assert.Contains(Path.GetFileName(csv), mail);
+
+            // a manager that reports again lists each change once
+            var again = new ChangeReportManager();
+            again.CreateReport();
+            lamp.DisplayName = "Porch " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            again.CreateReport();
+            again.Close();
+            Assert.Single(File.ReadAllLines(again.ReportFile), line => line.Contains(lamp.DisplayName));
         }
     }
 }

@@ -43,11 +43,10 @@ namespace ZennoNor.Gallalix.Reports
             if (_changeReport == null)
             {
                 _changeReport = new ChangeReport();
+                // The handler goes with the instance, so a report made again before Close hears
+                // each change once.
+                _changeReport.FoundSettingChangeEvent += new OnSettingChangeFound(changeReport_FoundSettingChangeEvent);
             }
-
-            // A handler is added on every call while the ChangeReport instance is reused, so
-            // calling this again without Close delivers each change more than once.
-            _changeReport.FoundSettingChangeEvent += new OnSettingChangeFound(changeReport_FoundSettingChangeEvent);
 
             //setup the changes object
             if (_changes == null)
