@@ -107,6 +107,8 @@ namespace ZennoNor.Tests
             Assert.Equal("CameraUIFactory", MeltaLiaManager.Instance[new Camera()].GetType().Name);
             Assert.Equal("ITachUIFactory", MeltaLiaManager.Instance[new ITach()].GetType().Name);
             Assert.Equal("UnknownDeviceUIFactory", MeltaLiaManager.Instance[null].GetType().Name);
+            // a remote's channels asked before they have a device give none
+            Assert.Null(new ZennoNor.MeltaLia.DeviceUIElements.RemoteLincDeviceChannels().GetCurrentChannel());
         }
 
         /// <summary>

@@ -112,15 +112,15 @@ namespace ZennoNor.MeltaLia.DeviceUIElements
         /// <returns></returns>
         public IGallalixChannel[] GetSelectedChannels()
         {
-            // Null until the first CheckedChanged. Entries line up with _allChannels, so the
-            // device's channel array has to cover every checked button.
+            // Null until the first CheckedChanged. Entries line up with _allChannels; a checked
+            // button with no channel behind it is skipped.
             bool[] checkstates = this.CheckedButtons;
             List<IGallalixChannel> selected = new List<IGallalixChannel>();
             if (checkstates != null)
             {
                 for (int ix = 0; ix < checkstates.Length; ix++)
                 {
-                    if (checkstates[ix])
+                    if (checkstates[ix] && this._allChannels != null && ix < this._allChannels.Length)
                     {
                         selected.Add(this._allChannels[ix]);
                     }
