@@ -365,6 +365,7 @@ namespace ZennoNor.Tests
             Assert.Equal(new[] { "1", "Porch", "http://127.0.0.1/image.jpg", "5", "icn-dvc-ipcam" },
                 new[] { "id", "name", "url", "freq", "icon" }.Select(camera.GetAttribute));
             Assert.Equal("<camera id=\"9\" />", config.GetCamera("9", false).OuterXml);
+            Assert.Equal(new[] { "icn-dvc-keypad6", "icn-dvc-keypad8" }, new[] { "Hall keypad", "Hall keypad 8" }.Select(TouchLincIcons.DeviceIcon.GetIconFileFromName));
         }
 }
 }

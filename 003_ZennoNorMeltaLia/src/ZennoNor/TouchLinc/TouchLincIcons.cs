@@ -396,12 +396,12 @@ namespace ZennoNor.TouchLinc
                     case IOLinc:
                         return "iolinc";
                     case Keypad8:
-                        // Both digits are optional, so this effectively matches any name
-                        // containing "keypad". The same is true for the Keypad6 pattern, and field
-                        // order decides between the two.
+                        // Both digits are optional, so this matches any name containing "keypad".
+                        // Keypad6 comes first in field order and skips names containing an 8, so
+                        // those are left to this one.
                         return "8?.*keypad.*8?";
                     case Keypad6:
-                        return "6?.*keypad.*6?";
+                        return "^(?!.*8).*keypad";
                     case Outletlinc:
                         return "outlet";
                     case Sprinkler:
