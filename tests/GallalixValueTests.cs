@@ -122,6 +122,7 @@ namespace ZennoNor.Tests
             Assert.Equal("47 Seconds", ((GallalixRampRate)0x0D).AbsoluteName);
             Assert.Equal("50 Seconds", new GallalixRampRate((byte)0x0F, GallalixRampRate.BulbLincRampRates).FriendlyName);
             Assert.Equal("5 Seconds", GallalixRampRate.GetFriendlyName(0x19));
+            Assert.Equal("2 Seconds", new GallalixRampRate((byte)0x1B, GallalixRampRate.RampRatesVi2).FriendlyName);
 
             GallalixRampRate[] offered = GallalixRampRate.GetUserFriendlyValues();
             Assert.Equal(23, offered.Length);

@@ -14,7 +14,7 @@ namespace ZennoNor.Gallalix
 
         private byte _rampRate;
         /// <summary>
-        /// Table read by AbsoluteName and FriendlyName, indexed by the code. Constructors without a
+        /// Table read by AbsoluteName and FriendlyName, searched by code. Constructors without a
         /// table argument use Ramprates.
         /// </summary>
         private readonly RampRateInfo[] _list;
@@ -326,11 +326,13 @@ namespace ZennoNor.Gallalix
         {
             get
             {
-                // Looks up by position. That matches Value only in tables where entry n holds code
-                // n, such as Ramprates and BulbLincRampRates.
-                if ((_rampRate < _list.Length) && (_rampRate > 0))
+                // Looks up by Value, since in RampRatesVi2 an entry's position is not its code.
+                foreach (RampRateInfo rri in _list)
                 {
-                    return _list[_rampRate].AbsoluteName;
+                    if ((rri.Value == _rampRate) && (_rampRate > 0))
+                    {
+                        return rri.AbsoluteName;
+                    }
                 }
                 return "Invalid Ramp Rate";
             }
@@ -340,11 +342,13 @@ namespace ZennoNor.Gallalix
         {
             get
             {
-                // Codes at or past the table length, such as InvalidRampRate, give "Invalid Ramp
-                // Rate".
-                if ((_rampRate < _list.Length) && (_rampRate >= 0))
+                // Codes the table lacks, such as InvalidRampRate, give "Invalid Ramp Rate".
+                foreach (RampRateInfo rri in _list)
                 {
-                    return _list[_rampRate].FriendlyName;
+                    if (rri.Value == _rampRate)
+                    {
+                        return rri.FriendlyName;
+                    }
                 }
                 return "Invalid Ramp Rate";
             }
