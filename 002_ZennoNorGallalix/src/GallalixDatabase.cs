@@ -419,7 +419,7 @@ namespace ZennoNor.Gallalix
         private int GetLocalRecordCount()
         {
             int count = 0;
-            while (_records[count] != null)
+            while (this[count] != null)
                 count++;
 
             return count;
