@@ -80,10 +80,9 @@ namespace ZennoNor.Gallalix
                 _onLevel = (slink.On) ? GallalixOnLevel.MaximumOnLevel : GallalixOnLevel.MinimumOnLevel;
                 _rampRate = GallalixRampRate.MaximumRampRate;
                 _data3 = 1;
+                return true;
             }
 
-            // A conversion from a SwitchedLightingLink changes this link but still returns false,
-            // so only a dimmable-to-dimmable copy reports success.
             return false;
         }
 
