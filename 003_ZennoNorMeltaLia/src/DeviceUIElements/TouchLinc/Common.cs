@@ -269,8 +269,9 @@ namespace ZennoNor.MeltaLia.DeviceUIElements.TouchLinc
         public static byte ConvertOnlevelForDatabase(string onlevel)
         {
             // onlevel is already a string converted from the dropdown. it can be in either format (4x, 100%)
+            byte hexLevel;
             if (!string.IsNullOrEmpty(onlevel))
-                return ConvertOnlevelToByte(onlevel.Replace("0x", ""));
+                return !onlevel.EndsWith("%") && Converter.TryByteFromHex(onlevel, out hexLevel) ? hexLevel : ConvertOnlevelToByte(onlevel.Replace("0x", ""));
 
             return DEFAULT_ONLEVEL;
         }
